@@ -1,0 +1,27 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// 全息传送技能 - 装甲击穿
+/// </summary>
+public class ArmorPiercing : HSkillRoutine
+{
+    private int SkillCount;
+    private ActionController ac;
+    private EquipSkill skill;
+    private Scan scan;
+    protected override void DoCast()
+    {
+        base.DoCast();
+        scan = Scan.Open;
+        PVEUIManager.Instance.crosshairMng.CS.OpenOrCloseRedImage(true);
+    }
+
+    /// <summary>
+    /// Can only be cast while the scan is closed; casting opens it and turns the crosshair red.
+    /// </summary>
+    public override bool CanUse()
+    {
+        return base.CanUse() && scan == Scan.Close;
+    }
+}

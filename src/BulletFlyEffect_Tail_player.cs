@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Same as BulletFlyEffect_Tail but moves in unscaled time, so it keeps flying during slow motion
+/// or frozen time.
+/// </summary>
+public class BulletFlyEffect_Tail_player : BulletFlyEffect
+{
+    public float speed = 0;
+    public float forwardOffset = 0;
+    private Transform _cacheTransform;
+    private float _totalTime = 0;
+
+    void Awake()
+    {
+        _cacheTransform = transform;
+    }
+
+    public override void SetFlyTrace(Vector3 start, Vector3 end)
+    {
+        base.SetFlyTrace(start, end);
+        _cacheTransform.position = start + _cacheTransform.forward * forwardOffset;
+    }
+    void Update()
+    {
+        _cacheTransform.position += _cacheTransform.forward * speed * Time.unscaledDeltaTime;
+    }
+}

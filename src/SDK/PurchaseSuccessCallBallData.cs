@@ -1,0 +1,12 @@
+namespace SDK
+{
+    public class PurchaseSuccessCallBallData
+    {
+	    public string orderId;
+	    public string packageName;
+	    public string productId;
+	    public long purchaseTime;
+	    public int purchaseState;
+	    public string purchaseToken;
+    }
+}

@@ -1,0 +1,54 @@
+using Tutorial;
+using System;
+using UnityEngine;
+/// <summary>
+/// Optional tutorial step that, unlike the others, attaches to the main UI root instead of the
+/// tutorial root.
+/// </summary>
+public class SubTutorialEp : TutorialPhaseBase
+{
+	private TutorialEvent te;
+	
+	GameObject _uiRoot;
+
+	private TutorialExcute tutorialExcute;
+
+    private Action _Callback;
+
+    public SubTutorialEp(Action callback) {
+        _Callback = callback;
+    }
+
+    public override void Start(GameObject prefab, SubTutorialManager manager)
+	{
+        GameObject go = GameObject.Instantiate(ResManager.GetInstance().Load("Prefabs/Tutorial/TutorialEp")) as GameObject;
+        _uiRoot = PageManager.Instance.mainUIRoot;
+        go.transform.SetParent(_uiRoot.GetComponent<RectTransform>(), false);
+        go.transform.SetAsLastSibling();
+        // Without a root no handler is registered, so the step cannot end and the callback never
+        // runs.
+        if (_uiRoot == null) return;
+        tutorialExcute = go.GetComponent<TutorialExcute>();
+        RegEvent();
+	}
+	private void RegEvent()
+	{
+		EventDispatcher.RegEvent(TutorialEventType.SubTutorialButtonEvent.ToString(), new EventDispatcher.OnEvent(TutorialFunc));
+	}
+	private void UnRegEvent()
+	{
+		EventDispatcher.UnRegEvent(TutorialEventType.SubTutorialButtonEvent.ToString(), new EventDispatcher.OnEvent(TutorialFunc));
+	}
+	private object[] TutorialFunc(bool hasCallBack, object[] options)
+	{
+		// Saves progress, then unregisters so a second button event does not save again or run the
+		// callback a second time.
+		SubTutorialManager.Instance.SaveSubTutorial(SubTutorialPhase.SubTutorialEp);
+		Close();
+		tutorialExcute.HideMask();
+		UnRegEvent();
+        if (_Callback != null) _Callback();
+		Close();
+		return null;
+	}
+}

@@ -1,0 +1,10 @@
+using Outset;
+
+/// <summary>
+/// Adds no rule; IsComplete stays false from the base class.
+/// </summary>
+public class TaskKillCount : Task
+{
+
+
+}

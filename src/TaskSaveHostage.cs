@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds no counting of its own; behaviour comes from the base Task.
+/// </summary>
+public class TaskSaveHostage : Task
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WeChatPopPage : PopPageBase
+{
+    public void OnWeChatClicked()
+    {
+        SDK.SniperSDKMgr.GetInstance().MyGoogleBillingSDK.OpenWeChat();
+    }
+}
