@@ -2,7 +2,6 @@ using UnityEngine;
 using Config = System.Collections.Generic;
 using System.Collections.Generic;
 using Outset;
-using Outset.Network;
 
 /**
  * faked zombie eye pawn implement a behavior of AI.

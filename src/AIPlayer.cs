@@ -97,7 +97,7 @@ public class AIPlayer : AIPlayerBase
                 _acOwner._defaultHitPoint = _acOwner.ConfigData.hp;
                 // Health starts full, with a floor of 0 and a maximum of hp.
                 _acOwner._hitPoint.Init(0, _acOwner.ConfigData.hp, _acOwner.ConfigData.hp, _acOwner.ConfigData.hp);
-                PVEUIManager.Instance.OnPlayerHpChange(_acOwner._hitPoint.Value, _acOwner.ConfigData.hp);
+                PVEUIManager.Instance.OnPlayerHpChange(_acOwner._hitPoint.Value, _acOwner.ConfigData.hp, 0);
                 _moveInfo.MoveSpeed = _acOwner.ConfigData.speed;
 
                 PVEUIManager.Instance.crosshairMng.ChangeWeaponCrosshair(weapon, true);
@@ -1360,7 +1360,7 @@ public class AIPlayer : AIPlayerBase
         _acOwner._aniAgent.Reable();
         _stateMech.LockState = false;
         _acOwner._hitPoint.Init(0, _acOwner.ConfigData.hp, _acOwner.ConfigData.hp, _acOwner.ConfigData.hp);
-        PVEUIManager.Instance.OnPlayerHpChange(_acOwner._hitPoint.Value, _acOwner.ConfigData.hp);
+        PVEUIManager.Instance.OnPlayerHpChange(_acOwner._hitPoint.Value, _acOwner.ConfigData.hp, 0);
         _acOwner.SetInvincible(true, 3);
     }
 

@@ -2,9 +2,7 @@ using UnityEngine;
 using System;
 using Random = UnityEngine.Random;
 using LitJson;
-using CaldeDex_Drivers;
 using FrameWork;
-using Alrovo;
 
 /// <summary>
 /// 用户服务器数据

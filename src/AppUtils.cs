@@ -1,6 +1,5 @@
 using System.Security.Cryptography;
 using UnityEngine;
-using Outset.Message;
 using FrameWork;
 using Outset;
 	

@@ -17,14 +17,6 @@ public enum AccountType : int
 	 Device = 10
 }
 
-public enum AccoutreType : int
-{
-	 Equip = 0,
-	 weapon = 1
-}
-
-public delegate void AccoutreWidgetClick(int id);
-
 public enum ActionEvent : int
 {
 	 FireBullet = 0
@@ -214,13 +206,15 @@ public enum BossMode : int
 	 None = 0,
 	 First = 1,
 	 Chase = 2,
-	 Stand = 3
+	 Stand = 3,
+	 Null = None
 }
 
 public enum BotEvent : int
 {
 	 UseSkill = 0,
-	 Max = 1
+	 Max = 1,
+	 BotHittingOther = 2
 }
 
 public enum BoxType : int
@@ -253,13 +247,6 @@ public enum BuyType : int
 	 None = 0,
 	 One = 1,
 	 Ten = 2
-}
-
-public enum CardType : int
-{
-	 None = 0,
-	 Small = 1,
-	 Middle = 2
 }
 
 public enum CellAlign : int
@@ -317,7 +304,9 @@ public enum CrosshairType : int
 	 OtherAim = 1,
 	 SnipeAim = 2,
 	 LightAim = 3,
-	 RocketAim = 4
+	 RocketAim = 4,
+	 BattleUp = 5,
+	 Sniper = SnipeAim
 }
 
 public enum CurlanguageS : int
@@ -374,7 +363,8 @@ public enum DailyTaskType : int
 public enum DataStoreEventType : int
 {
 	 Update = 0,
-	 Delete = 1
+	 Delete = 1,
+	 Insert = 0
 }
 
 [Serializable]
@@ -496,7 +486,8 @@ public enum GameUpdateType : int
 public enum GestureType : int
 {
 	 Sender = 0,
-	 Roger = 1
+	 Roger = 1,
+	 None = -1
 }
 
 /// <summary>
@@ -556,7 +547,12 @@ public enum HAIEventFlag : int
 	 OrderLansquenetSwitchSkillWeapon = 27,
 	 PlayerAttack = 28,
 	 Max = 29,
-	 PlayerTrigerWarning = 30
+	 PlayerTrigerWarning = 30,
+	 // Other names the AI code gives to the timer slots above.
+	 PlayerHealth0_1 = InHealth1, PlayerHealth0_2 = InHealth2, PlayerHealth0_3 = InHealth3,
+	 CycleAddSkill = CycleUseSkill, AssaultAll = CycleAssault, Assault = ActiveAssault, AddEnergy = SkillInterrupt,
+	 UseBullet = ActiveThrowGrenade, UseFrozenBullet = ActiveThrowPoison, UseRepairKit = ActiveThrowMedicKit,
+	 UseRage = ActiveLaunchRocket, UseLightningStorm = ActiveCallAircraft
 }
 
 public enum HAIEventFlag_Boss : int
@@ -889,7 +885,8 @@ public enum PropType : int
 	 Vehicle = 6,
 	 VehicleWeapon = 7,
 	 Avatar = 8,
-	 HWeapon = 12
+	 HWeapon = 12,
+	 Item = 9
 }
 
 public enum RequestFrom : int
@@ -910,15 +907,6 @@ public enum RotateDirection : int
 	 X = 0,
 	 Y = 1,
 	 Z = 2
-}
-
-enum RotateType : int
-{
-	 left = 0,
-	 right = 1,
-	 up = 2,
-	 down = 3,
-	 middle = 4
 }
 
 /// <summary>

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using Outset;
 using DG.Tweening;
 using FrameWork;
-using Outset.Boss;
 
 /// <summary>
 /// HUD for one battle: damage numbers, kill/hit markers, ranged-weapon charge, fire cooldown, stage

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Outset;
-using Outset.Message;
 using FrameWork;
 
 public class BattleUtil: MonoBehaviour

@@ -1,8 +1,5 @@
 using Outset;
 using FrameWork;
-using ClipperLib;
-using BlackList.AI;
-using FrameWork.FenvoVik;
 using UnityEngine;
 using UnityEngine.UI;
 

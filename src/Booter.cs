@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using Outset;
-using Outset.Message;
 using UnityEngine;
 using FrameWork;
 

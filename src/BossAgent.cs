@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Config = System.Collections.Generic;
 using Outset;
-using Outset.Network;
 
 /// <summary>
 /// 游戏控制的AIBehavior不受外部事件影响

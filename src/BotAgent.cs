@@ -2,10 +2,8 @@ using UnityEngine;
 using System.Collections;
 using BehaviorDesigner.Runtime;
 using System.Collections.Generic;
-using Anima2D;
 using Outset;
 using FrameWork;
-using UI.System;
 
 // 敌方BOT逻辑
 public class BotAgent : AIBehaviorAgent

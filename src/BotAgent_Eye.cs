@@ -3,7 +3,6 @@ using UnityEngine;
 using BehaviorDesigner.Runtime;
 using Outset;
 using FrameWork;
-using UI.System;
 
 /// <summary>
 /// 眼球机械人的AI

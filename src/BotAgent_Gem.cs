@@ -2,7 +2,6 @@ using UnityEngine;
 using BehaviorDesigner.Runtime;
 using Outset;
 using FrameWork;
-using UI.System;
 
 public class BotAgent_Gem : BotAgent
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using BehaviorDesigner.Runtime;
 using Outset;
 using FrameWork;
-using UI.System;
 
 /// <summary>
 /// 持枪机械人的AI

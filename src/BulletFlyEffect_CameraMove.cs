@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using FrameWork;
-using TableConfig;
 
 
 /// <summary>

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using FrameWork;
-using TableConfig;
 /// <summary>
 /// Phased slow-motion shot: a slow first stretch, then ramping to top speed, then a short
 /// slow-motion hit with a camera turn toward the target.

@@ -207,7 +207,7 @@ public class CDKExchangePopPage : PopPageBase
         }
 
         if (w!=null&& !FrameWork.Singleton<StorageManager>.Instance.weaponDict.ContainsKey(w.id))
-            FrameWork.Singleton<StoreManager>.Instance.ReqPurchaseGoods(w.id, true, (int)PurchaseType.VIPBUY);
+            FrameWork.Singleton<StoreManager>.Instance.ReqPurchaseGoods(w.id, true, (int)PurchaseType.VIPBUY, null, null);
 
         Dictionary<string, string> pair = new Dictionary<string, string>();
         pair["pid"] = FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id.ToString();

@@ -1,8 +1,5 @@
 using System;
-using BlackList.AI;
-using ClipperLib;
 using DG.Tweening;
-using FrameWork.FenvoVik;
 using FrameWork.HotUpdate;
 using Outset;
 using FrameWork;

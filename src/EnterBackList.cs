@@ -48,7 +48,7 @@ public class EnterBackList : PageBase
         // options[0] must be a StageLevel; any other type leaves _Level null and ChangeLevel then
         // throws on chapter_id.
         _Level = options[0] as StageLevel;
-        PageManager.Singleton.topMenu.gameObject.SetActive(false);
+        Singleton<PageManager>.Instance.topMenu.gameObject.SetActive(false);
         ChangeLevel();
     }
 
@@ -164,21 +164,21 @@ public class EnterBackList : PageBase
     {
         // Entering costs 2 energy unless PushgitManager.IsMaxEp is set; with less than 2 the
         // energy popup opens instead.
-        if ( !PushgitManager.Instance.IsMaxEp && UserRoleManager.Singleton.userRoleInfo.srvData.ep - 2 < 0 )
+        if ( !PushgitManager.Instance.IsMaxEp && Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.ep - 2 < 0 )
         {
-            PageManager.Singleton.PopPage("PopTiliPage");
+            Singleton<PageManager>.Instance.PopPage("PopTiliPage");
             return;
         }
         DownloadMgr.Instance.PauseAllDownload();
         EnterBtn.gameObject.SetActive(false);
-        HudManager.Singleton.PopWaitView();
+        Singleton<HudManager>.Instance.PopWaitView();
         SectionManager.Instance.SetSubLevelId(_Level.id);
         PVEGameManager.Instance.ClearGlobalBuff();
 
         // Starting from full energy begins the recovery timer: the network time is converted to
         // seconds since 1970 and willtime is set one recovery period later, scaled by the VIP
         // card's energyPromote.
-        if ( UserRoleManager.Singleton.userRoleInfo.srvData.ep == UserRoleManager.Singleton.userRoleInfo.GetMaxEp() && UserRoleManager.Singleton.IsGetNetTime )
+        if ( Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.ep == Singleton<UserRoleManager>.Instance.userRoleInfo.GetMaxEp() && Singleton<UserRoleManager>.Instance.IsGetNetTime )
         {
             NetTimeService.Instance.GetNetTime(delegate(string time)
             {
@@ -186,7 +186,7 @@ public class EnterBackList : PageBase
                 System.DateTime starttime = new System.DateTime(1970, 1, 1, 0, 0, 0);
                 double endtimes = (endtime - starttime).TotalSeconds;
                 Dictionary<string, string> _dic = new Dictionary<string, string>();
-                _dic.Add("pid", UserRoleManager.Singleton.userRoleInfo.srvData.id.ToString());
+                _dic.Add("pid", Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id.ToString());
                 // Fields sent to module_state with type 301; only Int_1 carries a value, the
                 // server time in seconds.
                 _dic.Add("type", "301");
@@ -199,9 +199,9 @@ public class EnterBackList : PageBase
                 module_state.Instance.UpdateModule_State(_dic, delegate(JsonData date)
                 {
                 });
-                UserRoleManager.Singleton.currnettime = endtimes;
-                UserRoleManager.Singleton.willtime = endtimes + (int) (FrameWork.Singleton<StaticValueManager>.Instance.GetStaticValue(StaticType.EnergyRecoveryTime)* VipController.Instance.currentCard.energyPromote);
-                UserRoleManager.Singleton.IsStartEpTime = true;
+                Singleton<UserRoleManager>.Instance.currnettime = endtimes;
+                Singleton<UserRoleManager>.Instance.willtime = endtimes + (int) (FrameWork.Singleton<StaticValueManager>.Instance.GetStaticValue(StaticType.EnergyRecoveryTime)* VipController.Instance.currentCard.energyPromote);
+                Singleton<UserRoleManager>.Instance.IsStartEpTime = true;
 
             });
         }
@@ -230,16 +230,16 @@ public class EnterBackList : PageBase
                         var chapterId = StageManager.Instance.GetNewestChapterUnLocked();
                         if ( StageManager.Instance.GetFirstStageLevelIdOfChapter( chapterId ) == stageId && chapterId < 3 )
                         {
-                            PageManager.Singleton.GoScene( stageLevel.scene_name );
+                            Singleton<PageManager>.Instance.GoScene( stageLevel.scene_name );
                         }
                         else
                         {
-                            PageManager.Singleton.GoScene( stageLevel.scene_name );
+                            Singleton<PageManager>.Instance.GoScene( stageLevel.scene_name );
                         }
                         return;
                     }
                 }
-                PageManager.Singleton.GoScene( stageLevel.scene_name );
+                Singleton<PageManager>.Instance.GoScene( stageLevel.scene_name );
             }
         }, delegate(int code)
          {

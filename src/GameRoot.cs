@@ -5,7 +5,6 @@ using System;
 using System.IO;
 using Outset;
 using FrameWork;
-using FrameWork.STable;
 using FrameWork.Commercialization;
 using FrameWork.HotUpdate;
 using SDK;
@@ -419,7 +418,7 @@ public class GameRoot : MonoBehaviour
         else if (PVEUIManager.Instance != null)//添加对PVE返回按钮处理
         {
             // Level 100001 gets no pause menu when back is pressed.
-            ulong levelId = SectionManager.Instance.CurLevelId;
+            int levelId = SectionManager.Instance.CurLevelId;
             if (levelId != 100001)
                 PVEUIManager.Instance.ShowPause();
         }

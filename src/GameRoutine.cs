@@ -3,9 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using com.tencent.pandora;
-using AppDto;
-using com.tencent.protobuf;
 using FrameWork;
 using DG.Tweening;
 using BehaviorDesigner.Runtime;
@@ -368,7 +365,7 @@ public class GameRoutine : MonoBehaviour
 
         // 开始任务
         TaskLevel.Instance.StartSpawnEnemy();
-        FrameWork.Singleton<TaskManager>.Instance.OnGameStart();
+        FrameWork.Singleton<TaskManager>.Instance.OnGameStart(null);
 
         PVEUIManager.Instance.EnableAwardMode(false);
 
@@ -438,7 +435,7 @@ public class GameRoutine : MonoBehaviour
         if (!GlobalMiscData.Instance.isChallengeGame())
         {
             UnRegisterGameEvent();
-            TaskManager.NotifyGameEnd();
+            TaskManager.NotifyGameEnd(null);
         }
         // The args must be a GameEventTaskFail with a list; otherwise gefa is null and this loop
         // throws.
@@ -481,7 +478,7 @@ public class GameRoutine : MonoBehaviour
             GameRoutineAnimation.Instance.Playecutscenes(_ExitBattleAnimation, () => 
             {
                 PVEUIManager.Instance.Show();
-                TaskManager.NotifyGameEnd();
+                TaskManager.NotifyGameEnd(null);
                 _isWin = true;
                 UnRegisterGameEvent();
 
@@ -495,7 +492,7 @@ public class GameRoutine : MonoBehaviour
         }
         else
         {
-            TaskManager.NotifyGameEnd();
+            TaskManager.NotifyGameEnd(null);
             _isWin = true;
             UnRegisterGameEvent();
             GameEventTaskWin win = args as GameEventTaskWin;

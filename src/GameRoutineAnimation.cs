@@ -83,7 +83,7 @@ public class GameRoutineAnimation : MonoBehaviour
                             }
                             if (EventsAnimaoter[a].ISplayer)
                             {
-                                player = ActorManager.Instance.LocalPlayer._aiAgent as AIPlayerBase;
+                                player = Outset.ActorManager.Instance.LocalPlayer._aiAgent as AIPlayerBase;
                                 player.UnRender();
                                 // Player-bound cutscenes hide the player model and start at the
                                 // player's position and facing; PlayAni or SkipAniamtion shows the

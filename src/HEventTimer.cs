@@ -40,7 +40,7 @@ public class HEventTimer
         }
     }
 
-    public void Enable(bool value)
+    public void Enable(bool value = true)
     {
         isEnable = value;
     }
@@ -57,7 +57,7 @@ public class HEventTimer
     /// Rescheduling overwrites any pending state but does not clear isTriggered, so an active
     /// trigger keeps running with the new duration.
     /// </summary>
-    public void ScheduleAfterDelay(float seconds, float duration, bool isCyc, Pawn attach = null)
+    public void ScheduleAfterDelay(float seconds, float duration, bool isCyc = false, Pawn attach = null)
     {
         isCycle = isCyc;
         delayStartTime = Time.time; 

@@ -3,7 +3,6 @@ using DG.Tweening;
 using FrameWork;
 using Outset;
 using UnityEngine;
-using XmlCfg;
 
 /// <summary>
 /// Shared entry point for pop-up dialogs; most helpers fill a SimplePopPage.Options and hand it to

@@ -251,7 +251,7 @@ public class LevelInfoWidget : WidgetBase
         {
             // Number of power steps still missing: the fire shortfall divided by static value 2,
             // truncated, e.g. a 250 shortfall with step 100 gives 2.
-            int code = ((int)(sl.fire - UserRoleManager.Instance.userRoleInfo.GetRolePrimaryFire()) / Outset.DAO<StaticValue>.GetById(2).value);
+            int code = (int)((int)(sl.fire - UserRoleManager.Instance.userRoleInfo.GetRolePrimaryFire()) / Outset.DAO<StaticValue>.GetById(2).value);
             // When the gift manager handles entry, no power warning pop-up is shown.
             if (PushgitManager.Instance.EnterBattle(code))
             {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FrameWork.ResourceMgr;
 using Outset;
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,7 +3,6 @@ using System;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using Outset;
-using Google2u;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
 

@@ -500,6 +500,10 @@ public class PageManager : Singleton<PageManager>
         /// </summary>
         public PageBase pageBaseModel;//最初加载的界面数据就不进行销毁
 
+        public PageData(string name) : this(name, null, true, null)
+        {
+        }
+
         public PageData(string name, object[] op, bool isDestroy, PageBase pb)
         {
             this.name = name;

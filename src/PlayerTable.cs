@@ -1,6 +1,5 @@
 using System;
 
-using Utils;
 using UnityEngine;
 
 /// <summary>

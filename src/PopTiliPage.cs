@@ -69,7 +69,7 @@ public class PopTiliPage : PopPageBase
         StopCoroutine("TImeChange");
 
         float curEp = FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.ep;
-        float maxEp = UserRoleManager.Singleton.userRoleInfo.GetMaxEp();
+        float maxEp = Singleton<UserRoleManager>.Instance.userRoleInfo.GetMaxEp();
 
         EpText.text = curEp.ToString() + "/" + maxEp.ToString();
         value = FrameWork.Singleton<StaticValueManager>.Instance.GetStaticValue(StaticType.FullEp);
@@ -141,7 +141,7 @@ public class PopTiliPage : PopPageBase
 
     void StartCalcTime()
     {
-        ClipTime=(UserRoleManager.Singleton.willtime-UserRoleManager.Singleton.currnettime);
+        ClipTime=(Singleton<UserRoleManager>.Instance.willtime-Singleton<UserRoleManager>.Instance.currnettime);
     }
     public override void Close()
     {
@@ -169,7 +169,7 @@ public class PopTiliPage : PopPageBase
                 {
                     if ( judge )
                     {
-                        PageManager.Singleton.PopPage("FreeVipPopPage_One");
+                        Singleton<PageManager>.Instance.PopPage("FreeVipPopPage_One");
                         PushgitManager.Instance.SetVipTimeCD( 600 );
                     }
                 },"pay_estimate");
@@ -201,12 +201,12 @@ public class PopTiliPage : PopPageBase
                 {
                 },
             };
-            HudManager.Singleton.PopSimplePopView( options );
+            Singleton<HudManager>.Instance.PopSimplePopView( options );
             return;
         }
 
         // Buying at full energy is refused with a notice and the popup closes.
-        if ( UserRoleManager.Singleton.userRoleInfo.srvData.ep >= UserRoleManager.Singleton.userRoleInfo.GetMaxEp() )
+        if ( Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.ep >= Singleton<UserRoleManager>.Instance.userRoleInfo.GetMaxEp() )
         {
             var options = new SimplePopPage.Options()
             {
@@ -218,23 +218,23 @@ public class PopTiliPage : PopPageBase
                 {
                 },
             };
-            HudManager.Singleton.PopSimplePopView( options );
+            Singleton<HudManager>.Instance.PopSimplePopView( options );
             Close();
             return;
         }
 
         // Close runs right after the request, not in its callback, and runs again at the end of
         // this branch.
-        if ( UserRoleManager.Singleton.GetMoneyWithType( PriceType.Diamond ) >= value )
+        if ( Singleton<UserRoleManager>.Instance.GetMoneyWithType( PriceType.Diamond ) >= value )
         {
 
-	        var epBeFore = UserRoleManager.Singleton.userRoleInfo.srvData.ep;
+	        var epBeFore = Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.ep;
             var dicd = new Dictionary<string, string>();
-            dicd[ "pid" ] = UserRoleManager.Singleton.userRoleInfo.srvData.id.ToString();
+            dicd[ "pid" ] = Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id.ToString();
             dicd[ "IsFirst" ] = IsFirstBuyEP.ToString();
             EpBuyService.Instance.EpBuy( dicd, ( succ ) =>
             {
-            	var epAfter = UserRoleManager.Singleton.userRoleInfo.srvData.ep;
+            	var epAfter = Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.ep;
                 
                 refushui();
             } );
@@ -251,7 +251,7 @@ public class PopTiliPage : PopPageBase
         }
         else
         {
-            HudManager.Singleton.PopMoneyNotEnough((int)value, PriceType.Diamond);
+            Singleton<HudManager>.Instance.PopMoneyNotEnough((int)value, PriceType.Diamond);
             return;
         }
         Close();
@@ -281,7 +281,7 @@ public class PopTiliPage : PopPageBase
             _Vip.SetActive(true);
             return;
         }
-        PageManager.Singleton.PopPage("VIPGameClubPage");
+        Singleton<PageManager>.Instance.PopPage("VIPGameClubPage");
     }
 
     object[] OnTimeChaged(bool hascallback, object[] options)

@@ -1,6 +1,5 @@
 using FrameWork;
 using Outset;
-using Outset.ProtoMessage;
 using UnityEngine;
 
 /// <summary>

@@ -6,10 +6,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using Random = UnityEngine.Random;
 using Outset;
-using cn.sharesdk.unity3d;
-using Message = Outset.Message;
 using Vector3 = UnityEngine.Vector3;
-using Action = Outset.Action;
 
 public class PropPage : PageBase
 {

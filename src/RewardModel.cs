@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using DB;
 using DG.Tweening;
 using FrameWork;
-using FrameWork.Purchase;
-using FrameWork.Sound;
 using LitJson;
 using Outset;
 using UnityEngine;
@@ -28,6 +25,27 @@ public class RewardModel : WidgetBase
 	
 	public Button GoPart;
 	public Text LevelupPartNum;
+
+	// Seconds left while the mode waits (RewardState.Timer).
+	public float Timer;
+
+	// Locked until the mode's opening stage is won, then ready.
+	public RewardState _rewardmode
+	{
+		get
+		{
+			return FrameWork.Singleton<StageManager>.Instance.IsOpenTheMode(GlobalMiscData.GameMode.RewardMode) ? RewardState.Ready : RewardState.Unlock;
+		}
+	}
+
+	// Draws a new reward stage unless keep is set.
+	public void RefreshRewardLevel(bool keep)
+	{
+		if (!keep)
+		{
+			FrameWork.Singleton<StageManager>.Instance.SetRandomReward();
+		}
+	}
 	
 	public override void Init(params object[] options)
 	{

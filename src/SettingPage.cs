@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Serialization;
 using System.Collections.Generic;
 using FrameWork;
-using RapidJson;
 using UnityEngine.Networking;
 using LitJson;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Outset;
-using SniperSDK;
 using FrameWork;
 
 /// <summary>

@@ -1,16 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Battle.LevelGeneration;
-using DB;
 using DG.Tweening;
 using FrameWork;
 using FrameWork.HotUpdate;
-using FrameWork.Sound;
-using FrameWork.Task;
-using FrameWork.TimeLine;
-using FrameWork.Widgets.Others;
-using FrameWork.Widgets.WidgetGroup;
 using Outset;
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,6 +31,8 @@ public class StageAniCtrl : MonoBehaviour, IPointerDownHandler,IPointerUpHandler
 	public Text name;
 	public bool IsDrag = true;
 	public bool IsMouseUp;
+	// Set while a mode button is pressed.
+	public bool IsDown;
 	
 	public Transform GridPrent;
 	public GameObject GridObj;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LitJson;
-using Security;
 using FrameWork;
 using Outset;
 using UnityEngine;

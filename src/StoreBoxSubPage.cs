@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using Outset;
-using C2CError;
 
 public class StoreBoxSubPage : WidgetBase
 {

@@ -1,8 +1,7 @@
 using UnityEngine;
-using GameApp;
 using DG.Tweening;
 using FrameWork;
-using EventDispatcher = FrameWork.EventDispatcher;
+using FrameWork.HotUpdate;
 using System;
 using System.Collections.Generic;
 using Outset;

@@ -2,7 +2,6 @@ using System;
 using FrameWork;
 using Outset;
 using UnityEngine;
-using GameApp;
 using UnityEngine.UI;
 
 /// <summary>

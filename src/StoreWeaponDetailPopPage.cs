@@ -1,6 +1,5 @@
 using System;
 using FrameWork;
-using GameApp;
 using UnityEngine.UI;
 using Outset;
 using UnityEngine;

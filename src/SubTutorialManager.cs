@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using Tutorial;
 using LitJson;
 using UnityEngine;
 public class SubTutorialManager :FrameWork.Singleton<SubTutorialManager>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Outset;
-using Ext;
 using DG.Tweening;
 
 /// <summary>

@@ -32,6 +32,11 @@ public class SurvivalModePage : PageBase {
     /// Init.
     /// </summary>
     public static bool IsFirstEnter = true;
+    // The mode whose button is selected (MSClicked.num); 0 is the main line.
+    public static int EnterModel;
+    // Where and how fast a side panel slides out.
+    public float MoveX = 1260f;
+    public float MoveTime = 0.5f;
 	public Text GoldNum;
     public StageSelect _stageSelected = StageSelect.Default;
     Outset.StageLevel _stageLevel;

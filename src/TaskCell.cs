@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using DG.Tweening;
+using Outset;
 
 /// <summary>
 /// 任务行

@@ -389,7 +389,7 @@ public class TaskLevel : MonoBehaviour
 	private static void EquipStrickForBot(ActorData data, BotBase bb)
 	{
 		StrickData sd = new StrickData();
-		sd.sType = bb.iStrickType;
+		sd.sType = (StrikeType)bb.iStrickType;
 		sd.sValue = bb.iStrickValue;
 		sd.sValueFactor = bb.iStrickValueFactor;
 		sd.sDamageFactor = bb.iStrickDamageFactor;

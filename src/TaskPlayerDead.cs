@@ -19,7 +19,7 @@ public class TaskPlayerDead : Task
 	public override void Register()
 	{
 		TaskManager instance = FrameWork.Singleton<TaskManager>.Instance;
-		instance.onKill = (Task.EventHandler)Delegate.Combine(instance.onKill, new Task.EventHandler(OnKill));
+		instance.onKill += new Task.EventHandler(OnKill);
 	}
 
 	public void OnRevival()

@@ -44,8 +44,8 @@ public class TaskProtect : Task
 	public override void Register()
 	{
 		TaskManager instance = FrameWork.Singleton<TaskManager>.Instance;
-		instance.onTaskStart = (Task.EventHandler)Delegate.Combine(instance.onTaskStart, new Task.EventHandler(OnStart));
+		instance.onTaskStart += new Task.EventHandler(OnStart);
 		TaskManager instance2 = FrameWork.Singleton<TaskManager>.Instance;
-		instance2.onKill = (Task.EventHandler)Delegate.Combine(instance2.onKill, new Task.EventHandler(OnKill));
+		instance2.onKill += new Task.EventHandler(OnKill);
 	}
 }

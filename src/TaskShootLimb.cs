@@ -44,8 +44,8 @@ public class TaskShootLimb : Task
 	public override void Register()
 	{
 		TaskManager instance = FrameWork.Singleton<TaskManager>.Instance;
-		instance.onTaskStart = (Task.EventHandler)Delegate.Combine(instance.onTaskStart, new Task.EventHandler(OnStart));
+		instance.onTaskStart += new Task.EventHandler(OnStart);
 		TaskManager instance2 = FrameWork.Singleton<TaskManager>.Instance;
-		instance2.onLimbaShoot = (Task.EventHandler)Delegate.Combine(instance2.onLimbaShoot, new Task.EventHandler(OnLimbShoot));
+		instance2.onLimbaShoot += new Task.EventHandler(OnLimbShoot);
 	}
 }

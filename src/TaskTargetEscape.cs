@@ -27,7 +27,7 @@ public class TaskTargetEscape : Task
 	public override void Register()
 	{
 		TaskManager instance = FrameWork.Singleton<TaskManager>.Instance;
-		instance.onTargetEscape = (Task.EventHandler)Delegate.Combine(instance.onTargetEscape, new Task.EventHandler(OnTargetEscape));
+		instance.onTargetEscape += new Task.EventHandler(OnTargetEscape);
 	}
 
 	public void OnTargetEscape(TaskEventData eventData)

@@ -28,9 +28,9 @@ public class TaskTimeLimit : Task
 	public override void Register()
 	{
 		TaskManager instance = FrameWork.Singleton<TaskManager>.Instance;
-		instance.onTaskStart = (Task.EventHandler)Delegate.Combine(instance.onTaskStart, new Task.EventHandler(OnStart));
+		instance.onTaskStart += new Task.EventHandler(OnStart);
 		TaskManager instance2 = FrameWork.Singleton<TaskManager>.Instance;
-		instance2.onGameEnd = (Task.EventHandler)Delegate.Combine(instance2.onGameEnd, new Task.EventHandler(OnEnd));
+		instance2.onGameEnd += new Task.EventHandler(OnEnd);
 	}
 
 	public void OnStart(TaskEventData eventData)

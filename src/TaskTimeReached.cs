@@ -34,9 +34,9 @@ public class TaskTimeReached : Task
 	public override void Register()
 	{
 		TaskManager instance = FrameWork.Singleton<TaskManager>.Instance;
-		instance.onTaskStart = (Task.EventHandler)Delegate.Combine(instance.onTaskStart, new Task.EventHandler(OnStart));
+		instance.onTaskStart += new Task.EventHandler(OnStart);
 		TaskManager instance2 = FrameWork.Singleton<TaskManager>.Instance;
-		instance2.onUpdate = (Task.EventHandler)Delegate.Combine(instance2.onUpdate, new Task.EventHandler(OnUpdate));
+		instance2.onUpdate += new Task.EventHandler(OnUpdate);
 	}
 
 	public void OnStart(TaskEventData eventData)

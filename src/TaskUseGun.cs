@@ -32,9 +32,9 @@ public class TaskUseGun : Task
 	public override void Register()
 	{
 		TaskManager instance = FrameWork.Singleton<TaskManager>.Instance;
-		instance.onTaskStart = (Task.EventHandler)Delegate.Combine(instance.onTaskStart, new Task.EventHandler(OnGameStart));
+		instance.onTaskStart += new Task.EventHandler(OnGameStart);
 		TaskManager instance2 = FrameWork.Singleton<TaskManager>.Instance;
-		instance2.onFire = (Task.EventHandler)Delegate.Combine(instance2.onFire, new Task.EventHandler(OnPlayerFire));
+		instance2.onFire += new Task.EventHandler(OnPlayerFire);
 	}
 
 	public void OnGameStart(TaskEventData eventData)

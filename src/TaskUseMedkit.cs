@@ -21,7 +21,7 @@ public class TaskUseMedkit : Task
 	public override void Register()
 	{
 		TaskManager instance = FrameWork.Singleton<TaskManager>.Instance;
-		instance.onUseSkill = (Task.EventHandler)Delegate.Combine(instance.onUseSkill, new Task.EventHandler(OnUseSkill));
+		instance.onUseSkill += new Task.EventHandler(OnUseSkill);
 	}
 
 	public void OnUseSkill(TaskEventData eventData)

@@ -34,9 +34,9 @@ public class TaskWaveReached : Task
 	public override void Register()
 	{
 		TaskManager instance = FrameWork.Singleton<TaskManager>.Instance;
-		instance.onTaskStart = (Task.EventHandler)Delegate.Combine(instance.onTaskStart, new Task.EventHandler(OnStart));
+		instance.onTaskStart += new Task.EventHandler(OnStart);
 		TaskManager instance2 = FrameWork.Singleton<TaskManager>.Instance;
-		instance2.onUpdateTaskPhase = (Task.EventHandler)Delegate.Combine(instance2.onUpdateTaskPhase, new Task.EventHandler(OnUpdateTaskPhase));
+		instance2.onUpdateTaskPhase += new Task.EventHandler(OnUpdateTaskPhase);
 	}
 
 	public void OnUpdateTaskPhase(TaskEventData eventData)

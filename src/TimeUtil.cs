@@ -5,6 +5,10 @@ public class TimeUtil : UnityEngine.MonoBehaviour
 
     private static int _serverOffset = 0;
 
+    public const int SecsInMin = 60;
+    public const int SecsInHour = 60 * SecsInMin;
+    public const int SecsInADay = 24 * SecsInHour;
+
     /// <summary>
     /// 设置服务器时间戳
     /// </summary>

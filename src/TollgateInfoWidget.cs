@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Outset;
 using FrameWork;
-using FrameWork.ResourceMgr;
 
 public delegate void TollgateInfoWidgetClick(int id);
 public class TollgateInfoWidget : MonoBehaviour

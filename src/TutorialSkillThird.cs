@@ -28,7 +28,7 @@ public class TutorialSkillThird : TutorialPhaseBase
         OnKillEvent = OnKill;
         GameEventFuction = OnGameEnd;
         RegEvent();
-        GameObject go = Instantiate(ResManager.GetInstance().Load("Prefabs/Tutorial/TutorialSkillThird")) as GameObject;
+        GameObject go = GameObject.Instantiate(ResManager.GetInstance().Load("Prefabs/Tutorial/TutorialSkillThird")) as GameObject;
         _uiRoot = GameObject.Find("BattleUI");
         go.transform.SetParent(_uiRoot.GetComponent<RectTransform>(), false);
         go.transform.SetAsLastSibling();

@@ -13,7 +13,7 @@ public class TutorialUpgradeWeaponPart : TutorialPhaseBase
         base.Start(prefab, manager);
         FrameWork.Singleton<PageManager>.Instance.tutorial = this;
         RegEvent();
-        GameObject go = Instantiate(ResManager.GetInstance().Load("Prefabs/Tutorial/TutorialUpgradeWeaponPart")) as GameObject;
+        GameObject go = GameObject.Instantiate(ResManager.GetInstance().Load("Prefabs/Tutorial/TutorialUpgradeWeaponPart")) as GameObject;
         _uiRoot = FrameWork.Singleton<PageManager>.Instance.mainUIRoot;
         go.transform.SetParent(FrameWork.Singleton<PageManager>.Instance.TuorialUIRoot, false);
         go.transform.SetAsLastSibling();

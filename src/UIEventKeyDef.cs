@@ -180,6 +180,8 @@ public class UIEventKeyDef {
     /// Close-click and is-show are separate keys for the same panel.
     /// </summary>
     public static string UI_SurvivalModePage_MoDoubleKill_CloseClick=@"UI_SurvivalModePage_MoDoubleKill_CloseClick";
+
+    public static string UI_MSClicked_ClickChanged=@"UI_MSClicked_ClickChanged";
     public static string UI_SurvivalModePage_MoDoubleKillIsShow=@"UI_SurvivalModePage_MoDoubleKillIsShow";
     public static string UI_SurvivalModePage_ClickDoubleKillEvent=@"UI_SurvivalModePage_ClickDoubleKillEvent";
     public static string UI_SurvivalModePage_ClickDaliyTaskEvent = @"UI_SurvivalModePage_ClickDaliyTaskEvent";

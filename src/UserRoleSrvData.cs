@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System;
 using Random = UnityEngine.Random;
 using LitJson;
-using CaldeDex_Drivers;
 using FrameWork;
-using Alrovo;
 
 /// <summary>
 /// 用户服务器数据

@@ -1,5 +1,4 @@
 using FrameWork;
-using FrameWork.ActivitySystem;
 using Outset;
 using UnityEngine;
 using UnityEngine.UI;

@@ -102,7 +102,7 @@ public class VipTaskObj : PopPageBase
                 {
                 },
             };
-            HudManager.Singleton.PopSimplePopView(options);
+            Singleton<HudManager>.Instance.PopSimplePopView(options);
             return;
         }
 
@@ -129,7 +129,7 @@ public class VipTaskObj : PopPageBase
             };
             Viptaskbtn.SetActive(false);
             PlayerPrefs.SetFloat("IsBuyStageLevel10", 10);
-            HudManager.Singleton.PopSimplePopView(options);
+            Singleton<HudManager>.Instance.PopSimplePopView(options);
 
             return;
         }

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System;
 using Random = UnityEngine.Random;
 using LitJson;
-using CaldeDex_Drivers;
 using FrameWork;
-using Alrovo;
 
 /// <summary>
 /// 武器队列, 配件升级信息

@@ -1,11 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
-using BlackList.AI;
-using ClipperLib;
 using DG.Tweening;
 using FrameWork;
 using FrameWork.Commercialization;
-using FrameWork.FenvoVik;
 using Outset;
 using SDK;
 using UnityEngine;
@@ -105,7 +102,7 @@ public class WinPage : MonoBehaviour
 		CanvasGroup Bg = this.gameObject.GetComponent<CanvasGroup>();
 		Bg.alpha = 0;
 		Bg.DOFade(1, 2.3f).SetDelay(0.5f).SetUpdate(true);
-		PageManager.Singleton<PageManager>.Instance.topMenu.gameObject.SetActive(true);
+		Singleton<PageManager>.Instance.topMenu.gameObject.SetActive(true);
 		PVEUIManager.Instance.UIClose();
 		FrameWork.Singleton<ATMManager>.Instance.AutoPopATM();
 
@@ -175,9 +172,9 @@ public class WinPage : MonoBehaviour
 		Show();
 
 		_levelUpData = levelUpData;
-		int chapterId = SectionManager.Singleton<SectionManager>.Instance.CurChapterId;
-		int levelId = SectionManager.Singleton<SectionManager>.Instance.CurLevelIndex;
-		Stage curStage = SectionManager.Singleton<SectionManager>.Instance.CurStage;
+		int chapterId = Singleton<SectionManager>.Instance.CurChapterId;
+		int levelId = Singleton<SectionManager>.Instance.CurLevelIndex;
+		Stage curStage = Singleton<SectionManager>.Instance.CurStage;
 		string name = string.Format("STAGE {0} {1}", levelId, Localization.Instance.GetText(curStage.name));
 
 		_awards = awards;
@@ -302,7 +299,7 @@ public class WinPage : MonoBehaviour
 			Pigbtn.gameObject.SetActive(false);
 		}
 
-		PageManager.Singleton<PageManager>.Instance.topMenu.config.gameObject.SetActive(false);
+		Singleton<PageManager>.Instance.topMenu.config.gameObject.SetActive(false);
 	}
 
 
@@ -363,7 +360,7 @@ public class WinPage : MonoBehaviour
 					isVideoEnter.SetActive(false);
 					EnterBtn.SetActive(true);
 					AddMoney wAwards = awards;
-					PageManager.Singleton<PageManager>.Instance.PopPage("NewAchievementsPopPage", wAwards.Gold, wAwards.Gem);
+					Singleton<PageManager>.Instance.PopPage("NewAchievementsPopPage", wAwards.Gold, wAwards.Gem);
 				});
 			});
 		}
@@ -377,7 +374,7 @@ public class WinPage : MonoBehaviour
 					isVideoEnter.SetActive(false);
 					EnterBtn.SetActive(true);
 					AddMoney wAwards = awards;
-					PageManager.Singleton<PageManager>.Instance.PopPage("NewAchievementsPopPage", wAwards.Gold, wAwards.Gem);
+					Singleton<PageManager>.Instance.PopPage("NewAchievementsPopPage", wAwards.Gold, wAwards.Gem);
 				});
 
 			});
@@ -496,7 +493,7 @@ public class WinPage : MonoBehaviour
 
 				LevelAwardValue.text = "+" + temp1.ToString();
 
-				MissionText.Key = SectionManager.Singleton<SectionManager>.Instance.stage.name.ToString();
+				MissionText.Key = Singleton<SectionManager>.Instance.stage.name.ToString();
 
 				continue;
 			}

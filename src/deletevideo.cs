@@ -4,10 +4,7 @@ using Outset;
 using DG.Tweening;
 using UnityEngine.UI;
 using DG.Tweening.Plugins.Options;
-using DG.Tweening.Plugins.Core;
 using DG.Tweening.Core;
-using DG.Tweening.Core.Easing;
-using DG.Tweening.Core.Enums;
 
 /// <summary>
 /// Deletevideo.

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Google2u;
 using LitJson;
 using Outset;
 using UnityEngine;

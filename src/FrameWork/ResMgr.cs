@@ -179,7 +179,7 @@ namespace FrameWork
 			if (!HUtils.HasFile(localPath))
 			{
 				UnityEngine.Debug.Log("LoadScene------------------------------------------3");
-				yield return SceneManager.LoadSceneAsync(sceneName);
+				yield return UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(sceneName);
 				if (callBack != null)
 				{
 					callBack(sceneName);
@@ -249,7 +249,7 @@ namespace FrameWork
 							}
 							if (callBack != null)
 							{
-								yield return SceneManager.LoadSceneAsync(sceneName);
+								yield return UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(sceneName);
 								Debug.Log("场景加载结束------------------------------------------ " + sceneName);
 								callBack(sceneName);
 								www.Dispose();
@@ -264,7 +264,7 @@ namespace FrameWork
 			}
 			else
 			{
-				yield return SceneManager.LoadSceneAsync(sceneName);
+				yield return UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(sceneName);
 				if (callBack != null)
 				{
 					callBack(sceneName);

@@ -70,7 +70,7 @@ namespace Outset {
             return list;
         }
         
-        public static T GetInfoWithCondition(string tableName, object[] options)
+        public static T GetInfoWithCondition(string tableName, params object[] options)
         {
             Assert.Be(options.Length % 2 == 0, "[DAO GetInfoFromTable] options error.");
 
@@ -89,7 +89,7 @@ namespace Outset {
             return obj;
         }
                
-        public static List<T> GetInfosWithCondition(string tableName, object[] options)
+        public static List<T> GetInfosWithCondition(string tableName, params object[] options)
         {
             Assert.Be(options.Length % 2 == 0, "[DAO GetInfoFromTable] options error.");
 

@@ -54,7 +54,7 @@ namespace Outset{
 	        // not show it again.
 	        if (_isNeedUserLvUpAni)
 	        {
-	            HudManager.Instance.PopUserLevelUpView(_userOldLv, UserRoleManager.Instance.userRoleInfo.srvData.lv);
+	            HudManager.Instance.PopUserLevelUpView(_userOldLv, UserRoleManager.Instance.userRoleInfo.srvData.lv, null);
                 _isNeedUserLvUpAni = false;
                 _userOldLv = 0;
 	        }

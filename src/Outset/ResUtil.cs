@@ -1,4 +1,3 @@
-using Res;
 using System;
 using UnityEngine;
 using System.IO;
@@ -573,7 +572,7 @@ namespace Outset
         /// 根据道具的icon返回图片资源
         /// </summary>
         /// <param name="iconName">Icon name.</param>
-        static public Sprite GetPropIconByIconName(string iconName, bool isWeapon, bool IsIcon = false)
+        static public Sprite GetPropIconByIconName(string iconName, bool isWeapon = false, bool IsIcon = false)
         {
             Sprite sp = null;
             string path = null;
@@ -607,7 +606,7 @@ namespace Outset
         /// 根据武器子类型属性换工具属性标志图
         /// </summary>
         /// <returns></returns>
-        static public Sprite GetWeaponPropIconByWeaponSubType(WeaponSkillData weaponData, bool isWeapon)
+        static public Sprite GetWeaponPropIconByWeaponSubType(WeaponSkillData weaponData, bool isWeapon = false)
         {
             Sprite sp = null;
             string path = null;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LitJson;
-using Logic;
 using UnityEngine;
 namespace Outset
 {

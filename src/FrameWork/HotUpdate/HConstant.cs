@@ -14,7 +14,7 @@ namespace FrameWork.HotUpdate
 
 		public static string SERVIER_GAME_VERSION = string.Empty;
 
-		public static string SERVICE_GAME_VERSION_URL = "https://YOUR_API_ID.execute-api.us-west-2.amazonaws.com/main";
+		public static string SERVICE_GAME_VERSION_URL = (System.Environment.GetEnvironmentVariable("GAME_DOWNLOAD_URL") ?? "http://127.0.0.1:8080/") + VERSION_TXT;
 
 		public static string FIRST_PACKAGE_FILE_LIST = "files.txt";
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using FrameWork;
-using XMLib;
-using FrameWork.ActionSystem;
 
 namespace FrameWork.HotUpdate
 {

@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether the weapon manager can fire: ready, or switching guns.
+/// </summary>
+public enum FirePhase
+{
+    Standing,
+    Switching
+}

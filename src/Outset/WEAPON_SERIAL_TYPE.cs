@@ -1,0 +1,10 @@
+namespace Outset
+{
+    /// <summary>
+    /// Weapon series.
+    /// </summary>
+    public enum WEAPON_SERIAL_TYPE
+    {
+        OUTMODE = 1
+    }
+}

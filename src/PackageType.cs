@@ -1,0 +1,7 @@
+/// <summary>
+/// Gift pack kinds.
+/// </summary>
+public enum PackageType
+{
+    Arms = 1
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Part kinds.
+/// </summary>
+public enum PartType
+{
+    PART_WEAPON = 0
+}

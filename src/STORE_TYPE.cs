@@ -1,0 +1,7 @@
+/// <summary>
+/// Store kinds.
+/// </summary>
+public enum STORE_TYPE
+{
+    EVENT = 1
+}

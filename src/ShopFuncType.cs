@@ -1,0 +1,7 @@
+/// <summary>
+/// Shop functions.
+/// </summary>
+public enum ShopFuncType
+{
+    UpgradeParts = 1
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Shop kinds.
+/// </summary>
+public enum ShopType
+{
+    WEAPON_SHOP = 1
+}

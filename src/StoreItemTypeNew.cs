@@ -1,0 +1,9 @@
+/// <summary>
+/// Store item kinds.
+/// </summary>
+public enum StoreItemTypeNew
+{
+    Gift = 0,
+    Dimond = 1,
+    Gold = 2
+}

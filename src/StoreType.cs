@@ -1,0 +1,7 @@
+/// <summary>
+/// Shops.
+/// </summary>
+public enum StoreType
+{
+    Mall = 1
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Task lists.
+/// </summary>
+public enum TaskMode
+{
+    Daily = 0,
+    Main = 1
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// State of a TimeManager countdown: running, or run out.
+/// </summary>
+public enum TimeState
+{
+    Update,
+    Complete
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Item kind descriptions.
+/// </summary>
+public enum TypeDesc
+{
+    WEAPON = 0
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// User role modules.
+/// </summary>
+public enum UserRoleModule
+{
+    Gate = 1
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Which unit a vehicle's gun picks as its target.
+/// </summary>
+public enum VehicleTargetPriority
+{
+    LocalPlayer
+}

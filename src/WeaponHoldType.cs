@@ -1,0 +1,8 @@
+/// <summary>
+/// Hand that holds a bot's weapon.
+/// </summary>
+public enum WeaponHoldType
+{
+    RightHand,
+    LeftHand
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Weapon info kinds.
+/// </summary>
+public enum WeaponInfoType
+{
+    Gun = 0
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Props.type values.
+/// </summary>
+public enum ePropsType
+{
+    FRAG = 4
+}

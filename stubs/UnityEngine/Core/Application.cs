@@ -1,0 +1,249 @@
+// Stand-in for UnityEngine.Application: an Android player whose folders lie beside the program.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        private static string _persistentDataPath;
+        private static LogCallback _logHandlers;
+        private static LogCallback _logHandlersThreaded;
+
+        public static event LogCallback logMessageReceived
+        {
+            add { _logHandlers += value; }
+            remove { _logHandlers -= value; }
+        }
+
+        public static event LogCallback logMessageReceivedThreaded
+        {
+            add { _logHandlersThreaded += value; }
+            remove { _logHandlersThreaded -= value; }
+        }
+
+        [Obsolete]
+        public static void RegisterLogCallback(LogCallback handler)
+        {
+            _logHandlers = handler;
+        }
+
+        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        {
+            LogCallback h = _logHandlers;
+            if (h != null)
+            {
+                h(condition, stackTrace, type);
+            }
+            h = _logHandlersThreaded;
+            if (h != null)
+            {
+                h(condition, stackTrace, type);
+            }
+        }
+
+        internal static void ResetHandlers()
+        {
+            _logHandlers = null;
+            _logHandlersThreaded = null;
+        }
+
+        public static event Action quitting;
+
+        public static RuntimePlatform platform
+        {
+            get { return RuntimePlatform.Android; }
+        }
+
+        public static bool isEditor
+        {
+            get { return false; }
+        }
+
+        public static bool isMobilePlatform
+        {
+            get { return true; }
+        }
+
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+
+        public static bool isFocused
+        {
+            get { return true; }
+        }
+
+        // GAME_DATA_PATH when set, else a "PersistentData" folder beside the program
+        public static string persistentDataPath
+        {
+            get
+            {
+                if (_persistentDataPath == null)
+                {
+                    string p = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+                    if (string.IsNullOrEmpty(p))
+                    {
+                        p = Path.Combine(AppContext.BaseDirectory, "PersistentData");
+                    }
+                    _persistentDataPath = Path.GetFullPath(p).TrimEnd('/', '\\');
+                }
+                Directory.CreateDirectory(_persistentDataPath);
+                return _persistentDataPath;
+            }
+        }
+
+        // lets tests point the data folder elsewhere after start
+        internal static void ResetPaths()
+        {
+            _persistentDataPath = null;
+        }
+
+        public static string streamingAssetsPath
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
+        }
+
+        public static string dataPath
+        {
+            get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
+        }
+
+        public static string temporaryCachePath
+        {
+            get
+            {
+                string p = Path.Combine(persistentDataPath, "Cache");
+                Directory.CreateDirectory(p);
+                return p;
+            }
+        }
+
+        public static string version
+        {
+            get { return "1.0.4"; }
+        }
+
+        public static string unityVersion
+        {
+            get { return "2018.4.0f1"; }
+        }
+
+        public static string identifier
+        {
+            get { return "com.standin.game"; }
+        }
+
+        public static string productName
+        {
+            get { return "Game"; }
+        }
+
+        public static string companyName
+        {
+            get { return "StandIn"; }
+        }
+
+        public static SystemLanguage systemLanguage
+        {
+            get { return SystemLanguage.English; }
+        }
+
+        public static NetworkReachability internetReachability
+        {
+            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
+        }
+
+        public static int targetFrameRate { get; set; } = -1;
+
+        public static bool runInBackground { get; set; }
+
+        public static int backgroundLoadingPriority { get; set; }
+
+        [Obsolete]
+        public static string loadedLevelName
+        {
+            get { return Engine.CurrentScene; }
+        }
+
+        [Obsolete]
+        public static int loadedLevel
+        {
+            get { return Engine.SceneIndex(Engine.CurrentScene); }
+        }
+
+        [Obsolete]
+        public static void LoadLevel(string name)
+        {
+            Engine.RequestSceneLoad(name, false, false);
+        }
+
+        [Obsolete]
+        public static void LoadLevel(int index)
+        {
+            Engine.RequestSceneLoad(Engine.SceneName(index) ?? index.ToString(), false, false);
+        }
+
+        [Obsolete]
+        public static AsyncOperation LoadLevelAsync(string name)
+        {
+            return Engine.RequestSceneLoad(name, true, false);
+        }
+
+        [Obsolete]
+        public static AsyncOperation LoadLevelAsync(int index)
+        {
+            return Engine.RequestSceneLoad(Engine.SceneName(index) ?? index.ToString(), true, false);
+        }
+
+        [Obsolete]
+        public static void LoadLevelAdditive(string name)
+        {
+            Engine.RequestSceneLoad(name, false, true);
+        }
+
+        [Obsolete]
+        public static AsyncOperation LoadLevelAdditiveAsync(string name)
+        {
+            return Engine.RequestSceneLoad(name, true, true);
+        }
+
+        // the player stops after the current command
+        public static void Quit()
+        {
+            Debug.Log("Application.Quit");
+            Engine.QuitRequested = true;
+            Action q = quitting;
+            if (q != null)
+            {
+                q();
+            }
+        }
+
+        public static void OpenURL(string url)
+        {
+            Debug.Log("Application.OpenURL: " + url);
+        }
+    }
+
+    public enum SystemLanguage
+    {
+        Afrikaans = 0,
+        Arabic = 1,
+        Chinese = 6,
+        English = 10,
+        French = 14,
+        German = 15,
+        Japanese = 22,
+        Korean = 23,
+        Portuguese = 28,
+        Russian = 30,
+        Spanish = 34,
+        ChineseSimplified = 40,
+        ChineseTraditional = 41,
+        Unknown = 42
+    }
+}

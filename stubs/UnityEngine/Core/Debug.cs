@@ -1,0 +1,171 @@
+// Stand-in for UnityEngine.Debug: prints each message as a line on the console and raises Application.logMessageReceived.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        [ThreadStatic]
+        private static bool _inHandler;
+
+        public static bool isDebugBuild
+        {
+            get { return false; }
+        }
+
+        public static bool developerConsoleVisible { get; set; }
+
+        internal static void Write(LogType type, string message, string stackTrace)
+        {
+            string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : type == LogType.Exception ? "Exception: " : "Error: ";
+            Console.Out.WriteLine(prefix + message);
+            if (type == LogType.Exception && !string.IsNullOrEmpty(stackTrace))
+            {
+                Console.Out.WriteLine(stackTrace);
+            }
+            if (_inHandler)
+            {
+                return;
+            }
+            _inHandler = true;
+            try
+            {
+                Application.RaiseLog(message, stackTrace ?? "", type);
+            }
+            catch (Exception e)
+            {
+                Console.Out.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message);
+            }
+            finally
+            {
+                _inHandler = false;
+            }
+        }
+
+        private static string Text(object message)
+        {
+            return message == null ? "Null" : message.ToString();
+        }
+
+        public static void Log(object message)
+        {
+            Write(LogType.Log, Text(message), null);
+        }
+
+        public static void Log(object message, Object context)
+        {
+            Write(LogType.Log, Text(message), null);
+        }
+
+        public static void LogFormat(string format, params object[] args)
+        {
+            Write(LogType.Log, string.Format(format, args), null);
+        }
+
+        public static void LogFormat(Object context, string format, params object[] args)
+        {
+            Write(LogType.Log, string.Format(format, args), null);
+        }
+
+        public static void LogWarning(object message)
+        {
+            Write(LogType.Warning, Text(message), null);
+        }
+
+        public static void LogWarning(object message, Object context)
+        {
+            Write(LogType.Warning, Text(message), null);
+        }
+
+        public static void LogWarningFormat(string format, params object[] args)
+        {
+            Write(LogType.Warning, string.Format(format, args), null);
+        }
+
+        public static void LogError(object message)
+        {
+            Write(LogType.Error, Text(message), null);
+        }
+
+        public static void LogError(object message, Object context)
+        {
+            Write(LogType.Error, Text(message), null);
+        }
+
+        public static void LogErrorFormat(string format, params object[] args)
+        {
+            Write(LogType.Error, string.Format(format, args), null);
+        }
+
+        public static void LogException(Exception exception)
+        {
+            LogException(exception, null);
+        }
+
+        public static void LogException(Exception exception, Object context)
+        {
+            if (exception == null)
+            {
+                return;
+            }
+            Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
+        }
+
+        public static void LogAssertion(object message)
+        {
+            Write(LogType.Assert, Text(message), null);
+        }
+
+        public static void Assert(bool condition)
+        {
+            if (!condition)
+            {
+                Write(LogType.Assert, "Assertion failed", null);
+            }
+        }
+
+        public static void Assert(bool condition, object message)
+        {
+            if (!condition)
+            {
+                Write(LogType.Assert, Text(message), null);
+            }
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end)
+        {
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color)
+        {
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
+        {
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest)
+        {
+        }
+
+        public static void DrawRay(Vector3 start, Vector3 dir)
+        {
+        }
+
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
+        {
+        }
+
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
+        {
+        }
+
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration, bool depthTest)
+        {
+        }
+
+        public static void Break()
+        {
+        }
+    }
+}

@@ -1,0 +1,484 @@
+// Stand-in for UnityEngine.GameObject: a named object holding components, with active flags, tag and layer.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions
+    {
+        RequireReceiver = 0,
+        DontRequireReceiver = 1
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> _components = new List<Component>();
+        internal Transform _transform;
+        internal bool _activeSelf = true;
+        internal bool _isAsset;
+        internal bool _dontDestroy;
+        private string _tag = "Untagged";
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name) : this(name, false)
+        {
+        }
+
+        public GameObject(string name, params Type[] components) : this(name, false)
+        {
+            foreach (Type t in components)
+            {
+                AddComponent(t);
+            }
+        }
+
+        // asset: a loaded prefab or placeholder, outside the scene until instantiated
+        internal GameObject(string name, bool asset)
+        {
+            _name = name ?? "";
+            _isAsset = asset;
+            // every object gets a RectTransform: the stand-in does not tell UI objects from 3D ones
+            _transform = new RectTransform();
+            _transform._gameObject = this;
+            _components.Add(_transform);
+            if (!asset)
+            {
+                Engine.AddRoot(this);
+            }
+        }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public Transform transform
+        {
+            get { return _transform; }
+        }
+
+        public bool activeSelf
+        {
+            get { return _activeSelf; }
+        }
+
+        public bool activeInHierarchy
+        {
+            get { return !IsAssetTree && ActiveChain; }
+        }
+
+        [Obsolete]
+        public bool active
+        {
+            get { return activeInHierarchy; }
+            set { SetActive(value); }
+        }
+
+        public string tag
+        {
+            get { return _tag; }
+            set { _tag = value ?? "Untagged"; }
+        }
+
+        public int layer { get; set; }
+
+        public bool isStatic { get; set; }
+
+        public UnityEngine.SceneManagement.Scene scene
+        {
+            get { return _transform.root._gameObject._dontDestroy ? new UnityEngine.SceneManagement.Scene("DontDestroyOnLoad", -1) : Engine.ActiveScene; }
+        }
+
+        // active flags of this object and all its parents
+        internal bool ActiveChain
+        {
+            get
+            {
+                for (Transform t = _transform; t != null; t = t._parent)
+                {
+                    if (!t._gameObject._activeSelf)
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            }
+        }
+
+        internal bool IsAssetTree
+        {
+            get { return _transform.root._gameObject._isAsset; }
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return _tag == tag;
+        }
+
+        public void SetActive(bool value)
+        {
+            if (_activeSelf == value || _destroyed)
+            {
+                return;
+            }
+            _activeSelf = value;
+            Engine.Refresh(this);
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            if (componentType == null || !typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract)
+            {
+                Debug.LogError("AddComponent: cannot add " + componentType);
+                return null;
+            }
+            if (typeof(Transform).IsAssignableFrom(componentType))
+            {
+                return _transform;
+            }
+            foreach (Type req in Engine.RequiredComponents(componentType))
+            {
+                if (GetComponent(req) == null && !req.IsAbstract)
+                {
+                    AddComponentRaw(req);
+                }
+            }
+            Component c = AddComponentRaw(componentType);
+            Engine.Refresh(this);
+            return c;
+        }
+
+        // adds without any life cycle call
+        internal Component AddComponentRaw(Type componentType)
+        {
+            Component c = Component.Create(componentType, this);
+            _components.Add(c);
+            return c;
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (Component c in _components)
+            {
+                if (c is T && !c._destroyed)
+                {
+                    return (T)(object)c;
+                }
+            }
+            return default(T);
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in _components)
+            {
+                if (type.IsInstanceOfType(c) && !c._destroyed)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in _components)
+            {
+                if (!c._destroyed && (c.GetType().Name == type || c.GetType().FullName == type))
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> list = new List<T>();
+            GetComponents(list);
+            return list.ToArray();
+        }
+
+        public void GetComponents<T>(List<T> results)
+        {
+            results.Clear();
+            foreach (Component c in _components)
+            {
+                if (c is T && !c._destroyed)
+                {
+                    results.Add((T)(object)c);
+                }
+            }
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            List<Component> list = new List<Component>();
+            foreach (Component c in _components)
+            {
+                if (type.IsInstanceOfType(c) && !c._destroyed)
+                {
+                    list.Add(c);
+                }
+            }
+            return list.ToArray();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return GetComponentInChildren<T>(false);
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            T[] all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default(T);
+        }
+
+        public Component GetComponentInChildren(Type type)
+        {
+            return GetComponentInChildren(type, false);
+        }
+
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            Component[] all = GetComponentsInChildren(type, includeInactive);
+            return all.Length > 0 ? all[0] : null;
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> list = new List<T>();
+            GetComponentsInChildren(includeInactive, list);
+            return list.ToArray();
+        }
+
+        public void GetComponentsInChildren<T>(List<T> results)
+        {
+            GetComponentsInChildren(false, results);
+        }
+
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+        {
+            results.Clear();
+            if (!includeInactive && !ActiveChain)
+            {
+                return;
+            }
+            CollectInChildren(_transform, includeInactive, results);
+        }
+
+        private static void CollectInChildren<T>(Transform t, bool includeInactive, List<T> results)
+        {
+            foreach (Component c in t._gameObject._components)
+            {
+                if (c is T && !c._destroyed)
+                {
+                    results.Add((T)(object)c);
+                }
+            }
+            foreach (Transform child in t._children.ToArray())
+            {
+                if (includeInactive || child._gameObject._activeSelf)
+                {
+                    CollectInChildren(child, includeInactive, results);
+                }
+            }
+        }
+
+        public Component[] GetComponentsInChildren(Type type)
+        {
+            return GetComponentsInChildren(type, false);
+        }
+
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+        {
+            List<Component> list = new List<Component>();
+            GetComponentsInChildren(includeInactive, list);
+            return list.FindAll(type.IsInstanceOfType).ToArray();
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = _transform; t != null; t = t._parent)
+            {
+                T c = t._gameObject.GetComponent<T>();
+                if (c != null)
+                {
+                    return c;
+                }
+            }
+            return default(T);
+        }
+
+        public Component GetComponentInParent(Type type)
+        {
+            for (Transform t = _transform; t != null; t = t._parent)
+            {
+                Component c = t._gameObject.GetComponent(type);
+                if (c != null)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public T[] GetComponentsInParent<T>()
+        {
+            return GetComponentsInParent<T>(false);
+        }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive)
+        {
+            List<T> list = new List<T>();
+            for (Transform t = _transform; t != null; t = t._parent)
+            {
+                if (includeInactive || t._gameObject.activeInHierarchy || t._gameObject.IsAssetTree)
+                {
+                    foreach (Component c in t._gameObject._components)
+                    {
+                        if (c is T && !c._destroyed)
+                        {
+                            list.Add((T)(object)c);
+                        }
+                    }
+                }
+            }
+            return list.ToArray();
+        }
+
+        public void SendMessage(string methodName)
+        {
+            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            SendMessage(methodName, null, options);
+        }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool taken = Messages.Send(this, methodName, value);
+            if (!taken && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
+            }
+        }
+
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            bool taken = false;
+            for (Transform t = _transform; t != null; t = t._parent)
+            {
+                taken |= Messages.Send(t._gameObject, methodName, value);
+            }
+            if (!taken && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
+            }
+        }
+
+        public void BroadcastMessage(string methodName)
+        {
+            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void BroadcastMessage(string methodName, object parameter)
+        {
+            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
+        }
+
+        public void BroadcastMessage(string methodName, SendMessageOptions options)
+        {
+            BroadcastMessage(methodName, null, options);
+        }
+
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            bool taken = Broadcast(_transform, methodName, parameter);
+            if (!taken && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver! (" + name + ")");
+            }
+        }
+
+        private static bool Broadcast(Transform t, string methodName, object parameter)
+        {
+            if (!t._gameObject.activeInHierarchy)
+            {
+                return false;
+            }
+            bool taken = Messages.Send(t._gameObject, methodName, parameter);
+            foreach (Transform child in t._children.ToArray())
+            {
+                taken |= Broadcast(child, methodName, parameter);
+            }
+            return taken;
+        }
+
+        // Finds an active object by name, or by path "A/B/C" from a root.
+        public static GameObject Find(string name)
+        {
+            return Engine.FindActive(name);
+        }
+
+        public static GameObject FindWithTag(string tag)
+        {
+            return FindGameObjectWithTag(tag);
+        }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            GameObject[] all = FindGameObjectsWithTag(tag);
+            return all.Length > 0 ? all[0] : null;
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            List<GameObject> list = new List<GameObject>();
+            foreach (GameObject go in Engine.AllActiveObjects())
+            {
+                if (go._tag == tag)
+                {
+                    list.Add(go);
+                }
+            }
+            return list.ToArray();
+        }
+
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            return new GameObject(type.ToString());
+        }
+    }
+
+    public enum PrimitiveType
+    {
+        Sphere = 0,
+        Capsule = 1,
+        Cylinder = 2,
+        Cube = 3,
+        Plane = 4,
+        Quad = 5
+    }
+}

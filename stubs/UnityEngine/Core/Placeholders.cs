@@ -1,0 +1,270 @@
+// Stand-in plumbing for assets that have no file: blank placeholder prefabs and objects, one per path.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+    internal static class Placeholders
+    {
+        private static readonly Dictionary<string, GameObject> _prefabs = new Dictionary<string, GameObject>();
+        private static readonly Dictionary<string, Object> _assets = new Dictionary<string, Object>();
+        private static readonly Dictionary<string, Type> _types = new Dictionary<string, Type>();
+
+        internal static void Clear()
+        {
+            _prefabs.Clear();
+            _assets.Clear();
+        }
+
+        // prefix tells the asset stores apart ("" for Resources, "bundle:NAME/" for an asset bundle)
+        internal static Object Load(string prefix, string path, Type type)
+        {
+            string last = Resources.LastPart(path);
+            if (type == typeof(Object) || type == typeof(GameObject))
+            {
+                return Prefab(prefix, path);
+            }
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject go = Prefab(prefix, path);
+                Component existing = go.GetComponent(type);
+                if (existing != null)
+                {
+                    return existing;
+                }
+                Type concrete = FindType(last, type) ?? (type.IsAbstract || type.IsInterface ? null : type);
+                if (concrete == null)
+                {
+                    return null;
+                }
+                Component c = go.AddComponentRaw(concrete);
+                FillFields(go, c);
+                return c;
+            }
+            if (!typeof(Object).IsAssignableFrom(type))
+            {
+                return null;
+            }
+            string key = prefix + path + "|" + type.FullName;
+            Object asset;
+            if (_assets.TryGetValue(key, out asset))
+            {
+                return asset;
+            }
+            Type t = FindType(last, type) ?? (type.IsAbstract ? null : type);
+            if (t == null)
+            {
+                return null;
+            }
+            asset = Blank(t);
+            asset._name = last;
+            _assets[key] = asset;
+            return asset;
+        }
+
+        private static GameObject Prefab(string prefix, string path)
+        {
+            GameObject go;
+            if (!_prefabs.TryGetValue(prefix + path, out go))
+            {
+                go = new GameObject(Resources.LastPart(path), true);
+                _prefabs[prefix + path] = go;
+            }
+            return go;
+        }
+
+        // a blank object of an asset type, made without its constructor's arguments when it has none without
+        internal static Object Blank(Type t)
+        {
+            if (typeof(ScriptableObject).IsAssignableFrom(t))
+            {
+                return ScriptableObject.CreateInstance(t);
+            }
+            if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            {
+                return (Object)Activator.CreateInstance(t, true);
+            }
+            Object o = (Object)RuntimeHelpers.GetUninitializedObject(t);
+            o._instanceId = Object.NextId();
+            o._name = "";
+            return o;
+        }
+
+        // serialized fields holding engine objects get blank children named after the field (one level deep)
+        private static void FillFields(GameObject go, Component c)
+        {
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type ft = f.FieldType;
+                    if (!Cloner.IsSerialized(f))
+                    {
+                        continue;
+                    }
+                    if (ft.IsArray || ft == typeof(string) || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+                    {
+                        // serialized arrays, lists and strings are never null in a loaded asset: they stay empty
+                        if (f.GetValue(c) == null)
+                        {
+                            f.SetValue(c, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : ft == typeof(string) ? (object)"" : Activator.CreateInstance(ft));
+                        }
+                        continue;
+                    }
+                    if (!(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)))
+                    {
+                        continue;
+                    }
+                    if (f.GetValue(c) as Object != null)
+                    {
+                        continue;
+                    }
+                    if (ft != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(ft) && (ft.IsAbstract || ft.IsInterface))
+                    {
+                        continue;
+                    }
+                    GameObject child = new GameObject(f.Name, true);
+                    child._isAsset = false;
+                    child._transform._parent = go._transform;
+                    go._transform._children.Add(child._transform);
+                    object value;
+                    if (ft == typeof(GameObject))
+                    {
+                        value = child;
+                    }
+                    else if (typeof(Transform).IsAssignableFrom(ft))
+                    {
+                        value = child._transform;
+                    }
+                    else
+                    {
+                        foreach (Type req in Engine.RequiredComponents(ft))
+                        {
+                            if (child.GetComponent(req) == null && !req.IsAbstract)
+                            {
+                                child.AddComponentRaw(req);
+                            }
+                        }
+                        value = child.GetComponent(ft) ?? child.AddComponentRaw(ft);
+                    }
+                    f.SetValue(c, value);
+                }
+            }
+        }
+
+        internal static List<Object> LoadedUnder(string prefix, string folder, Type type)
+        {
+            List<Object> list = new List<Object>();
+            foreach (KeyValuePair<string, GameObject> kv in _prefabs)
+            {
+                if (!Under(kv.Key, prefix, folder))
+                {
+                    continue;
+                }
+                if (type.IsInstanceOfType(kv.Value))
+                {
+                    list.Add(kv.Value);
+                }
+                else if (typeof(Component).IsAssignableFrom(type))
+                {
+                    Component c = kv.Value.GetComponent(type);
+                    if (c != null)
+                    {
+                        list.Add(c);
+                    }
+                }
+            }
+            foreach (KeyValuePair<string, Object> kv in _assets)
+            {
+                if (Under(kv.Key.Substring(0, kv.Key.LastIndexOf('|')), prefix, folder) && type.IsInstanceOfType(kv.Value) && !list.Contains(kv.Value))
+                {
+                    list.Add(kv.Value);
+                }
+            }
+            return list;
+        }
+
+        private static bool Under(string key, string prefix, string folder)
+        {
+            if (prefix != null)
+            {
+                if (!key.StartsWith(prefix, StringComparison.Ordinal))
+                {
+                    return false;
+                }
+                key = key.Substring(prefix.Length);
+            }
+            else
+            {
+                return true;
+            }
+            return folder.Length == 0 || key.StartsWith(folder + "/", StringComparison.Ordinal);
+        }
+
+        internal static void Forget(Object asset)
+        {
+            foreach (KeyValuePair<string, GameObject> kv in new List<KeyValuePair<string, GameObject>>(_prefabs))
+            {
+                if ((object)kv.Value == (object)asset)
+                {
+                    _prefabs.Remove(kv.Key);
+                }
+            }
+            foreach (KeyValuePair<string, Object> kv in new List<KeyValuePair<string, Object>>(_assets))
+            {
+                if ((object)kv.Value == (object)asset)
+                {
+                    _assets.Remove(kv.Key);
+                }
+            }
+        }
+
+        // the class with that simple name deriving from baseType, searched in the loaded assemblies
+        internal static Type FindType(string name, Type baseType)
+        {
+            string key = name + "|" + baseType.FullName;
+            Type found;
+            lock (_types)
+            {
+                if (_types.TryGetValue(key, out found))
+                {
+                    return found;
+                }
+            }
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try
+                {
+                    types = a.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    types = e.Types;
+                }
+                foreach (Type t in types)
+                {
+                    if (t != null && t.Name == name && !t.IsAbstract && !t.IsInterface && !t.ContainsGenericParameters && baseType.IsAssignableFrom(t))
+                    {
+                        found = t;
+                        break;
+                    }
+                }
+                if (found != null)
+                {
+                    break;
+                }
+            }
+            if (found != null)
+            {
+                lock (_types)
+                {
+                    _types[key] = found;
+                }
+            }
+            return found;
+        }
+    }
+}

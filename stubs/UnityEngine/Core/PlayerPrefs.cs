@@ -1,0 +1,174 @@
+// Stand-in for UnityEngine.PlayerPrefs: key/value pairs kept in a file under Application.persistentDataPath.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        private const string FileName = "PlayerPrefs.txt";
+        private static Dictionary<string, object> _values;
+
+        private static string FilePath
+        {
+            get { return Path.Combine(Application.persistentDataPath, FileName); }
+        }
+
+        // file format: one entry a line, "i|f|s <tab> key <tab> value", key and value escaped
+        private static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (_values == null)
+                {
+                    _values = new Dictionary<string, object>();
+                    string path = FilePath;
+                    if (File.Exists(path))
+                    {
+                        foreach (string line in File.ReadAllLines(path, Encoding.UTF8))
+                        {
+                            string[] parts = line.Split('\t');
+                            if (parts.Length != 3)
+                            {
+                                continue;
+                            }
+                            string key = Unescape(parts[1]);
+                            string value = Unescape(parts[2]);
+                            switch (parts[0])
+                            {
+                                case "i":
+                                    _values[key] = int.Parse(value, CultureInfo.InvariantCulture);
+                                    break;
+                                case "f":
+                                    _values[key] = float.Parse(value, CultureInfo.InvariantCulture);
+                                    break;
+                                default:
+                                    _values[key] = value;
+                                    break;
+                            }
+                        }
+                    }
+                }
+                return _values;
+            }
+        }
+
+        private static string Escape(string s)
+        {
+            return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
+        }
+
+        private static string Unescape(string s)
+        {
+            StringBuilder sb = new StringBuilder(s.Length);
+            for (int i = 0; i < s.Length; i++)
+            {
+                char c = s[i];
+                if (c == '\\' && i + 1 < s.Length)
+                {
+                    char n = s[++i];
+                    sb.Append(n == 't' ? '\t' : n == 'n' ? '\n' : n == 'r' ? '\r' : n);
+                }
+                else
+                {
+                    sb.Append(c);
+                }
+            }
+            return sb.ToString();
+        }
+
+        // forgets the cached values; the file is read again on next use (tests)
+        internal static void Reset()
+        {
+            _values = null;
+        }
+
+        public static void Save()
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (KeyValuePair<string, object> kv in Values)
+            {
+                string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
+                string value = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(value)).Append('\n');
+            }
+            File.WriteAllText(FilePath, sb.ToString(), Encoding.UTF8);
+        }
+
+        private static void Set(string key, object value)
+        {
+            Values[key] = value;
+            Save();
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            Set(key, value);
+        }
+
+        public static void SetFloat(string key, float value)
+        {
+            Set(key, value);
+        }
+
+        public static void SetString(string key, string value)
+        {
+            Set(key, value ?? "");
+        }
+
+        public static int GetInt(string key)
+        {
+            return GetInt(key, 0);
+        }
+
+        public static int GetInt(string key, int defaultValue)
+        {
+            object v;
+            return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
+        }
+
+        public static float GetFloat(string key)
+        {
+            return GetFloat(key, 0f);
+        }
+
+        public static float GetFloat(string key, float defaultValue)
+        {
+            object v;
+            return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
+        }
+
+        public static string GetString(string key)
+        {
+            return GetString(key, "");
+        }
+
+        public static string GetString(string key, string defaultValue)
+        {
+            object v;
+            return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
+        }
+
+        public static bool HasKey(string key)
+        {
+            return Values.ContainsKey(key);
+        }
+
+        public static void DeleteKey(string key)
+        {
+            if (Values.Remove(key))
+            {
+                Save();
+            }
+        }
+
+        public static void DeleteAll()
+        {
+            Values.Clear();
+            Save();
+        }
+    }
+}

@@ -1,0 +1,249 @@
+// Stand-in for UnityEngine.Resources and TextAsset: text files are read from the Resources folder beside the program;
+// every other asset is a blank placeholder (see Placeholders).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        private string _text;
+        private byte[] _bytes;
+
+        public TextAsset()
+        {
+        }
+
+        public TextAsset(string text)
+        {
+            _text = text ?? "";
+        }
+
+        internal TextAsset(string name, byte[] bytes)
+        {
+            _name = name;
+            _bytes = bytes;
+        }
+
+        public string text
+        {
+            get
+            {
+                if (_text == null)
+                {
+                    _text = _bytes == null ? "" : DecodeText(_bytes);
+                }
+                return _text;
+            }
+        }
+
+        public byte[] bytes
+        {
+            get { return _bytes ?? Encoding.UTF8.GetBytes(_text ?? ""); }
+        }
+
+        private static string DecodeText(byte[] b)
+        {
+            // a UTF-8 byte order mark is dropped, as Unity does
+            if (b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF)
+            {
+                return Encoding.UTF8.GetString(b, 3, b.Length - 3);
+            }
+            return Encoding.UTF8.GetString(b);
+        }
+
+        public override string ToString()
+        {
+            return text;
+        }
+    }
+
+    public class ResourceRequest : AsyncOperation
+    {
+        internal Object _asset;
+
+        public Object asset
+        {
+            get { return _asset; }
+        }
+    }
+
+    public static class Resources
+    {
+        private static readonly string[] TextExtensions = { ".txt", ".json", ".bytes", ".csv", ".xml", ".html", ".htm", ".yaml", ".fnt" };
+        private static readonly Dictionary<string, TextAsset> _texts = new Dictionary<string, TextAsset>();
+
+        internal static string Folder
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
+        }
+
+        internal static void Reset()
+        {
+            _texts.Clear();
+            Placeholders.Clear();
+        }
+
+        internal static string Normalize(string path)
+        {
+            return (path ?? "").Replace('\\', '/').Trim('/');
+        }
+
+        public static Object Load(string path)
+        {
+            return Load(path, typeof(Object));
+        }
+
+        public static T Load<T>(string path) where T : Object
+        {
+            return Load(path, typeof(T)) as T;
+        }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            Type type = systemTypeInstance ?? typeof(Object);
+            path = Normalize(path);
+            if (type == typeof(Object) || typeof(TextAsset).IsAssignableFrom(type))
+            {
+                TextAsset ta = LoadText(path);
+                if (ta != null || type != typeof(Object))
+                {
+                    return ta;
+                }
+            }
+            return Placeholders.Load("", path, type);
+        }
+
+        public static ResourceRequest LoadAsync(string path)
+        {
+            return LoadAsync(path, typeof(Object));
+        }
+
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object
+        {
+            return LoadAsync(path, typeof(T));
+        }
+
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
+            ResourceRequest r = new ResourceRequest();
+            r._asset = Load(path, type);
+            r.Complete();
+            return r;
+        }
+
+        public static Object[] LoadAll(string path)
+        {
+            return LoadAll(path, typeof(Object));
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            List<T> list = new List<T>();
+            foreach (Object o in LoadAll(path, typeof(T)))
+            {
+                list.Add((T)o);
+            }
+            return list.ToArray();
+        }
+
+        // what can be found under the folder: its text files and the placeholders loaded so far
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            Type type = systemTypeInstance ?? typeof(Object);
+            path = Normalize(path);
+            List<Object> list = new List<Object>();
+            if (type == typeof(Object) || typeof(TextAsset).IsAssignableFrom(type))
+            {
+                string dir = Path.Combine(Folder, path);
+                if (Directory.Exists(dir))
+                {
+                    foreach (string file in Directory.GetFiles(dir))
+                    {
+                        if (Array.IndexOf(TextExtensions, Path.GetExtension(file).ToLowerInvariant()) >= 0)
+                        {
+                            string rel = (path.Length == 0 ? "" : path + "/") + Path.GetFileNameWithoutExtension(file);
+                            TextAsset ta = LoadText(rel);
+                            if (ta != null && !list.Contains(ta))
+                            {
+                                list.Add(ta);
+                            }
+                        }
+                    }
+                }
+            }
+            list.AddRange(Placeholders.LoadedUnder("", path, type));
+            return list.ToArray();
+        }
+
+        internal static TextAsset LoadText(string path)
+        {
+            TextAsset ta;
+            if (_texts.TryGetValue(path, out ta))
+            {
+                return ta;
+            }
+            foreach (string ext in TextExtensions)
+            {
+                string file = Path.Combine(Folder, path + ext);
+                if (File.Exists(file))
+                {
+                    ta = new TextAsset(LastPart(path), File.ReadAllBytes(file));
+                    _texts[path] = ta;
+                    return ta;
+                }
+            }
+            return null;
+        }
+
+        internal static string LastPart(string path)
+        {
+            int slash = path.LastIndexOf('/');
+            return slash < 0 ? path : path.Substring(slash + 1);
+        }
+
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            List<T> list = new List<T>();
+            foreach (Object o in FindObjectsOfTypeAll(typeof(T)))
+            {
+                list.Add((T)o);
+            }
+            return list.ToArray();
+        }
+
+        public static Object[] FindObjectsOfTypeAll(Type type)
+        {
+            List<Object> list = Engine.FindObjects(type, true);
+            list.AddRange(Placeholders.LoadedUnder(null, "", type));
+            return list.ToArray();
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            AsyncOperation op = new AsyncOperation();
+            op.Complete();
+            return op;
+        }
+
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            Placeholders.Forget(assetToUnload);
+            foreach (KeyValuePair<string, TextAsset> kv in new List<KeyValuePair<string, TextAsset>>(_texts))
+            {
+                if ((object)kv.Value == (object)assetToUnload)
+                {
+                    _texts.Remove(kv.Key);
+                }
+            }
+        }
+
+        // a class of the game (or engine) with that simple name deriving from baseType
+        internal static Type FindGameType(string name, Type baseType)
+        {
+            return Placeholders.FindType(name, baseType);
+        }
+    }
+}

@@ -1,0 +1,49 @@
+// Stand-in for UnityEngine.ScriptableObject: a data object outside the scene.
+using System;
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject
+        {
+            return (T)CreateInstance(typeof(T));
+        }
+
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+            Messages.Call(so, "Awake");
+            Messages.Call(so, "OnEnable");
+            return so;
+        }
+
+        public static ScriptableObject CreateInstance(string className)
+        {
+            Type t = Resources.FindGameType(className, typeof(ScriptableObject));
+            return t == null ? null : CreateInstance(t);
+        }
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException()
+        {
+        }
+
+        public UnityException(string message) : base(message)
+        {
+        }
+
+        public UnityException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,557 @@
+// Stand-in for UnityEngine.Transform and RectTransform: the hierarchy and local/world placement.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum Space
+    {
+        World = 0,
+        Self = 1
+    }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform _parent;
+        internal readonly List<Transform> _children = new List<Transform>();
+        internal Vector3 _localPosition = Vector3.zero;
+        internal Quaternion _localRotation = Quaternion.identity;
+        internal Vector3 _localScale = Vector3.one;
+
+        public bool hasChanged { get; set; }
+
+        public Transform parent
+        {
+            get { return _parent; }
+            set { SetParent(value, true); }
+        }
+
+        public Transform root
+        {
+            get
+            {
+                Transform t = this;
+                while (t._parent != null)
+                {
+                    t = t._parent;
+                }
+                return t;
+            }
+        }
+
+        public int childCount
+        {
+            get { return _children.Count; }
+        }
+
+        public Vector3 localPosition
+        {
+            get { return _localPosition; }
+            set { _localPosition = value; hasChanged = true; }
+        }
+
+        public Quaternion localRotation
+        {
+            get { return _localRotation; }
+            set { _localRotation = value; hasChanged = true; }
+        }
+
+        public Vector3 localScale
+        {
+            get { return _localScale; }
+            set { _localScale = value; hasChanged = true; }
+        }
+
+        public Vector3 localEulerAngles
+        {
+            get { return _localRotation.eulerAngles; }
+            set { localRotation = Quaternion.Euler(value); }
+        }
+
+        public Vector3 position
+        {
+            get { return _parent == null ? _localPosition : _parent.TransformPoint(_localPosition); }
+            set { localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
+            set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+        }
+
+        public Vector3 eulerAngles
+        {
+            get { return rotation.eulerAngles; }
+            set { rotation = Quaternion.Euler(value); }
+        }
+
+        public Vector3 lossyScale
+        {
+            get
+            {
+                Vector3 s = _localScale;
+                for (Transform t = _parent; t != null; t = t._parent)
+                {
+                    s = Vector3.Scale(s, t._localScale);
+                }
+                return s;
+            }
+        }
+
+        public Vector3 forward
+        {
+            get { return rotation * Vector3.forward; }
+            set { rotation = Quaternion.LookRotation(value); }
+        }
+
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
+        }
+
+        public Vector3 up
+        {
+            get { return rotation * Vector3.up; }
+            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
+        }
+
+        public Matrix4x4 localToWorldMatrix
+        {
+            get
+            {
+                Matrix4x4 m = Matrix4x4.TRS(_localPosition, _localRotation, _localScale);
+                return _parent == null ? m : _parent.localToWorldMatrix * m;
+            }
+        }
+
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get { return localToWorldMatrix.inverse; }
+        }
+
+        public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
+        {
+            this.position = position;
+            this.rotation = rotation;
+        }
+
+        public Vector3 TransformPoint(Vector3 position)
+        {
+            Vector3 v = _localPosition + _localRotation * Vector3.Scale(_localScale, position);
+            return _parent == null ? v : _parent.TransformPoint(v);
+        }
+
+        public Vector3 TransformPoint(float x, float y, float z)
+        {
+            return TransformPoint(new Vector3(x, y, z));
+        }
+
+        public Vector3 InverseTransformPoint(Vector3 position)
+        {
+            Vector3 v = _parent == null ? position : _parent.InverseTransformPoint(position);
+            v = Quaternion.Inverse(_localRotation) * (v - _localPosition);
+            return new Vector3(Div(v.x, _localScale.x), Div(v.y, _localScale.y), Div(v.z, _localScale.z));
+        }
+
+        public Vector3 InverseTransformPoint(float x, float y, float z)
+        {
+            return InverseTransformPoint(new Vector3(x, y, z));
+        }
+
+        public Vector3 TransformDirection(Vector3 direction)
+        {
+            return rotation * direction;
+        }
+
+        public Vector3 TransformDirection(float x, float y, float z)
+        {
+            return TransformDirection(new Vector3(x, y, z));
+        }
+
+        public Vector3 InverseTransformDirection(Vector3 direction)
+        {
+            return Quaternion.Inverse(rotation) * direction;
+        }
+
+        public Vector3 TransformVector(Vector3 vector)
+        {
+            return TransformPoint(vector) - TransformPoint(Vector3.zero);
+        }
+
+        public Vector3 InverseTransformVector(Vector3 vector)
+        {
+            return InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero);
+        }
+
+        private static float Div(float a, float b)
+        {
+            return b == 0f ? 0f : a / b;
+        }
+
+        public void LookAt(Transform target)
+        {
+            LookAt(target.position, Vector3.up);
+        }
+
+        public void LookAt(Transform target, Vector3 worldUp)
+        {
+            LookAt(target.position, worldUp);
+        }
+
+        public void LookAt(Vector3 worldPosition)
+        {
+            LookAt(worldPosition, Vector3.up);
+        }
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            Vector3 dir = worldPosition - position;
+            if (dir.sqrMagnitude > 0f)
+            {
+                rotation = Quaternion.LookRotation(dir, worldUp);
+            }
+        }
+
+        public void Rotate(Vector3 eulers)
+        {
+            Rotate(eulers, Space.Self);
+        }
+
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            Quaternion q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self)
+            {
+                localRotation = _localRotation * q;
+            }
+            else
+            {
+                rotation = q * rotation;
+            }
+        }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle)
+        {
+            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
+        }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
+        {
+            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
+        }
+
+        public void Rotate(Vector3 axis, float angle)
+        {
+            Rotate(axis, angle, Space.Self);
+        }
+
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            if (relativeTo == Space.Self)
+            {
+                localRotation = _localRotation * q;
+            }
+            else
+            {
+                rotation = q * rotation;
+            }
+        }
+
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+
+        public void Translate(Vector3 translation)
+        {
+            Translate(translation, Space.Self);
+        }
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            position = relativeTo == Space.Self ? position + TransformDirection(translation) : position + translation;
+        }
+
+        public void Translate(float x, float y, float z)
+        {
+            Translate(new Vector3(x, y, z), Space.Self);
+        }
+
+        public void Translate(float x, float y, float z, Space relativeTo)
+        {
+            Translate(new Vector3(x, y, z), relativeTo);
+        }
+
+        public void Translate(Vector3 translation, Transform relativeTo)
+        {
+            position = relativeTo != null ? position + relativeTo.TransformDirection(translation) : position + translation;
+        }
+
+        public void SetParent(Transform parent)
+        {
+            SetParent(parent, true);
+        }
+
+        public void SetParent(Transform parent, bool worldPositionStays)
+        {
+            if (parent == _parent || IsDead)
+            {
+                return;
+            }
+            for (Transform t = parent; t != null; t = t._parent)
+            {
+                if (t == this)
+                {
+                    Debug.LogError("SetParent: cannot parent a transform under itself");
+                    return;
+                }
+            }
+            Vector3 pos = position;
+            Quaternion rot = rotation;
+            Vector3 scale = lossyScale;
+            bool wasRoot = _parent == null;
+            if (_parent != null)
+            {
+                _parent._children.Remove(this);
+            }
+            _parent = parent;
+            if (parent != null)
+            {
+                parent._children.Add(this);
+            }
+            if (worldPositionStays)
+            {
+                position = pos;
+                rotation = rot;
+                Vector3 ps = parent == null ? Vector3.one : parent.lossyScale;
+                _localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+            }
+            Engine.OnReparented(_gameObject, wasRoot);
+            Engine.Refresh(_gameObject);
+        }
+
+        public Transform GetChild(int index)
+        {
+            if (index < 0 || index >= _children.Count)
+            {
+                throw new UnityException("Transform child out of bounds");
+            }
+            return _children[index];
+        }
+
+        // Finds a child (including inactive ones) by name or by path "a/b"
+        public Transform Find(string n)
+        {
+            if (n == null)
+            {
+                return null;
+            }
+            Transform t = this;
+            foreach (string part in n.Split('/'))
+            {
+                if (part.Length == 0)
+                {
+                    continue;
+                }
+                if (part == "..")
+                {
+                    t = t._parent;
+                }
+                else
+                {
+                    t = t.FindDirect(part);
+                }
+                if (t == null)
+                {
+                    return null;
+                }
+            }
+            return t;
+        }
+
+        [Obsolete]
+        public Transform FindChild(string n)
+        {
+            return Find(n);
+        }
+
+        internal Transform FindDirect(string n)
+        {
+            foreach (Transform c in _children)
+            {
+                if (c._gameObject._name == n)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public bool IsChildOf(Transform parent)
+        {
+            for (Transform t = this; t != null; t = t._parent)
+            {
+                if (t == parent)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public int GetSiblingIndex()
+        {
+            return _parent != null ? _parent._children.IndexOf(this) : Engine.RootIndex(_gameObject);
+        }
+
+        public void SetSiblingIndex(int index)
+        {
+            List<Transform> list = _parent != null ? _parent._children : null;
+            if (list == null)
+            {
+                Engine.SetRootIndex(_gameObject, index);
+                return;
+            }
+            list.Remove(this);
+            index = Math.Max(0, Math.Min(index, list.Count));
+            list.Insert(index, this);
+        }
+
+        public void SetAsFirstSibling()
+        {
+            SetSiblingIndex(0);
+        }
+
+        public void SetAsLastSibling()
+        {
+            SetSiblingIndex(int.MaxValue);
+        }
+
+        public void DetachChildren()
+        {
+            foreach (Transform c in _children.ToArray())
+            {
+                c.SetParent(null, true);
+            }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return _children.ToArray().GetEnumerator();
+        }
+    }
+
+    // Stand-in for RectTransform: keeps the values the code sets; no layout is computed.
+    public sealed class RectTransform : Transform
+    {
+        private Vector2 _sizeDelta = new Vector2(100f, 100f);
+
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+
+        public Vector2 sizeDelta
+        {
+            get { return _sizeDelta; }
+            set { _sizeDelta = value; }
+        }
+
+        // with equal anchors the anchored position is the local position's x and y
+        public Vector2 anchoredPosition
+        {
+            get { return new Vector2(_localPosition.x, _localPosition.y); }
+            set { localPosition = new Vector3(value.x, value.y, _localPosition.z); }
+        }
+
+        public Vector3 anchoredPosition3D
+        {
+            get { return _localPosition; }
+            set { localPosition = value; }
+        }
+
+        public Vector2 offsetMin
+        {
+            get { return anchoredPosition - Vector2.Scale(_sizeDelta, pivot); }
+            set
+            {
+                Vector2 d = value - offsetMin;
+                _sizeDelta = _sizeDelta - d;
+                anchoredPosition = anchoredPosition + Vector2.Scale(d, Vector2.one - pivot);
+            }
+        }
+
+        public Vector2 offsetMax
+        {
+            get { return anchoredPosition + Vector2.Scale(_sizeDelta, Vector2.one - pivot); }
+            set
+            {
+                Vector2 d = value - offsetMax;
+                _sizeDelta = _sizeDelta + d;
+                anchoredPosition = anchoredPosition + Vector2.Scale(d, pivot);
+            }
+        }
+
+        // the rectangle in local space; with equal anchors its size is sizeDelta (parent size is not tracked)
+        public Rect rect
+        {
+            get { return new Rect(-pivot.x * _sizeDelta.x, -pivot.y * _sizeDelta.y, _sizeDelta.x, _sizeDelta.y); }
+        }
+
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            if (axis == Axis.Horizontal)
+            {
+                _sizeDelta = new Vector2(size, _sizeDelta.y);
+            }
+            else
+            {
+                _sizeDelta = new Vector2(_sizeDelta.x, size);
+            }
+        }
+
+        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
+        {
+            SetSizeWithCurrentAnchors(edge == Edge.Left || edge == Edge.Right ? Axis.Horizontal : Axis.Vertical, size);
+        }
+
+        public void GetWorldCorners(Vector3[] fourCornersArray)
+        {
+            GetLocalCorners(fourCornersArray);
+            for (int i = 0; i < 4; i++)
+            {
+                fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
+            }
+        }
+
+        public void GetLocalCorners(Vector3[] fourCornersArray)
+        {
+            Rect r = rect;
+            fourCornersArray[0] = new Vector3(r.xMin, r.yMin, 0f);
+            fourCornersArray[1] = new Vector3(r.xMin, r.yMax, 0f);
+            fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0f);
+            fourCornersArray[3] = new Vector3(r.xMax, r.yMin, 0f);
+        }
+
+        public enum Axis
+        {
+            Horizontal = 0,
+            Vertical = 1
+        }
+
+        public enum Edge
+        {
+            Left = 0,
+            Right = 1,
+            Top = 2,
+            Bottom = 3
+        }
+    }
+}

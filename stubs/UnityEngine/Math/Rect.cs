@@ -1,0 +1,91 @@
+// Stand-in for UnityEngine.Rect and RectOffset.
+using System;
+
+namespace UnityEngine
+{
+    public struct Rect : IEquatable<Rect>
+    {
+        private float _x;
+        private float _y;
+        private float _width;
+        private float _height;
+
+        public Rect(float x, float y, float width, float height)
+        {
+            _x = x;
+            _y = y;
+            _width = width;
+            _height = height;
+        }
+
+        public Rect(Vector2 position, Vector2 size)
+        {
+            _x = position.x;
+            _y = position.y;
+            _width = size.x;
+            _height = size.y;
+        }
+
+        public float x { get { return _x; } set { _x = value; } }
+        public float y { get { return _y; } set { _y = value; } }
+        public float width { get { return _width; } set { _width = value; } }
+        public float height { get { return _height; } set { _height = value; } }
+        public float xMin { get { return _x; } }
+        public float xMax { get { return _x + _width; } }
+        public float yMin { get { return _y; } }
+        public float yMax { get { return _y + _height; } }
+        public Vector2 position { get { return new Vector2(_x, _y); } set { _x = value.x; _y = value.y; } }
+        public Vector2 size { get { return new Vector2(_width, _height); } set { _width = value.x; _height = value.y; } }
+
+        public Vector2 center
+        {
+            get { return new Vector2(_x + _width / 2f, _y + _height / 2f); }
+            set
+            {
+                _x = value.x - _width / 2f;
+                _y = value.y - _height / 2f;
+            }
+        }
+
+        public bool Contains(Vector2 point)
+        {
+            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+        }
+
+        public bool Contains(Vector3 point)
+        {
+            return Contains(new Vector2(point.x, point.y));
+        }
+
+        public static bool operator ==(Rect lhs, Rect rhs) { return lhs.Equals(rhs); }
+        public static bool operator !=(Rect lhs, Rect rhs) { return !lhs.Equals(rhs); }
+
+        public bool Equals(Rect other) { return _x == other._x && _y == other._y && _width == other._width && _height == other._height; }
+        public override bool Equals(object other) { return other is Rect r && Equals(r); }
+        public override int GetHashCode() { return _x.GetHashCode() ^ (_width.GetHashCode() << 2) ^ (_y.GetHashCode() >> 2) ^ (_height.GetHashCode() >> 1); }
+        public override string ToString() { return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", _x, _y, _width, _height); }
+    }
+
+    public class RectOffset
+    {
+        public int left;
+        public int right;
+        public int top;
+        public int bottom;
+
+        public RectOffset()
+        {
+        }
+
+        public RectOffset(int left, int right, int top, int bottom)
+        {
+            this.left = left;
+            this.right = right;
+            this.top = top;
+            this.bottom = bottom;
+        }
+
+        public int horizontal { get { return left + right; } }
+        public int vertical { get { return top + bottom; } }
+    }
+}
