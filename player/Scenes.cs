@@ -14,6 +14,7 @@ public static class Scenes
         Engine.RegisterScene("UIScene", BuildUIScene);
         Engine.RegisterScene("Loading", () => BuildLoading(false));
         Engine.RegisterScene("LeaveGame", () => BuildLoading(true));
+        BattleScenes.Register();
     }
 
     private static void BuildUIScene()

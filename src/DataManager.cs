@@ -83,6 +83,7 @@ public class DataManager : Singleton<DataManager>
         if (raiseEvents)
         {
             bool taskChanged = false;
+            bool challengeChanged = false;
             for (int i = 0; i < events.Count; i++)
             {
                 string tbl = (string)events[i][0];
@@ -91,10 +92,19 @@ public class DataManager : Singleton<DataManager>
                 {
                     taskChanged = true;
                 }
+                else if (tbl == Constant.tbl_player_challenge)
+                {
+                    challengeChanged = true;
+                }
             }
+            // Summary events once per reply, after the table events.
             if (taskChanged)
             {
                 EventDispatcher.SendEvent(DataEventDef.Data_Task_Change);
+            }
+            if (challengeChanged)
+            {
+                EventDispatcher.SendEvent(DataEventDef.Data_Challenge_TotalScore_Changed);
             }
         }
         return ok;

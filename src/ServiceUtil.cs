@@ -217,16 +217,31 @@ public class ServiceUtil
         return DAO<T_PlayerWeapon>.GetInfoWithSqlPrepare("select * from player_weapon where player_id = ? and weapon_id = ?", pid, weaponId);
     }
 
-    /// <summary>A level-1 weapon row keyed by the weapon id, as the other services look it up.</summary>
+    /// <summary>
+    /// A new weapon row keyed by the weapon id, as the other services look it up. Its level, star,
+    /// appraise and part levels come from the PropsRev row of revId (rev 0 means the default
+    /// 1011, as WeaponSrvData reads it), like WeaponData.GetWeaponDataWithId.
+    /// </summary>
     public T_PlayerWeapon NewWeapon(int pid, int weaponId, int revId)
     {
+        int rev = revId != 0 ? revId : 1011;
+        PropsRev propRev = DAO<PropsRev>.GetById(rev);
+        int partLevel = propRev != null ? propRev.widget_level : 1;
         T_PlayerWeapon w = new T_PlayerWeapon();
         w.id = weaponId;
         w.playerId = pid;
         w.weaponId = weaponId;
-        w.level = 1;
-        w.revId = revId;
+        w.level = propRev != null ? propRev.level : 1;
+        w.star = propRev != null ? propRev.star : 1;
+        w.appraise = propRev != null ? propRev.appraise : 1;
+        w.revId = rev;
         w.createTime = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+        w.lvCrit = partLevel;
+        w.lvRof = partLevel;
+        w.lvAmmo = partLevel;
+        w.lvPrecise = partLevel;
+        w.lvPenetrate = partLevel;
+        w.lvRecoil = partLevel;
         return w;
     }
 

@@ -10,24 +10,11 @@ namespace UnityEngine
 
         private static string _persistentDataPath;
         private static LogCallback _logHandlers;
-        private static LogCallback _logHandlersThreaded;
 
         public static event LogCallback logMessageReceived
         {
             add { _logHandlers += value; }
             remove { _logHandlers -= value; }
-        }
-
-        public static event LogCallback logMessageReceivedThreaded
-        {
-            add { _logHandlersThreaded += value; }
-            remove { _logHandlersThreaded -= value; }
-        }
-
-        [Obsolete]
-        public static void RegisterLogCallback(LogCallback handler)
-        {
-            _logHandlers = handler;
         }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
@@ -37,20 +24,12 @@ namespace UnityEngine
             {
                 h(condition, stackTrace, type);
             }
-            h = _logHandlersThreaded;
-            if (h != null)
-            {
-                h(condition, stackTrace, type);
-            }
         }
 
         internal static void ResetHandlers()
         {
             _logHandlers = null;
-            _logHandlersThreaded = null;
         }
-
-        public static event Action quitting;
 
         public static RuntimePlatform platform
         {
@@ -68,11 +47,6 @@ namespace UnityEngine
         }
 
         public static bool isPlaying
-        {
-            get { return true; }
-        }
-
-        public static bool isFocused
         {
             get { return true; }
         }
@@ -127,31 +101,6 @@ namespace UnityEngine
             get { return "1.0.4"; }
         }
 
-        public static string unityVersion
-        {
-            get { return "2018.4.0f1"; }
-        }
-
-        public static string identifier
-        {
-            get { return "com.standin.game"; }
-        }
-
-        public static string productName
-        {
-            get { return "Game"; }
-        }
-
-        public static string companyName
-        {
-            get { return "StandIn"; }
-        }
-
-        public static SystemLanguage systemLanguage
-        {
-            get { return SystemLanguage.English; }
-        }
-
         public static NetworkReachability internetReachability
         {
             get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
@@ -161,18 +110,10 @@ namespace UnityEngine
 
         public static bool runInBackground { get; set; }
 
-        public static int backgroundLoadingPriority { get; set; }
-
         [Obsolete]
         public static string loadedLevelName
         {
             get { return Engine.CurrentScene; }
-        }
-
-        [Obsolete]
-        public static int loadedLevel
-        {
-            get { return Engine.SceneIndex(Engine.CurrentScene); }
         }
 
         [Obsolete]
@@ -182,33 +123,9 @@ namespace UnityEngine
         }
 
         [Obsolete]
-        public static void LoadLevel(int index)
-        {
-            Engine.RequestSceneLoad(Engine.SceneName(index) ?? index.ToString(), false, false);
-        }
-
-        [Obsolete]
         public static AsyncOperation LoadLevelAsync(string name)
         {
             return Engine.RequestSceneLoad(name, true, false);
-        }
-
-        [Obsolete]
-        public static AsyncOperation LoadLevelAsync(int index)
-        {
-            return Engine.RequestSceneLoad(Engine.SceneName(index) ?? index.ToString(), true, false);
-        }
-
-        [Obsolete]
-        public static void LoadLevelAdditive(string name)
-        {
-            Engine.RequestSceneLoad(name, false, true);
-        }
-
-        [Obsolete]
-        public static AsyncOperation LoadLevelAdditiveAsync(string name)
-        {
-            return Engine.RequestSceneLoad(name, true, true);
         }
 
         // the player stops after the current command
@@ -216,34 +133,11 @@ namespace UnityEngine
         {
             Debug.Log("Application.Quit");
             Engine.QuitRequested = true;
-            Action q = quitting;
-            if (q != null)
-            {
-                q();
-            }
         }
 
         public static void OpenURL(string url)
         {
             Debug.Log("Application.OpenURL: " + url);
         }
-    }
-
-    public enum SystemLanguage
-    {
-        Afrikaans = 0,
-        Arabic = 1,
-        Chinese = 6,
-        English = 10,
-        French = 14,
-        German = 15,
-        Japanese = 22,
-        Korean = 23,
-        Portuguese = 28,
-        Russian = 30,
-        Spanish = 34,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42
     }
 }

@@ -31,16 +31,6 @@ namespace UnityEngine
             return Open(Path.GetFileName(path ?? ""));
         }
 
-        public static AssetBundle LoadFromFile(string path, uint crc)
-        {
-            return LoadFromFile(path);
-        }
-
-        public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
-        {
-            return LoadFromFile(path);
-        }
-
         public static AssetBundleCreateRequest LoadFromFileAsync(string path)
         {
             AssetBundleCreateRequest r = new AssetBundleCreateRequest();
@@ -49,30 +39,12 @@ namespace UnityEngine
             return r;
         }
 
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc)
-        {
-            return LoadFromFileAsync(path);
-        }
-
         public static AssetBundle LoadFromMemory(byte[] binary)
         {
             return Open("memory" + Object.NextId());
         }
 
-        public static AssetBundle LoadFromMemory(byte[] binary, uint crc)
-        {
-            return LoadFromMemory(binary);
-        }
-
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary)
-        {
-            AssetBundleCreateRequest r = new AssetBundleCreateRequest();
-            r._assetBundle = LoadFromMemory(binary);
-            r.Complete();
-            return r;
-        }
-
-        public static void UnloadAllAssetBundles(bool unloadAllObjects)
+        internal static void UnloadAllAssetBundles(bool unloadAllObjects)
         {
             foreach (AssetBundle b in _loaded.ToArray())
             {
@@ -80,21 +52,11 @@ namespace UnityEngine
             }
         }
 
-        public bool isStreamedSceneAssetBundle
-        {
-            get { return false; }
-        }
-
         private static string AssetPath(string name)
         {
             name = Resources.Normalize(name);
             string ext = Path.GetExtension(name);
             return ext.Length > 0 ? name.Substring(0, name.Length - ext.Length) : name;
-        }
-
-        public bool Contains(string name)
-        {
-            return true;
         }
 
         public Object LoadAsset(string name)
@@ -116,16 +78,6 @@ namespace UnityEngine
             return Placeholders.Load(Prefix, AssetPath(name), type ?? typeof(Object));
         }
 
-        public AssetBundleRequest LoadAssetAsync(string name)
-        {
-            return LoadAssetAsync(name, typeof(Object));
-        }
-
-        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object
-        {
-            return LoadAssetAsync(name, typeof(T));
-        }
-
         public AssetBundleRequest LoadAssetAsync(string name, Type type)
         {
             AssetBundleRequest r = new AssetBundleRequest();
@@ -135,46 +87,7 @@ namespace UnityEngine
             return r;
         }
 
-        public Object[] LoadAllAssets()
-        {
-            return LoadAllAssets(typeof(Object));
-        }
-
-        public T[] LoadAllAssets<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (Object o in LoadAllAssets(typeof(T)))
-            {
-                list.Add((T)o);
-            }
-            return list.ToArray();
-        }
-
         // the placeholders loaded from this bundle so far
-        public Object[] LoadAllAssets(Type type)
-        {
-            return Placeholders.LoadedUnder(Prefix, "", type).ToArray();
-        }
-
-        public AssetBundleRequest LoadAllAssetsAsync()
-        {
-            AssetBundleRequest r = new AssetBundleRequest();
-            r._allAssets = LoadAllAssets();
-            r._asset = r._allAssets.Length > 0 ? r._allAssets[0] : null;
-            r.Complete();
-            return r;
-        }
-
-        public string[] GetAllAssetNames()
-        {
-            return new string[0];
-        }
-
-        public string[] GetAllScenePaths()
-        {
-            return new string[0];
-        }
-
         public void Unload(bool unloadAllLoadedObjects)
         {
             _loaded.Remove(this);

@@ -205,21 +205,6 @@ namespace UnityEngine
         {
             _gameObject.SendMessage(methodName, value, options);
         }
-
-        public void BroadcastMessage(string methodName)
-        {
-            _gameObject.BroadcastMessage(methodName);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            _gameObject.BroadcastMessage(methodName, parameter);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            _gameObject.BroadcastMessage(methodName, parameter, options);
-        }
     }
 
     public class Behaviour : Component
@@ -229,6 +214,7 @@ namespace UnityEngine
         internal bool _awakened;
         internal bool _onEnableCalled;
         internal bool _started;
+        internal bool _inAwake;
 
         public bool enabled
         {

@@ -172,10 +172,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -239,27 +235,11 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            _predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return _predicate(); }
-        }
-    }
-
     // An operation that finishes on a later frame (scene loads, bundle and resource requests, web requests).
     public class AsyncOperation : YieldInstruction
     {
         internal bool _isDone;
         internal float _progress;
-        private Action<AsyncOperation> _completed;
 
         public virtual bool isDone
         {
@@ -273,49 +253,11 @@ namespace UnityEngine
 
         public bool allowSceneActivation { get; set; } = true;
 
-        public int priority { get; set; }
-
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (_isDone)
-                {
-                    value(this);
-                }
-                else
-                {
-                    _completed += value;
-                }
-            }
-            remove
-            {
-                _completed -= value;
-            }
-        }
-
-        // marks the operation finished and raises completed
+        // marks the operation finished
         protected internal void Complete()
         {
-            if (_isDone)
-            {
-                return;
-            }
             _isDone = true;
             _progress = 1f;
-            Action<AsyncOperation> handler = _completed;
-            _completed = null;
-            if (handler != null)
-            {
-                try
-                {
-                    handler(this);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
         }
     }
 }

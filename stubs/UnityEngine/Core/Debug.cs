@@ -13,16 +13,15 @@ namespace UnityEngine
             get { return false; }
         }
 
-        public static bool developerConsoleVisible { get; set; }
-
         internal static void Write(LogType type, string message, string stackTrace)
         {
-            string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : type == LogType.Exception ? "Exception: " : "Error: ";
+            string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : "Error: ";
             Console.Out.WriteLine(prefix + message);
-            if (type == LogType.Exception && !string.IsNullOrEmpty(stackTrace))
-            {
-                Console.Out.WriteLine(stackTrace);
-            }
+            Raise(message, stackTrace, type);
+        }
+
+        private static void Raise(string message, string stackTrace, LogType type)
+        {
             if (_inHandler)
             {
                 return;
@@ -57,16 +56,6 @@ namespace UnityEngine
             Write(LogType.Log, Text(message), null);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write(LogType.Log, string.Format(format, args), null);
-        }
-
-        public static void LogFormat(Object context, string format, params object[] args)
-        {
-            Write(LogType.Log, string.Format(format, args), null);
-        }
-
         public static void LogWarning(object message)
         {
             Write(LogType.Warning, Text(message), null);
@@ -77,11 +66,6 @@ namespace UnityEngine
             Write(LogType.Warning, Text(message), null);
         }
 
-        public static void LogWarningFormat(string format, params object[] args)
-        {
-            Write(LogType.Warning, string.Format(format, args), null);
-        }
-
         public static void LogError(object message)
         {
             Write(LogType.Error, Text(message), null);
@@ -90,11 +74,6 @@ namespace UnityEngine
         public static void LogError(object message, Object context)
         {
             Write(LogType.Error, Text(message), null);
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            Write(LogType.Error, string.Format(format, args), null);
         }
 
         public static void LogException(Exception exception)
@@ -108,28 +87,9 @@ namespace UnityEngine
             {
                 return;
             }
-            Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
-        }
-
-        public static void LogAssertion(object message)
-        {
-            Write(LogType.Assert, Text(message), null);
-        }
-
-        public static void Assert(bool condition)
-        {
-            if (!condition)
-            {
-                Write(LogType.Assert, "Assertion failed", null);
-            }
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition)
-            {
-                Write(LogType.Assert, Text(message), null);
-            }
+            // the console gets the whole exception, inner ones included; handlers get Unity's condition and trace
+            Console.Out.WriteLine("Exception: " + exception);
+            Raise(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
         }
 
         public static void DrawLine(Vector3 start, Vector3 end)
@@ -161,10 +121,6 @@ namespace UnityEngine
         }
 
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration, bool depthTest)
-        {
-        }
-
-        public static void Break()
         {
         }
     }

@@ -79,11 +79,6 @@ namespace UnityEngine
             return _sceneNames.IndexOf(name);
         }
 
-        internal static string SceneName(int index)
-        {
-            return index >= 0 && index < _sceneNames.Count ? _sceneNames[index] : null;
-        }
-
         internal static AsyncOperation RequestSceneLoad(string name, bool async, bool additive)
         {
             SceneLoad load = new SceneLoad { Name = name, Additive = additive, RequestFrame = Time.frameCount };
@@ -135,7 +130,6 @@ namespace UnityEngine
                     }
                 }
                 _sceneName = name;
-                Time.MarkLevelLoad();
             }
             Action build;
             if (!_builders.TryGetValue(name, out build))
@@ -200,11 +194,6 @@ namespace UnityEngine
             }
             index = Math.Max(0, Math.Min(index, _roots.Count));
             _roots.Insert(index, go);
-        }
-
-        internal static GameObject[] Roots(bool dontDestroyOnes)
-        {
-            return _roots.FindAll(r => r._dontDestroy == dontDestroyOnes && !r._destroyed).ToArray();
         }
 
         internal static void MarkDontDestroy(Object target)
@@ -403,11 +392,24 @@ namespace UnityEngine
                 {
                     b._awakened = true;
                     _behaviours.Add(b);
-                    Messages.Call(b, "Awake");
+                    b._inAwake = true;
+                    try
+                    {
+                        Messages.Call(b, "Awake");
+                    }
+                    finally
+                    {
+                        b._inAwake = false;
+                    }
                     if (b.IsDead || !b._gameObject.activeInHierarchy)
                     {
                         return;
                     }
+                }
+                else if (b._inAwake)
+                {
+                    // OnEnable follows once Awake has returned
+                    return;
                 }
                 if (b._enabled && !b._onEnableCalled)
                 {

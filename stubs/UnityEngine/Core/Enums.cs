@@ -57,14 +57,6 @@ namespace UnityEngine
         Landscape = 3
     }
 
-    public enum DeviceType
-    {
-        Unknown = 0,
-        Handheld = 1,
-        Console = 2,
-        Desktop = 3
-    }
-
     public enum TouchPhase
     {
         Began = 0,

@@ -70,13 +70,6 @@ namespace UnityEngine
             get { return !IsAssetTree && ActiveChain; }
         }
 
-        [Obsolete]
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public string tag
         {
             get { return _tag; }
@@ -84,13 +77,6 @@ namespace UnityEngine
         }
 
         public int layer { get; set; }
-
-        public bool isStatic { get; set; }
-
-        public UnityEngine.SceneManagement.Scene scene
-        {
-            get { return _transform.root._gameObject._dontDestroy ? new UnityEngine.SceneManagement.Scene("DontDestroyOnLoad", -1) : Engine.ActiveScene; }
-        }
 
         // active flags of this object and all its parents
         internal bool ActiveChain
@@ -144,15 +130,24 @@ namespace UnityEngine
             {
                 return _transform;
             }
+            List<Component> added = new List<Component>();
             foreach (Type req in Engine.RequiredComponents(componentType))
             {
                 if (GetComponent(req) == null && !req.IsAbstract)
                 {
-                    AddComponentRaw(req);
+                    added.Add(AddComponentRaw(req));
                 }
             }
             Component c = AddComponentRaw(componentType);
-            Engine.Refresh(this);
+            added.Add(c);
+            // only the new components come alive (Awake, OnEnable) when the object is active
+            foreach (Component a in added)
+            {
+                if (a is Behaviour)
+                {
+                    Engine.RefreshBehaviour((Behaviour)a);
+                }
+            }
             return c;
         }
 
@@ -385,57 +380,6 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool taken = false;
-            for (Transform t = _transform; t != null; t = t._parent)
-            {
-                taken |= Messages.Send(t._gameObject, methodName, value);
-            }
-            if (!taken && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
-            }
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool taken = Broadcast(_transform, methodName, parameter);
-            if (!taken && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver! (" + name + ")");
-            }
-        }
-
-        private static bool Broadcast(Transform t, string methodName, object parameter)
-        {
-            if (!t._gameObject.activeInHierarchy)
-            {
-                return false;
-            }
-            bool taken = Messages.Send(t._gameObject, methodName, parameter);
-            foreach (Transform child in t._children.ToArray())
-            {
-                taken |= Broadcast(child, methodName, parameter);
-            }
-            return taken;
-        }
-
         // Finds an active object by name, or by path "A/B/C" from a root.
         public static GameObject Find(string name)
         {
@@ -465,20 +409,5 @@ namespace UnityEngine
             }
             return list.ToArray();
         }
-
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            return new GameObject(type.ToString());
-        }
-    }
-
-    public enum PrimitiveType
-    {
-        Sphere = 0,
-        Capsule = 1,
-        Cylinder = 2,
-        Cube = 3,
-        Plane = 4,
-        Quad = 5
     }
 }

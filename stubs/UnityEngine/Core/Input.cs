@@ -6,15 +6,7 @@ namespace UnityEngine
 {
     public struct Touch
     {
-        public int fingerId { get; set; }
-
         public Vector2 position { get; set; }
-
-        public Vector2 deltaPosition { get; set; }
-
-        public float deltaTime { get; set; }
-
-        public int tapCount { get; set; }
 
         public TouchPhase phase { get; set; }
     }
@@ -73,50 +65,9 @@ namespace UnityEngine
             return _up.Contains(key);
         }
 
-        public static bool GetKey(string name)
-        {
-            return GetKey(Parse(name));
-        }
-
-        public static bool GetKeyDown(string name)
-        {
-            return GetKeyDown(Parse(name));
-        }
-
-        public static bool GetKeyUp(string name)
-        {
-            return GetKeyUp(Parse(name));
-        }
-
-        private static KeyCode Parse(string name)
-        {
-            KeyCode k;
-            return Enum.TryParse(name.Replace(" ", ""), true, out k) ? k : KeyCode.None;
-        }
-
-        public static bool anyKey
-        {
-            get { return _held.Count > 0; }
-        }
-
-        public static bool anyKeyDown
-        {
-            get { return _down.Count > 0; }
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return GetKey(KeyCode.Mouse0 + button);
-        }
-
         public static bool GetMouseButtonDown(int button)
         {
             return GetKeyDown(KeyCode.Mouse0 + button);
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return GetKeyUp(KeyCode.Mouse0 + button);
         }
 
         public static Vector3 mousePosition
@@ -129,46 +80,9 @@ namespace UnityEngine
             get { return 0; }
         }
 
-        public static Touch[] touches
-        {
-            get { return new Touch[0]; }
-        }
-
-        public static bool multiTouchEnabled { get; set; } = true;
-
         public static Touch GetTouch(int index)
         {
             throw new ArgumentException("Index out of bounds.");
-        }
-
-        public static float GetAxis(string axisName)
-        {
-            return 0f;
-        }
-
-        public static float GetAxisRaw(string axisName)
-        {
-            return 0f;
-        }
-
-        public static bool GetButton(string buttonName)
-        {
-            return false;
-        }
-
-        public static bool GetButtonDown(string buttonName)
-        {
-            return false;
-        }
-
-        public static bool GetButtonUp(string buttonName)
-        {
-            return false;
-        }
-
-        public static Vector3 acceleration
-        {
-            get { return Vector3.zero; }
         }
     }
 }

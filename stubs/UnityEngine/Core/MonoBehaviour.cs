@@ -11,8 +11,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
         internal readonly List<Engine.InvokeEntry> _invokes = new List<Engine.InvokeEntry>();
 
-        public bool useGUILayout { get; set; }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return StartCoroutineNamed(routine, null);
@@ -47,12 +45,6 @@ namespace UnityEngine
                 return null;
             }
             return StartCoroutineNamed(routine, methodName);
-        }
-
-        [Obsolete]
-        public Coroutine StartCoroutine_Auto(IEnumerator routine)
-        {
-            return StartCoroutine(routine);
         }
 
         internal Coroutine StartCoroutineNamed(IEnumerator routine, string methodName)

@@ -11,6 +11,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, GameObject> _prefabs = new Dictionary<string, GameObject>();
         private static readonly Dictionary<string, Object> _assets = new Dictionary<string, Object>();
         private static readonly Dictionary<string, Type> _types = new Dictionary<string, Type>();
+        private const int MaxFillDepth = 3;
 
         internal static void Clear()
         {
@@ -71,6 +72,12 @@ namespace UnityEngine
             {
                 go = new GameObject(Resources.LastPart(path), true);
                 _prefabs[prefix + path] = go;
+                // a prefab carries the game's script of its name, as the game's prefabs do
+                Type script = FindType(go.name, typeof(MonoBehaviour));
+                if (script != null)
+                {
+                    FillFields(go, go.AddComponentRaw(script));
+                }
             }
             return go;
         }
@@ -92,8 +99,9 @@ namespace UnityEngine
             return o;
         }
 
-        // serialized fields holding engine objects get blank children named after the field (one level deep)
-        private static void FillFields(GameObject go, Component c)
+        // serialized fields holding engine objects get blank children named after the field; a game
+        // component made for a field gets its own fields filled too, as a prefab holds them (a few levels deep)
+        private static void FillFields(GameObject go, Component c, int depth = 0)
         {
             for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
             {
@@ -148,6 +156,10 @@ namespace UnityEngine
                             }
                         }
                         value = child.GetComponent(ft) ?? child.AddComponentRaw(ft);
+                        if (depth < MaxFillDepth && ft.Assembly != typeof(Component).Assembly)
+                        {
+                            FillFields(child, (Component)value, depth + 1);
+                        }
                     }
                     f.SetValue(c, value);
                 }
@@ -188,18 +200,11 @@ namespace UnityEngine
 
         private static bool Under(string key, string prefix, string folder)
         {
-            if (prefix != null)
+            if (!key.StartsWith(prefix, StringComparison.Ordinal))
             {
-                if (!key.StartsWith(prefix, StringComparison.Ordinal))
-                {
-                    return false;
-                }
-                key = key.Substring(prefix.Length);
+                return false;
             }
-            else
-            {
-                return true;
-            }
+            key = key.Substring(prefix.Length);
             return folder.Length == 0 || key.StartsWith(folder + "/", StringComparison.Ordinal);
         }
 

@@ -60,16 +60,6 @@ namespace UnityEngine
         }
     }
 
-    public class ResourceRequest : AsyncOperation
-    {
-        internal Object _asset;
-
-        public Object asset
-        {
-            get { return _asset; }
-        }
-    }
-
     public static class Resources
     {
         private static readonly string[] TextExtensions = { ".txt", ".json", ".bytes", ".csv", ".xml", ".html", ".htm", ".yaml", ".fnt" };
@@ -114,24 +104,6 @@ namespace UnityEngine
                 }
             }
             return Placeholders.Load("", path, type);
-        }
-
-        public static ResourceRequest LoadAsync(string path)
-        {
-            return LoadAsync(path, typeof(Object));
-        }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
-        {
-            return LoadAsync(path, typeof(T));
-        }
-
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            ResourceRequest r = new ResourceRequest();
-            r._asset = Load(path, type);
-            r.Complete();
-            return r;
         }
 
         public static Object[] LoadAll(string path)
@@ -204,23 +176,6 @@ namespace UnityEngine
             return slash < 0 ? path : path.Substring(slash + 1);
         }
 
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (Object o in FindObjectsOfTypeAll(typeof(T)))
-            {
-                list.Add((T)o);
-            }
-            return list.ToArray();
-        }
-
-        public static Object[] FindObjectsOfTypeAll(Type type)
-        {
-            List<Object> list = Engine.FindObjects(type, true);
-            list.AddRange(Placeholders.LoadedUnder(null, "", type));
-            return list.ToArray();
-        }
-
         public static AsyncOperation UnloadUnusedAssets()
         {
             AsyncOperation op = new AsyncOperation();
@@ -238,12 +193,6 @@ namespace UnityEngine
                     _texts.Remove(kv.Key);
                 }
             }
-        }
-
-        // a class of the game (or engine) with that simple name deriving from baseType
-        internal static Type FindGameType(string name, Type baseType)
-        {
-            return Placeholders.FindType(name, baseType);
         }
     }
 }

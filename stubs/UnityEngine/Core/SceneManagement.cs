@@ -31,29 +31,14 @@ namespace UnityEngine.SceneManagement
             get { return _buildIndex; }
         }
 
-        public string path
-        {
-            get { return "Assets/Scenes/" + _name + ".unity"; }
-        }
-
         public bool isLoaded
         {
             get { return _name != null && _name == Engine.CurrentScene; }
         }
 
-        public int rootCount
-        {
-            get { return GetRootGameObjects().Length; }
-        }
-
         public bool IsValid()
         {
             return !string.IsNullOrEmpty(_name);
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            return isLoaded ? Engine.Roots(false) : new GameObject[0];
         }
 
         public override bool Equals(object other)
@@ -79,22 +64,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        public static int sceneCount
-        {
-            get { return 1; }
-        }
-
         public static Scene GetActiveScene()
-        {
-            return Engine.ActiveScene;
-        }
-
-        public static Scene GetSceneByName(string name)
-        {
-            return name == Engine.CurrentScene ? Engine.ActiveScene : default(Scene);
-        }
-
-        public static Scene GetSceneAt(int index)
         {
             return Engine.ActiveScene;
         }
@@ -109,11 +79,6 @@ namespace UnityEngine.SceneManagement
             Engine.RequestSceneLoad(sceneName, false, mode == LoadSceneMode.Additive);
         }
 
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            Engine.RequestSceneLoad(Engine.SceneName(sceneBuildIndex) ?? sceneBuildIndex.ToString(), false, false);
-        }
-
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             return Engine.RequestSceneLoad(sceneName, true, false);
@@ -122,24 +87,6 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             return Engine.RequestSceneLoad(sceneName, true, mode == LoadSceneMode.Additive);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            return Engine.RequestSceneLoad(Engine.SceneName(sceneBuildIndex) ?? sceneBuildIndex.ToString(), true, false);
-        }
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            return scene.isLoaded;
-        }
-
-        public static void MoveGameObjectToScene(GameObject go, Scene scene)
-        {
-            if (go != null && go.transform.parent == null)
-            {
-                go._dontDestroy = false;
-            }
         }
     }
 }

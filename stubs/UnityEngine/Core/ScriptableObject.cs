@@ -17,12 +17,6 @@ namespace UnityEngine
             Messages.Call(so, "OnEnable");
             return so;
         }
-
-        public static ScriptableObject CreateInstance(string className)
-        {
-            Type t = Resources.FindGameType(className, typeof(ScriptableObject));
-            return t == null ? null : CreateInstance(t);
-        }
     }
 
     public class UnityException : Exception
@@ -36,13 +30,6 @@ namespace UnityEngine
         }
 
         public UnityException(string message, Exception innerException) : base(message, innerException)
-        {
-        }
-    }
-
-    public class MissingReferenceException : Exception
-    {
-        public MissingReferenceException(string message) : base(message)
         {
         }
     }

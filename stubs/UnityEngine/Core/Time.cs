@@ -24,13 +24,6 @@ namespace UnityEngine
             get { return _time; }
         }
 
-        public static float timeSinceLevelLoad
-        {
-            get { return _time - _levelLoadTime; }
-        }
-
-        private static float _levelLoadTime;
-
         // inside FixedUpdate deltaTime answers the fixed step, as in Unity
         internal static bool InFixedStep;
 
@@ -39,15 +32,6 @@ namespace UnityEngine
             get { return InFixedStep ? _fixedDeltaTime : _deltaTime; }
         }
 
-        public static bool inFixedTimeStep
-        {
-            get { return InFixedStep; }
-        }
-
-        public static float smoothDeltaTime
-        {
-            get { return _deltaTime; }
-        }
 
         public static float unscaledTime
         {
@@ -69,18 +53,11 @@ namespace UnityEngine
             get { return _fixedTime; }
         }
 
-        public static float fixedUnscaledTime
-        {
-            get { return _fixedTime; }
-        }
-
         public static float fixedDeltaTime
         {
             get { return _fixedDeltaTime; }
             set { _fixedDeltaTime = value > 0.0001f ? value : 0.0001f; }
         }
-
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
 
         public static float timeScale
         {
@@ -102,11 +79,6 @@ namespace UnityEngine
             _fixedTime += _fixedDeltaTime;
         }
 
-        internal static void MarkLevelLoad()
-        {
-            _levelLoadTime = _time;
-        }
-
         internal static void Reset()
         {
             _frameCount = 0;
@@ -117,7 +89,6 @@ namespace UnityEngine
             _fixedTime = 0f;
             _timeScale = 1f;
             _fixedDeltaTime = 0.02f;
-            _levelLoadTime = 0f;
         }
     }
 }

@@ -19,8 +19,6 @@ namespace UnityEngine
         internal Quaternion _localRotation = Quaternion.identity;
         internal Vector3 _localScale = Vector3.one;
 
-        public bool hasChanged { get; set; }
-
         public Transform parent
         {
             get { return _parent; }
@@ -48,19 +46,19 @@ namespace UnityEngine
         public Vector3 localPosition
         {
             get { return _localPosition; }
-            set { _localPosition = value; hasChanged = true; }
+            set { _localPosition = value; }
         }
 
         public Quaternion localRotation
         {
             get { return _localRotation; }
-            set { _localRotation = value; hasChanged = true; }
+            set { _localRotation = value; }
         }
 
         public Vector3 localScale
         {
             get { return _localScale; }
-            set { _localScale = value; hasChanged = true; }
+            set { _localScale = value; }
         }
 
         public Vector3 localEulerAngles
@@ -118,35 +116,10 @@ namespace UnityEngine
             set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
         }
 
-        public Matrix4x4 localToWorldMatrix
-        {
-            get
-            {
-                Matrix4x4 m = Matrix4x4.TRS(_localPosition, _localRotation, _localScale);
-                return _parent == null ? m : _parent.localToWorldMatrix * m;
-            }
-        }
-
-        public Matrix4x4 worldToLocalMatrix
-        {
-            get { return localToWorldMatrix.inverse; }
-        }
-
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
-        {
-            this.position = position;
-            this.rotation = rotation;
-        }
-
         public Vector3 TransformPoint(Vector3 position)
         {
             Vector3 v = _localPosition + _localRotation * Vector3.Scale(_localScale, position);
             return _parent == null ? v : _parent.TransformPoint(v);
-        }
-
-        public Vector3 TransformPoint(float x, float y, float z)
-        {
-            return TransformPoint(new Vector3(x, y, z));
         }
 
         public Vector3 InverseTransformPoint(Vector3 position)
@@ -156,34 +129,14 @@ namespace UnityEngine
             return new Vector3(Div(v.x, _localScale.x), Div(v.y, _localScale.y), Div(v.z, _localScale.z));
         }
 
-        public Vector3 InverseTransformPoint(float x, float y, float z)
-        {
-            return InverseTransformPoint(new Vector3(x, y, z));
-        }
-
         public Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
         }
 
-        public Vector3 TransformDirection(float x, float y, float z)
-        {
-            return TransformDirection(new Vector3(x, y, z));
-        }
-
         public Vector3 InverseTransformDirection(Vector3 direction)
         {
             return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public Vector3 TransformVector(Vector3 vector)
-        {
-            return TransformPoint(vector) - TransformPoint(Vector3.zero);
-        }
-
-        public Vector3 InverseTransformVector(Vector3 vector)
-        {
-            return InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero);
         }
 
         private static float Div(float a, float b)
@@ -261,13 +214,6 @@ namespace UnityEngine
             }
         }
 
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-
         public void Translate(Vector3 translation)
         {
             Translate(translation, Space.Self);
@@ -286,11 +232,6 @@ namespace UnityEngine
         public void Translate(float x, float y, float z, Space relativeTo)
         {
             Translate(new Vector3(x, y, z), relativeTo);
-        }
-
-        public void Translate(Vector3 translation, Transform relativeTo)
-        {
-            position = relativeTo != null ? position + relativeTo.TransformDirection(translation) : position + translation;
         }
 
         public void SetParent(Transform parent)
@@ -375,12 +316,6 @@ namespace UnityEngine
             return t;
         }
 
-        [Obsolete]
-        public Transform FindChild(string n)
-        {
-            return Find(n);
-        }
-
         internal Transform FindDirect(string n)
         {
             foreach (Transform c in _children)
@@ -391,18 +326,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t._parent)
-            {
-                if (t == parent)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         public int GetSiblingIndex()
@@ -471,87 +394,10 @@ namespace UnityEngine
             set { localPosition = new Vector3(value.x, value.y, _localPosition.z); }
         }
 
-        public Vector3 anchoredPosition3D
-        {
-            get { return _localPosition; }
-            set { localPosition = value; }
-        }
-
-        public Vector2 offsetMin
-        {
-            get { return anchoredPosition - Vector2.Scale(_sizeDelta, pivot); }
-            set
-            {
-                Vector2 d = value - offsetMin;
-                _sizeDelta = _sizeDelta - d;
-                anchoredPosition = anchoredPosition + Vector2.Scale(d, Vector2.one - pivot);
-            }
-        }
-
-        public Vector2 offsetMax
-        {
-            get { return anchoredPosition + Vector2.Scale(_sizeDelta, Vector2.one - pivot); }
-            set
-            {
-                Vector2 d = value - offsetMax;
-                _sizeDelta = _sizeDelta + d;
-                anchoredPosition = anchoredPosition + Vector2.Scale(d, pivot);
-            }
-        }
-
         // the rectangle in local space; with equal anchors its size is sizeDelta (parent size is not tracked)
         public Rect rect
         {
             get { return new Rect(-pivot.x * _sizeDelta.x, -pivot.y * _sizeDelta.y, _sizeDelta.x, _sizeDelta.y); }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal)
-            {
-                _sizeDelta = new Vector2(size, _sizeDelta.y);
-            }
-            else
-            {
-                _sizeDelta = new Vector2(_sizeDelta.x, size);
-            }
-        }
-
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-        {
-            SetSizeWithCurrentAnchors(edge == Edge.Left || edge == Edge.Right ? Axis.Horizontal : Axis.Vertical, size);
-        }
-
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            GetLocalCorners(fourCornersArray);
-            for (int i = 0; i < 4; i++)
-            {
-                fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
-            }
-        }
-
-        public void GetLocalCorners(Vector3[] fourCornersArray)
-        {
-            Rect r = rect;
-            fourCornersArray[0] = new Vector3(r.xMin, r.yMin, 0f);
-            fourCornersArray[1] = new Vector3(r.xMin, r.yMax, 0f);
-            fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0f);
-            fourCornersArray[3] = new Vector3(r.xMax, r.yMin, 0f);
-        }
-
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1
-        }
-
-        public enum Edge
-        {
-            Left = 0,
-            Right = 1,
-            Top = 2,
-            Bottom = 3
         }
     }
 }
