@@ -23,13 +23,15 @@ public static class BattleScenes
         EventDispatcher.RegEvent(UIEventKeyDef.UI_EnterPage_EnterGame, LayOutLevelConfigs);
     }
 
-    // what GameRoutine, PVELevelManager and the camera need; the level config is instantiated by PVELevelManager
+    // what GameRoutine, PVELevelManager and the cameras need; the level config is instantiated by PVELevelManager
     private static void BuildBattle()
     {
         GameObject routine = new GameObject("GameRoutine");
         GameRoutine gameRoutine = routine.AddComponent<GameRoutine>();
         gameRoutine.enterPoint = Child(routine, "EnterPoint").transform;
         gameRoutine.closeUpConfigs = new CloseUpNormalEvent[0];
+        // the soldier starts crouched at his first bunker, facing the enemies' side (+z)
+        gameRoutine._enterMode = GameRoutine.EnterMode.CROUCH_AT_BUNKER;
 
         GameObject bunker = new GameObject("Bunker0");
         bunker.transform.position = new Vector3(0f, 0f, 5f);
@@ -41,31 +43,112 @@ public static class BattleScenes
         manager._backgroundMusics = new AudioClip[0];
         manager.awardCountDownEffect = new AudioClip[0];
 
+        // the scene's main camera; the player's battle camera (PVECameraController) comes with his soldier
         GameObject cameraRoot = new GameObject("Main Camera");
         cameraRoot.tag = "MainCamera";
-        PVECameraController cameraController = cameraRoot.AddComponent<PVECameraController>();
-        cameraController.Core = cameraRoot.AddComponent<Camera>();
+        cameraRoot.AddComponent<Camera>();
     }
 
-    // the battle UI and the player's soldier, loaded by GameRoot.Start
+    // the battle UI and the player's soldier, loaded by GameRoot.Start; the canvas groups that the top menu on the
+    // way to the stage and the result pages fade
     private static void LayOutBattlePrefabs()
     {
-        Resources.Load<PVEUIManager>("Prefabs/Pve/BattleUI_PVE");
+        LayOutBattleUI("Prefabs/Pve/BattleUI_PVE");
         LayOutSoldier("Characters/Prefabs/Soldier_PVE", true);
+        Resources.Load<CanvasGroup>("ABPath/Prefabs/UI/TopMenu");
+        Resources.Load<CanvasGroup>(Constant.UIPagesPath + "WinPage");
+        Resources.Load<CanvasGroup>(Constant.UIPagesPath + "LosePage");
+        // the sub-tutorials the stage map may start
+        foreach (string name in SubTutorials)
+        {
+            Resources.Load<TutorialExcute>("Prefabs/Tutorial/" + name);
+        }
     }
 
+    private static readonly string[] SubTutorials = { "SubTutorialBlackListMode", "SubTutorialReward", "TutorialEp", "SubTutorialDelayUpgrade" };
+
+    // the battle HUD: a canvas; the result and pause pages are made from their own prefabs when needed
+    private static void LayOutBattleUI(string path)
+    {
+        PVEUIManager ui = Resources.Load<PVEUIManager>(path);
+        Resources.Load<Canvas>(path);
+        Resources.Load<RectTransform>(path);
+        foreach (string field in PageFields)
+        {
+            Transform blank = ui.transform.Find(field);
+            if (blank != null)
+            {
+                Object.DestroyImmediate(blank.gameObject, true);
+            }
+        }
+        ui.pausePage = null;
+        ui.winPage = null;
+        ui.losePage = null;
+        On<AudioSource>(ui.indicator);
+        // the mission rows of the indicator: the current one and the next
+        ui.indicator.Taskobj = new GameObject[2];
+        ui.indicator.NewTaskLable = new Label[2];
+        for (int i = 0; i < 2; i++)
+        {
+            ui.indicator.Taskobj[i] = Child(ui.indicator.gameObject, "Task" + i);
+            ui.indicator.NewTaskLable[i] = Child(ui.indicator.Taskobj[i], "Label").AddComponent<Label>();
+        }
+        On<Animator>(ui.entermask.transform);
+        ReloadIndicator reload = ui.crosshairMng.reloadIndicator;
+        Child(reload.gameObject, "Sprite").AddComponent<UnityEngine.UI.Image>();
+        Child(reload.gameObject, "Text").AddComponent<UnityEngine.UI.Text>();
+    }
+
+    private static readonly string[] PageFields = { "pausePage", "winPage", "losePage" };
+
+    private static T On<T>(Component c) where T : Component
+    {
+        T found = c.GetComponent<T>();
+        return found != null ? found : c.gameObject.AddComponent<T>();
+    }
+
+    // a soldier prefab: the pawn, its AI and the agents they find on their own object; the blank children the stand-in
+    // made for the fields that the prefab points at its own components are dropped, as Awake points them there
     private static void LayOutSoldier(string path, bool player)
     {
-        Resources.Load<ActionController>(path);
+        ActionController pawn = Resources.Load<ActionController>(path);
         if (player)
         {
             Resources.Load<AIPlayer>(path);
+            Resources.Load<PVEMoveAgent>(path);
+            Resources.Load<BuffManager>(path);
         }
         else
         {
-            Resources.Load<AIBehaviorAgent>(path);
+            Resources.Load<BotAgent>(path);
+            Resources.Load<UnityEngine.AI.NavMeshAgent>(path);
+            Resources.Load<BotMoveAgent>(path);
+            Resources.Load<BotSndEffect>(path);
+            Resources.Load<UIAgent>(path);
+            // the body the player's bullets hit
+            if (pawn.transform.Find("Body") == null)
+            {
+                GameObject body = Child(pawn.gameObject, "Body");
+                body.AddComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
+                body.AddComponent<HitTriggerAgent>();
+            }
+        }
+        Resources.Load<PVEWeaponManager>(path);
+        Resources.Load<AniAgent>(path);
+        Resources.Load<RagdollAgent>(path);
+        Resources.Load<CharSndEffect>(path);
+        Resources.Load<Animator>(path);
+        foreach (string field in SelfFields)
+        {
+            Transform blank = pawn.transform.Find(field);
+            if (blank != null)
+            {
+                Object.DestroyImmediate(blank.gameObject, true);
+            }
         }
     }
+
+    private static readonly string[] SelfFields = { "_aiAgent", "_aniAgent", "_ragdollAgent", "_acOwner", "_weaponManager", "_sndEffect", "_target", "_dietarget", "buffManager", "HitTransform", "_botMoveAgent", "spawnPos", "_curMovBunker", "_curAtkBunker" };
 
     private static object[] LayOutLevelConfigs(bool hasCallback, params object[] options)
     {
@@ -77,7 +160,31 @@ public static class BattleScenes
         {
             LayOutSoldier(Constant.Path_AI + bot.szPrefabPath, false);
         }
+        foreach (WeaponInfo weapon in DAO<WeaponInfo>.GetAllInfos("WeaponInfo"))
+        {
+            LayOutWeapon(weapon);
+        }
         return null;
+    }
+
+    // a gun prefab: the weapon script of its type and its effects, with the kill shot's bullet flight
+    private static void LayOutWeapon(WeaponInfo info)
+    {
+        string path = Constant.Path_Weapon + info.prefab_name + "/" + info.prefab_name;
+        switch ((WeaponType)info.type)
+        {
+            case WeaponType.Snipe:
+                Resources.Load<Weapon_Snipe>(path);
+                break;
+            case WeaponType.Shotgun:
+                Resources.Load<HWeapon_ShotGun>(path);
+                break;
+            default:
+                Resources.Load<HWeaponBase>(path);
+                break;
+        }
+        WeaponEffect effect = Resources.Load<WeaponEffect>(path);
+        effect._BulletEffctAniamtion = Resources.Load<BulletFlyEffect>("Prefabs/Effect/BulletFly").gameObject;
     }
 
     // one wave that spawns one enemy at the level's spawn point and ends the level's spawning

@@ -236,12 +236,12 @@ public class AdvertisingManager : Singleton<AdvertisingManager>
     }
 
     /// <summary>
-    /// Both shop ads pass "shop" as the second PlayVideo argument, so this matches on that tag
-    /// rather than "Diamond" or "Gold".
+    /// The reply carries the tag given to PlayVideo ("Diamond" or "Gold"), as the cooldown
+    /// handlers match it.
     /// </summary>
     private void AddConsumedShopTimes(string tag)
     {
-        if (tag == "shop")
+        if (tag == "Diamond" || tag == "Gold")
         {
             adLimitCount++;
             timesControllCallBack = null;

@@ -268,7 +268,7 @@ public class BagBuyPopPage : PopPageBase
                     tipMBtn = Outset.Localization.Instance.GetText("Equip008"),
                     actionMBtn = () =>
                     {
-                        FrameWork.Singleton<PageManager>.Instance.PopPage("StorePageLS");
+                        FrameWork.Singleton<PageManager>.Instance.GoPage("StorePageLS");
                     },
 
 

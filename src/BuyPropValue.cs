@@ -123,7 +123,7 @@ public class BuyPropValue : MonoBehaviour {
                     tipMBtn = Outset.Localization.Instance.GetText("Equip008"),
                     actionMBtn = () =>
                     {
-                        FrameWork.Singleton<PageManager>.Instance.PopPage("StorePageLS");
+                        FrameWork.Singleton<PageManager>.Instance.GoPage("StorePageLS");
                     },
 
 
@@ -146,7 +146,7 @@ public class BuyPropValue : MonoBehaviour {
                     tipMBtn = Outset.Localization.Instance.GetText("Equip008"),
                     actionMBtn = () =>
                     {
-                        FrameWork.Singleton<PageManager>.Instance.PopPage("StorePageLS");
+                        FrameWork.Singleton<PageManager>.Instance.GoPage("StorePageLS");
                     },
 
 

@@ -26,7 +26,7 @@ public class CloudSaveService
     private T_PlayerSkill tplayerSkill;
 
     /// <summary>
-    /// Shared by every save call. SaveJsonObject appends rows here, and each save sends the whole
+    /// Filled anew by every save call: SaveJsonObject appends rows here, and the save sends the
     /// array as SaveJson["update"].
     /// </summary>
     private JsonData updateArray = new JsonData();
@@ -130,6 +130,8 @@ public class CloudSaveService
         var _playerAchivement = DAO<T_PlayerAchivement>.GetInfosWithCondition(Constant.tbl_player_achivement, "player_id", "39");
         var _playerDailyTask = DAO<T_PlayerDailyTask>.GetInfosWithCondition(Constant.tbl_player_daily_task, "player_id", "39");
 
+        // each upload carries the rows as they are now, not those of earlier uploads
+        updateArray = new JsonData();
         SaveJsonObject<T_Player>(_player, Constant.tbl_player);
         SaveJsonObject<T_PlayerWeapon>(_playerWeapon, Constant.tbl_player_weapon);
         SaveJsonObject<T_PlayerSkill>(_playerSkill, Constant.tbl_player_skill);
@@ -169,6 +171,8 @@ public class CloudSaveService
         var _playerAchivement = DAO<T_PlayerAchivement>.GetInfosWithCondition(Constant.tbl_player_achivement, "player_id", "39");
         var _playerDailyTask = DAO<T_PlayerDailyTask>.GetInfosWithCondition(Constant.tbl_player_daily_task, "player_id", "39");
 
+        // each upload carries the rows as they are now, not those of earlier uploads
+        updateArray = new JsonData();
         SaveJsonObject<T_Player>(_player, Constant.tbl_player);
         SaveJsonObject<T_PlayerWeapon>(_playerWeapon, Constant.tbl_player_weapon);
         SaveJsonObject<T_PlayerSkill>(_playerSkill, Constant.tbl_player_skill);
@@ -206,6 +210,8 @@ public class CloudSaveService
         var _playerAchivement = DAO<T_PlayerAchivement>.GetInfosWithCondition(Constant.tbl_player_achivement, "player_id", "39");
         var _playerDailyTask = DAO<T_PlayerDailyTask>.GetInfosWithCondition(Constant.tbl_player_daily_task, "player_id", "39");
 
+        // each upload carries the rows as they are now, not those of earlier uploads
+        updateArray = new JsonData();
         SaveJsonObject<T_Player>(_player, Constant.tbl_player);
         SaveJsonObject<T_PlayerWeapon>(_playerWeapon, Constant.tbl_player_weapon);
         SaveJsonObject<T_PlayerSkill>(_playerSkill, Constant.tbl_player_skill);

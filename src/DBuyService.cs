@@ -29,8 +29,8 @@ public class DBuyService
 
     /// <summary>
     /// Credits the gold and diamonds of the Recharge row whose id is gp. playerId and isFirstTime
-    /// must be numeric strings, because Convert.ToInt32 throws on anything else. The credited
-    /// amounts do not depend on isFirstTime.
+    /// must be numeric strings, because Convert.ToInt32 throws on anything else. isFirstTime 1
+    /// doubles the credited amounts.
     /// </summary>
     public void dBuy(Dictionary<string, string> requestParam, Action<JsonData> succ, Action<int> fail = null, Action<int> sysFail = null)
     {
@@ -84,8 +84,9 @@ public class DBuyService
                 DataManager.Instance.handleData(returnjdata, true, false, succ);
                 return;
             }
-            pm.Diamond = pm.Diamond + diamond;
-            pm.Gold = pm.Gold + gold;
+            // a sku's first purchase is credited twice over
+            pm.Diamond = pm.Diamond + diamond * (intIsFirstTime == 1 ? 2 : 1);
+            pm.Gold = pm.Gold + gold * (intIsFirstTime == 1 ? 2 : 1);
 
             returnjdata["ec"] = (int)Code.OK;
             JsonData returnObject = new JsonData();

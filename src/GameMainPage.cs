@@ -483,7 +483,7 @@ public class GameMainPage : PageBase, IPointerUpHandler
     //接任务
     public void PopMissionPage()
     {
-        FrameWork.Singleton<PageManager>.Instance.PopPage("MissionPage");
+        FrameWork.Singleton<PageManager>.Instance.GoPage("MissionPage");
     }
 
     public void PopSign7PopPage()
@@ -586,7 +586,7 @@ public class GameMainPage : PageBase, IPointerUpHandler
 
     public void OnEnterDisCountInfoPage()
     {
-        FrameWork.Singleton<PageManager>.Instance.GoPage("DisCountWeaponPopPage");
+        FrameWork.Singleton<PageManager>.Instance.PopPage("DisCountWeaponPopPage");
     }
 
     public void AttackBtnClicked()

@@ -50,9 +50,9 @@ public class LastloginServer{
         }
         int now = ToolUtil.getUTCDayNumOfYear();
         int oldLogin = player.Last_login;
-        // Last_login holds a UTC day-of-year number; a smaller stored value marks the first login
-        // of a new day.
-        if (oldLogin < now){
+        // Last_login holds a UTC day-of-year number; any other stored value marks the first login
+        // of a new day (after new year the stored day is the larger one).
+        if (oldLogin != now){
             // Inside, the double flags are rerolled by their own local-time day check, not by this
             // UTC comparison.
             DailyTaskService.Instance.InitDailyTaskService(json=> { });
@@ -170,7 +170,7 @@ public class LastloginServer{
         }
         int now = ToolUtil.getUTCDayNumOfYear();
         int oldLogin = player.Last_login;
-        if (oldLogin < now){
+        if (oldLogin != now){
             DailyTaskService.Instance.InitDailyTaskService(json=> { });
             Dictionary<string, string> requestParam_army1 = new Dictionary<string, string>();
             requestParam_army1.Add("pid", UserRoleManager.Instance.userRoleInfo.srvData.id.ToString());

@@ -126,6 +126,17 @@ public class PVELevelManager : MonoBehaviour
 		}
 
 		InitBatttle();
+		EventDispatcher.RegEvent(BattleEventDef.Battle_Win_Event, OnBattleResult);
+	}
+
+	// GameRoutine sends the result once per decided task; the first one ends the battle.
+	private object[] OnBattleResult(bool hasCallback, params object[] options)
+	{
+		if (_isBattleProcessing)
+		{
+			EndGame((bool)options[0]);
+		}
+		return null;
 	}
 
 	//编辑器下调试玩家数据
@@ -227,6 +238,7 @@ public class PVELevelManager : MonoBehaviour
 
 	void OnDestroy()
 	{
+		EventDispatcher.UnRegEvent(BattleEventDef.Battle_Win_Event, OnBattleResult);
 		if (_taskTempDic != null)
 		{
 			_taskTempDic.Clear();

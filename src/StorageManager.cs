@@ -489,8 +489,8 @@ public class StorageManager : FrameWork.Singleton<StorageManager>
         props.exp = 0;
         // Only five slots here, so widgets[5], read by WeaponShowRedNum for index 5, is out of
         // range for these preview entries.
-        props.widgets = new int[5];
-        for(int i=0;i<5;i++)
+        props.widgets = new int[6];
+        for(int i=0;i<6;i++)
         {
             props.widgets[i] = props.lv;
         }

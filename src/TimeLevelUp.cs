@@ -194,7 +194,7 @@ public class TimeLevelUp : MonoBehaviour
         postPram.Add("pid", Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id.ToString());
         postPram.Add("id", data.props.id.ToString());
         postPram.Add("part", partUpgradeItem.weaponPartInfo.type.ToString());
-        postPram.Add("CostType", ((int)PriceType.Diamond).ToString());
+        postPram.Add("CostType", "3");
         postPram.Add("NeedJewel", partUpgradeItem.CureentConsumGem().ToString());
         WeaponComponentUpgradeService.Instance.WeaponComponentUpgrade(postPram, result => {
 

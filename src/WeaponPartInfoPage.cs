@@ -1472,11 +1472,11 @@ public class WeaponPartInfoPage : PageBase
 
     public void ShopPage()
     {
-        PageManager.Instance.PopPage("StorePageLS", 0);
+        PageManager.Instance.GoPage("StorePageLS", 0);
     }
     public void ShopJewelPage()
     {
-        PageManager.Instance.PopPage("StorePageLS", 1);
+        PageManager.Instance.GoPage("StorePageLS", 1);
     }
 
     public void ChangePartInfo(int partid)

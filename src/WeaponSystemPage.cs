@@ -1397,12 +1397,12 @@ public class WeaponSystemPage : PageBase
 
 	public void ShopPage()
 	{
-		FrameWork.Singleton<PageManager>.Instance.PopPage("StorePageLS",0);
+		FrameWork.Singleton<PageManager>.Instance.GoPage("StorePageLS",0);
 	}
 
 	public void ShopJewelPage()
 	{
-        FrameWork.Singleton<PageManager>.Instance.PopPage("StorePageLS", 1);
+        FrameWork.Singleton<PageManager>.Instance.GoPage("StorePageLS", 1);
     }
 
     public void EnterWeaponSysTemPage(WeaponData info)

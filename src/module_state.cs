@@ -234,8 +234,15 @@ public class module_state
     /// <returns></returns>
     public bool GetFirstSku(string SkuID)
     {
-        // Always returns false.
-        return false;
+        // First until RecordSku has written status 10000 + recharge id with Int_1 1.
+        Recharge recharge1 = DAO<Recharge>.GetAllInfos("Recharge").Find(p => p.google_play == SkuID);
+        if (recharge1 == null)
+        {
+            return false;
+        }
+        T_PlayerMouduleStatus status = DAO<T_PlayerMouduleStatus>.GetInfoWithCondition(Constant.tbl_player_module_status,
+            "player_id", FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id, "type", 10000 + recharge1.id);
+        return status == null || status.Int1 != 1;
     }
 
     /// <summary>

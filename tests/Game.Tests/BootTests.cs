@@ -11,8 +11,8 @@ public class BootTests
     {
         GameBoot.Boot();
 
-        Assert.Equal("GameMainPage", PageManager.Instance.GetCurPageName());
-        Assert.True(PageManager.Instance.CurActivePage.gameObject.activeInHierarchy);
+        Assert.Equal("GameMainPage", GameBoot.PageAfterBoot);
+        Assert.True(GameBoot.PageActiveAfterBoot);
         var rows = FrameWork.Singleton<DBManager>.Instance.execute("select gold from " + Constant.tbl_player_money);
         int gold = System.Convert.ToInt32(rows[0]["gold"]);
         Assert.True(gold > 0);

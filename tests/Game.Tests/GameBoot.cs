@@ -11,6 +11,10 @@ public static class GameBoot
 {
     private static bool _booted;
 
+    /// <summary>The page that was open, and whether it was active, once the boot had run.</summary>
+    public static string PageAfterBoot;
+    public static bool PageActiveAfterBoot;
+
     public static void Boot()
     {
         if (_booted)
@@ -27,6 +31,8 @@ public static class GameBoot
         Scenes.Register();
         Engine.LoadScene(Scenes.Boot);
         RunUntil(() => PageManager.Instance.GetCurPageName() == "GameMainPage", 900);
+        PageAfterBoot = PageManager.Instance.GetCurPageName();
+        PageActiveAfterBoot = PageManager.Instance.CurActivePage != null && PageManager.Instance.CurActivePage.gameObject.activeInHierarchy;
     }
 
     /// <summary>Runs frames until done answers true; answers whether it did within maxFrames.</summary>

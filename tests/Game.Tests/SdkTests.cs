@@ -2,22 +2,218 @@ namespace Game.Tests;
 
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Outset;
 using SDK;
 using UnityEngine;
 using Xunit;
 
-public class SdkTests
+/// <summary>
+/// The SDK jobs through the Java bridge stand-in: the test sees each Java call through
+/// AndroidJavaObject.OnCall and answers, where it must, as the Java side does, through UACommunication.
+/// </summary>
+public class SdkTests : IDisposable
 {
-    [Fact]
-    public void Explore()
+    private readonly List<string> _java = new List<string>();
+    private string _cloud;
+
+    public SdkTests()
     {
         GameBoot.Boot();
-        var main = (GameMainPage)PageManager.Instance.CurActivePage;
-        main.ShopJewelPage();
+        AndroidJavaObject.OnCall = (cls, member, args) =>
+        {
+            if (member == "SaveGameDataToServer")
+            {
+                _cloud = System.Text.Encoding.Default.GetString((byte[])args[0]);
+            }
+            _java.Add(member + "(" + string.Join(",", args.Select(a => Convert.ToString(a))) + ")");
+            return null;
+        };
+    }
+
+    public void Dispose()
+    {
+        AndroidJavaObject.OnCall = null;
+    }
+
+    private static UACommunication Java
+    {
+        get { return GameObject.Find("UACommunication").GetComponent<UACommunication>(); }
+    }
+
+    private static int[] Money()
+    {
+        var row = FrameWork.Singleton<DBManager>.Instance.execute("select gold, diamond from " + Constant.tbl_player_money)[0];
+        return new[] { Convert.ToInt32(row["gold"]), Convert.ToInt32(row["diamond"]) };
+    }
+
+    private static GameMainPage MainPage()
+    {
+        if (PageManager.Instance.GetCurPageName() != "GameMainPage")
+        {
+            PageManager.Instance.GoPage("GameMainPage");
+            Engine.RunFrames(5);
+        }
+        return UnityEngine.Object.FindObjectOfType<GameMainPage>();
+    }
+
+    // The store prefab holds its cell prefabs, each a StoreItemCell of its kind; the blank placeholder
+    // page is given them as the asset would hold them.
+    private static StorePageLS OpenStore(int tab)
+    {
+        StorePageLS prefab = (StorePageLS)Resources.Load<PageBase>(Constant.UIPagesPath + "StorePageLS");
+        prefab._goldcell = CellPrefab("StoreGoldCell", StoreItemTypeNew.Gold);
+        prefab._dimondcell = CellPrefab("StoreDiamondCell", StoreItemTypeNew.Dimond);
+        prefab._libaocell = CellPrefab("StoreGiftCell", StoreItemTypeNew.Gift);
+        GameMainPage main = MainPage();
+        if (tab == 0)
+        {
+            main.ShopCoinPage();
+        }
+        else
+        {
+            main.ShopJewelPage();
+        }
+        Engine.RunFrames(5);
+        Assert.Equal("StorePageLS", PageManager.Instance.GetCurPageName());
+        return UnityEngine.Object.FindObjectOfType<StorePageLS>();
+    }
+
+    private static GameObject CellPrefab(string path, StoreItemTypeNew type)
+    {
+        StoreItemCell cell = Resources.Load<StoreItemCell>(path);
+        cell._thistype = type;
+        return cell.gameObject;
+    }
+
+    private static void ClearFirstBuy(Recharge r)
+    {
+        FrameWork.Singleton<DBManager>.Instance.execute("delete from " + Constant.tbl_player_module_status + " where type = ?", 10000 + r.id);
+    }
+
+    [Fact]
+    public void AStorePackIsCreditedOnlyOnThePaidAnswerAndDoubledOnItsFirstBuy()
+    {
+        Recharge pack = DAO<Recharge>.GetAllInfos("Recharge").Find(r => r.google_play == "diamond_1");
+        ClearFirstBuy(pack);
+        StorePageLS store = OpenStore(1);
+        StoreItemCell cell = store.Domin.GetComponentsInChildren<StoreItemCell>().First(c => c._Reward.text == pack.diamond.ToString());
+        int[] before = Money();
+
+        // The pay switch is asked first; once the Java side answers it, the pack goes to Java pay.
+        cell.OnClick();
+        Assert.Equal("isPaySwich(pay_estimate)", _java.Last());
+        Java.JudgePay("true|pay_estimate");
+        Assert.Contains("pay(diamond_1,60 diamonds,60 diamonds,6)", _java);
         Engine.RunFrames(30);
-        Console.WriteLine("PAGE " + PageManager.Instance.GetCurPageName());
-        var store = UnityEngine.Object.FindObjectOfType<StorePageLS>();
-        Console.WriteLine("STORE " + (store != null));
-        Engine.RunCommands(new System.IO.StringReader("show"), Console.Out);
+        Assert.Equal(before, Money());
+        Java.PurchaseCallBack("false");
+        Assert.Equal(before, Money());
+
+        // Paid: the first buy of the sku is doubled and recorded, the next one is not.
+        cell.OnClick();
+        Java.JudgePay("true|pay_estimate");
+        Java.PurchaseCallBack("true|order1|diamond_1");
+        Assert.Equal(before[1] + 2 * pack.diamond, Money()[1]);
+        Assert.False(module_state.Instance.GetFirstSku("diamond_1"));
+        cell.OnClick();
+        Java.JudgePay("true|pay_estimate");
+        Java.PurchaseCallBack("true|order2|diamond_1");
+        Assert.Equal(before[1] + 3 * pack.diamond, Money()[1]);
+        Assert.Equal(before[0], Money()[0]);
+    }
+
+    [Fact]
+    public void AVipCardIsGrantedOnlyThroughTheSubscriptionAnswer()
+    {
+        var controller = FrameWork.Commercialization.VipController.Instance;
+        VipType oldCard = controller.currentCard.type;
+        PlayerModuleStatus old = UserRoleManager.Instance.GetPlayerModuleStatus(702);
+        int[] oldStatus = old == null ? new[] { 0, 0 } : new[] { old.int1, old.int2 };
+        try
+        {
+            module_state.Instance.AddModule(702, 0, 0);
+            controller.Subscribe(VipType.Month);
+            Java.JudgePay("true|pay_estimate");
+            Assert.Contains("pay(25,Month card,Month card,30)", _java);
+            Engine.RunFrames(30);
+            Assert.False(controller.CheckVipState());
+
+            // Product ids 24 to 27 are the subscriptions: the card's handler writes the card and its start.
+            Java.PurchaseCallBack("true|order3|25");
+            Assert.True(controller.CheckVipState());
+            Assert.Equal(VipType.Month, controller.currentCard.type);
+        }
+        finally
+        {
+            module_state.Instance.AddModule(702, oldStatus);
+            controller.SendMessageToController(oldCard);
+        }
+    }
+
+    [Fact]
+    public void AShopVideoPaysOnlyAfterTheAdvertiseAnswerAndStartsItsCooldown()
+    {
+        PlayerPrefs.DeleteKey("ShopDiamondAdvertiseCD");
+        AdvertisingManager.Instance.adLimitCount = 0;
+        StorePageLS store = OpenStore(1);
+        store.Show(3);
+        Java.GetNormalAdSwitch("true|shop");
+        StoreItemCell video = store.VideoObj[1].GetComponent<StoreItemCell>();
+        Assert.True(video.gameObject.activeSelf);
+        Advertising ad = DAO<Advertising>.GetById(10);
+        int[] before = Money();
+
+        video.PlayDimVideo();
+        Assert.Equal("showRewardAd(Diamond,shop)", _java.Last());
+        Engine.RunFrames(30);
+        Java.OnAdvertise("false|Diamond");
+        Assert.Equal(before, Money());
+        Assert.False(PlayerPrefs.HasKey("ShopDiamondAdvertiseCD"));
+
+        Java.OnAdvertise("true|Diamond");
+        Assert.Equal(new[] { before[0] + ad.gold, before[1] + ad.gem }, Money());
+        Assert.True(PlayerPrefs.HasKey("ShopDiamondAdvertiseCD"));
+        Assert.Equal(1, AdvertisingManager.Instance.adLimitCount);
+        Java.OnAdvertise("true|Diamond");
+        Assert.Equal(new[] { before[0] + ad.gold, before[1] + ad.gem }, Money());
+    }
+
+    [Fact]
+    public void ACdkCodeGrantsItsProductOnlyOnTheSuccessAnswer()
+    {
+        Recharge pack = DAO<Recharge>.GetAllInfos("Recharge").Find(r => r.product_id == "gold_1");
+        MainPage();
+        PageManager.Instance.PopPage("SettingPage");
+        Engine.RunFrames(5);
+        UnityEngine.Object.FindObjectOfType<SettingPage>().OpenCDKExchange();
+        Engine.RunFrames(5);
+        CDKExchangePopPage page = UnityEngine.Object.FindObjectOfType<CDKExchangePopPage>();
+        int[] before = Money();
+
+        page.inputField.text = "GIFT2024";
+        page.OnExchangeClicked();
+        Assert.Equal("setCDKEY(GIFT2024)", _java.Last());
+        Engine.RunFrames(30);
+        Assert.Equal(before, Money());
+
+        Java.CDKExchangeSuccess("gold_1");
+        Assert.Equal(before[0] + StaticVoidCtrl.MaxChapterAwardInt(pack.gold), Money()[0]);
+    }
+
+    [Fact]
+    public void AManualCloudLoadRestoresTheSavedRecordsThroughDataManager()
+    {
+        int[] saved = Money();
+        CloudSaveService.Instance.ManualSaveDate();
+        Assert.StartsWith("SaveGameDataToServer(", _java.Last());
+        DGAddService.Instance.AddReward(1000, 5, awards => { });
+        Assert.Equal(saved[0] + 1000, Money()[0]);
+
+        CloudSaveService.Instance.LoadDate();
+        Assert.Equal("GetGameDataFromServer()", _java.Last());
+        Java.DownloadRecordFileSuccessCallBack(_cloud);
+        Assert.Equal(saved, Money());
+        Assert.Equal(saved[0], UserRoleManager.Instance.userRoleInfo.srvData.gold);
     }
 }

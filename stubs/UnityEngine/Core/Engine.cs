@@ -23,7 +23,6 @@ namespace UnityEngine
             public string Name;
             public AsyncOperation Op;
             public bool Additive;
-            public int RequestFrame;
         }
 
         private sealed class PendingDestroy
@@ -81,7 +80,7 @@ namespace UnityEngine
 
         internal static AsyncOperation RequestSceneLoad(string name, bool async, bool additive)
         {
-            SceneLoad load = new SceneLoad { Name = name, Additive = additive, RequestFrame = Time.frameCount };
+            SceneLoad load = new SceneLoad { Name = name, Additive = additive };
             if (async)
             {
                 load.Op = new AsyncOperation();

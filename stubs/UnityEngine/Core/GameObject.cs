@@ -16,6 +16,8 @@ namespace UnityEngine
         internal Transform _transform;
         internal bool _activeSelf = true;
         internal bool _isAsset;
+        // made by a placeholder prefab: a component the code asks of it is supplied blank, as the real prefab holds it
+        internal bool _placeholder;
         internal bool _dontDestroy;
         private string _tag = "Untagged";
 
@@ -168,7 +170,7 @@ namespace UnityEngine
                     return (T)(object)c;
                 }
             }
-            return default(T);
+            return _placeholder ? (T)(object)Placeholders.Supply(this, typeof(T)) : default(T);
         }
 
         public Component GetComponent(Type type)
@@ -180,7 +182,7 @@ namespace UnityEngine
                     return c;
                 }
             }
-            return null;
+            return _placeholder ? Placeholders.Supply(this, type) : null;
         }
 
         public Component GetComponent(string type)

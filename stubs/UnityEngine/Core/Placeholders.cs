@@ -11,7 +11,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, GameObject> _prefabs = new Dictionary<string, GameObject>();
         private static readonly Dictionary<string, Object> _assets = new Dictionary<string, Object>();
         private static readonly Dictionary<string, Type> _types = new Dictionary<string, Type>();
-        private const int MaxFillDepth = 3;
+        private const int MaxFillDepth = 1;
 
         internal static void Clear()
         {
@@ -72,6 +72,7 @@ namespace UnityEngine
             {
                 go = new GameObject(Resources.LastPart(path), true);
                 _prefabs[prefix + path] = go;
+                go._placeholder = true;
                 // a prefab carries the game's script of its name, as the game's prefabs do
                 Type script = FindType(go.name, typeof(MonoBehaviour));
                 if (script != null)
@@ -80,6 +81,21 @@ namespace UnityEngine
                 }
             }
             return go;
+        }
+
+        // a component asked of a placeholder object that lacks it: supplied blank (null for abstract types)
+        internal static Component Supply(GameObject go, Type type)
+        {
+            if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface || typeof(Transform).IsAssignableFrom(type) || type.ContainsGenericParameters)
+            {
+                return null;
+            }
+            Component c = go._isAsset || go._transform.root._gameObject._isAsset ? go.AddComponentRaw(type) : go.AddComponent(type);
+            if (c != null && type.Assembly != typeof(Component).Assembly)
+            {
+                FillFields(go, c);
+            }
+            return c;
         }
 
         // a blank object of an asset type, made without its constructor's arguments when it has none without
@@ -100,7 +116,7 @@ namespace UnityEngine
         }
 
         // serialized fields holding engine objects get blank children named after the field; a game
-        // component made for a field gets its own fields filled too, as a prefab holds them (a few levels deep)
+        // component made for a field gets its own fields filled too, as a prefab holds them (two levels deep)
         private static void FillFields(GameObject go, Component c, int depth = 0)
         {
             for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
@@ -161,6 +177,7 @@ namespace UnityEngine
                             FillFields(child, (Component)value, depth + 1);
                         }
                     }
+                    child._placeholder = true;
                     f.SetValue(c, value);
                 }
             }

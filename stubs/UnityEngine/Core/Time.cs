@@ -3,7 +3,8 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public const float FrameSeconds = 1f / 30f;
+        // the fixed length of one frame of the stand-in
+        internal const float FrameSeconds = 1f / 30f;
 
         private static int _frameCount;
         private static float _time;

@@ -1,0 +1,362 @@
+namespace Game.Tests;
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using FrameWork;
+using FrameWork.Commercialization;
+using Outset;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Daily tasks, sign-in, lucky wheel, VIP, ATM, settings, clearing data and the quit dialog, each
+/// from the main page through the game's own handlers. The blank placeholder prefabs lack what a
+/// real prefab holds beside its script; where a job needs it, the test lays it out on the prefab
+/// first, as the player's BattleScenes does for the battle prefabs.
+/// </summary>
+public class Screens2Tests
+{
+    private static DBManager Db => Singleton<DBManager>.Instance;
+
+    private static int Money(string column)
+    {
+        return Convert.ToInt32(Db.execute("select " + column + " from player_money where player_id = 39")[0][column]);
+    }
+
+    private static int TaskStatus(int taskId)
+    {
+        return Convert.ToInt32(Db.execute("select status from player_daily_task where task_id = ?", taskId)[0]["status"]);
+    }
+
+    private static T Prefab<T>(string path) where T : Component
+    {
+        return Resources.Load<T>(path);
+    }
+
+    // count blank objects carrying T laid under the prefab, as the prefab's own lists hold them
+    private static T[] Children<T>(Component prefab, int count) where T : Component
+    {
+        T[] children = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            GameObject go = new GameObject(typeof(T).Name + i);
+            go.transform.SetParent(prefab.transform, false);
+            children[i] = go.GetComponent<T>() ?? go.AddComponent<T>();
+        }
+        return children;
+    }
+
+    // count instances of the widget prefab of class T laid under the prefab
+    private static T[] Widgets<T>(Component prefab, int count) where T : Component
+    {
+        T[] widgets = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            widgets[i] = UnityEngine.Object.Instantiate(Prefab<T>(Constant.UIWidgetsPath + typeof(T).Name));
+            widgets[i].transform.SetParent(prefab.transform, false);
+        }
+        return widgets;
+    }
+
+    private static GameMainPage MainPage()
+    {
+        GameBoot.Boot();
+        PageManager.Instance.GoPage("GameMainPage");
+        GameMainPage main = UnityEngine.Object.FindObjectOfType<GameMainPage>();
+        if (main.UserPage != main)
+        {
+            // the blank prefab fills the page's field of its own class with nested live copies
+            UnityEngine.Object.Destroy(main.UserPage.gameObject);
+            main.UserPage = main;
+            Engine.Frame();
+        }
+        return main;
+    }
+
+    private static void CloseDialogs()
+    {
+        foreach (PopPageBase pop in UnityEngine.Object.FindObjectsOfType<PopPageBase>())
+        {
+            UnityEngine.Object.Destroy(pop.gameObject);
+        }
+        Engine.Frame();
+    }
+
+    [Fact]
+    public void ADailyTaskAwardIsPaidOnce()
+    {
+        GameMainPage main = MainPage();
+        // a task cell's award icons are instances of its award prefab, which carries an AwardCell
+        TaskCell cellPrefab = Prefab<TaskCell>(Constant.UIWidgetsPath + "TaskCell");
+        if (cellPrefab.TaskPro.transform.parent == cellPrefab.transform)
+        {
+            cellPrefab.awardPrefab = Prefab<AwardCell>(Constant.UIWidgetsPath + "AwardCell").gameObject;
+            // the progress bar sits in its own frame, which the cell hides once the task is done
+            cellPrefab.TaskPro.transform.SetParent(Children<RectTransform>(cellPrefab, 1)[0], false);
+        }
+        Db.execute("update player_daily_task set status = 2, param3 = 0 where task_id = 1");
+        int gold = Money("gold");
+
+        main.PageBtnClicked((int)GameMainPage.ButtonTag.Mission);
+        TaskCell cell = UnityEngine.Object.FindObjectsOfType<TaskCell>().First(c => c.name == "1");
+        cell.OnClickFinish();
+        Engine.RunFrames(2);
+
+        Assert.Equal(gold + 100, Money("gold"));
+        Assert.Equal(3, TaskStatus(1));
+        // the rebuilt list offers the claimed task again: the service refuses it
+        UnityEngine.Object.FindObjectsOfType<TaskCell>().First(c => c.name == "1" && c != cell).OnClickFinish();
+        Assert.Equal(gold + 100, Money("gold"));
+        PageManager.Instance.Back();
+        CloseDialogs();
+    }
+
+    [Fact]
+    public void TheFirstLoginOfADayRebuildsTheDailyTasksAlsoAfterNewYear()
+    {
+        GameBoot.Boot();
+        int today = DateTime.UtcNow.DayOfYear;
+        var login = new Dictionary<string, string> { { "pid", "39" } };
+        Db.execute("update player_daily_task set status = 3 where task_id = 1");
+
+        LastloginServer.Instance.LastLoginLocation(login, null);
+        Assert.Equal(3, TaskStatus(1));
+
+        // last logged in late last year: a larger day of the year
+        Db.execute("update player set last_login = ? where id = 39", today == 366 ? 365 : 366);
+        LastloginServer.Instance.LastLoginLocation(login, null);
+        Assert.Equal(1, TaskStatus(1));
+        Assert.Equal(today, Convert.ToInt32(Db.execute("select last_login from player where id = 39")[0]["last_login"]));
+    }
+
+    [Fact]
+    public void TheSevenDaySignInPaysTheDayOnceADay()
+    {
+        GameMainPage main = MainPage();
+        // the sign button carries its Image, and the UI root holds the input mask OnClickOk raises
+        Sign7PopPage prefab = Prefab<Sign7PopPage>(Constant.UIPopPagesPath + "Sign7PopPage");
+        if (prefab._sign7items.Length == 0)
+        {
+            prefab.btn.gameObject.AddComponent<Image>();
+            prefab._sign7items = Widgets<Sign7ItemWidget>(prefab, 7);
+            foreach (Sign7ItemWidget item in prefab._sign7items)
+            {
+                // the day's background holds its mark images
+                Children<Image>(item._imgBg, 3);
+            }
+        }
+        Transform root = GameObject.Find("MainUIRoot").transform;
+        if (root.Find("mask") == null)
+        {
+            GameObject mask = new GameObject("mask");
+            mask.transform.SetParent(root, false);
+            mask.AddComponent<Image>();
+        }
+        Db.execute("delete from player_module_status where type in (?, ?)", (int)eModuleStatusType.SignInfo, (int)eModuleStatusType.AcAwardInfo);
+        UserRoleManager.Instance.InitPlayerModuleStatus();
+        int gold = Money("gold");
+
+        main.PopSign7PopPage();
+        Sign7PopPage page = UnityEngine.Object.FindObjectsOfType<Sign7PopPage>().Last();
+        page.OnClickOk();
+        Engine.RunFrames(2);
+        Assert.Equal(gold + 500, Money("gold"));
+
+        page.OnClickOk();
+        Engine.RunFrames(2);
+        Assert.Equal(gold + 500, Money("gold"));
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<Text>(), t => t.text == Localization.Instance.GetText("sign2"));
+        CloseDialogs();
+    }
+
+    [Fact]
+    public void ALuckyWheelSpinInCoolDownIsRefusedWithoutDiamonds()
+    {
+        GameMainPage main = MainPage();
+        LuckeyTurntablePopPage prefab = Prefab<LuckeyTurntablePopPage>(Constant.UIPopPagesPath + "LuckeyTurntablePopPage");
+        if (prefab.items.Count == 0)
+        {
+            // the wheel's eight slots, each an Image carrying its item script
+            prefab.items.AddRange(Widgets<LuckeyTurntableItem>(prefab, 8));
+            prefab.items.ForEach(item => item.gameObject.AddComponent<Image>());
+        }
+        if (DialManager.Instance.GetDialByItemId(1) == null)
+        {
+            // the boot's user data chain stops at the main page's first failure before it loads the wheel
+            DialManager.Instance.InitDialData();
+        }
+        SetStatus(Constant.DialTimes, 5);
+        SetStatus(Constant.DialCd, ToolUtil.getNowUtcSeconds() + 3600);
+        Db.execute("update player_money set diamond = 10 where player_id = 39");
+        UserRoleManager.Instance.userRoleInfo.srvData.diamond = 10;
+
+        main.PopLuckeyTurntablePopPage();
+        LuckeyTurntablePopPage page = UnityEngine.Object.FindObjectsOfType<LuckeyTurntablePopPage>().Last();
+        Engine.Frame();
+        Assert.True(page.cd.activeSelf);
+        page.OnBtnPlayClicked();
+        Engine.RunFrames(150);
+
+        Assert.Equal(10, Money("diamond"));
+        Assert.Equal(5, UserRoleManager.Instance.GetPlayerModuleStatus(Constant.DialTimes).int1);
+        CloseDialogs();
+    }
+
+    private static void SetStatus(int type, int int1)
+    {
+        var param = new Dictionary<string, string> { { "pid", "39" }, { "type", type.ToString() }, { "Int_1", int1.ToString() } };
+        for (int i = 2; i <= 6; i++)
+        {
+            param.Add("Int_" + i, "0");
+        }
+        module_state.Instance.UpdateModule_State(param, data => { });
+    }
+
+    [Fact]
+    public void AnAchievementsAwardIsPaidOnce()
+    {
+        GameMainPage main = MainPage();
+        // the list's scroll view holds its content, and its cell prefab is an achievement row
+        UITableView table = Resources.Load<GameObject>(Constant.UIPopPagesPath + "AchievementPopPage").GetComponentInChildren<UITableView>();
+        if (table.scrollRect.content == null)
+        {
+            table.scrollRect.content = Children<RectTransform>(table.scrollRect, 1)[0];
+            table.cellPrefab = Prefab<AchievementsItem>(Constant.UIWidgetsPath + "AchievementsItem").gameObject;
+            table.padding = new CellPadding();
+            table.cellSize = new Vector2(600f, 100f);
+            table.rectTransform.sizeDelta = new Vector2(600f, 400f);
+        }
+        Db.execute("update player_achivement set status = 2, param1 = 5, param2 = 5 where achive_id = 1");
+        int diamond = Money("diamond");
+
+        main.TempAchieveBtnClick();
+        Engine.Frame();
+        AchievementsItem[] rows = UnityEngine.Object.FindObjectsOfType<PopPageBase>().Last(p => p.name == "AchievementPopPage").GetComponentsInChildren<AchievementsItem>();
+        // every row takes the tap; only the finished one claims, once
+        foreach (AchievementsItem row in rows.Concat(rows))
+        {
+            row.OnClickItem();
+        }
+
+        Assert.Equal(diamond + 20, Money("diamond"));
+        Assert.Equal(3, Convert.ToInt32(Db.execute("select status from player_achivement where achive_id = 1")[0]["status"]));
+        CloseDialogs();
+    }
+
+    [Fact]
+    public void TheAtmShowsItsLevelAndPaysNothingWithoutPayment()
+    {
+        GameMainPage main = MainPage();
+        int diamond = Money("diamond");
+
+        ATMManager.Instance.PopATM();
+        AtmPage page = UnityEngine.Object.FindObjectsOfType<AtmPage>().Last();
+        Assert.Equal("300", page._Value.text);
+        page.BuyAtm();
+        Engine.RunFrames(5);
+
+        Assert.Equal(diamond, Money("diamond"));
+        Assert.Equal(300, ATMManager.Instance.ATM.gem);
+        // billing never answers, so the wait view raised by the purchase stays up
+        HudManager.Instance.HideWaitViewFull();
+        CloseDialogs();
+    }
+
+    [Fact]
+    public void TheVipPagesOpenAndNoCardIsHeldWithoutPayment()
+    {
+        GameBoot.Boot();
+        // the prefab "VIPGameClubPage" carries the class VipGameClubPage, its tab texts, plans and tags
+        VipGameClubPage prefab = Prefab<VipGameClubPage>(Constant.UIPopPagesPath + "VIPGameClubPage");
+        if (prefab._tags.Length == 0)
+        {
+            prefab.VipText = Children<Text>(prefab, 2);
+            prefab.VipEnter = Children<Transform>(prefab, 4).Select(t => t.gameObject).ToArray();
+            prefab._tags = Children<Transform>(prefab, 4).Select(t => t.gameObject).ToArray();
+        }
+
+        PageManager.Instance.PopPage("VIPGameClubPage");
+        PageManager.Instance.PopPage("FreeVipPopPage_One");
+        Engine.RunFrames(5);
+
+        VipGameClubPage page = UnityEngine.Object.FindObjectOfType<VipGameClubPage>();
+        page.BuyBtnClick();
+        Engine.RunFrames(5);
+        Assert.False(VipController.Instance.isVip);
+        Assert.Empty(Db.execute("select * from player_module_status where type = 702"));
+        CloseDialogs();
+    }
+
+    [Fact]
+    public void AChangeOfLanguageChangesTheSettingPagesText()
+    {
+        GameBoot.Boot();
+        PageManager.Instance.PopPage("SettingPage");
+        SettingPage page = UnityEngine.Object.FindObjectsOfType<SettingPage>().Last();
+        Label label = page._lbFBTitle;
+        label.Key = "set005";
+        Assert.Equal("Quit", label.Text);
+        // the language list holds an entry per language: its name text and its check mark
+        if (page._yuyan.Count == 0)
+        {
+            for (int i = 0; i < 9; i++)
+            {
+                GameObject entry = new GameObject("lang" + i);
+                entry.transform.SetParent(page.transform, false);
+                new GameObject("name").AddComponent<Text>().transform.SetParent(entry.transform, false);
+                new GameObject("mark").transform.SetParent(entry.transform, false);
+                page._yuyan.Add(entry);
+            }
+        }
+
+        page.ChangeLanguge(1);
+        Assert.Equal("退出", label.Text);
+        page.ChangeLanguge(0);
+        Assert.Equal("Quit", label.Text);
+        Assert.Equal(0, PlayerPrefs.GetInt("ChangeLanguage"));
+        CloseDialogs();
+    }
+
+    [Fact]
+    public void ATextKeyWithNoRowAnswersTheKeyAndAMissingLanguageTheEnglishText()
+    {
+        GameBoot.Boot();
+        Assert.Equal("no_such_key", Localization.Instance.GetText("no_such_key"));
+        Localization.Instance.ChangeLanguage("content_fr");
+        Assert.Equal("Quit", Localization.Instance.GetText("set005"));
+        Localization.Instance.ChangeLanguage("content_en");
+    }
+
+    [Fact]
+    public void TheBackKeyOnTheRootPageOpensTheQuitDialog()
+    {
+        MainPage();
+        Engine.RunCommands(new System.IO.StringReader("key Escape\nframes 2"), System.IO.TextWriter.Null);
+        SimplePopPage dialog = UnityEngine.Object.FindObjectOfType<SimplePopPage>();
+        Assert.NotNull(dialog);
+        Assert.Contains(dialog.GetComponentsInChildren<Text>(), t => t.text == "Quit the game?");
+        UnityEngine.Object.Destroy(dialog.gameObject);
+        Engine.Frame();
+    }
+
+    [Fact]
+    public void ClearingLocalDataResetsThePrefsAndTheDatabase()
+    {
+        GameBoot.Boot();
+        string dbPath = Application.persistentDataPath + "/DB/player.db";
+        byte[] saved = System.IO.File.ReadAllBytes(dbPath);
+        PlayerPrefs.SetInt("TestClear", 1);
+        try
+        {
+            new GameObject("ClearLocalData").AddComponent<ClearLocalData>().ClearLocal();
+            Assert.False(PlayerPrefs.HasKey("TestClear"));
+            Assert.Equal(System.IO.File.ReadAllBytes(Application.streamingAssetsPath + "/DB/player.db"), System.IO.File.ReadAllBytes(dbPath));
+        }
+        finally
+        {
+            System.IO.File.WriteAllBytes(dbPath, saved);
+        }
+    }
+}

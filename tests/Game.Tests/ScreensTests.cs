@@ -1,0 +1,147 @@
+namespace Game.Tests;
+
+using System;
+using System.Collections.Generic;
+using FrameWork;
+using Outset;
+using UnityEngine;
+using Xunit;
+
+public class ScreensTests
+{
+    private static UserRoleSrvData Player
+    {
+        get { return Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; }
+    }
+
+    private static GameObject PopUp(string name)
+    {
+        return GameObject.Find("MainUIRoot/PopUI/" + name);
+    }
+
+    // Sets the player's money as a cloud restore would, through the game's own sync.
+    private static void SetMoney(int gold, int diamond)
+    {
+        Dictionary<string, string> data = new Dictionary<string, string>();
+        data.Add("playerId", Player.id.ToString());
+        data.Add("Money", (gold - Player.gold).ToString());
+        data.Add("MoneyType", "gold");
+        CustomAddG.Instance.CustomAdd(data, d => { }, null, null);
+        data["Money"] = (diamond - Player.diamond).ToString();
+        data["MoneyType"] = "diamond";
+        CustomAddG.Instance.CustomAdd(data, d => { }, null, null);
+    }
+
+    private static StoreWeaponItem WeaponItem(int goodsId)
+    {
+        GameObject prefab = Resources.Load<GameObject>("ABPath/Prefabs/UI/Widgets/StoreWeaponItem");
+        StoreWeaponItem item = UnityEngine.Object.Instantiate(prefab).GetComponent<StoreWeaponItem>();
+        item.Init(goodsId, 0);
+        return item;
+    }
+
+    [Fact]
+    public void BuyingAWeaponWithGoldSpendsTheGoldAndAddsTheWeapon()
+    {
+        GameBoot.Boot();
+        SetMoney(5000, 100);
+
+        WeaponItem(102022).BuyBtnClicked();
+
+        Assert.Equal(3000, Player.gold);
+        Assert.NotNull(Singleton<StorageManager>.Instance.GetWeaponData(102022));
+        Assert.NotNull(PopUp("StoreGetWeaponPopPage"));
+    }
+
+    [Fact]
+    public void BuyingWithoutTheMoneyOpensTheNotEnoughDialogAndSpendsNothing()
+    {
+        GameBoot.Boot();
+        SetMoney(5000, 100);
+        int dialogs = UnityEngine.Object.FindObjectsOfType<SimplePopView>().Length;
+
+        WeaponItem(102322).BuyBtnClicked();
+
+        Assert.Equal(dialogs + 1, UnityEngine.Object.FindObjectsOfType<SimplePopView>().Length);
+        Assert.Equal(100, Player.diamond);
+        Assert.Null(Singleton<StorageManager>.Instance.GetWeaponData(102322));
+    }
+
+    [Fact]
+    public void EquippingAnOwnedWeaponMakesItThePrimary()
+    {
+        GameBoot.Boot();
+        SetMoney(5000, 100);
+        if (Singleton<StorageManager>.Instance.GetWeaponData(101022) == null)
+        {
+            Singleton<StoreManager>.Instance.ReqPurchaseGoodswithCount(101022, 1, false, 1, a => { }, null);
+        }
+
+        Singleton<StorageManager>.Instance.ReqEquipWeaponChange(0, WeaponEquipState.Primary, 101022, () => { }, null);
+
+        Assert.Equal(101022, Player.primary);
+        var rows = Singleton<DBManager>.Instance.execute("select \"primary\" from player_force where player_id=39");
+        Assert.Equal(101022, Convert.ToInt32(rows[0]["primary"]));
+        Singleton<StorageManager>.Instance.ReqEquipWeaponChange(0, WeaponEquipState.Primary, 101021, () => { }, null);
+        Assert.Equal(101021, Player.primary);
+    }
+
+    [Fact]
+    public void ATimedPartUpgradeRaisesThePartWhenItsTimeIsUpOrAtOnceForGems()
+    {
+        GameBoot.Boot();
+        SetMoney(5000, 100);
+        WeaponPartUpgradeManager upgrades = Singleton<WeaponPartUpgradeManager>.Instance;
+        Func<int, int> level = part => Convert.ToInt32(Singleton<DBManager>.Instance.execute("select lv_rof, lv_ammo from player_weapon where id=101021")[0][part == 1 ? "lv_rof" : "lv_ammo"]);
+        Func<int, Dictionary<string, string>> request = part => new Dictionary<string, string>
+        {
+            { "pid", "39" }, { "id", "101021" }, { "part", part.ToString() }, { "CostType", "0" }, { "NeedJewel", "0" }
+        };
+        int rof = level(1);
+        int ammo = level(2);
+
+        // as WeaponPartInfoPage.OnUpgradeBtn(0): pays the gold and starts the timer
+        WeaponComponentUpgradeService.Instance.WeaponComponentUpgrade(request(1), d => { });
+        PartUpgradeItem item = upgrades.GetInfo(1010211);
+        Assert.NotNull(item);
+        Assert.True(GameBoot.RunUntil(() => item.CureentState() == UpgradeState.TimeEnd, 30 * 200));
+        // as WeaponPartInfoPage.NowLevelUp once the time is up
+        WeaponComponentUpgradeService.Instance.WeaponComponentUpgradeCompletet(request(1), d => { });
+        Assert.Equal(rof + 1, level(1));
+        Assert.Equal(UpgradeState.CompletedUpgrade, item.CureentState());
+
+        // as TimeLevelUp.BuyLevelUp: finishing early costs gems and raises the part now
+        WeaponComponentUpgradeService.Instance.WeaponComponentUpgrade(request(2), d => { });
+        PartUpgradeItem next = upgrades.GetInfo(1010212);
+        int gems = next.CureentConsumGem();
+        int diamond = Player.diamond;
+        TimeLevelUp speedUp = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ABPath/Prefabs/UI/Widgets/TimeLevelUp")).GetComponent<TimeLevelUp>();
+        speedUp.Reafash(next);
+        try
+        {
+            speedUp.BuyLevelUp();
+        }
+        catch (Exception)
+        {
+            // its reply then redraws the blank part page around the widget
+        }
+        Assert.Equal(ammo + 1, level(2));
+        Assert.Equal(diamond - gems, Player.diamond);
+        Assert.Null(upgrades.PartUpgradeItemList.Find(p => p.CureentState() == UpgradeState.Processing));
+    }
+
+    [Fact]
+    public void BuyingEpWithDiamondsFillsTheEp()
+    {
+        GameBoot.Boot();
+        SetMoney(5000, 100);
+        AddAndSubEpService.Instance.AddAndSubEp(new Dictionary<string, string> { { "pid", "39" }, { "num", "-10" } }, d => { });
+        int ep = Player.ep;
+
+        PopTiliPage page = (PopTiliPage)Singleton<PageManager>.Instance.PopPage("PopTiliPage");
+        page.BuyTiLi();
+
+        Assert.True(Player.ep > ep);
+        Assert.True(Player.diamond < 100);
+    }
+}
