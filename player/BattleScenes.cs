@@ -155,6 +155,8 @@ public static class BattleScenes
         foreach (StageLevel stage in DAO<StageLevel>.GetAllInfos("StageLevel"))
         {
             LayOutLevelConfig(Constant.StagePath + stage.id + "/LevelConfig");
+            // the level's cut-scenes (none here)
+            Resources.Load<GameRoutineAnimation>(Constant.StagePath + stage.id + "/AnimatorManager").EventsAnimaoter = new EventAnimator[0];
         }
         foreach (BotBase bot in DAO<BotBase>.GetAllInfos("BotBase"))
         {

@@ -85,6 +85,7 @@ public class BattleControl : MonoBehaviour
         AddClick(Fire, OnFireClick);
         AddClick(reloadBt, OnReloadClick);
         AddClick(btn_bt, OnBtClick);
+        AddClick(Pause, OnPauseClick);
         if (moveBtn != null)
         {
             AddClick(moveBtn.GetComponent<Button>(), OnMoveClick);
@@ -135,6 +136,11 @@ public class BattleControl : MonoBehaviour
         {
             player.ReloadAmmo();
         }
+    }
+
+    private void OnPauseClick()
+    {
+        PVEUIManager.Instance.ShowPause();
     }
 
     private void OnBtClick()

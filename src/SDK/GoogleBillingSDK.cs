@@ -258,7 +258,12 @@ namespace SDK
                 {
                     others.Add("isFirstTime", "0");
                 }
-                DBuyService.Instance.dBuy(others, (data) =>
+                // a pack is credited with its own contents (DBuyService knows Recharge rows only)
+                others.Add("diamond", (pm.diamond * isDouble).ToString());
+                others.Add("gold", (StaticVoidCtrl.MaxChapterAwardInt(pm.gold) * isDouble).ToString());
+                others.Add("weapon", (pm.weapon != 0 ? CalcWeapon(pm.id).id : 0).ToString());
+                others.Add("prop", pm.prop.ToString());
+                PromotionService.Instance.PromotionPurchase(others, (data) =>
                 {
                     FrameWork.Singleton<HudManager>.Instance.HideWaitViewFull();
                     CloudSaveService.Instance.GetSaveDate();

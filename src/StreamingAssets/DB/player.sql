@@ -764,4 +764,9 @@ insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "par
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (1001182, 100118, 13, 2, 1, 0, 0, 'player_dead', '', 0, 0);
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (1001192, 100119, 13, 2, 1, 0, 0, 'player_dead', '', 0, 0);
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (1001202, 100120, 13, 2, 1, 0, 0, 'player_dead', '', 0, 0);
+-- stage: a daily target-range stage (StageManager.GetAllTargetRangeListNum picks StageLevel ids 4xxxxx; DaliyTaskLevelInfo on the stage map)
+insert into "Stage" ("id", "no", "chapter_id", "name", "desc", "icon") values (400101, 1, 1, 'stage04_01', 'stage_desc04_01', 'stage_icon');
+insert into "StageLevel" ("id", "chapter_id", "stage_no", "level", "level_id", "req_lv", "req_stage_level_id", "is_elite", "ep", "fire", "scene_name", "music", "wind_direction", "time_min", "time_max", "score_time", "gold_base", "score_base", "hitheadnum1", "hitheadnum2", "hitheadnum3") values (400101, 1, 1, 1, 1, 1, 0, 0, 5, 110, 'scenes_city00_01', 1, 0, 60, 180, 10, 100, 1000, '1_3', '2_5', '3');
+insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (4001011, 400101, 1, 1, 1, 0, 3, 'kill_enemies', '', 10, 100);
+insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (4001012, 400101, 13, 2, 1, 0, 0, 'player_dead', '', 0, 0);
 COMMIT;

@@ -838,9 +838,21 @@ namespace UnityEngine
             }
         }
 
-        private static void Click(string path, TextWriter output)
+        // click PATH [METHOD [ARG]]: METHOD names the prefab's persistent onClick call, which a placeholder lacks
+        private static void Click(string arg, TextWriter output)
         {
+            string path = arg;
+            string method = null;
+            string param = null;
             GameObject go = FindActive(path);
+            string[] parts = arg.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (go == null && parts.Length >= 2)
+            {
+                path = parts[0];
+                method = parts[1];
+                param = parts.Length > 2 ? parts[2] : null;
+                go = FindActive(path);
+            }
             if (go == null)
             {
                 output.WriteLine("click: nothing active at '" + path + "'");
@@ -850,12 +862,46 @@ namespace UnityEngine
             try
             {
                 taken = UnityEngine.EventSystems.PointerClick.Click(go);
+                if (method != null)
+                {
+                    taken = CallPersistent(go, method, param, output) || taken;
+                }
             }
             catch (Exception e)
             {
-                Debug.LogException(e, go);
+                Debug.LogException(e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e, go);
             }
             output.WriteLine(taken ? "click: " + path : "click: nothing at '" + path + "' took the click");
+        }
+
+        // as Unity's persistent call: a public method with no parameter or one int, float, string, bool or object
+        // parameter, on the first component of the object or of its parents that has it
+        private static bool CallPersistent(GameObject go, string method, string param, TextWriter output)
+        {
+            for (Transform t = go._transform; t != null; t = t._parent)
+            {
+                foreach (Component c in t._gameObject._components.ToArray())
+                {
+                    foreach (System.Reflection.MethodInfo m in c.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+                    {
+                        System.Reflection.ParameterInfo[] ps = m.GetParameters();
+                        if (m.Name != method || ps.Length != (param == null ? 0 : 1))
+                        {
+                            continue;
+                        }
+                        object[] args = new object[ps.Length];
+                        if (param != null)
+                        {
+                            Type pt = ps[0].ParameterType;
+                            args[0] = typeof(Object).IsAssignableFrom(pt) ? (object)FindActive(param) : Convert.ChangeType(param, pt, System.Globalization.CultureInfo.InvariantCulture);
+                        }
+                        m.Invoke(c, args);
+                        return true;
+                    }
+                }
+            }
+            output.WriteLine("click: no component at or above '" + go._name + "' has " + method);
+            return false;
         }
 
         private static void Show(string path, TextWriter output)

@@ -145,6 +145,12 @@ namespace UnityEngine
                     {
                         continue;
                     }
+                    // a field of the component's own class points at the component itself
+                    if (ft != typeof(GameObject) && ft.IsInstanceOfType(c) && !typeof(Transform).IsAssignableFrom(ft))
+                    {
+                        f.SetValue(c, c);
+                        continue;
+                    }
                     if (ft != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(ft) && (ft.IsAbstract || ft.IsInterface))
                     {
                         continue;

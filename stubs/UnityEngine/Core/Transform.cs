@@ -306,7 +306,7 @@ namespace UnityEngine
                 }
                 else
                 {
-                    t = t.FindDirect(part);
+                    t = t.FindDirect(part) ?? (t._gameObject._placeholder ? t.BlankChild(part) : null);
                 }
                 if (t == null)
                 {
@@ -314,6 +314,17 @@ namespace UnityEngine
                 }
             }
             return t;
+        }
+
+        // a placeholder has the children the code looks for: blank ones, made when first asked for
+        private Transform BlankChild(string n)
+        {
+            GameObject child = new GameObject(n, true);
+            child._isAsset = false;
+            child._placeholder = true;
+            child._transform._parent = this;
+            _children.Add(child._transform);
+            return child._transform;
         }
 
         internal Transform FindDirect(string n)

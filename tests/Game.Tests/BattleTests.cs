@@ -1,0 +1,133 @@
+namespace Game.Tests;
+
+using System;
+using FrameWork;
+using Outset;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+    private static UserRoleSrvData Player
+    {
+        get { return Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; }
+    }
+
+    // Back on the stage map (the UI scene) from wherever an earlier test left the game.
+    private static void ToStageMap()
+    {
+        GameBoot.Boot();
+        if (PVEUIManager.Instance != null)
+        {
+            PVEUIManager.Instance.GoSelectLevelPage();
+        }
+        Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.GetCurPageName() != null, 600));
+        PageManager.Instance.GoPage("SurvivalModePage");
+        Engine.RunFrames(5);
+    }
+
+    // The stage widget's attack, as its start button calls it; frames until the wave's enemy is out and
+    // the mission intro has been closed with its button.
+    private static StageLevel StartStage()
+    {
+        ToStageMap();
+        LevelInfoWidget widget = UnityEngine.Object.FindObjectOfType<LevelInfoWidget>();
+        StageLevel stage = widget.sl;
+        widget.AttackBtnClicked();
+        Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance != null && Pawn.AlivedPawns.Count > 0, 600));
+        PVEUIManager.Instance.indicator.CloseTaskShow();
+        Engine.RunFrames(2);
+        return stage;
+    }
+
+    private static ActionController Enemy
+    {
+        get { return (ActionController)Pawn.AlivedPawns[0]; }
+    }
+
+    private static ActionController Soldier
+    {
+        get { return ActorManager.Instance.LocalPlayer; }
+    }
+
+    [Fact]
+    public void AttackOnTheStageWidgetSpendsEpAndLoadsTheStagesBattle()
+    {
+        ToStageMap();
+        LevelInfoWidget widget = UnityEngine.Object.FindObjectOfType<LevelInfoWidget>();
+        int ep = Player.ep;
+
+        widget.AttackBtnClicked();
+
+        Assert.Equal(ep - 1, Player.ep);
+        Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == widget.sl.scene_name && PVEUIManager.Instance != null, 600));
+        Assert.Equal(widget.sl.id, SectionManager.Instance.CurLevelId);
+        Assert.NotNull(GameObject.Find("BattleUI"));
+        Assert.True(GameBoot.RunUntil(() => Pawn.AlivedPawns.Count == 1, 300));
+        Assert.False(TaskManager.Instance.GameOverChecked);
+    }
+
+    [Fact]
+    public void TheKillAllMissionWinsOnlyWhenTheLastEnemyFalls()
+    {
+        StartStage();
+
+        Engine.RunFrames(60);
+        Assert.False(TaskManager.Instance.GameOverChecked);
+
+        Enemy.OnHit(Soldier, Enemy.HP + 1, Enemy.transform.position, Vector3.forward);
+        Engine.RunFrames(2);
+
+        Assert.True(TaskManager.Instance.GameOverChecked);
+        Assert.IsType<TaskKillAll>(TaskManager.CurrentStageTaskList[0]);
+        Assert.True(TaskManager.CurrentStageTaskList[0].IsComplete);
+    }
+
+    [Fact]
+    public void WinningRecordsTheStagePaysItsGoldAndReturnsToTheStageMap()
+    {
+        StageLevel stage = StartStage();
+        Assert.False(StageManager.Instance.IsStageLevelWin(stage.id));
+        int gold = Player.gold;
+
+        Enemy.OnHit(Soldier, Enemy.HP + 1, Enemy.transform.position, Vector3.forward);
+        Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance == null || PVEUIManager.Instance.winPage != null, 300));
+
+        Assert.True(StageManager.Instance.IsStageLevelWin(stage.id));
+        Assert.Equal(gold + stage.gold_base, Player.gold);
+        Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.GetCurPageName() == "SurvivalModePage", 600));
+    }
+
+    [Fact]
+    public void DyingLosesAndTheRetrySpendsEpToPlayTheStageAgain()
+    {
+        StageLevel stage = StartStage();
+        Soldier.OnHit(Enemy, Soldier.HP + 1, Soldier.transform.position, Vector3.back);
+        Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance.losePage != null && PVEUIManager.Instance.losePage.gameObject.activeInHierarchy, 300));
+        Assert.IsType<TaskPlayerDead>(TaskManager.Instance.CurFailtask);
+        int ep = Player.ep;
+
+        Engine.RunFrames(2);
+        PVEUIManager.Instance.losePage.Retry.onClick.Invoke();
+
+        Assert.Equal(ep - 1, Player.ep);
+        Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "Loading", 120));
+        Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == stage.scene_name && PVEUIManager.Instance != null, 600));
+    }
+
+    [Fact]
+    public void ThePauseButtonStopsTheBattleAndAbortLeavesForTheArmory()
+    {
+        StartStage();
+
+        PVEUIManager.Instance.control.Pause.onClick.Invoke();
+
+        Assert.NotNull(PVEUIManager.Instance.pausePage);
+        Assert.True(PVEUIManager.Instance.pausePage.gameObject.activeInHierarchy);
+        Assert.Equal(0f, Time.timeScale);
+
+        PVEUIManager.Instance.pausePage.OnClickAbort();
+
+        Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.GetCurPageName() == "WeaponDisplayPage", 600));
+    }
+}
