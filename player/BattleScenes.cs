@@ -1,6 +1,7 @@
 // The battle scenes' root objects (the scene names come from the stages' scene_name in the data file), and the
-// battle assets the code loads by path laid out as the game's prefabs hold them: the stand-in answers an untyped
-// prefab load with a blank object, so the components the code looks for on them are put on the placeholders here.
+// battle assets the code loads by path laid out as the game's prefabs hold them where the stand-in's blank
+// placeholders fall short: the scripts of their own (a blank AIAgent is no AIPlayer), the filled serialized arrays
+// and the wave of each stage's level config.
 using Outset;
 using UnityEngine;
 
@@ -49,33 +50,22 @@ public static class BattleScenes
         cameraRoot.AddComponent<Camera>();
     }
 
-    // the battle UI and the player's soldier, loaded by GameRoot.Start; the canvas groups that the top menu on the
-    // way to the stage and the result pages fade
+    // the battle UI and the player's soldier, loaded by GameRoot.Start
     private static void LayOutBattlePrefabs()
     {
         LayOutBattleUI("Prefabs/Pve/BattleUI_PVE");
         LayOutSoldier("Characters/Prefabs/Soldier_PVE", true);
-        Resources.Load<CanvasGroup>("ABPath/Prefabs/UI/TopMenu");
-        Resources.Load<CanvasGroup>(Constant.UIPagesPath + "WinPage");
-        Resources.Load<CanvasGroup>(Constant.UIPagesPath + "LosePage");
-        // the sub-tutorials the stage map may start
-        foreach (string name in SubTutorials)
-        {
-            Resources.Load<TutorialExcute>("Prefabs/Tutorial/" + name);
-        }
+        // the blacklist mode's page: its prefab is named EnterBlackList, its script EnterBackList
+        Resources.Load<EnterBackList>(Constant.UIPagesPath + "EnterBlackList");
     }
 
-    private static readonly string[] SubTutorials = { "SubTutorialBlackListMode", "SubTutorialReward", "TutorialEp", "SubTutorialDelayUpgrade" };
-
-    // the battle HUD: a canvas; the result and pause pages are made from their own prefabs when needed
+    // the battle HUD; the result and pause pages are made from their own prefabs when needed
     private static void LayOutBattleUI(string path)
     {
         PVEUIManager ui = Resources.Load<PVEUIManager>(path);
-        Resources.Load<Canvas>(path);
-        Resources.Load<RectTransform>(path);
         foreach (string field in PageFields)
         {
-            Transform blank = ui.transform.Find(field);
+            Transform blank = ChildNamed(ui.transform, field);
             if (blank != null)
             {
                 Object.DestroyImmediate(blank.gameObject, true);
@@ -84,7 +74,10 @@ public static class BattleScenes
         ui.pausePage = null;
         ui.winPage = null;
         ui.losePage = null;
-        On<AudioSource>(ui.indicator);
+        // the sniper crosshair the player's aim reads (the crosshair manager finds its crosshairs among its children)
+        Crosshair_Snipe snipe = Resources.Load<Crosshair_Snipe>("Prefabs/Pve/Crosshair_Snipe");
+        snipe.clip = new AnimationClip();
+        snipe.transform.SetParent(ui.crosshairMng.transform, false);
         // the mission rows of the indicator: the current one and the next
         ui.indicator.Taskobj = new GameObject[2];
         ui.indicator.NewTaskLable = new Label[2];
@@ -93,19 +86,9 @@ public static class BattleScenes
             ui.indicator.Taskobj[i] = Child(ui.indicator.gameObject, "Task" + i);
             ui.indicator.NewTaskLable[i] = Child(ui.indicator.Taskobj[i], "Label").AddComponent<Label>();
         }
-        On<Animator>(ui.entermask.transform);
-        ReloadIndicator reload = ui.crosshairMng.reloadIndicator;
-        Child(reload.gameObject, "Sprite").AddComponent<UnityEngine.UI.Image>();
-        Child(reload.gameObject, "Text").AddComponent<UnityEngine.UI.Text>();
     }
 
     private static readonly string[] PageFields = { "pausePage", "winPage", "losePage" };
-
-    private static T On<T>(Component c) where T : Component
-    {
-        T found = c.GetComponent<T>();
-        return found != null ? found : c.gameObject.AddComponent<T>();
-    }
 
     // a soldier prefab: the pawn, its AI and the agents they find on their own object; the blank children the stand-in
     // made for the fields that the prefab points at its own components are dropped, as Awake points them there
@@ -126,7 +109,7 @@ public static class BattleScenes
             Resources.Load<BotSndEffect>(path);
             Resources.Load<UIAgent>(path);
             // the body the player's bullets hit
-            if (pawn.transform.Find("Body") == null)
+            if (ChildNamed(pawn.transform, "Body") == null)
             {
                 GameObject body = Child(pawn.gameObject, "Body");
                 body.AddComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
@@ -140,7 +123,7 @@ public static class BattleScenes
         Resources.Load<Animator>(path);
         foreach (string field in SelfFields)
         {
-            Transform blank = pawn.transform.Find(field);
+            Transform blank = ChildNamed(pawn.transform, field);
             if (blank != null)
             {
                 Object.DestroyImmediate(blank.gameObject, true);
@@ -206,6 +189,19 @@ public static class BattleScenes
         wave.spawnItems = new[] { new SpawnItem { _spawnPoint = point, _dbId = WaveBotId, WaveEventIDs = new TeammateReceiveEventID[0] } };
         level._waves = new[] { wave };
         level.randomSpawnWaveTemplate = new SpawnWaveGroup[0];
+    }
+
+    // a child laid out on a prefab (Transform.Find on a placeholder would make a blank one)
+    private static Transform ChildNamed(Transform parent, string name)
+    {
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            if (parent.GetChild(i).name == name)
+            {
+                return parent.GetChild(i);
+            }
+        }
+        return null;
     }
 
     private static GameObject Child(GameObject parent, string name)

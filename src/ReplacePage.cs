@@ -49,7 +49,7 @@ public class ReplacePage : PopPageBase
         if (_type == 1)
         {
 
-            // The fourth argument picks the slot: 1 for main, 2 for secondary. On failure nothing
+            // The third argument picks the slot: 1 for main, 2 for secondary. On failure nothing
             // happens and the icons keep their old sprites.
             StorageManager.Instance.ReqItemSkillChange(_id, UserRoleManager.Instance.userRoleInfo.srvData.id, 1, 1, () =>
             {
@@ -67,7 +67,7 @@ public class ReplacePage : PopPageBase
     {
         if (_type == 1)
         {
-            StorageManager.Instance.ReqItemSkillChange(_id, UserRoleManager.Instance.userRoleInfo.srvData.id, 1, 2, () =>
+            StorageManager.Instance.ReqItemSkillChange(_id, UserRoleManager.Instance.userRoleInfo.srvData.id, 2, 1, () =>
             {
                 RefreshUI();
             }, (ec, em) =>

@@ -169,6 +169,7 @@ namespace SDK
 				
 			} else {
 				Debug.Log ("购买失败");
+				PaySucceed = null; // the failed purchase's handler must not take a later answer
 				FrameWork.Singleton<HudManager>.Instance.HideWaitViewFull ();
 			}
         }

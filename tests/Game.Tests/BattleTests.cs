@@ -6,8 +6,18 @@ using Outset;
 using UnityEngine;
 using Xunit;
 
-public class BattleTests
+public class BattleTests : IDisposable
 {
+    // Each test leaves the game in the UI scene.
+    public void Dispose()
+    {
+        if (PVEUIManager.Instance != null)
+        {
+            PVEUIManager.Instance.GoSelectLevelPage();
+        }
+        GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.GetCurPageName() != null, 600);
+    }
+
     private static UserRoleSrvData Player
     {
         get { return Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; }
@@ -38,6 +48,16 @@ public class BattleTests
         PVEUIManager.Instance.indicator.CloseTaskShow();
         Engine.RunFrames(2);
         return stage;
+    }
+
+    // The battle's fire button, one shot a press, until the wave's enemy falls.
+    private static void ShootTheEnemy()
+    {
+        for (int i = 0; i < 30 && Pawn.AlivedPawns.Count > 0; i++)
+        {
+            PVEUIManager.Instance.control.Fire.onClick.Invoke();
+            GameBoot.RunUntil(() => Pawn.AlivedPawns.Count == 0, 10);
+        }
     }
 
     private static ActionController Enemy
@@ -71,16 +91,33 @@ public class BattleTests
     public void TheKillAllMissionWinsOnlyWhenTheLastEnemyFalls()
     {
         StartStage();
+        ActionController enemy = Enemy;
+        int hp = enemy.HP;
 
-        Engine.RunFrames(60);
+        PVEUIManager.Instance.control.Fire.onClick.Invoke();
+        Engine.RunFrames(10);
+        Assert.True(enemy.HP < hp);
         Assert.False(TaskManager.Instance.GameOverChecked);
 
-        Enemy.OnHit(Soldier, Enemy.HP + 1, Enemy.transform.position, Vector3.forward);
-        Engine.RunFrames(2);
+        ShootTheEnemy();
+        Engine.RunFrames(1);
 
+        Assert.False(enemy.IsAlived);
         Assert.True(TaskManager.Instance.GameOverChecked);
         Assert.IsType<TaskKillAll>(TaskManager.CurrentStageTaskList[0]);
         Assert.True(TaskManager.CurrentStageTaskList[0].IsComplete);
+    }
+
+    [Fact]
+    public void TheTimeLimitLosesTheStageWhileTheEnemyStillStands()
+    {
+        StartStage();
+
+        Assert.False(GameBoot.RunUntil(() => TaskManager.Instance.GameOverChecked, 10 * 30));
+        Assert.True(GameBoot.RunUntil(() => TaskManager.Instance.GameOverChecked, 60 * 30));
+
+        Assert.IsType<TaskTimeReached>(TaskManager.Instance.CurFailtask);
+        Assert.True(Enemy.IsAlived);
     }
 
     [Fact]
@@ -89,12 +126,15 @@ public class BattleTests
         StageLevel stage = StartStage();
         Assert.False(StageManager.Instance.IsStageLevelWin(stage.id));
         int gold = Player.gold;
+        int exp = Player.exp;
+        int lv = Player.lv;
 
-        Enemy.OnHit(Soldier, Enemy.HP + 1, Enemy.transform.position, Vector3.forward);
+        ShootTheEnemy();
         Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance == null || PVEUIManager.Instance.winPage != null, 300));
 
         Assert.True(StageManager.Instance.IsStageLevelWin(stage.id));
         Assert.Equal(gold + stage.gold_base, Player.gold);
+        Assert.True(Player.exp > exp || Player.lv > lv);
         Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.GetCurPageName() == "SurvivalModePage", 600));
     }
 

@@ -12,9 +12,9 @@ using Xunit;
 
 /// <summary>
 /// Daily tasks, sign-in, lucky wheel, VIP, ATM, settings, clearing data and the quit dialog, each
-/// from the main page through the game's own handlers. The blank placeholder prefabs lack what a
-/// real prefab holds beside its script; where a job needs it, the test lays it out on the prefab
-/// first, as the player's BattleScenes does for the battle prefabs.
+/// from the main page through the game's own handlers. The blank placeholder prefabs lack the lists
+/// and the inner layout a real prefab holds; where a job needs them, the test lays them out on the
+/// prefab first, as the player's BattleScenes does for the battle prefabs.
 /// </summary>
 public class Screens2Tests
 {
@@ -60,23 +60,67 @@ public class Screens2Tests
         return widgets;
     }
 
+    private static bool _laidOut;
+
+    // What the screens' prefabs hold beside their scripts and the placeholders lack, laid out once.
+    private static void LayOutPrefabs()
+    {
+        if (_laidOut)
+        {
+            return;
+        }
+        _laidOut = true;
+        // a task cell's progress bar sits in its own frame, which the cell hides once the task is done
+        TaskCell cell = Prefab<TaskCell>(Constant.UIWidgetsPath + "TaskCell");
+        cell.TaskPro.transform.SetParent(Children<RectTransform>(cell, 1)[0], false);
+
+        // the sign-in's seven days, each day's background holding its mark images
+        Sign7PopPage sign = Prefab<Sign7PopPage>(Constant.UIPopPagesPath + "Sign7PopPage");
+        sign._sign7items = Widgets<Sign7ItemWidget>(sign, 7);
+        foreach (Sign7ItemWidget day in sign._sign7items)
+        {
+            Children<Image>(day._imgBg, 3);
+        }
+
+        // the wheel's eight slots
+        LuckeyTurntablePopPage wheel = Prefab<LuckeyTurntablePopPage>(Constant.UIPopPagesPath + "LuckeyTurntablePopPage");
+        wheel.items.AddRange(Widgets<LuckeyTurntableItem>(wheel, 8));
+
+        // the prefab "VIPGameClubPage" carries the class VipGameClubPage, its tab texts, plans and tags
+        VipGameClubPage vip = Prefab<VipGameClubPage>(Constant.UIPopPagesPath + "VIPGameClubPage");
+        vip.VipText = Children<Text>(vip, 2);
+        vip.VipEnter = Children<Transform>(vip, 4).Select(t => t.gameObject).ToArray();
+        vip._tags = Children<Transform>(vip, 4).Select(t => t.gameObject).ToArray();
+
+        // the achievements list: its scroll content, an achievement row as cell, its sizes
+        UITableView table = Resources.Load<GameObject>(Constant.UIPopPagesPath + "AchievementPopPage").GetComponentInChildren<UITableView>();
+        table.scrollRect.content = Children<RectTransform>(table.scrollRect, 1)[0];
+        table.cellPrefab = Prefab<AchievementsItem>(Constant.UIWidgetsPath + "AchievementsItem").gameObject;
+        table.padding = new CellPadding();
+        table.cellSize = new Vector2(600f, 100f);
+        table.rectTransform.sizeDelta = new Vector2(600f, 400f);
+    }
+
     private static GameMainPage MainPage()
     {
         GameBoot.Boot();
-        PageManager.Instance.GoPage("GameMainPage");
-        GameMainPage main = UnityEngine.Object.FindObjectOfType<GameMainPage>();
-        if (main.UserPage != main)
+        LayOutPrefabs();
+        // the UI root holds the input mask the sign-in raises
+        Transform root = GameObject.Find("MainUIRoot").transform;
+        if (root.Find("mask") == null)
         {
-            // the blank prefab fills the page's field of its own class with nested live copies
-            UnityEngine.Object.Destroy(main.UserPage.gameObject);
-            main.UserPage = main;
-            Engine.Frame();
+            Children<Image>(root, 1)[0].name = "mask";
         }
-        return main;
+        PageManager.Instance.GoPage("GameMainPage");
+        return UnityEngine.Object.FindObjectOfType<GameMainPage>();
     }
 
+    // closes every dialog, and the wait view a purchase leaves up (billing never answers) through
+    // its own reset, which needs the view shown
     private static void CloseDialogs()
     {
+        HudManager.Instance.PopWaitView();
+        HudManager.Instance.HideWaitViewFull();
         foreach (PopPageBase pop in UnityEngine.Object.FindObjectsOfType<PopPageBase>())
         {
             UnityEngine.Object.Destroy(pop.gameObject);
@@ -88,14 +132,6 @@ public class Screens2Tests
     public void ADailyTaskAwardIsPaidOnce()
     {
         GameMainPage main = MainPage();
-        // a task cell's award icons are instances of its award prefab, which carries an AwardCell
-        TaskCell cellPrefab = Prefab<TaskCell>(Constant.UIWidgetsPath + "TaskCell");
-        if (cellPrefab.TaskPro.transform.parent == cellPrefab.transform)
-        {
-            cellPrefab.awardPrefab = Prefab<AwardCell>(Constant.UIWidgetsPath + "AwardCell").gameObject;
-            // the progress bar sits in its own frame, which the cell hides once the task is done
-            cellPrefab.TaskPro.transform.SetParent(Children<RectTransform>(cellPrefab, 1)[0], false);
-        }
         Db.execute("update player_daily_task set status = 2, param3 = 0 where task_id = 1");
         int gold = Money("gold");
 
@@ -110,6 +146,7 @@ public class Screens2Tests
         UnityEngine.Object.FindObjectsOfType<TaskCell>().First(c => c.name == "1" && c != cell).OnClickFinish();
         Assert.Equal(gold + 100, Money("gold"));
         PageManager.Instance.Back();
+        Assert.Equal("GameMainPage", PageManager.Instance.GetCurPageName());
         CloseDialogs();
     }
 
@@ -135,25 +172,6 @@ public class Screens2Tests
     public void TheSevenDaySignInPaysTheDayOnceADay()
     {
         GameMainPage main = MainPage();
-        // the sign button carries its Image, and the UI root holds the input mask OnClickOk raises
-        Sign7PopPage prefab = Prefab<Sign7PopPage>(Constant.UIPopPagesPath + "Sign7PopPage");
-        if (prefab._sign7items.Length == 0)
-        {
-            prefab.btn.gameObject.AddComponent<Image>();
-            prefab._sign7items = Widgets<Sign7ItemWidget>(prefab, 7);
-            foreach (Sign7ItemWidget item in prefab._sign7items)
-            {
-                // the day's background holds its mark images
-                Children<Image>(item._imgBg, 3);
-            }
-        }
-        Transform root = GameObject.Find("MainUIRoot").transform;
-        if (root.Find("mask") == null)
-        {
-            GameObject mask = new GameObject("mask");
-            mask.transform.SetParent(root, false);
-            mask.AddComponent<Image>();
-        }
         Db.execute("delete from player_module_status where type in (?, ?)", (int)eModuleStatusType.SignInfo, (int)eModuleStatusType.AcAwardInfo);
         UserRoleManager.Instance.InitPlayerModuleStatus();
         int gold = Money("gold");
@@ -175,18 +193,6 @@ public class Screens2Tests
     public void ALuckyWheelSpinInCoolDownIsRefusedWithoutDiamonds()
     {
         GameMainPage main = MainPage();
-        LuckeyTurntablePopPage prefab = Prefab<LuckeyTurntablePopPage>(Constant.UIPopPagesPath + "LuckeyTurntablePopPage");
-        if (prefab.items.Count == 0)
-        {
-            // the wheel's eight slots, each an Image carrying its item script
-            prefab.items.AddRange(Widgets<LuckeyTurntableItem>(prefab, 8));
-            prefab.items.ForEach(item => item.gameObject.AddComponent<Image>());
-        }
-        if (DialManager.Instance.GetDialByItemId(1) == null)
-        {
-            // the boot's user data chain stops at the main page's first failure before it loads the wheel
-            DialManager.Instance.InitDialData();
-        }
         SetStatus(Constant.DialTimes, 5);
         SetStatus(Constant.DialCd, ToolUtil.getNowUtcSeconds() + 3600);
         Db.execute("update player_money set diamond = 10 where player_id = 39");
@@ -218,16 +224,6 @@ public class Screens2Tests
     public void AnAchievementsAwardIsPaidOnce()
     {
         GameMainPage main = MainPage();
-        // the list's scroll view holds its content, and its cell prefab is an achievement row
-        UITableView table = Resources.Load<GameObject>(Constant.UIPopPagesPath + "AchievementPopPage").GetComponentInChildren<UITableView>();
-        if (table.scrollRect.content == null)
-        {
-            table.scrollRect.content = Children<RectTransform>(table.scrollRect, 1)[0];
-            table.cellPrefab = Prefab<AchievementsItem>(Constant.UIWidgetsPath + "AchievementsItem").gameObject;
-            table.padding = new CellPadding();
-            table.cellSize = new Vector2(600f, 100f);
-            table.rectTransform.sizeDelta = new Vector2(600f, 400f);
-        }
         Db.execute("update player_achivement set status = 2, param1 = 5, param2 = 5 where achive_id = 1");
         int diamond = Money("diamond");
 
@@ -259,23 +255,31 @@ public class Screens2Tests
 
         Assert.Equal(diamond, Money("diamond"));
         Assert.Equal(300, ATMManager.Instance.ATM.gem);
-        // billing never answers, so the wait view raised by the purchase stays up
-        HudManager.Instance.HideWaitViewFull();
         CloseDialogs();
+    }
+
+    [Fact]
+    public void ASubTutorialEndsOnItsButtonAndIsNotShownAgain()
+    {
+        MainPage();
+        // the overlay prefab carries its step runner
+        Prefab<TutorialExcute>("Prefabs/Tutorial/SubTutorialReward");
+        SubTutorialManager tutorials = SubTutorialManager.Instance;
+        Assert.False(tutorials.IsEndSubTutorial(SubTutorialPhase.SubTutorialReward));
+        bool done = false;
+
+        tutorials.InitSubTutorial(SubTutorialPhase.SubTutorialReward, () => done = true);
+        Assert.NotNull(PageManager.Instance.TuorialUIRoot.Find("SubTutorialReward(Clone)"));
+        EventDispatcher.SendEvent(TutorialEventType.SubTutorialButtonEvent.ToString());
+
+        Assert.True(done);
+        Assert.True(tutorials.IsEndSubTutorial(SubTutorialPhase.SubTutorialReward));
     }
 
     [Fact]
     public void TheVipPagesOpenAndNoCardIsHeldWithoutPayment()
     {
-        GameBoot.Boot();
-        // the prefab "VIPGameClubPage" carries the class VipGameClubPage, its tab texts, plans and tags
-        VipGameClubPage prefab = Prefab<VipGameClubPage>(Constant.UIPopPagesPath + "VIPGameClubPage");
-        if (prefab._tags.Length == 0)
-        {
-            prefab.VipText = Children<Text>(prefab, 2);
-            prefab.VipEnter = Children<Transform>(prefab, 4).Select(t => t.gameObject).ToArray();
-            prefab._tags = Children<Transform>(prefab, 4).Select(t => t.gameObject).ToArray();
-        }
+        MainPage();
 
         PageManager.Instance.PopPage("VIPGameClubPage");
         PageManager.Instance.PopPage("FreeVipPopPage_One");
@@ -333,6 +337,8 @@ public class Screens2Tests
     public void TheBackKeyOnTheRootPageOpensTheQuitDialog()
     {
         MainPage();
+        // with a dialog open the key closes it instead
+        CloseDialogs();
         Engine.RunCommands(new System.IO.StringReader("key Escape\nframes 2"), System.IO.TextWriter.Null);
         SimplePopPage dialog = UnityEngine.Object.FindObjectOfType<SimplePopPage>();
         Assert.NotNull(dialog);

@@ -144,4 +144,25 @@ public class ScreensTests
         Assert.True(Player.ep > ep);
         Assert.True(Player.diamond < 100);
     }
+
+    [Fact]
+    public void TheReplacePopUpsRightButtonPutsTheItemInTheSecondSkillSlot()
+    {
+        GameBoot.Boot();
+        SetMoney(5000, 100);
+        if (!Singleton<StorageManager>.Instance.consumableDict.ContainsKey(303))
+        {
+            Singleton<StoreManager>.Instance.ReqPurchaseGoodswithCount(303, 1, false, 1, a => { }, null);
+        }
+
+        // as PropPage.PopReplacePage with a third item while both slots are full
+        ReplacePage page = (ReplacePage)Singleton<PageManager>.Instance.PopPage("ReplacePage", 303, 1);
+        page.RightBtnClick();
+
+        Assert.Equal(301, Player.primarySkill);
+        Assert.Equal(303, Player.secondarySkill);
+        Singleton<StorageManager>.Instance.ReqItemSkillChange(301, Player.id, 1, 1, () => { }, null);
+        Singleton<StorageManager>.Instance.ReqItemSkillChange(302, Player.id, 2, 1, () => { }, null);
+        page.Close();
+    }
 }

@@ -31,9 +31,19 @@ public class SdkTests : IDisposable
         };
     }
 
+    // Each test closes its pop-ups and leaves the store through its back button.
     public void Dispose()
     {
         AndroidJavaObject.OnCall = null;
+        for (int i = 0; i < 10 && PageManager.Instance.HasPopPage(); i++)
+        {
+            PageManager.Instance.GetTopStackPopPage().Close();
+        }
+        if (PageManager.Instance.GetCurPageName() == "StorePageLS")
+        {
+            PageManager.Instance.Back();
+        }
+        Engine.RunFrames(2);
     }
 
     private static UACommunication Java
@@ -47,43 +57,29 @@ public class SdkTests : IDisposable
         return new[] { Convert.ToInt32(row["gold"]), Convert.ToInt32(row["diamond"]) };
     }
 
-    private static GameMainPage MainPage()
-    {
-        if (PageManager.Instance.GetCurPageName() != "GameMainPage")
-        {
-            PageManager.Instance.GoPage("GameMainPage");
-            Engine.RunFrames(5);
-        }
-        return UnityEngine.Object.FindObjectOfType<GameMainPage>();
-    }
-
-    // The store prefab holds its cell prefabs, each a StoreItemCell of its kind; the blank placeholder
-    // page is given them as the asset would hold them.
+    // The main page's store buttons (ShopCoinPage/ShopJewelPage) go to the store's tab; from another
+    // page the test makes the same call.
     private static StorePageLS OpenStore(int tab)
     {
-        StorePageLS prefab = (StorePageLS)Resources.Load<PageBase>(Constant.UIPagesPath + "StorePageLS");
-        prefab._goldcell = CellPrefab("StoreGoldCell", StoreItemTypeNew.Gold);
-        prefab._dimondcell = CellPrefab("StoreDiamondCell", StoreItemTypeNew.Dimond);
-        prefab._libaocell = CellPrefab("StoreGiftCell", StoreItemTypeNew.Gift);
-        GameMainPage main = MainPage();
-        if (tab == 0)
+        GameMainPage main = UnityEngine.Object.FindObjectOfType<GameMainPage>();
+        if (PageManager.Instance.GetCurPageName() == "GameMainPage" && main != null)
         {
-            main.ShopCoinPage();
+            if (tab == 0)
+            {
+                main.ShopCoinPage();
+            }
+            else
+            {
+                main.ShopJewelPage();
+            }
         }
         else
         {
-            main.ShopJewelPage();
+            PageManager.Instance.GoPage("StorePageLS", tab);
         }
         Engine.RunFrames(5);
         Assert.Equal("StorePageLS", PageManager.Instance.GetCurPageName());
         return UnityEngine.Object.FindObjectOfType<StorePageLS>();
-    }
-
-    private static GameObject CellPrefab(string path, StoreItemTypeNew type)
-    {
-        StoreItemCell cell = Resources.Load<StoreItemCell>(path);
-        cell._thistype = type;
-        return cell.gameObject;
     }
 
     private static void ClearFirstBuy(Recharge r)
@@ -97,7 +93,7 @@ public class SdkTests : IDisposable
         Recharge pack = DAO<Recharge>.GetAllInfos("Recharge").Find(r => r.google_play == "diamond_1");
         ClearFirstBuy(pack);
         StorePageLS store = OpenStore(1);
-        StoreItemCell cell = store.Domin.GetComponentsInChildren<StoreItemCell>().First(c => c._Reward.text == pack.diamond.ToString());
+        StoreItemCell cell = store.Domin.GetComponentsInChildren<StoreItemCell>(true).First(c => c._Reward.text == pack.diamond.ToString());
         int[] before = Money();
 
         // The pay switch is asked first; once the Java side answers it, the pack goes to Java pay.
@@ -124,20 +120,38 @@ public class SdkTests : IDisposable
     }
 
     [Fact]
+    public void APackHandedBackAtThePayCheckIsCreditedWithItsOwnContentsNotAFailedBuysPack()
+    {
+        promotion pack = DAO<promotion>.GetAllInfos("promotion").Find(p => p.product_id == "pack_2");
+        StorePageLS store = OpenStore(0);
+        store.COIN.GetComponentsInChildren<StoreItemCell>(true)[0].OnClick();
+        Java.JudgePay("true|pay_estimate");
+        Java.PurchaseCallBack("false");
+        int[] before = Money();
+
+        SniperSDKMgr.GetInstance().MyGoogleBillingSDK.CheckPay();
+        Assert.Equal("payCheck()", _java.Last());
+        Java.PurchaseCallBack("true|order4|pack_2");
+        Assert.True(Money()[1] >= before[1] + pack.diamond);
+        Assert.True(Money()[0] >= before[0] + StaticVoidCtrl.MaxChapterAwardInt(pack.gold));
+        Assert.NotEmpty(FrameWork.Singleton<DBManager>.Instance.execute("select * from " + Constant.tbl_player_weapon + " where weapon_id = ?", pack.weapon));
+    }
+
+    [Fact]
     public void AVipCardIsGrantedOnlyThroughTheSubscriptionAnswer()
     {
         var controller = FrameWork.Commercialization.VipController.Instance;
         VipType oldCard = controller.currentCard.type;
         PlayerModuleStatus old = UserRoleManager.Instance.GetPlayerModuleStatus(702);
-        int[] oldStatus = old == null ? new[] { 0, 0 } : new[] { old.int1, old.int2 };
+        int[] oldStatus = old == null ? null : new[] { old.int1, old.int2 };
+        int oldEp = UserRoleManager.Instance.userRoleInfo.srvData.ep;
         try
         {
-            module_state.Instance.AddModule(702, 0, 0);
             controller.Subscribe(VipType.Month);
             Java.JudgePay("true|pay_estimate");
             Assert.Contains("pay(25,Month card,Month card,30)", _java);
             Engine.RunFrames(30);
-            Assert.False(controller.CheckVipState());
+            Assert.Equal(oldCard, controller.currentCard.type);
 
             // Product ids 24 to 27 are the subscriptions: the card's handler writes the card and its start.
             Java.PurchaseCallBack("true|order3|25");
@@ -146,8 +160,17 @@ public class SdkTests : IDisposable
         }
         finally
         {
-            module_state.Instance.AddModule(702, oldStatus);
+            module_state.Instance.AddModule(702, oldStatus ?? new[] { 0, 0 });
+            if (oldStatus == null)
+            {
+                FrameWork.Singleton<DBManager>.Instance.execute("delete from " + Constant.tbl_player_module_status + " where type = 702");
+            }
             controller.SendMessageToController(oldCard);
+            // the energy cap and the energy as they were, as the card's end recomputes them
+            var pid = new Dictionary<string, string> { { "pid", "39" } };
+            AddAndSubEpService.Instance.AddTotalEp(pid, data => { });
+            pid["num"] = (oldEp - UserRoleManager.Instance.userRoleInfo.srvData.ep).ToString();
+            AddAndSubEpService.Instance.AddAndSubEp(pid, data => { });
         }
     }
 
@@ -183,7 +206,6 @@ public class SdkTests : IDisposable
     public void ACdkCodeGrantsItsProductOnlyOnTheSuccessAnswer()
     {
         Recharge pack = DAO<Recharge>.GetAllInfos("Recharge").Find(r => r.product_id == "gold_1");
-        MainPage();
         PageManager.Instance.PopPage("SettingPage");
         Engine.RunFrames(5);
         UnityEngine.Object.FindObjectOfType<SettingPage>().OpenCDKExchange();

@@ -310,7 +310,12 @@ namespace UnityEngine
             }
             foreach (GameObject start in starts)
             {
-                Transform t = rest.Length == 0 ? start._transform : start._transform.Find(rest);
+                // existing children only: Transform.Find would make blank ones on a placeholder
+                Transform t = start._transform;
+                foreach (string part in rest.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    t = t != null ? t.FindDirect(part) : null;
+                }
                 if (t != null && t._gameObject.activeInHierarchy)
                 {
                     return t._gameObject;
