@@ -15,6 +15,16 @@ public static class Scenes
         Engine.RegisterScene("Loading", () => BuildLoading(false));
         Engine.RegisterScene("LeaveGame", () => BuildLoading(true));
         BattleScenes.Register();
+        LayOutStorePrefabs();
+    }
+
+    // the store page's cell prefabs, each holding its kind as the game's prefabs do
+    private static void LayOutStorePrefabs()
+    {
+        StorePageLS store = Resources.Load<StorePageLS>(Constant.UIPagesPath + "StorePageLS");
+        store._goldcell.GetComponent<StoreItemCell>()._thistype = StoreItemTypeNew.Gold;
+        store._dimondcell.GetComponent<StoreItemCell>()._thistype = StoreItemTypeNew.Dimond;
+        store._libaocell.GetComponent<StoreItemCell>()._thistype = StoreItemTypeNew.Gift;
     }
 
     private static void BuildUIScene()

@@ -206,7 +206,6 @@ public class StorePageLS : PageBase
                 prefabObject.transform.localScale = new Vector3(1, 1, 1);
                 prefabObject.transform.localPosition = Vector3.zero;
                 StoreItemCell storeItemCell = prefabObject.GetComponent<StoreItemCell>();
-                storeItemCell._thistype = StoreItemTypeNew.Gold; // the kind the gold cell prefab holds
                 storeItemCell.Init(rechargeGold[i]);
 
                 cells.Add(storeItemCell);
@@ -222,7 +221,6 @@ public class StorePageLS : PageBase
                 prefabObject.transform.localScale = new Vector3(1, 1, 1);
                 prefabObject.transform.localPosition = Vector3.zero;
                 StoreItemCell storeItemCell = prefabObject.GetComponent<StoreItemCell>();
-                storeItemCell._thistype = StoreItemTypeNew.Dimond; // the kind the diamond cell prefab holds
                 storeItemCell.Init(rechargeDiamond[i]);
 
                 cells.Add(storeItemCell);
@@ -248,7 +246,6 @@ public class StorePageLS : PageBase
             // Gift cells get GiftID from the promotion value before Init runs.
             prefabObject.GetComponent<StoreItemCell>().GiftID = rechargeGift[i].promotion;
             StoreItemCell storeItemCell = prefabObject.GetComponent<StoreItemCell>();
-            storeItemCell._thistype = StoreItemTypeNew.Gift; // the kind the gift cell prefab holds
             storeItemCell.Init(rechargeGift[i]);
 
             cells.Add(storeItemCell);

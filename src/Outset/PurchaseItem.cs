@@ -17,7 +17,7 @@ namespace Outset
         public int price_type;
         public int price;
         public int group_price;
-        public int discount;
+        public float discount;
         public int limit;
         public int order;
         public int end;
@@ -43,7 +43,7 @@ namespace Outset
             this.price_type = System.Convert.ToInt32(data["price_type"]);
             this.price = System.Convert.ToInt32(data["price"]);
             this.group_price = System.Convert.ToInt32(data["group_price"]);
-            this.discount = System.Convert.ToInt32(data["discount"]);
+            this.discount = System.Convert.ToSingle(data["discount"]);
             this.limit = System.Convert.ToInt32(data["limit"]);
             this.order = System.Convert.ToInt32(data["order"]);
             this.end = System.Convert.ToInt32(data["end"]);
