@@ -121,10 +121,13 @@ public class BattleTests : IDisposable
     }
 
     [Fact]
-    public void WinningRecordsTheStagePaysItsGoldAndReturnsToTheStageMap()
+    public void WinningRecordsTheStagePaysItsGoldAndExpAndReturnsToTheStageMap()
     {
         StageLevel stage = StartStage();
-        Assert.False(StageManager.Instance.IsStageLevelWin(stage.id));
+        // a stage won before pays its gold at the repeat rate
+        int reward = StageManager.Instance.IsStageLevelWin(stage.id)
+            ? (int)(stage.gold_base * StaticValueManager.Instance.GetStaticValue(StaticType.RepeatPassLevelAwardRate))
+            : stage.gold_base;
         int gold = Player.gold;
         int exp = Player.exp;
         int lv = Player.lv;
@@ -133,7 +136,7 @@ public class BattleTests : IDisposable
         Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance == null || PVEUIManager.Instance.winPage != null, 300));
 
         Assert.True(StageManager.Instance.IsStageLevelWin(stage.id));
-        Assert.Equal(gold + stage.gold_base, Player.gold);
+        Assert.Equal(gold + reward, Player.gold);
         Assert.True(Player.exp > exp || Player.lv > lv);
         Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.GetCurPageName() == "SurvivalModePage", 600));
     }

@@ -92,9 +92,17 @@ public class Screens2Tests
         vip.VipEnter = Children<Transform>(vip, 4).Select(t => t.gameObject).ToArray();
         vip._tags = Children<Transform>(vip, 4).Select(t => t.gameObject).ToArray();
 
+        // the settings' language list: an entry per language, holding its name and its check mark
+        SettingPage setting = Prefab<SettingPage>(Constant.UIPopPagesPath + "SettingPage");
+        foreach (Transform entry in Children<Transform>(setting, 9))
+        {
+            Children<Text>(entry, 1);
+            Children<Transform>(entry, 1);
+            setting._yuyan.Add(entry.gameObject);
+        }
+
         // the achievements list: its scroll content, an achievement row as cell, its sizes
         UITableView table = Resources.Load<GameObject>(Constant.UIPopPagesPath + "AchievementPopPage").GetComponentInChildren<UITableView>();
-        table.scrollRect.content = Children<RectTransform>(table.scrollRect, 1)[0];
         table.cellPrefab = Prefab<AchievementsItem>(Constant.UIWidgetsPath + "AchievementsItem").gameObject;
         table.padding = new CellPadding();
         table.cellSize = new Vector2(600f, 100f);
@@ -296,24 +304,12 @@ public class Screens2Tests
     [Fact]
     public void AChangeOfLanguageChangesTheSettingPagesText()
     {
-        GameBoot.Boot();
+        MainPage();
         PageManager.Instance.PopPage("SettingPage");
         SettingPage page = UnityEngine.Object.FindObjectsOfType<SettingPage>().Last();
         Label label = page._lbFBTitle;
         label.Key = "set005";
         Assert.Equal("Quit", label.Text);
-        // the language list holds an entry per language: its name text and its check mark
-        if (page._yuyan.Count == 0)
-        {
-            for (int i = 0; i < 9; i++)
-            {
-                GameObject entry = new GameObject("lang" + i);
-                entry.transform.SetParent(page.transform, false);
-                new GameObject("name").AddComponent<Text>().transform.SetParent(entry.transform, false);
-                new GameObject("mark").transform.SetParent(entry.transform, false);
-                page._yuyan.Add(entry);
-            }
-        }
 
         page.ChangeLanguge(1);
         Assert.Equal("退出", label.Text);
