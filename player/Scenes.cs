@@ -15,16 +15,7 @@ public static class Scenes
         Engine.RegisterScene("Loading", () => BuildLoading(false));
         Engine.RegisterScene("LeaveGame", () => BuildLoading(true));
         BattleScenes.Register();
-        LayOutStorePrefabs();
-    }
-
-    // the store page's cell prefabs, each holding its kind as the game's prefabs do
-    private static void LayOutStorePrefabs()
-    {
-        StorePageLS store = Resources.Load<StorePageLS>(Constant.UIPagesPath + "StorePageLS");
-        store._goldcell.GetComponent<StoreItemCell>()._thistype = StoreItemTypeNew.Gold;
-        store._dimondcell.GetComponent<StoreItemCell>()._thistype = StoreItemTypeNew.Dimond;
-        store._libaocell.GetComponent<StoreItemCell>()._thistype = StoreItemTypeNew.Gift;
+        UIPrefabs.LayOut();
     }
 
     private static void BuildUIScene()
@@ -36,6 +27,7 @@ public static class Scenes
         Child(mainUIRoot, "PopUI");
         Child(mainUIRoot, "TutorialUI");
         Child(mainUIRoot, "TopMenu");
+        Child(mainUIRoot, "mask").AddComponent<Image>();
         Child(canvasRoot, "mask").AddComponent<Image>();
         new GameObject("EventSystem").AddComponent<EventSystem>();
     }

@@ -113,6 +113,7 @@ public class StorageManager : FrameWork.Singleton<StorageManager>
                 WeaponSrvData weaponSrvData = new WeaponSrvData();
                 weaponSrvData.InitWithDB(updatedData);
                 weaponData.Init(weaponSrvData);
+                weaponData.InitWeaponDown();
                 weaponDict.Add(weaponId, weaponData);
             }
         }

@@ -12,9 +12,8 @@ using Xunit;
 
 /// <summary>
 /// Daily tasks, sign-in, lucky wheel, VIP, ATM, settings, clearing data and the quit dialog, each
-/// from the main page through the game's own handlers. The blank placeholder prefabs lack the lists
-/// and the inner layout a real prefab holds; where a job needs them, the test lays them out on the
-/// prefab first, as the player's BattleScenes does for the battle prefabs.
+/// from the main page through the game's own handlers. The player lays out what the blank placeholder
+/// prefabs lack (player/UIPrefabs.cs).
 /// </summary>
 public class Screens2Tests
 {
@@ -30,95 +29,9 @@ public class Screens2Tests
         return Convert.ToInt32(Db.execute("select status from player_daily_task where task_id = ?", taskId)[0]["status"]);
     }
 
-    private static T Prefab<T>(string path) where T : Component
-    {
-        return Resources.Load<T>(path);
-    }
-
-    // count blank objects carrying T laid under the prefab, as the prefab's own lists hold them
-    private static T[] Children<T>(Component prefab, int count) where T : Component
-    {
-        T[] children = new T[count];
-        for (int i = 0; i < count; i++)
-        {
-            GameObject go = new GameObject(typeof(T).Name + i);
-            go.transform.SetParent(prefab.transform, false);
-            children[i] = go.GetComponent<T>() ?? go.AddComponent<T>();
-        }
-        return children;
-    }
-
-    // count instances of the widget prefab of class T laid under the prefab
-    private static T[] Widgets<T>(Component prefab, int count) where T : Component
-    {
-        T[] widgets = new T[count];
-        for (int i = 0; i < count; i++)
-        {
-            widgets[i] = UnityEngine.Object.Instantiate(Prefab<T>(Constant.UIWidgetsPath + typeof(T).Name));
-            widgets[i].transform.SetParent(prefab.transform, false);
-        }
-        return widgets;
-    }
-
-    private static bool _laidOut;
-
-    // What the screens' prefabs hold beside their scripts and the placeholders lack, laid out once.
-    private static void LayOutPrefabs()
-    {
-        if (_laidOut)
-        {
-            return;
-        }
-        _laidOut = true;
-        // a task cell's progress bar sits in its own frame, which the cell hides once the task is done
-        TaskCell cell = Prefab<TaskCell>(Constant.UIWidgetsPath + "TaskCell");
-        cell.TaskPro.transform.SetParent(Children<RectTransform>(cell, 1)[0], false);
-
-        // the sign-in's seven days, each day's background holding its mark images
-        Sign7PopPage sign = Prefab<Sign7PopPage>(Constant.UIPopPagesPath + "Sign7PopPage");
-        sign._sign7items = Widgets<Sign7ItemWidget>(sign, 7);
-        foreach (Sign7ItemWidget day in sign._sign7items)
-        {
-            Children<Image>(day._imgBg, 3);
-        }
-
-        // the wheel's eight slots
-        LuckeyTurntablePopPage wheel = Prefab<LuckeyTurntablePopPage>(Constant.UIPopPagesPath + "LuckeyTurntablePopPage");
-        wheel.items.AddRange(Widgets<LuckeyTurntableItem>(wheel, 8));
-
-        // the prefab "VIPGameClubPage" carries the class VipGameClubPage, its tab texts, plans and tags
-        VipGameClubPage vip = Prefab<VipGameClubPage>(Constant.UIPopPagesPath + "VIPGameClubPage");
-        vip.VipText = Children<Text>(vip, 2);
-        vip.VipEnter = Children<Transform>(vip, 4).Select(t => t.gameObject).ToArray();
-        vip._tags = Children<Transform>(vip, 4).Select(t => t.gameObject).ToArray();
-
-        // the settings' language list: an entry per language, holding its name and its check mark
-        SettingPage setting = Prefab<SettingPage>(Constant.UIPopPagesPath + "SettingPage");
-        foreach (Transform entry in Children<Transform>(setting, 9))
-        {
-            Children<Text>(entry, 1);
-            Children<Transform>(entry, 1);
-            setting._yuyan.Add(entry.gameObject);
-        }
-
-        // the achievements list: its scroll content, an achievement row as cell, its sizes
-        UITableView table = Resources.Load<GameObject>(Constant.UIPopPagesPath + "AchievementPopPage").GetComponentInChildren<UITableView>();
-        table.cellPrefab = Prefab<AchievementsItem>(Constant.UIWidgetsPath + "AchievementsItem").gameObject;
-        table.padding = new CellPadding();
-        table.cellSize = new Vector2(600f, 100f);
-        table.rectTransform.sizeDelta = new Vector2(600f, 400f);
-    }
-
     private static GameMainPage MainPage()
     {
         GameBoot.Boot();
-        LayOutPrefabs();
-        // the UI root holds the input mask the sign-in raises
-        Transform root = GameObject.Find("MainUIRoot").transform;
-        if (root.Find("mask") == null)
-        {
-            Children<Image>(root, 1)[0].name = "mask";
-        }
         PageManager.Instance.GoPage("GameMainPage");
         return UnityEngine.Object.FindObjectOfType<GameMainPage>();
     }
@@ -271,7 +184,7 @@ public class Screens2Tests
     {
         MainPage();
         // the overlay prefab carries its step runner
-        Prefab<TutorialExcute>("Prefabs/Tutorial/SubTutorialReward");
+        Resources.Load<TutorialExcute>("Prefabs/Tutorial/SubTutorialReward");
         SubTutorialManager tutorials = SubTutorialManager.Instance;
         Assert.False(tutorials.IsEndSubTutorial(SubTutorialPhase.SubTutorialReward));
         bool done = false;

@@ -126,19 +126,12 @@ public class ScreensTests
             // its reply then redraws the blank part page around the widget
         }
         // that blank page listens for the part events until it exits, as a real one does
-        try
-        {
-            Console.WriteLine("TEMPCHECK pages " + speedUp.GetComponentsInParent<WeaponPartInfoPage>().Length);
-            speedUp.GetComponentInParent<WeaponPartInfoPage>().TweenExit();
-        }
-        catch (Exception e)
-        {
-            Console.WriteLine("TEMPCHECK " + e);
-        }
+        WeaponPartInfoPage blank = speedUp.GetComponentInParent<WeaponPartInfoPage>();
+        blank.playershow._weaponParent = null;
+        blank.TweenExit();
         Assert.Equal(ammo + 1, level(2));
         Assert.Equal(diamond - gems, Player.diamond);
         Assert.Null(upgrades.PartUpgradeItemList.Find(p => p.CureentState() == UpgradeState.Processing));
-        EventDispatcher.SendEvent("WeaponPartInfo_Refresh"); // TEMPCHECK
     }
 
     [Fact]

@@ -274,13 +274,18 @@ namespace UnityEngine
                 }
                 foreach (Type t in types)
                 {
-                    if (t != null && t.Name == name && !t.IsAbstract && !t.IsInterface && !t.ContainsGenericParameters && baseType.IsAssignableFrom(t))
+                    // the exact name first; a prefab named in other letter case ("Weaponpartinfopage") carries its class too
+                    if (t != null && string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase) && !t.IsAbstract && !t.IsInterface && !t.ContainsGenericParameters && baseType.IsAssignableFrom(t))
                     {
-                        found = t;
-                        break;
+                        if (t.Name == name)
+                        {
+                            found = t;
+                            break;
+                        }
+                        found = found ?? t;
                     }
                 }
-                if (found != null)
+                if (found != null && found.Name == name)
                 {
                     break;
                 }

@@ -1,0 +1,82 @@
+// What the UI prefabs hold beside their scripts and the blank placeholders lack: the lists, the inner layout and the
+// serialized values that the code reads, laid out on the prefabs once, as the game's prefabs hold them.
+using System.Linq;
+using Outset;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class UIPrefabs
+{
+    public static void LayOut()
+    {
+        // the store page's cell prefabs, each holding its kind
+        StorePageLS store = Resources.Load<StorePageLS>(Constant.UIPagesPath + "StorePageLS");
+        store._goldcell.GetComponent<StoreItemCell>()._thistype = StoreItemTypeNew.Gold;
+        store._dimondcell.GetComponent<StoreItemCell>()._thistype = StoreItemTypeNew.Dimond;
+        store._libaocell.GetComponent<StoreItemCell>()._thistype = StoreItemTypeNew.Gift;
+
+        // a task cell's progress bar sits in its own frame, which the cell hides once the task is done
+        TaskCell cell = Resources.Load<TaskCell>(Constant.UIWidgetsPath + "TaskCell");
+        cell.TaskPro.transform.SetParent(Children<RectTransform>(cell, 1)[0], false);
+
+        // the sign-in's seven days, each day's background holding its mark images
+        Sign7PopPage sign = Resources.Load<Sign7PopPage>(Constant.UIPopPagesPath + "Sign7PopPage");
+        sign._sign7items = Widgets<Sign7ItemWidget>(sign, 7);
+        foreach (Sign7ItemWidget day in sign._sign7items)
+        {
+            Children<Image>(day._imgBg, 3);
+        }
+
+        // the wheel's eight slots
+        LuckeyTurntablePopPage wheel = Resources.Load<LuckeyTurntablePopPage>(Constant.UIPopPagesPath + "LuckeyTurntablePopPage");
+        wheel.items.AddRange(Widgets<LuckeyTurntableItem>(wheel, 8));
+
+        // the prefab "VIPGameClubPage" carries the class VipGameClubPage, its tab texts, plans and tags
+        VipGameClubPage vip = Resources.Load<VipGameClubPage>(Constant.UIPopPagesPath + "VIPGameClubPage");
+        vip.VipText = Children<Text>(vip, 2);
+        vip.VipEnter = Children<Transform>(vip, 4).Select(t => t.gameObject).ToArray();
+        vip._tags = Children<Transform>(vip, 4).Select(t => t.gameObject).ToArray();
+
+        // the settings' language list: an entry per language, holding its name and its check mark
+        SettingPage setting = Resources.Load<SettingPage>(Constant.UIPopPagesPath + "SettingPage");
+        foreach (Transform entry in Children<Transform>(setting, 9))
+        {
+            Children<Text>(entry, 1);
+            Children<Transform>(entry, 1);
+            setting._yuyan.Add(entry.gameObject);
+        }
+
+        // the achievements list: its scroll content, an achievement row as cell, its sizes
+        UITableView table = Resources.Load<GameObject>(Constant.UIPopPagesPath + "AchievementPopPage").GetComponentInChildren<UITableView>();
+        table.scrollRect.content = Children<RectTransform>(table.scrollRect, 1)[0];
+        table.cellPrefab = Resources.Load<AchievementsItem>(Constant.UIWidgetsPath + "AchievementsItem").gameObject;
+        table.padding = new CellPadding();
+        table.cellSize = new Vector2(600f, 100f);
+        table.rectTransform.sizeDelta = new Vector2(600f, 400f);
+    }
+
+    // count blank objects carrying T laid under the prefab, as the prefab's own lists hold them
+    private static T[] Children<T>(Component prefab, int count) where T : Component
+    {
+        T[] children = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            GameObject go = new GameObject(typeof(T).Name + i);
+            go.transform.SetParent(prefab.transform, false);
+            children[i] = go.GetComponent<T>() ?? go.AddComponent<T>();
+        }
+        return children;
+    }
+
+    // count instances of the widget prefab of class T laid under the prefab
+    private static T[] Widgets<T>(Component prefab, int count) where T : Component
+    {
+        T[] widgets = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            widgets[i] = Object.Instantiate(Resources.Load<T>(Constant.UIWidgetsPath + typeof(T).Name));
+            widgets[i].transform.SetParent(prefab.transform, false);
+        }
+        return widgets;
+    }
+}
