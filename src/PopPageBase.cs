@@ -13,6 +13,7 @@ public class PopPageBase : PageBase
     {        
         // Sends the close event before Destroy so listeners still get the page name.
         EventDispatcher.SendEvent(UIEventKeyDef.UI_PopPage_Destory, gameObject.name);
+        FrameWork.Singleton<PageManager>.Instance.PopPopPage(this);
 
         UnityEngine.Object.Destroy(gameObject);
     }

@@ -84,12 +84,6 @@ public class SimplePopPage : PopPageBase
         }
     }
 
-    public override void Close()
-    {
-        FrameWork.Singleton<PageManager>.Instance.PopPopPage(this);
-        base.Close();
-    }
-
     private void SetText(Text text, string value)
     {
         if (text != null && value != null)
