@@ -15,7 +15,7 @@ public class BattleTests : IDisposable
         {
             PVEUIManager.Instance.GoSelectLevelPage();
         }
-        GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.GetCurPageName() != null, 600);
+        GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.IsInUIScene, 600);
     }
 
     private static UserRoleSrvData Player
@@ -31,7 +31,7 @@ public class BattleTests : IDisposable
         {
             PVEUIManager.Instance.GoSelectLevelPage();
         }
-        Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.GetCurPageName() != null, 600));
+        Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.IsInUIScene, 600));
         PageManager.Instance.GoPage("SurvivalModePage");
         Engine.RunFrames(5);
     }

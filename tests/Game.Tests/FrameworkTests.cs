@@ -3,6 +3,7 @@
 namespace Game.Tests;
 
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 public class FrameworkTests
@@ -23,5 +24,24 @@ public class FrameworkTests
 
         Assert.Equal(new List<object> { 7 }, got);
         Assert.Equal("answer", answer[0]);
+    }
+
+    [Fact]
+    public void BackReturnsToThePreviousPageAndAClosedPopPageLeavesThePopStack()
+    {
+        GameBoot.ToMainPage();
+        PageManager pages = PageManager.Instance;
+        pages.GoPage("MissionPage");
+        Engine.RunFrames(30);
+        Assert.Equal("MissionPage", pages.GetCurPageName());
+
+        pages.Back();
+        Engine.RunFrames(30);
+        Assert.Equal("GameMainPage", pages.GetCurPageName());
+
+        PopPageBase pop = pages.PopPage("EvaluatePopPage");
+        Assert.Same(pop, pages.GetTopStackPopPage());
+        pop.Close();
+        Assert.NotSame(pop, pages.GetTopStackPopPage());
     }
 }

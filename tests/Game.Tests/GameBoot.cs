@@ -19,6 +19,8 @@ public static class GameBoot
     {
         if (_booted)
         {
+            // an earlier test may have left the UI scene loaded but not yet entered
+            RunUntil(() => Engine.CurrentScene != "UIScene" || PageManager.Instance.IsInUIScene, 600);
             return;
         }
         _booted = true;
@@ -33,6 +35,24 @@ public static class GameBoot
         RunUntil(() => PageManager.Instance.GetCurPageName() == "GameMainPage", 900);
         PageAfterBoot = PageManager.Instance.GetCurPageName();
         PageActiveAfterBoot = PageManager.Instance.CurActivePage != null && PageManager.Instance.CurActivePage.gameObject.activeInHierarchy;
+    }
+
+    /// <summary>
+    /// Back down the page stack to the main page, as the back button goes, from wherever an earlier test left it
+    /// (a page revisited by GoPage keeps its old place in the stack).
+    /// </summary>
+    public static void ToMainPage()
+    {
+        Boot();
+        System.Reflection.FieldInfo stack = typeof(PageManager).GetField("_pageStack", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        System.Collections.IList pages = (System.Collections.IList)stack.GetValue(PageManager.Instance);
+        for (int i = 0; i < 10 && pages.Count > 1 && ((PageManager.PageData)pages[pages.Count - 1]).name != "GameMainPage"; i++)
+        {
+            PageManager.Instance.Back();
+            Engine.RunFrames(30);
+        }
+        PageManager.Instance.GoPage("GameMainPage");
+        Engine.RunFrames(30);
     }
 
     /// <summary>Runs frames until done answers true; answers whether it did within maxFrames.</summary>

@@ -31,8 +31,7 @@ public class Screens2Tests
 
     private static GameMainPage MainPage()
     {
-        GameBoot.Boot();
-        PageManager.Instance.GoPage("GameMainPage");
+        GameBoot.ToMainPage();
         return UnityEngine.Object.FindObjectOfType<GameMainPage>();
     }
 

@@ -279,6 +279,11 @@ namespace UnityEngine
 
         public Transform GetChild(int index)
         {
+            // a placeholder has the children the code counts on: blank ones, made when first asked for
+            while (_gameObject._placeholder && index >= _children.Count && index < 100)
+            {
+                BlankChild("child" + _children.Count);
+            }
             if (index < 0 || index >= _children.Count)
             {
                 throw new UnityException("Transform child out of bounds");
