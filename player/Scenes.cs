@@ -16,6 +16,7 @@ public static class Scenes
         Engine.RegisterScene("LeaveGame", () => BuildLoading(true));
         BattleScenes.Register();
         UIPrefabs.LayOut();
+        ArmoryPrefabs.LayOut();
     }
 
     private static void BuildUIScene()
