@@ -27,7 +27,9 @@ public static class Scenes
         mainUIRoot.AddComponent<UISceneRoot>();
         Child(mainUIRoot, "PopUI");
         Child(mainUIRoot, "TutorialUI");
-        Child(mainUIRoot, "TopMenu");
+        GameObject topMenu = Child(mainUIRoot, "TopMenu");
+        Child(topMenu, "Up");
+        Child(topMenu, "Down");
         Child(mainUIRoot, "mask").AddComponent<Image>();
         Child(canvasRoot, "mask").AddComponent<Image>();
         new GameObject("EventSystem").AddComponent<EventSystem>();

@@ -115,20 +115,14 @@ public class ScreensTests
         PartUpgradeItem next = upgrades.GetInfo(1010212);
         int gems = next.CureentConsumGem();
         int diamond = Player.diamond;
-        TimeLevelUp speedUp = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ABPath/Prefabs/UI/Widgets/TimeLevelUp")).GetComponent<TimeLevelUp>();
+        // on the part page, as WeaponDisplayPage.GoUpgrade opens it
+        PageManager.Instance.GoPage("Weaponpartinfopage", 101021, null);
+        Engine.RunFrames(30);
+        TimeLevelUp speedUp = UnityEngine.Object.FindObjectOfType<WeaponPartInfoPage>()._TimeLevelUp;
         speedUp.Reafash(next);
-        try
-        {
-            speedUp.BuyLevelUp();
-        }
-        catch (Exception)
-        {
-            // its reply then redraws the blank part page around the widget
-        }
-        // that blank page listens for the part events until it exits, as a real one does
-        WeaponPartInfoPage blank = speedUp.GetComponentInParent<WeaponPartInfoPage>();
-        blank.playershow._weaponParent = null;
-        blank.TweenExit();
+        speedUp.BuyLevelUp();
+        PageManager.Instance.Back();
+        Engine.RunFrames(30);
         Assert.Equal(ammo + 1, level(2));
         Assert.Equal(diamond - gems, Player.diamond);
         Assert.Null(upgrades.PartUpgradeItemList.Find(p => p.CureentState() == UpgradeState.Processing));

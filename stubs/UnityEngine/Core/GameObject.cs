@@ -185,6 +185,18 @@ namespace UnityEngine
             return _placeholder ? Placeholders.Supply(this, type) : null;
         }
 
+        internal Component Existing(Type type)
+        {
+            foreach (Component c in _components)
+            {
+                if (type.IsInstanceOfType(c) && !c._destroyed)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
         public Component GetComponent(string type)
         {
             foreach (Component c in _components)
@@ -310,12 +322,13 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>()
         {
+            // existing components only: a placeholder on the way up supplies none
             for (Transform t = _transform; t != null; t = t._parent)
             {
-                T c = t._gameObject.GetComponent<T>();
+                Component c = t._gameObject.Existing(typeof(T));
                 if (c != null)
                 {
-                    return c;
+                    return (T)(object)c;
                 }
             }
             return default(T);
@@ -325,7 +338,7 @@ namespace UnityEngine
         {
             for (Transform t = _transform; t != null; t = t._parent)
             {
-                Component c = t._gameObject.GetComponent(type);
+                Component c = t._gameObject.Existing(type);
                 if (c != null)
                 {
                     return c;
