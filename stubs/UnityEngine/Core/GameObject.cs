@@ -249,7 +249,8 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
+            // a placeholder with none in its tree supplies it on itself, as for GetComponent
+            return all.Length > 0 ? all[0] : _placeholder ? (T)(object)Placeholders.Supply(this, typeof(T)) : default(T);
         }
 
         public Component GetComponentInChildren(Type type)
@@ -260,7 +261,7 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             Component[] all = GetComponentsInChildren(type, includeInactive);
-            return all.Length > 0 ? all[0] : null;
+            return all.Length > 0 ? all[0] : _placeholder ? Placeholders.Supply(this, type) : null;
         }
 
         public T[] GetComponentsInChildren<T>()
