@@ -163,28 +163,15 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (Component c in _components)
-            {
-                if (c is T && !c._destroyed)
-                {
-                    return (T)(object)c;
-                }
-            }
-            return _placeholder ? (T)(object)Placeholders.Supply(this, typeof(T)) : default(T);
+            return (T)(object)GetComponent(typeof(T));
         }
 
         public Component GetComponent(Type type)
         {
-            foreach (Component c in _components)
-            {
-                if (type.IsInstanceOfType(c) && !c._destroyed)
-                {
-                    return c;
-                }
-            }
-            return _placeholder ? Placeholders.Supply(this, type) : null;
+            return Existing(type) ?? (_placeholder ? Placeholders.Supply(this, type) : null);
         }
 
+        // the live component of that type, never a supplied one
         internal Component Existing(Type type)
         {
             foreach (Component c in _components)

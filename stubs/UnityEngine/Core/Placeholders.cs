@@ -30,7 +30,7 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(type))
             {
                 GameObject go = Prefab(prefix, path);
-                Component existing = go.GetComponent(type);
+                Component existing = go.Existing(type);
                 if (existing != null)
                 {
                     return existing;
@@ -90,7 +90,7 @@ namespace UnityEngine
             {
                 return null;
             }
-            Component c = go._isAsset || go._transform.root._gameObject._isAsset ? go.AddComponentRaw(type) : go.AddComponent(type);
+            Component c = go.IsAssetTree ? go.AddComponentRaw(type) : go.AddComponent(type);
             if (c != null && type.Assembly != typeof(Component).Assembly)
             {
                 FillFields(go, c);
@@ -155,10 +155,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    GameObject child = new GameObject(f.Name, true);
-                    child._isAsset = false;
-                    child._transform._parent = go._transform;
-                    go._transform._children.Add(child._transform);
+                    GameObject child = go._transform.NewChild(f.Name);
                     object value;
                     if (ft == typeof(GameObject))
                     {

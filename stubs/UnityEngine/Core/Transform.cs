@@ -324,12 +324,19 @@ namespace UnityEngine
         // a placeholder has the children the code looks for: blank ones, made when first asked for
         private Transform BlankChild(string n)
         {
+            GameObject child = NewChild(n);
+            child._placeholder = true;
+            return child._transform;
+        }
+
+        // a blank child put straight into the tree, with no life cycle of its own (placeholder contents)
+        internal GameObject NewChild(string n)
+        {
             GameObject child = new GameObject(n, true);
             child._isAsset = false;
-            child._placeholder = true;
             child._transform._parent = this;
             _children.Add(child._transform);
-            return child._transform;
+            return child;
         }
 
         internal Transform FindDirect(string n)
