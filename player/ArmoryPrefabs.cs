@@ -10,22 +10,22 @@ public static class ArmoryPrefabs
     {
         // the main page's attack button: the icons that turn one after another
         GameMainPage main = Resources.Load<GameMainPage>(Constant.UIPagesPath + "GameMainPage");
-        main._rotate = Children<Transform>(main, 2);
+        main._rotate = UIPrefabs.Children<Transform>(main, 2);
 
         // the armory: the equipped weapon's stat rows, its bolt/semi-auto marks, the mission button's red dot
         // (its second child) and the turning icons
         WeaponDisplayPage armory = Resources.Load<WeaponDisplayPage>(Constant.UIPagesPath + "WeaponDisplayPage");
         armory._weaponpro = StatRows(armory, 10);
-        armory._Bolt = Children<Image>(armory, 2);
-        Children<Transform>(armory._MissBtn, 2);
-        armory._rotate = Children<Transform>(armory, 2);
+        armory._Bolt = UIPrefabs.Children<Image>(armory, 2);
+        UIPrefabs.Children<Transform>(armory._MissBtn, 2);
+        armory._rotate = UIPrefabs.Children<Transform>(armory, 2);
 
         // the weapons page: its sniper/shotgun tab marks, the weapon's stat rows, its part red dots
         WeaponSystemPage weapons = Resources.Load<WeaponSystemPage>(Constant.UIPagesPath + "WeaponSystemPage");
         weapons.signs = Objects(weapons, 2);
         weapons.WeaponPro = StatRows(weapons, 10);
-        weapons.partred = Children<Image>(weapons, Parts);
-        weapons._Bolt = Children<Image>(weapons, 2);
+        weapons.partred = UIPrefabs.Children<Image>(weapons, Parts);
+        weapons._Bolt = UIPrefabs.Children<Image>(weapons, 2);
         // its weapon cell prefabs (assets, not parts of the page): the red count sits in its own circle, which
         // the cell hides
         weapons.weaponItemPrefabs = CellPrefab("WeaponCell");
@@ -38,14 +38,14 @@ public static class ArmoryPrefabs
         // weapon's stat rows, the timer and buy rows, and the prices each in a row inside a box the page shows
         WeaponPartInfoPage parts = Resources.Load<WeaponPartInfoPage>(Constant.UIPagesPath + "Weaponpartinfopage");
         parts.HightLight = Objects(parts, Parts);
-        parts.Leveluptext.AddRange(Children<Text>(parts, Parts));
-        parts.partred = Children<Image>(parts, Parts);
+        parts.Leveluptext.AddRange(UIPrefabs.Children<Text>(parts, Parts));
+        parts.partred = UIPrefabs.Children<Image>(parts, Parts);
         parts.WeaponPro = StatRows(parts, 10);
-        parts.NextLeveTime = Children<Text>(parts, 1);
-        parts.leveuptexts = Children<Text>(parts, 1);
+        parts.NextLeveTime = UIPrefabs.Children<Text>(parts, 1);
+        parts.leveuptexts = UIPrefabs.Children<Text>(parts, 1);
         parts.LeveupTilp = Objects(parts, 1);
         parts.objs = Objects(parts, 1);
-        parts.BuyBtn = Children<Button>(parts, 2);
+        parts.BuyBtn = UIPrefabs.Children<Button>(parts, 2);
         InBox(parts, parts.MoneyText);
         InBox(parts, parts.JewelText);
         // the part timer's rows that give way to its finish-now button
@@ -56,17 +56,17 @@ public static class ArmoryPrefabs
         // the props page: the price's gold and diamond icons, the two skill slots' icons and counts
         PropPage props = Resources.Load<PropPage>(Constant.UIPagesPath + "PropPage");
         props.CoinOrJewel = new Sprite[] { new Sprite { name = "Gold" }, new Sprite { name = "Jewel" } };
-        props.images = Children<Image>(props, 2);
-        props.PropNum = Children<Text>(props, 2);
+        props.images = UIPrefabs.Children<Image>(props, 2);
+        props.PropNum = UIPrefabs.Children<Text>(props, 2);
         // the equip pop-up's two slot buttons
         EquipPopPage equip = Resources.Load<EquipPopPage>(Constant.UIPopPagesPath + "EquipPopPage");
-        equip.btn = Children<Button>(equip, 2);
+        equip.btn = UIPrefabs.Children<Button>(equip, 2);
     }
 
     private static GameObject CellPrefab(string name)
     {
         WeaponCell cell = Resources.Load<WeaponCell>(Constant.UIWidgetsPath + name);
-        cell.RedNumber.transform.SetParent(Children<Transform>(cell, 1)[0], false);
+        cell.RedNumber.transform.SetParent(UIPrefabs.Children<Transform>(cell, 1)[0], false);
         return cell.gameObject;
     }
 
@@ -76,15 +76,15 @@ public static class ArmoryPrefabs
     // puts the text in a row inside a box under the prefab
     private static void InBox(Component prefab, Component text)
     {
-        Transform box = Children<Transform>(prefab, 1)[0];
-        Transform row = Children<Transform>(box, 1)[0];
+        Transform box = UIPrefabs.Children<Transform>(prefab, 1)[0];
+        Transform row = UIPrefabs.Children<Transform>(box, 1)[0];
         text.transform.SetParent(row, false);
     }
 
     // a weapon's stat rows, one for each stat (Number 0-8) and the power (Number 9)
     private static WeaponSystemPro[] StatRows(Component prefab, int count)
     {
-        WeaponSystemPro[] rows = Widgets<WeaponSystemPro>(prefab, count);
+        WeaponSystemPro[] rows = UIPrefabs.Widgets<WeaponSystemPro>(prefab, count);
         for (int i = 0; i < count; i++)
         {
             rows[i].Number = i;
@@ -94,37 +94,12 @@ public static class ArmoryPrefabs
 
     private static GameObject[] Objects(Component prefab, int count)
     {
-        Transform[] children = Children<Transform>(prefab, count);
+        Transform[] children = UIPrefabs.Children<Transform>(prefab, count);
         GameObject[] objects = new GameObject[count];
         for (int i = 0; i < count; i++)
         {
             objects[i] = children[i].gameObject;
         }
         return objects;
-    }
-
-    // count blank objects carrying T laid under the prefab, as the prefab's own lists hold them
-    private static T[] Children<T>(Component prefab, int count) where T : Component
-    {
-        T[] children = new T[count];
-        for (int i = 0; i < count; i++)
-        {
-            GameObject go = new GameObject(typeof(T).Name + i);
-            go.transform.SetParent(prefab.transform, false);
-            children[i] = go.GetComponent<T>() ?? go.AddComponent<T>();
-        }
-        return children;
-    }
-
-    // count instances of the widget prefab of class T laid under the prefab
-    private static T[] Widgets<T>(Component prefab, int count) where T : Component
-    {
-        T[] widgets = new T[count];
-        for (int i = 0; i < count; i++)
-        {
-            widgets[i] = Object.Instantiate(Resources.Load<T>(Constant.UIWidgetsPath + typeof(T).Name));
-            widgets[i].transform.SetParent(prefab.transform, false);
-        }
-        return widgets;
     }
 }

@@ -29,7 +29,7 @@ public static class BattleScenes
     {
         GameObject routine = new GameObject("GameRoutine");
         GameRoutine gameRoutine = routine.AddComponent<GameRoutine>();
-        gameRoutine.enterPoint = Child(routine, "EnterPoint").transform;
+        gameRoutine.enterPoint = Scenes.Child(routine, "EnterPoint").transform;
         gameRoutine.closeUpConfigs = new CloseUpNormalEvent[0];
         // the soldier starts crouched at his first bunker, facing the enemies' side (+z)
         gameRoutine._enterMode = GameRoutine.EnterMode.CROUCH_AT_BUNKER;
@@ -37,7 +37,7 @@ public static class BattleScenes
         GameObject bunker = new GameObject("Bunker0");
         bunker.transform.position = new Vector3(0f, 0f, 5f);
         Bunker cover = bunker.AddComponent<Bunker>();
-        cover.coverPoint = Child(bunker, "coverPoint").transform;
+        cover.coverPoint = Scenes.Child(bunker, "coverPoint").transform;
 
         GameObject level = new GameObject("PVELevelManager");
         PVELevelManager manager = level.AddComponent<PVELevelManager>();
@@ -83,8 +83,8 @@ public static class BattleScenes
         ui.indicator.NewTaskLable = new Label[2];
         for (int i = 0; i < 2; i++)
         {
-            ui.indicator.Taskobj[i] = Child(ui.indicator.gameObject, "Task" + i);
-            ui.indicator.NewTaskLable[i] = Child(ui.indicator.Taskobj[i], "Label").AddComponent<Label>();
+            ui.indicator.Taskobj[i] = Scenes.Child(ui.indicator.gameObject, "Task" + i);
+            ui.indicator.NewTaskLable[i] = Scenes.Child(ui.indicator.Taskobj[i], "Label").AddComponent<Label>();
         }
     }
 
@@ -111,7 +111,7 @@ public static class BattleScenes
             // the body the player's bullets hit
             if (ChildNamed(pawn.transform, "Body") == null)
             {
-                GameObject body = Child(pawn.gameObject, "Body");
+                GameObject body = Scenes.Child(pawn.gameObject, "Body");
                 body.AddComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
                 body.AddComponent<HitTriggerAgent>();
             }
@@ -180,7 +180,7 @@ public static class BattleScenes
         {
             return;
         }
-        GameObject point = Child(level.gameObject, "SpawnPoint01");
+        GameObject point = Scenes.Child(level.gameObject, "SpawnPoint01");
         point.transform.localPosition = new Vector3(0f, 0f, 30f);
         point.AddComponent<SpawnPoint>();
         SpawnWaveConfig wave = new SpawnWaveConfig();
@@ -202,12 +202,5 @@ public static class BattleScenes
             }
         }
         return null;
-    }
-
-    private static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
     }
 }

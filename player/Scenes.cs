@@ -55,7 +55,7 @@ public static class Scenes
     // PurchaseItem ids of the three items a loading screen may show.
     private static readonly string[] LoadingItemIds = { "1", "2", "3" };
 
-    private static GameObject Child(GameObject parent, string name)
+    internal static GameObject Child(GameObject parent, string name)
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);

@@ -56,7 +56,7 @@ public static class UIPrefabs
     }
 
     // count blank objects carrying T laid under the prefab, as the prefab's own lists hold them
-    private static T[] Children<T>(Component prefab, int count) where T : Component
+    internal static T[] Children<T>(Component prefab, int count) where T : Component
     {
         T[] children = new T[count];
         for (int i = 0; i < count; i++)
@@ -69,7 +69,7 @@ public static class UIPrefabs
     }
 
     // count instances of the widget prefab of class T laid under the prefab
-    private static T[] Widgets<T>(Component prefab, int count) where T : Component
+    internal static T[] Widgets<T>(Component prefab, int count) where T : Component
     {
         T[] widgets = new T[count];
         for (int i = 0; i < count; i++)
