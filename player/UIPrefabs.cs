@@ -45,10 +45,29 @@ public static class UIPrefabs
             Children<Transform>(entry, 1);
             setting._yuyan.Add(entry.gameObject);
         }
+        // its sound and music switches, each with its on and off labels; its buttons (_btn 1 and 2: contact us and
+        // WeChat, which the pay switch shows) with their icon and colour; the sensitivity slider's range
+        Children<Label>(setting._opSp, 2);
+        Children<Label>(setting._opMusic, 2);
+        setting._btn = Children<Image>(setting, 3);
+        setting._btnicon = new Sprite[] { new Sprite() };
+        setting._btncolor = new Color[] { Color.white };
+        setting._sensitivit.maxValue = 0.03f;
 
-        // the achievements list: its scroll content, an achievement row as cell, its sizes
+        // the CDK page's failure texts, hidden until a failure shows one
+        CDKExchangePopPage cdk = Resources.Load<CDKExchangePopPage>(Constant.UIPopPagesPath + "CDKExchangePopPage");
+        cdk.faileds.AddRange(Children<Text>(cdk, 3));
+        cdk.faileds.ForEach(t => t.gameObject.SetActive(false));
+
+        // the lack-of-money page's three offers
+        StorePopupLackMoney lack = Resources.Load<StorePopupLackMoney>(Constant.UIPopPagesPath + "StorePopupLackMoney");
+        typeof(StorePopupLackMoney).GetField("mItems", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .SetValue(lack, Widgets<StorePopupLackMoney_Item>(lack, 3));
+
+        // the achievements list: its vertical scroll content, an achievement row as cell, its sizes
         UITableView table = Resources.Load<GameObject>(Constant.UIPopPagesPath + "AchievementPopPage").GetComponentInChildren<UITableView>();
         table.scrollRect.content = Children<RectTransform>(table.scrollRect, 1)[0];
+        table.scrollRect.horizontal = false;
         table.cellPrefab = Resources.Load<AchievementsItem>(Constant.UIWidgetsPath + "AchievementsItem").gameObject;
         table.padding = new CellPadding();
         table.cellSize = new Vector2(600f, 100f);
