@@ -20,8 +20,9 @@ public class ATMData
 
 /// <summary>
 /// The ATM ("bank"): a real-money offer in levels. Each level is a Recharge row of type
-/// ATM_RECHARGE_TYPE (in id order) and pays its diamonds; buying one moves to the next. The
-/// number of levels bought is kept in module status 305 (int1).
+/// ATM_RECHARGE_TYPE naming no promotion (the store's gift rows of that type name one), in id
+/// order, and pays its diamonds; buying one moves to the next. The number of levels bought is kept
+/// in module status 305 (int1).
 /// </summary>
 public class ATMManager : Singleton<ATMManager>
 {
@@ -38,7 +39,7 @@ public class ATMManager : Singleton<ATMManager>
     {
         AsyncLoadProcess process = new AsyncLoadProcess();
         List<Recharge> all = DAO<Recharge>.GetAllInfos("Recharge");
-        _levels = all != null ? all.FindAll(r => r.type == ATM_RECHARGE_TYPE) : new List<Recharge>();
+        _levels = all != null ? all.FindAll(r => r.type == ATM_RECHARGE_TYPE && r.promotion == 0) : new List<Recharge>();
         _levels.Sort((a, b) => a.id.CompareTo(b.id));
         Refresh();
         process.SetComplete();

@@ -444,10 +444,10 @@ insert into "PurchaseItem" ("id", "name", "desc", "icon", "effectdesc", "shop_ty
 insert into "PurchaseItem" ("id", "name", "desc", "icon", "effectdesc", "shop_type", "price_type", "price", "group_price", "discount", "limit", "order", "end", "unlock_type", "unlock_num", "item1_id", "item1_rev_id", "item1_num") values (200003, 'gem_stone', 'gem_stone_desc', 'item_200003', '', 3, 1, 100, 0, 0, 0, 3, 0, 0, 0, 200003, 0, 1);
 insert into "PurchaseItem" ("id", "name", "desc", "icon", "effectdesc", "shop_type", "price_type", "price", "group_price", "discount", "limit", "order", "end", "unlock_type", "unlock_num", "item1_id", "item1_rev_id", "item1_num") values (200004, 'lansq_gem', 'lansq_gem_desc', 'item_200004', '', 3, 1, 100, 0, 0, 0, 4, 0, 0, 0, 200004, 0, 1);
 insert into "PurchaseItem" ("id", "name", "desc", "icon", "effectdesc", "shop_type", "price_type", "price", "group_price", "discount", "limit", "order", "end", "unlock_type", "unlock_num", "item1_id", "item1_rev_id", "item1_num") values (70002, 'discount', 'discount_desc', 'icon_101022', '', 9, 2, 500, 800, 0.6, 1, 1, 0, 0, 0, 101022, 101022, 1);
-insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (1, 1, 1, 6, 0.99, 0, 0, 6000, 'sku_gold_1', '', 'gold_1', 0, 0, 'gold_1', '6000 gold', '6000 gold');
-insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (2, 1, 1, 30, 4.99, 0, 0, 33000, 'sku_gold_2', '', 'gold_2', 0, 0, 'gold_2', '33000 gold', '33000 gold');
-insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (3, 2, 1, 6, 0.99, 60, 0, 0, 'sku_diamond_1', '', 'diamond_1', 0, 0, 'diamond_1', '60 diamonds', '60 diamonds');
-insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (4, 2, 1, 30, 4.99, 330, 0, 0, 'sku_diamond_2', '', 'diamond_2', 0, 0, 'diamond_2', '330 diamonds', '330 diamonds');
+insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (1, 1, 1, 6, 0.99, 0, 0, 6000, 'sku_gold_1', '', 'gold_1', 2, 11, 'gold_1', '6000 gold', '6000 gold');
+insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (2, 1, 1, 30, 4.99, 0, 0, 33000, 'sku_gold_2', '', 'gold_2', 1, 11, 'gold_2', '33000 gold', '33000 gold');
+insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (3, 2, 1, 6, 0.99, 60, 0, 0, 'sku_diamond_1', '', 'diamond_1', 4, 12, 'diamond_1', '60 diamonds', '60 diamonds');
+insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (4, 2, 1, 30, 4.99, 330, 0, 0, 'sku_diamond_2', '', 'diamond_2', 3, 12, 'diamond_2', '330 diamonds', '330 diamonds');
 insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (5, 3, 1, 6, 0.99, 300, 0, 0, 'sku_atm_1', '', 'atm_1', 0, 0, 'atm_1', 'ATM level 1', 'ATM level 1');
 insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (6, 3, 1, 30, 4.99, 1800, 0, 0, 'sku_atm_2', '', 'atm_2', 0, 0, 'atm_2', 'ATM level 2', 'ATM level 2');
 insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (7, 4, 1, 12, 1.99, 0, 0, 0, 'sku_vip_week', '', 'vip_week', 0, 0, '24', 'Week card', 'Week card');
@@ -456,17 +456,16 @@ insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond"
 insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (10, 4, 4, 0, 0, 0, 0, 0, 'sku_vip_test', '', 'vip_test', 0, 0, '27', 'Free trial', 'Free trial');
 insert into "promotion" ("id", "name", "product_id", "product_name", "product_desc", "google_play", "CNY", "USD", "initialprice", "discount", "Initial", "countdown", "gold", "diamond", "gem", "weapon", "prop") values (1, 'pack_newbie', 'pack_1', 'newbie pack', 'newbie pack', 'pack_1', 6, 0.99, 1.99, 50, 1, 86400, 5000, 100, 100, 102322, 1);
 insert into "promotion" ("id", "name", "product_id", "product_name", "product_desc", "google_play", "CNY", "USD", "initialprice", "discount", "Initial", "countdown", "gold", "diamond", "gem", "weapon", "prop") values (2, 'pack_weapon', 'pack_2', 'weapon pack', 'weapon pack', 'pack_2', 30, 4.99, 9.99, 50, 0, 0, 10000, 300, 300, 102022, 1);
-insert into "DailyTask" ("id", "type", "series", "degree", "name", "description", "icon", "unlock_lv", "unlock_stage", "param1", "param2", "param3", "progress_type", "award_count", "item1_id", "item1_rev_id", "item1_num", "shour", "ehour") values (1, 1, 1, 1, 'daily_task1', 'daily_task_desc1', 'task_icon', 1, 0, 0, 3, 0, 1, 1, 900001, 0, 100, 0, 24);
-insert into "DailyTask" ("id", "type", "series", "degree", "name", "description", "icon", "unlock_lv", "unlock_stage", "param1", "param2", "param3", "progress_type", "award_count", "item1_id", "item1_rev_id", "item1_num", "shour", "ehour") values (2, 2, 1, 1, 'daily_task2', 'daily_task_desc2', 'task_icon', 1, 0, 0, 5, 0, 1, 1, 900001, 0, 200, 0, 24);
-insert into "DailyTask" ("id", "type", "series", "degree", "name", "description", "icon", "unlock_lv", "unlock_stage", "param1", "param2", "param3", "progress_type", "award_count", "item1_id", "item1_rev_id", "item1_num", "shour", "ehour") values (3, 3, 1, 1, 'daily_task3', 'daily_task_desc3', 'task_icon', 1, 0, 0, 1, 0, 1, 1, 900001, 0, 300, 0, 24);
-insert into "DailyTask" ("id", "type", "series", "degree", "name", "description", "icon", "unlock_lv", "unlock_stage", "param1", "param2", "param3", "progress_type", "award_count", "item1_id", "item1_rev_id", "item1_num", "shour", "ehour") values (4, 4, 1, 1, 'daily_task4', 'daily_task_desc4', 'task_icon', 1, 0, 0, 10, 0, 1, 1, 900001, 0, 400, 0, 24);
-insert into "DailyTask" ("id", "type", "series", "degree", "name", "description", "icon", "unlock_lv", "unlock_stage", "param1", "param2", "param3", "progress_type", "award_count", "item1_id", "item1_rev_id", "item1_num", "shour", "ehour") values (5, 5, 1, 1, 'daily_task5', 'daily_task_desc5', 'task_icon', 1, 0, 0, 2, 0, 1, 1, 900001, 0, 500, 0, 24);
+-- daily tasks of the kinds the code reports: kill-target (35, DailyTaskService.CheckDailyTask; param1 the victim's tag,
+-- 1: the grunt, BotBase 1) and ads watched (40, AdvertisingManager)
+insert into "DailyTask" ("id", "type", "series", "degree", "name", "description", "icon", "unlock_lv", "unlock_stage", "param1", "param2", "param3", "progress_type", "award_count", "item1_id", "item1_rev_id", "item1_num", "shour", "ehour") values (1, 35, 1, 1, 'daily_task1', 'daily_task_desc1', 'task_icon', 1, 0, 1, 3, 0, 1, 1, 900001, 0, 100, 0, 24);
+insert into "DailyTask" ("id", "type", "series", "degree", "name", "description", "icon", "unlock_lv", "unlock_stage", "param1", "param2", "param3", "progress_type", "award_count", "item1_id", "item1_rev_id", "item1_num", "shour", "ehour") values (2, 40, 1, 1, 'daily_task2', 'daily_task_desc2', 'task_icon', 1, 0, 0, 1, 0, 1, 1, 900001, 0, 200, 0, 24);
 insert into "MainTask" ("id", "type", "name", "description", "icon", "param2", "item1_id", "item1_rev_id", "item1_num") values (1, 1, 'main_task1', 'main_task_desc1', 'task_icon', 2, 900002, 0, 10);
 insert into "MainTask" ("id", "type", "name", "description", "icon", "param2", "item1_id", "item1_rev_id", "item1_num") values (2, 1, 'main_task2', 'main_task_desc2', 'task_icon', 4, 900002, 0, 20);
 insert into "MainTask" ("id", "type", "name", "description", "icon", "param2", "item1_id", "item1_rev_id", "item1_num") values (3, 1, 'main_task3', 'main_task_desc3', 'task_icon', 6, 900002, 0, 30);
-insert into "Achivement" ("id", "type", "title", "desc", "icon", "param1", "param2", "level", "unlock_id", "unlock_lv", "item1_id", "item1_num") values (1, 1, 'achieve1', 'achieve_desc1', 'achieve_icon', 0, 5, 1, 0, 1, 900002, 20);
-insert into "Achivement" ("id", "type", "title", "desc", "icon", "param1", "param2", "level", "unlock_id", "unlock_lv", "item1_id", "item1_num") values (2, 1, 'achieve2', 'achieve_desc2', 'achieve_icon', 0, 10, 1, 0, 1, 900002, 40);
-insert into "Achivement" ("id", "type", "title", "desc", "icon", "param1", "param2", "level", "unlock_id", "unlock_lv", "item1_id", "item1_num") values (3, 1, 'achieve3', 'achieve_desc3', 'achieve_icon', 0, 15, 1, 0, 1, 900002, 60);
+insert into "Achivement" ("id", "type", "title", "desc", "icon", "param1", "param2", "level", "unlock_id", "unlock_lv", "item1_id", "item1_num") values (1, 7, 'achieve1', 'achieve_desc1', 'achieve_icon', 2, 0, 1, 0, 1, 900002, 20);
+insert into "Achivement" ("id", "type", "title", "desc", "icon", "param1", "param2", "level", "unlock_id", "unlock_lv", "item1_id", "item1_num") values (2, 7, 'achieve1', 'achieve_desc1', 'achieve_icon', 5, 0, 1, 0, 1, 900002, 40);
+insert into "Achivement" ("id", "type", "title", "desc", "icon", "param1", "param2", "level", "unlock_id", "unlock_lv", "item1_id", "item1_num") values (3, 7, 'achieve1', 'achieve_desc1', 'achieve_icon', 10, 0, 1, 0, 1, 900002, 60);
 insert into "SignAward" ("id", "month", "days", "vip", "x", "item_id", "item_num") values (101, 1, 1, 0, 1, 900001, 1000);
 insert into "SignAward" ("id", "month", "days", "vip", "x", "item_id", "item_num") values (102, 1, 2, 0, 1, 900002, 20);
 insert into "SignAward" ("id", "month", "days", "vip", "x", "item_id", "item_num") values (103, 1, 3, 0, 1, 900001, 1000);
@@ -568,15 +567,15 @@ insert into "Dial" ("id", "goodsid", "name", "icon", "num", "weight", "pic") val
 insert into "Dial" ("id", "goodsid", "name", "icon", "num", "weight", "pic") values (6, 200001, 'lansq_exp', 'item_200001', 10, 10, '');
 insert into "Dial" ("id", "goodsid", "name", "icon", "num", "weight", "pic") values (7, 900001, 'gold', '1', 500, 30, '');
 insert into "Dial" ("id", "goodsid", "name", "icon", "num", "weight", "pic") values (8, 200003, 'gem_stone', 'item_200003', 1, 5, '');
-insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (5, 1, 1, 0, 0, 5, 10, 500, 0, 0, 0, '', '');
-insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (6, 1, 1, 0, 0, 5, 10, 500, 0, 0, 0, '', '');
-insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (7, 1, 1, 0, 0, 5, 10, 500, 0, 0, 0, '', '');
-insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (8, 1, 1, 0, 0, 5, 10, 500, 0, 0, 0, '', '');
-insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (10, 1, 1, 0, 0, 5, 10, 500, 0, 0, 0, '', '');
-insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (11, 1, 1, 0, 0, 5, 10, 500, 0, 0, 0, '', '');
-insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (12, 1, 1, 0, 0, 5, 10, 500, 0, 0, 0, '', '');
-insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (18, 1, 1, 0, 0, 5, 10, 500, 0, 0, 0, '', '');
-insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (19, 1, 1, 0, 0, 5, 10, 500, 0, 0, 0, '', '');
+insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (5, 1, 1, 300, 0, 5, 10, 500, 0, 0, 0, '', '');
+insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (6, 1, 1, 3600, 0, 5, 10, 500, 0, 0, 0, '', '');
+insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (7, 1, 1, 1800, 0, 5, 10, 500, 0, 0, 0, '', '');
+insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (8, 1, 1, 600, 0, 5, 10, 500, 0, 0, 0, '', '');
+insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (10, 1, 1, 1800, 0, 5, 10, 500, 0, 0, 0, '', '');
+insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (11, 1, 1, 1800, 0, 5, 10, 500, 0, 0, 0, '', '');
+insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (12, 1, 1, 600, 0, 5, 10, 500, 0, 0, 0, '', '');
+insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (18, 1, 1, 600, 0, 5, 10, 500, 0, 0, 0, '', '');
+insert into "Advertising" ("id", "type", "trigger", "cd", "cd1", "viewnum", "gem", "gold", "random", "power", "prop", "admob_Andriod", "admob_IOS") values (19, 1, 1, 600, 0, 5, 10, 500, 0, 0, 0, '', '');
 insert into "OnlineReward" ("id", "onlinetime", "gold", "gem", "cd") values (1, 300, 500, 0, 300);
 insert into "OnlineReward" ("id", "onlinetime", "gold", "gem", "cd") values (2, 600, 1000, 5, 600);
 insert into "EpBuy" ("id", "diamond", "ep") values (1, 20, 30);
@@ -641,16 +640,13 @@ insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") value
 insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (22, 'diamond', 'Diamond', 'Diamond');
 insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (23, 'grenade', 'Grenade', 'Grenade');
 insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (24, 'medkit', 'Medkit', 'Medkit');
-insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (25, 'daily_task1', 'Win a stage', 'Win a stage');
-insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (26, 'daily_task2', 'Kill enemies', 'Kill enemies');
-insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (27, 'daily_task3', 'Head shot', 'Head shot');
-insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (28, 'daily_task4', 'Spend gold', 'Spend gold');
-insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (29, 'daily_task5', 'Upgrade a part', 'Upgrade a part');
+insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (25, 'daily_task1', 'Kill grunts', '击杀士兵');
+insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (26, 'daily_task2', 'Watch an ad', '观看广告');
 insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (30, 'main_task1', 'Clear chapter 1', 'Clear chapter 1');
 insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (31, 'main_task2', 'Own two weapons', 'Own two weapons');
 insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (32, 'main_task3', 'Reach level 5', 'Reach level 5');
 insert into "user" ("id", "icon", "tz") values (1, 'head_1', 0);
-insert into "player" ("id", "uid", "gid", "ot", "name", "skin", "hat", "mask", "level", "exp", "ep", "ep_update", "vip", "diamond_acc", "create_time", "status", "token", "blocked", "last_login") values (39, 1, 1, 0, 'Player', 1, 0, 0, 1, 0, 30, 30, 0, 0, 0, 1, '', 0, 0);
+insert into "player" ("id", "uid", "gid", "ot", "name", "skin", "hat", "mask", "level", "exp", "ep", "ep_update", "vip", "diamond_acc", "create_time", "status", "token", "blocked", "last_login") values (39, 1, 1, 0, 'Player', 1, 0, 0, 1, 0, 30, 30, 0, 0, 1797206400, 1, '', 0, 0);
 insert into "player_money" ("player_id", "gold", "diamond", "pvp_gold", "clg_gold") values (39, 5000, 100, 0, 0);
 insert into "player_force" ("player_id", "primary", "secondary", "tertiary", "primaryskill", "secondaryskill", "tertiaryskill") values (39, 101021, 0, 0, 301, 302, 0);
 insert into "player_team" ("player_id", "slot1", "slot2", "slot3", "slot4", "slot5", "slot6", "lv_helmet", "lv_vest", "lv_uniform", "lv_boot", "lv_glove") values (39, 0, 0, 0, 0, 0, 0, 1, 1, 1, 1, 1);
@@ -661,9 +657,9 @@ insert into "player_weapon" ("id", "player_id", "weapon_id", "level", "exp", "st
 insert into "player_consumable" ("player_id", "prop_id", "count", "equiped", "equiped_count") values (39, 301, 3, 1, 3);
 insert into "player_consumable" ("player_id", "prop_id", "count", "equiped", "equiped_count") values (39, 302, 2, 1, 2);
 insert into "player_module_status" ("player_id", "type", "int1") values (39, 301, 0);
-insert into "player_achivement" ("player_id", "achive_id", "status") values (39, 1, 1);
-insert into "player_achivement" ("player_id", "achive_id", "status") values (39, 2, 1);
-insert into "player_achivement" ("player_id", "achive_id", "status") values (39, 3, 1);
+insert into "player_achivement" ("player_id", "achive_id", "status", "param1", "param2") values (39, 1, 1, 1, 2);
+insert into "player_achivement" ("player_id", "achive_id", "status", "param1", "param2") values (39, 2, 1, 1, 5);
+insert into "player_achivement" ("player_id", "achive_id", "status", "param1", "param2") values (39, 3, 1, 1, 10);
 insert into "EquipmentLevel" ("id", "type", "lv", "hp", "def", "crit", "hit_ratio", "hurt_avoid", "atk_interval", "move_speed", "reload_speed", "prop_cold", "prop_strength") values (100, 1, 0, 0, 0, 0.0, 0.0, 0.0, 0.0, 0.0, 0.0, 0.0, 0.0);
 insert into "EquipmentLevel" ("id", "type", "lv", "hp", "def", "crit", "hit_ratio", "hurt_avoid", "atk_interval", "move_speed", "reload_speed", "prop_cold", "prop_strength") values (101, 1, 1, 50, 5, 0.01, 0.01, 0.01, 0.0, 0.01, 0.01, 0.01, 0.02);
 insert into "EquipmentLevel" ("id", "type", "lv", "hp", "def", "crit", "hit_ratio", "hurt_avoid", "atk_interval", "move_speed", "reload_speed", "prop_cold", "prop_strength") values (102, 1, 2, 100, 10, 0.02, 0.02, 0.02, 0.0, 0.02, 0.02, 0.02, 0.04);
@@ -866,10 +862,23 @@ insert into "WeaponPartInfo" ("id", "weapon_id", "type", "Level", "name", "desc"
 insert into "WeaponBulletInfo" ("id", "accu_divisor", "accu_max", "accu_offset", "camera_shake_factor", "crosshair_shrink_speed", "dir_change", "fCrosshairResetTime", "fpunch_damping", "fpunch_spring_constant", "lateral_base", "lateral_max", "lateral_modifier", "up_base", "up_dirchange", "up_max", "up_modifier") values (101521, 200, 1.5, 0.1, 1, 3, 0.5, 0.3, 0.9, 50, 0.5, 2, 0.1, 1, 0.5, 5, 0.1);
 insert into "PurchaseItem" ("id", "name", "desc", "icon", "effectdesc", "shop_type", "price_type", "price", "group_price", "discount", "limit", "order", "end", "unlock_type", "unlock_num", "item1_id", "item1_rev_id", "item1_num") values (101521, 'weapon_101521', 'weapon_101521_desc', 'icon_101521', '', 1, 1, 2000, 0, 0, 1, 6, 0, 1, 100101, 101521, 101521, 1);
 insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (913, 'weapon_101521', 'Shotgun S5', '霰弹枪S5');
--- rows: the daily tasks' descriptions (DailyTask 1 to 5), {0} is the task's param2 (SysDailyTask)
-insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (914, 'daily_task_desc1', 'Win {0} stages', '赢得{0}个关卡');
-insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (915, 'daily_task_desc2', 'Kill {0} enemies', '击杀{0}个敌人');
-insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (916, 'daily_task_desc3', 'Make {0} head shot', '爆头{0}次');
-insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (917, 'daily_task_desc4', 'Spend gold {0} times', '消费金币{0}次');
-insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (918, 'daily_task_desc5', 'Upgrade parts {0} times', '升级配件{0}次');
+-- rows: the daily tasks' descriptions (DailyTask 1 and 2), {0} is the task's param2 (SysDailyTask)
+insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (914, 'daily_task_desc1', 'Kill {0} grunts', '击杀{0}个士兵');
+insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (915, 'daily_task_desc2', 'Watch {0} ad', '观看广告{0}次');
+-- offers: an hour of unlimited energy for 50 diamonds (promotion 8, PushgitManager.IsMaxEp for its countdown;
+-- Packagelweight.EpMaxLibao), the "delete video" offer (11, deletevideo), the free next-day gift (16, GetNextDayGift)
+insert into "promotion" ("id", "name", "product_id", "product_name", "product_desc", "google_play", "CNY", "USD", "initialprice", "discount", "Initial", "countdown", "gold", "diamond", "gem", "weapon", "prop") values (8, 'pack_maxep', 'pack_8', 'unlimited energy', 'unlimited energy', 'pack_8', 0, 0, 0, 0, 0, 3600, 0, 0, 50, 0, 0);
+insert into "promotion" ("id", "name", "product_id", "product_name", "product_desc", "google_play", "CNY", "USD", "initialprice", "discount", "Initial", "countdown", "gold", "diamond", "gem", "weapon", "prop") values (11, 'pack_noads', 'pack_11', 'no ads', 'no ads', 'pack_11', 30, 4.99, 9.99, 50, 9, 0, 0, 300, 0, 0, 0);
+insert into "promotion" ("id", "name", "product_id", "product_name", "product_desc", "google_play", "CNY", "USD", "initialprice", "discount", "Initial", "countdown", "gold", "diamond", "gem", "weapon", "prop") values (16, 'pack_nextday', 'pack_16', 'next-day gift', 'next-day gift', 'pack_16', 0, 0, 0, 0, 0, 0, 2000, 20, 0, 0, 0);
+-- offers: the store's gift tab (StorePageLS: Recharge type 3 naming a promotion), a weapon pack
+insert into "promotion" ("id", "name", "product_id", "product_name", "product_desc", "google_play", "CNY", "USD", "initialprice", "discount", "Initial", "countdown", "gold", "diamond", "gem", "weapon", "prop") values (3, 'pack_weapon2', 'pack_3', 'weapon pack', 'weapon pack', 'pack_3', 30, 4.99, 9.99, 50, 9, 0, 10000, 200, 200, 102023, 0);
+insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (301, 3, 1, 30, 4.99, 0, 3, 0, 'sku_pack_3', '', 'pack_3', 0, 0, 'pack_3', 'weapon pack', 'weapon pack');
+-- offers: the level achievements (type 7, Constant.achieve_actor_level), param1 the level to reach; the player's rows
+-- hold the progress (the level) in param1 and the goal in param2, as AchievementPopPage lists only rows with a goal
+insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (1430, 'achieve1', 'Veteran', '老兵');
+insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") values (1431, 'achieve_desc1', 'Reach level {0}', '达到{0}级');
+-- offers: a third gold and diamond pack; each pack's area2 and area3 name the two other packs of its kind, which the
+-- lack-of-money page (StorePopupLackMoney) offers beside the cheapest pack that covers the need
+insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (11, 1, 1, 98, 14.99, 0, 0, 120000, 'sku_gold_3', '', 'gold_3', 1, 2, 'gold_3', '120000 gold', '120000 gold');
+insert into "Recharge" ("id", "type", "group", "price_cn", "price_us", "diamond", "promotion", "gold", "sku", "app_store", "google_play", "area2", "area3", "product_id", "product_name", "product_desc") values (12, 2, 1, 98, 14.99, 1200, 0, 0, 'sku_diamond_3', '', 'diamond_3', 3, 4, 'diamond_3', '1200 diamonds', '1200 diamonds');
 COMMIT;
