@@ -386,7 +386,8 @@ public class DailyTaskService {
 
     /// <summary>
     /// For each cached task of this type, counts one kill when Param1 equals the victim's tag and
-    /// marks the task claimable once it reaches the target. Changes stay in memory.
+    /// marks the task claimable once it reaches the target, unless it is claimed. Changes stay in memory
+    /// until the stage's end saves them.
     /// eventData.victim must be a Pawn: the as-cast gives null otherwise and the tag access throws.
     /// </summary>
     public void CheckDailyTask(TaskEventData eventData,DailyTaskType TaskType)
@@ -403,7 +404,7 @@ public class DailyTaskService {
                         KillTargetPlayer_DailyTask[i].Param2++;
                     }
 
-                    if (KillTargetPlayer_DailyTask[i].Param2 >= all_DailyTask[j].param2)
+                    if (KillTargetPlayer_DailyTask[i].Param2 >= all_DailyTask[j].param2 && KillTargetPlayer_DailyTask[i].Status != 3)
                     {
                         KillTargetPlayer_DailyTask[i].Status = 2;
                     }

@@ -24,8 +24,9 @@ public class DataManager : Singleton<DataManager>
     private Dictionary<string, TableInfo> _tables = new Dictionary<string, TableInfo>();
 
     /// <summary>
-    /// Writes the sync (when applySync) and raises the table events, then hands the reply to succ
-    /// whatever its ec, so callers check ec. fail gets ec -1 when a row could not be written.
+    /// Writes the sync (when applySync) and raises the table events, then hands the reply to succ.
+    /// A reply with an error ec writes nothing and ends in fail with its ec, never in succ; fail
+    /// gets ec -1 when a row could not be written.
     /// </summary>
     public void handleData(JsonData data, bool applySync, bool showError, Action<JsonData> succ = null, Action<int> fail = null)
     {
@@ -52,9 +53,17 @@ public class DataManager : Singleton<DataManager>
         {
             written = ApplySync(data["sync"], raiseEvents);
         }
-        if (ec != 0 && showError)
+        if (ec != 0)
         {
-            UnityEngine.Debug.LogWarning("DataManager reply ec: " + ec);
+            if (showError)
+            {
+                UnityEngine.Debug.LogWarning("DataManager reply ec: " + ec);
+            }
+            if (fail != null)
+            {
+                fail(ec);
+            }
+            return;
         }
         if (!written && fail != null)
         {

@@ -58,7 +58,8 @@ public static class StageSettlement
     /// End of a stage. Params as PVELevelManager sends them (id, win, result, score, killAward,
     /// pid, ...). A win pays levelGold plus the kill awards (times the VIP gold bonus) and the exp
     /// of the completed conditions (LevelResult rows); progressRow then records the outcome in
-    /// the mode's own table and is synced with the player rows.
+    /// the mode's own table and is synced with the player rows. The kill-target daily tasks counted
+    /// in the battle are saved, won or lost.
     /// </summary>
     public static void End(Dictionary<string, string> requestParam, Func<StageLevel, int, int> levelGold,
         Func<int, int, bool, int, object> progressRow, string progressTable, Action<JsonData> succ, Action<int> fail)
@@ -128,6 +129,9 @@ public static class StageSettlement
             util.AddToSync(sync, Constant.tbl_player_achivement, achievements[i]);
         }
         re["sync"] = sync;
+        // the battle's kills of the daily kill-target tasks, counted by TaskManager
+        DailyTaskService.Instance.UpdateTargetDailyTaskService(null);
+        DailyTaskService.Instance.ClearTargetKillTaskList();
         util.Finish(re, succ, fail);
     }
 

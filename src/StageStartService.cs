@@ -44,7 +44,6 @@ public class StageStartService
         if (string.IsNullOrEmpty(stageLevelId) || string.IsNullOrEmpty(playerId))
         {//关卡id不能为空
             re["ec"] = 10000;
-            // Errors also go to succ through handleData, so callers must check ec.
             DataManager.Instance.handleData(re, true, false, succ, null);
             return;
         }
