@@ -1,0 +1,205 @@
+namespace Game.Tests;
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using FrameWork;
+using Outset;
+using SDK;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The settings, CDK and lack-of-money pages, the gift offers, the level achievements and the daily tasks, through
+/// the game's own handlers; the Java side answers through UACommunication.
+/// </summary>
+public class OffersTests : IDisposable
+{
+    private readonly List<string> _exceptions = new List<string>();
+
+    public OffersTests()
+    {
+        GameBoot.Boot();
+        Application.logMessageReceived += OnLog;
+    }
+
+    // Each test closes its pop-ups and leaves the game on its main page.
+    public void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        foreach (PopPageBase pop in UnityEngine.Object.FindObjectsOfType<PopPageBase>())
+        {
+            UnityEngine.Object.Destroy(pop.gameObject);
+        }
+        if (PVEUIManager.Instance != null)
+        {
+            PVEUIManager.Instance.GoSelectLevelPage();
+        }
+        GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.IsInUIScene, 600);
+        GameBoot.ToMainPage();
+    }
+
+    private void OnLog(string condition, string stackTrace, LogType type)
+    {
+        if (type == LogType.Exception)
+        {
+            _exceptions.Add(condition);
+        }
+    }
+
+    private static DBManager Db => Singleton<DBManager>.Instance;
+
+    private static UACommunication Java
+    {
+        get { return GameObject.Find("UACommunication").GetComponent<UACommunication>(); }
+    }
+
+    private static int Money(string column)
+    {
+        return Convert.ToInt32(Db.execute("select " + column + " from player_money where player_id = 39")[0][column]);
+    }
+
+    private static T Pop<T>(string name, params object[] options) where T : Component
+    {
+        PageManager.Instance.PopPage(name, options);
+        Engine.RunFrames(2);
+        return UnityEngine.Object.FindObjectsOfType<T>().Last();
+    }
+
+    private static T[] Texts<T>(Component page) where T : Component
+    {
+        return page.GetComponentsInChildren<T>(true);
+    }
+
+    [Fact]
+    public void TheSettingsPageOpensWithItsSwitchesAndTheReplyOfThePaySwitchShowsItsButtons()
+    {
+        GameBoot.ToMainPage();
+        SettingPage page = Pop<SettingPage>("SettingPage");
+
+        Assert.Empty(_exceptions);
+        // the default sensitivity 0.02 of the slider's 0..0.03
+        Assert.Equal("66%", page.sensitivittext.text);
+        Java.JudgePay("false|kefu");
+        Java.JudgePay("true|wechat");
+        Assert.False(page._btn[1].gameObject.activeSelf);
+        Assert.True(page._btn[2].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ACdkFailureShowsItsReasonForAMoment()
+    {
+        GameBoot.ToMainPage();
+        CDKExchangePopPage page = Pop<CDKExchangePopPage>("CDKExchangePopPage");
+        page.inputField.text = "NOSUCHCODE";
+        page.OnExchangeClicked();
+
+        Java.CDKExchangeFail("err:Invalid code");
+        Assert.Equal("Invalid code", page.faileds[0].text);
+        Assert.True(page.faileds[0].gameObject.activeSelf);
+        Engine.RunFrames(60);
+        Assert.False(page.faileds[0].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LackingGoldOffersTheGoldPacksOnceThePaySwitchAnswers()
+    {
+        GameBoot.ToMainPage();
+        HudManager.Instance.PopMoneyNotEnough(Money("gold") + 10000, PriceType.Gold);
+        Java.JudgePay("true|pay_estimate");
+
+        StorePopupLackMoney page = UnityEngine.Object.FindObjectsOfType<StorePopupLackMoney>().Last();
+        string[] texts = Texts<Text>(page).Select(t => t.text).ToArray();
+        // the cheapest pack that covers 10000 gold, then the two others
+        Assert.Equal(new[] { "$4.99", "$0.99", "$14.99" }, texts.Where(t => t.StartsWith("$")).ToArray());
+    }
+
+    [Fact]
+    public void TheGiftOffersShowTheirData()
+    {
+        GameBoot.ToMainPage();
+        // unlimited energy for diamonds, the free next-day gift, the "delete video" offer
+        PackagePopPage maxEp = Pop<PackagePopPage>("PackagePopPage", 8);
+        Assert.Contains(Texts<Text>(maxEp.Seven.GetComponent<Packagelweight>()), t => t.text == "50");
+        PackagePopPage nextDay = Pop<PackagePopPage>("PackagePopPage", 16);
+        Packagelweight gift = nextDay.Sixteen.GetComponent<Packagelweight>();
+        Assert.Equal(new[] { "X2000", "X20" }, new[] { gift.CoinText.text, gift.JewelText.text });
+        deletevideo noAds = Pop<deletevideo>("deletevideo");
+        Assert.Equal(new[] { "X 300", "$4.99" }, new[] { noAds.DimText.text, noAds.RMBText.text });
+
+        // the store's gift tab: a weapon pack
+        PageManager.Instance.GoPage("StorePageLS", 2);
+        Engine.RunFrames(2);
+        StoreItemCell cell = UnityEngine.Object.FindObjectOfType<StorePageLS>().Libao.GetComponentsInChildren<StoreItemCell>(true).Single();
+        Assert.Equal("X200", cell.JewelText.text);
+        Assert.Empty(_exceptions);
+    }
+
+    [Fact]
+    public void ReachingLevelTwoMakesTheLevelAchievementClaimableAndItPays()
+    {
+        GameBoot.ToMainPage();
+        Db.execute("update player set level = 1, exp = 95 where id = 39");
+        Db.execute("update player_achivement set status = 1, param1 = 1 where player_id = 39");
+        int diamond = Money("diamond");
+
+        // a won stage whose condition pays 10 exp
+        var end = new Dictionary<string, string> { { "pid", "39" }, { "id", "100101" }, { "win", "1" }, { "result", "1001011=0|3|1" } };
+        StageEndService.Instance.stageEnd(end, data => { });
+        Assert.Equal(2, UserRoleManager.Instance.userRoleInfo.srvData.lv);
+
+        UnityEngine.Object.FindObjectOfType<GameMainPage>().TempAchieveBtnClick();
+        Engine.Frame();
+        // only the level 2 achievement is claimable
+        foreach (AchievementsItem row in UnityEngine.Object.FindObjectsOfType<PopPageBase>().Last(p => p.name == "AchievementPopPage").GetComponentsInChildren<AchievementsItem>())
+        {
+            row.OnClickItem();
+        }
+        Assert.Equal(diamond + 20, Money("diamond"));
+        Assert.Equal(3, Convert.ToInt32(Db.execute("select status from player_achivement where achive_id = 1")[0]["status"]));
+    }
+
+    [Fact]
+    public void ABattlesKillsOfTheTaggedEnemyAdvanceTheKillTargetTaskWhichIsThenClaimed()
+    {
+        // the daily task 1: kill 3 grunts (tag 1), two of them already
+        Db.execute("update player_daily_task set param2 = 2, param3 = 0, status = 1 where task_id = 1");
+        GameBoot.ToMainPage();
+        PageManager.Instance.GoPage("SurvivalModePage");
+        Engine.RunFrames(5);
+        UnityEngine.Object.FindObjectOfType<LevelInfoWidget>().AttackBtnClicked();
+        Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance != null && Pawn.AlivedPawns.Count > 0, 600));
+        PVEUIManager.Instance.indicator.CloseTaskShow();
+        for (int i = 0; i < 30 && Pawn.AlivedPawns.Count > 0; i++)
+        {
+            PVEUIManager.Instance.control.Fire.onClick.Invoke();
+            GameBoot.RunUntil(() => Pawn.AlivedPawns.Count == 0, 10);
+        }
+        Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.IsInUIScene, 900));
+        Assert.Equal(2, Convert.ToInt32(Db.execute("select status from player_daily_task where task_id = 1")[0]["status"]));
+
+        GameBoot.ToMainPage();
+        int gold = Money("gold");
+        UnityEngine.Object.FindObjectOfType<GameMainPage>().PageBtnClicked((int)GameMainPage.ButtonTag.Mission);
+        UnityEngine.Object.FindObjectsOfType<TaskCell>().First(c => c.name == "1").OnClickFinish();
+        Java.GetNormalAdSwitch("false|task");
+        Assert.Equal(gold + 100, Money("gold"));
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<NewAchievementsPopPage>());
+    }
+
+    [Fact]
+    public void ARefusedClaimShowsNoReward()
+    {
+        // the daily task 2, watch an ad, not done yet
+        Db.execute("update player_daily_task set param2 = 0, status = 1 where task_id = 2");
+        GameBoot.ToMainPage();
+        int gold = Money("gold");
+        UnityEngine.Object.FindObjectOfType<GameMainPage>().PageBtnClicked((int)GameMainPage.ButtonTag.Mission);
+
+        UnityEngine.Object.FindObjectsOfType<TaskCell>().First(c => c.name == "2").OnClickFinish();
+        Java.GetNormalAdSwitch("false|task");
+        Assert.Equal(gold, Money("gold"));
+        Assert.Null(UnityEngine.Object.FindObjectOfType<NewAchievementsPopPage>());
+    }
+}
