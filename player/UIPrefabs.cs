@@ -64,6 +64,17 @@ public static class UIPrefabs
         typeof(StorePopupLackMoney).GetField("mItems", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
             .SetValue(lack, Widgets<StorePopupLackMoney_Item>(lack, 3));
 
+        // the gift page's offer panels: each amount and the discount sit in their own box, which the panel hides
+        PackagePopPage gifts = Resources.Load<PackagePopPage>(Constant.UIPopPagesPath + "PackagePopPage");
+        foreach (GameObject panel in new[] { gifts.One, gifts.two_4, gifts.five, gifts.Six, gifts.Seven, gifts.Sixteen })
+        {
+            Packagelweight offer = panel.GetComponent<Packagelweight>();
+            foreach (Text text in new[] { offer.CoinText, offer.JewelText, offer.Discount })
+            {
+                text.transform.SetParent(Children<Transform>(offer, 1)[0], false);
+            }
+        }
+
         // the achievements list: its vertical scroll content, an achievement row as cell, its sizes
         UITableView table = Resources.Load<GameObject>(Constant.UIPopPagesPath + "AchievementPopPage").GetComponentInChildren<UITableView>();
         table.scrollRect.content = Children<RectTransform>(table.scrollRect, 1)[0];

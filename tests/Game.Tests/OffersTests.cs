@@ -121,8 +121,10 @@ public class OffersTests : IDisposable
         GameBoot.ToMainPage();
         // unlimited energy for diamonds, the free next-day gift, the "delete video" offer
         PackagePopPage maxEp = Pop<PackagePopPage>("PackagePopPage", 8);
+        Assert.True(maxEp.Seven.activeSelf);
         Assert.Contains(Texts<Text>(maxEp.Seven.GetComponent<Packagelweight>()), t => t.text == "50");
         PackagePopPage nextDay = Pop<PackagePopPage>("PackagePopPage", 16);
+        Assert.True(nextDay.Sixteen.activeSelf);
         Packagelweight gift = nextDay.Sixteen.GetComponent<Packagelweight>();
         Assert.Equal(new[] { "X2000", "X20" }, new[] { gift.CoinText.text, gift.JewelText.text });
         deletevideo noAds = Pop<deletevideo>("deletevideo");
