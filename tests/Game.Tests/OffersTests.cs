@@ -28,6 +28,11 @@ public class OffersTests : IDisposable
     public void Dispose()
     {
         Application.logMessageReceived -= OnLog;
+        CloseDialogs();
+    }
+
+    private static void CloseDialogs()
+    {
         foreach (PopPageBase pop in UnityEngine.Object.FindObjectsOfType<PopPageBase>())
         {
             UnityEngine.Object.Destroy(pop.gameObject);
@@ -67,9 +72,9 @@ public class OffersTests : IDisposable
         return UnityEngine.Object.FindObjectsOfType<T>().Last();
     }
 
-    private static T[] Texts<T>(Component page) where T : Component
+    private static Text[] Texts(Component page)
     {
-        return page.GetComponentsInChildren<T>(true);
+        return page.GetComponentsInChildren<Text>(true);
     }
 
     [Fact]
@@ -110,7 +115,7 @@ public class OffersTests : IDisposable
         Java.JudgePay("true|pay_estimate");
 
         StorePopupLackMoney page = UnityEngine.Object.FindObjectsOfType<StorePopupLackMoney>().Last();
-        string[] texts = Texts<Text>(page).Select(t => t.text).ToArray();
+        string[] texts = Texts(page).Select(t => t.text).ToArray();
         // the cheapest pack that covers 10000 gold, then the two others
         Assert.Equal(new[] { "$4.99", "$0.99", "$14.99" }, texts.Where(t => t.StartsWith("$")).ToArray());
     }
@@ -122,7 +127,7 @@ public class OffersTests : IDisposable
         // unlimited energy for diamonds, the free next-day gift, the "delete video" offer
         PackagePopPage maxEp = Pop<PackagePopPage>("PackagePopPage", 8);
         Assert.True(maxEp.Seven.activeSelf);
-        Assert.Contains(Texts<Text>(maxEp.Seven.GetComponent<Packagelweight>()), t => t.text == "50");
+        Assert.Contains(Texts(maxEp.Seven.GetComponent<Packagelweight>()), t => t.text == "50");
         PackagePopPage nextDay = Pop<PackagePopPage>("PackagePopPage", 16);
         Assert.True(nextDay.Sixteen.activeSelf);
         Packagelweight gift = nextDay.Sixteen.GetComponent<Packagelweight>();
@@ -195,7 +200,9 @@ public class OffersTests : IDisposable
     {
         // the daily task 2, watch an ad, not done yet
         Db.execute("update player_daily_task set param2 = 0, status = 1 where task_id = 2");
-        GameBoot.ToMainPage();
+        // an earlier claim's question about the ad switch is answered and its reward closed first
+        Java.GetNormalAdSwitch("false|task");
+        CloseDialogs();
         int gold = Money("gold");
         UnityEngine.Object.FindObjectOfType<GameMainPage>().PageBtnClicked((int)GameMainPage.ButtonTag.Mission);
 
