@@ -4,6 +4,7 @@
 // and the wave of each stage's level config.
 using Outset;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class BattleScenes
 {
@@ -75,9 +76,18 @@ public static class BattleScenes
         ui.winPage = null;
         ui.losePage = null;
         // the sniper crosshair the player's aim reads (the crosshair manager finds its crosshairs among its children)
+        // (the scope crosshair, with the animator that plays its bolt and recoil)
         Crosshair_Snipe snipe = Resources.Load<Crosshair_Snipe>("Prefabs/Pve/Crosshair_Snipe");
+        snipe.type = CrosshairType.SnipeAim;
+        Resources.Load<Animator>("Prefabs/Pve/Crosshair_Snipe");
         snipe.clip = new AnimationClip();
         snipe.transform.SetParent(ui.crosshairMng.transform, false);
+        // the bottom row's fire and reload buttons and skill node, which a bolt or reload hides
+        ui.control.bottom.btn_Fire = Scenes.Child(ui.control.bottom.gameObject, "btn_Fire").AddComponent<Button>();
+        ui.control.bottom.btn_Reload = Scenes.Child(ui.control.bottom.gameObject, "btn_Reload").AddComponent<Button>();
+        ui.control.bottom.node_Skill = Scenes.Child(ui.control.bottom.gameObject, "node_Skill");
+        // the timer text sits in its own holder, which the battle hides until a mode's timer runs
+        ui.indicator.timmer.transform.SetParent(UIPrefabs.Children<RectTransform>(ui.indicator, 1)[0], false);
         // the mission rows of the indicator: the current one and the next
         ui.indicator.Taskobj = new GameObject[2];
         ui.indicator.NewTaskLable = new Label[2];

@@ -65,11 +65,12 @@ public class CrosshairManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A sniper rifle gets the scope crosshair while the player stands; otherwise the default one.
+    /// A sniper rifle gets its scope crosshair, crouched or standing (its bolt cycle drives that
+    /// crosshair's animator); other weapons the default one.
     /// </summary>
     public void ChangeWeaponCrosshair(HWeapon weapon, bool isPlayerNotStd)
     {
-        bool scope = weapon != null && weapon.IsSnipeGun() && !isPlayerNotStd;
+        bool scope = weapon != null && weapon.IsSnipeGun();
         Show(scope ? CrosshairType.SnipeAim : CrosshairType.Default);
     }
 
