@@ -147,7 +147,7 @@ public static class BattleScenes
     {
         foreach (StageLevel stage in DAO<StageLevel>.GetAllInfos("StageLevel"))
         {
-            LayOutLevelConfig(Constant.StagePath + stage.id + "/LevelConfig");
+            LayOutLevelConfig(Constant.StagePath + stage.id + "/LevelConfig", Boss(stage.id));
             // the level's cut-scenes (none here)
             Resources.Load<GameRoutineAnimation>(Constant.StagePath + stage.id + "/AnimatorManager").EventsAnimaoter = new EventAnimator[0];
         }
@@ -182,8 +182,17 @@ public static class BattleScenes
         effect._BulletEffctAniamtion = Resources.Load<BulletFlyEffect>("Prefabs/Effect/BulletFly").gameObject;
     }
 
-    // one wave that spawns one enemy at the level's spawn point and ends the level's spawning
-    private static void LayOutLevelConfig(string path)
+    // the boss of a level whose kill-target mission names him by his tag (BotBase id), else 0
+    private static int Boss(int stageId)
+    {
+        LevelResult mission = DAO<LevelResult>.GetAllInfos("LevelResult").Find(r => r.level_id == stageId && r.type == (int)LevelTaskType.KILLTARGET);
+        BotBase boss = mission == null ? null : DAO<BotBase>.GetAllInfos("BotBase").Find(b => b.iTag == mission.param1);
+        return boss == null ? 0 : boss.id;
+    }
+
+    // one wave that spawns one enemy at the level's spawn point, and the level's boss beside him, and ends the
+    // level's spawning
+    private static void LayOutLevelConfig(string path, int bossId)
     {
         TaskLevel level = Resources.Load<TaskLevel>(path);
         if (level._waves.Length > 0)
@@ -197,6 +206,13 @@ public static class BattleScenes
         wave.activeType = SpawnWaveActiveType.AUTO;
         wave.isCheckFinish = true;
         wave.spawnItems = new[] { new SpawnItem { _spawnPoint = point, _dbId = WaveBotId, WaveEventIDs = new TeammateReceiveEventID[0] } };
+        if (bossId != 0)
+        {
+            GameObject bossPoint = Scenes.Child(level.gameObject, "SpawnPoint02");
+            bossPoint.transform.localPosition = new Vector3(3f, 0f, 30f);
+            bossPoint.AddComponent<SpawnPoint>();
+            wave.spawnItems = new[] { wave.spawnItems[0], new SpawnItem { _spawnPoint = bossPoint, _dbId = bossId, WaveEventIDs = new TeammateReceiveEventID[0] } };
+        }
         level._waves = new[] { wave };
         level.randomSpawnWaveTemplate = new SpawnWaveGroup[0];
     }

@@ -780,6 +780,8 @@ insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "par
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (1001033, 100103, 14, 2, 1, 60, 0, 'time_out', '', 0, 0);
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (1001043, 100104, 14, 2, 1, 60, 0, 'time_out', '', 0, 0);
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (1001053, 100105, 14, 2, 1, 60, 0, 'time_out', '', 0, 0);
+-- rows: stage 1-5's mission is the captain (tag 2), its boss
+insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (1001054, 100105, 9, 1, 1, 2, 1, 'kill_target', '', 50, 100);
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (1001063, 100106, 14, 2, 1, 60, 0, 'time_out', '', 0, 0);
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (1001073, 100107, 14, 2, 1, 60, 0, 'time_out', '', 0, 0);
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (1001083, 100108, 14, 2, 1, 60, 0, 'time_out', '', 0, 0);
