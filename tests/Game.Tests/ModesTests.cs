@@ -1,0 +1,171 @@
+namespace Game.Tests;
+
+using System;
+using System.Linq;
+using FrameWork;
+using Outset;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The stage map's chapter panel and mode buttons, the next stage after a win, the side modes and a boss
+/// stage, each through the game's own handlers. The player lays out the map (player/StagePrefabs.cs) and the
+/// levels' waves (player/BattleScenes.cs).
+/// </summary>
+public class ModesTests : IDisposable
+{
+    // Each test leaves the game in the UI scene.
+    public void Dispose()
+    {
+        if (PVEUIManager.Instance != null)
+        {
+            PVEUIManager.Instance.GoSelectLevelPage();
+        }
+        GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.IsInUIScene, 900);
+    }
+
+    private static int Gold
+    {
+        get { return Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.gold; }
+    }
+
+    // the stage map, entered afresh (its page lays out its chapter panel and mode buttons on entry)
+    private static SurvivalModePage ToStageMap()
+    {
+        GameBoot.Boot();
+        if (PVEUIManager.Instance != null)
+        {
+            PVEUIManager.Instance.GoSelectLevelPage();
+        }
+        Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.IsInUIScene, 900));
+        if (PageManager.Instance.GetCurPageName() == "SurvivalModePage")
+        {
+            PageManager.Instance.GoPage("WeaponDisplayPage");
+            Engine.RunFrames(30);
+        }
+        PageManager.Instance.GoPage("SurvivalModePage");
+        Engine.RunFrames(30);
+        return UnityEngine.Object.FindObjectOfType<SurvivalModePage>();
+    }
+
+    // a player who has won no stage yet
+    private static void NoStageWon()
+    {
+        GameBoot.Boot();
+        Singleton<DBManager>.Instance.execute("delete from player_stage_level");
+        StageManager.Instance.InitStageResultData();
+    }
+
+    // the chapter panel's button of a mode, shown or not
+    private static T ModeButton<T>(SurvivalModePage map) where T : Component
+    {
+        return map.Sac.trans[map.Sac.chaper - 1].GetComponentInChildren<T>(true);
+    }
+
+    // frames until the battle's enemies are out and its mission intro is closed with its button
+    private static void InBattle()
+    {
+        Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance != null && Pawn.AlivedPawns.Count > 0, 900));
+        PVEUIManager.Instance.indicator.CloseTaskShow();
+        Engine.RunFrames(2);
+    }
+
+    // the fire button, a press a second, until every enemy has fallen; then back on the stage map
+    private static void WinAndBackOnTheMap()
+    {
+        for (int i = 0; i < 40 && Pawn.AlivedPawns.Count > 0; i++)
+        {
+            PVEUIManager.Instance.control.Fire.onClick.Invoke();
+            GameBoot.RunUntil(() => Pawn.AlivedPawns.Count == 0, 30);
+        }
+        Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.GetCurPageName() == "SurvivalModePage", 900));
+    }
+
+    // the stage map's start button on its stage panel
+    private static void PlayTheMainStage(SurvivalModePage map)
+    {
+        map.infowidget.AttackBtnClicked();
+        InBattle();
+        WinAndBackOnTheMap();
+    }
+
+    [Fact]
+    public void AfterWinningTheFirstStageTheMapOffersTheNextAndItPlays()
+    {
+        NoStageWon();
+        SurvivalModePage map = ToStageMap();
+        Assert.Equal(100101, map.infowidget.sl.id);
+
+        PlayTheMainStage(map);
+        map = ToStageMap();
+
+        Assert.Equal(100102, map.infowidget.sl.id);
+        map.infowidget.AttackBtnClicked();
+        InBattle();
+        Assert.Equal(100102, SectionManager.Instance.CurLevelId);
+    }
+
+    [Fact]
+    public void TheRewardModeIsHiddenUntilItsStageIsWonThenItsButtonPlaysIt()
+    {
+        NoStageWon();
+        SurvivalModePage map = ToStageMap();
+        Assert.False(ModeButton<RewardModeCtrl>(map).gameObject.activeInHierarchy);
+
+        PlayTheMainStage(map);
+        map = ToStageMap();
+        RewardModeCtrl reward = ModeButton<RewardModeCtrl>(map);
+        Assert.True(reward.gameObject.activeInHierarchy);
+        reward.ClickReward();
+        Assert.True(map.Rm.gameObject.activeInHierarchy);
+        int gold = Gold;
+        map.Rm.StartButton.onClick.Invoke();
+        InBattle();
+
+        Assert.Equal(GlobalMiscData.GameMode.RewardMode, GlobalMiscData.Instance._gameMode);
+        WinAndBackOnTheMap();
+        Assert.True(Gold > gold);
+    }
+
+    [Fact]
+    public void AStageWhoseMissionIsTheCaptainSpawnsHimBesideTheWave()
+    {
+        SurvivalModePage map = ToStageMap();
+        map.infowidget.sl = DAO<StageLevel>.GetById(100105);
+
+        map.infowidget.AttackBtnClicked();
+
+        Assert.True(GameBoot.RunUntil(() => Pawn.AlivedPawns.Count == 2, 900));
+        Assert.Contains(Pawn.AlivedPawns, p => p.ConfigData.tag == 2);
+    }
+
+    [Fact]
+    public void TheTargetRangeIsPlayedToItsEndWithTheTrialSniperAndOffersIt()
+    {
+        SurvivalModePage map = ToStageMap();
+        if (!StageManager.Instance.IsStageLevelWin(100101))
+        {
+            PlayTheMainStage(map);
+            map = ToStageMap();
+        }
+        DaliyTaskModelCtrl range = ModeButton<DaliyTaskModelCtrl>(map);
+        Assert.True(range.gameObject.activeInHierarchy);
+        range.ClickDaliyTask();
+        map.taskLevelInfo.StartButton.onClick.Invoke();
+        InBattle();
+        Assert.Equal(GlobalMiscData.GameMode.TargetRange, GlobalMiscData.Instance._gameMode);
+        int stageId = SectionManager.Instance.CurLevelId;
+        // the discount offer comes for a trial weapon the player lacks (an earlier test may have bought it)
+        bool owned = StorageManager.Instance.GetWeaponData(UserRoleManager.Instance.userRoleInfo.TargetRangeTempWapon.TempWeapondata.weaponInfo.id) != null;
+
+        for (int i = 0; i < 40 && Pawn.AlivedPawns.Count > 0; i++)
+        {
+            PVEUIManager.Instance.control.Fire.onClick.Invoke();
+            GameBoot.RunUntil(() => Pawn.AlivedPawns.Count == 0, 30);
+        }
+
+        Assert.Equal(!owned, GameBoot.RunUntil(() => UnityEngine.Object.FindObjectOfType<WeaponDescountPopPage>() != null, 300));
+        Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.GetCurPageName() == "SurvivalModePage", 900));
+        Assert.True(StageManager.Instance.IsStageLevelWin(stageId));
+    }
+}
