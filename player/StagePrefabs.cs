@@ -1,5 +1,6 @@
 // What the stage map's prefabs hold beside their scripts and the blank placeholders lack: the chapter carousel with
 // its templates and mode buttons, and the blacklist page's stage items, laid out on the prefabs once.
+using System.Linq;
 using Outset;
 using UnityEngine;
 using UnityEngine.UI;
@@ -30,7 +31,9 @@ public static class StagePrefabs
         ModeButton<RewardModeCtrl>(chapter);
         ModeButton<MoDoubleKill>(chapter);
         chapter.BlackListObj.AddComponent<Button>();
-        chapter.BlackListObj.GetComponent<BlackListModeCtrl>();
+        // (the blacklist button marks each of the chapter's five blacklist stages won)
+        BlackListModeCtrl blacklistButton = chapter.BlackListObj.GetComponent<BlackListModeCtrl>();
+        blacklistButton.BlickListLevelNum = UIPrefabs.Children<Transform>(blacklistButton, 5).Select(t => t.gameObject).ToArray();
         chapter.DaliyTaskObj.AddComponent<Button>();
         chapter.DaliyTaskObj.GetComponent<DaliyTaskModelCtrl>();
 
