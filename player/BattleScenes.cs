@@ -75,8 +75,8 @@ public static class BattleScenes
         ui.pausePage = null;
         ui.winPage = null;
         ui.losePage = null;
-        // the sniper crosshair the player's aim reads (the crosshair manager finds its crosshairs among its children)
-        // (the scope crosshair, with the animator that plays its bolt and recoil)
+        // the sniper crosshair the player's aim reads (the crosshair manager finds its crosshairs among its children):
+        // the scope's, with the animator that plays its bolt and recoil
         Crosshair_Snipe snipe = Resources.Load<Crosshair_Snipe>("Prefabs/Pve/Crosshair_Snipe");
         snipe.type = CrosshairType.SnipeAim;
         Resources.Load<Animator>("Prefabs/Pve/Crosshair_Snipe");
