@@ -1,7 +1,6 @@
 namespace Game.Tests;
 
 using System;
-using System.Linq;
 using FrameWork;
 using Outset;
 using UnityEngine;
@@ -38,11 +37,6 @@ public class ModesTests : IDisposable
             PVEUIManager.Instance.GoSelectLevelPage();
         }
         Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.IsInUIScene, 900));
-        if (PageManager.Instance.GetCurPageName() == "SurvivalModePage")
-        {
-            PageManager.Instance.GoPage("WeaponDisplayPage");
-            Engine.RunFrames(30);
-        }
         PageManager.Instance.GoPage("SurvivalModePage");
         Engine.RunFrames(30);
         return UnityEngine.Object.FindObjectOfType<SurvivalModePage>();
