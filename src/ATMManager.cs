@@ -26,7 +26,6 @@ public class ATMData
 public class ATMManager : Singleton<ATMManager>
 {
     private const int ATM_RECHARGE_TYPE = 3;
-    private const string AUTO_POP_DAY_KEY = "ATMAutoPopDay";
 
     public ATMData ATM = new ATMData();
     public AtmType _AtmType = AtmType.First;
@@ -69,18 +68,9 @@ public class ATMManager : Singleton<ATMManager>
         Singleton<PageManager>.Instance.PopPage("AtmPage");
     }
 
-    /// <summary>
-    /// After a win the ATM offers itself once a day, from stage 100104 on (when the win page shows
-    /// it) and while a level is left.
-    /// </summary>
+    /// <summary>The win page offers the ATM.</summary>
     public void AutoPopATM()
     {
-        int today = TimeUtil.GetDayOfYear();
-        if (ATMisMax() || !Singleton<StageManager>.Instance.IsStageLevelWin(100104) || PlayerPrefs.GetInt(AUTO_POP_DAY_KEY, -1) == today)
-        {
-            return;
-        }
-        PlayerPrefs.SetInt(AUTO_POP_DAY_KEY, today);
         PopATM();
     }
 
