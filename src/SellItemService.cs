@@ -22,9 +22,8 @@ public class SellItemService
     }
 
     /// <summary>
-    /// Params: pid, dbid (player_weapon id), cnt, id (weapon id). An equipped or locked weapon
-    /// cannot go (ec 1002); one the player does not own gives 1001. The game's tables name no
-    /// sale price, so nothing is credited.
+    /// Params: pid, dbid (player_weapon id), cnt, id (weapon id). One the player does not own
+    /// gives 1001. The game's tables name no sale price, so nothing is credited.
     /// </summary>
     public void sellItem(Dictionary<string, string> requestParam, Action<JsonData> succ, Action<int> fail = null, Action<int> sysFail = null)
     {
@@ -36,12 +35,6 @@ public class SellItemService
         if (weapon == null)
         {
             re["ec"] = 1001;
-            util.Finish(re, succ, fail);
-            return;
-        }
-        if (weapon.equiped > 0 || weapon.locked > 0)
-        {
-            re["ec"] = 1002;
             util.Finish(re, succ, fail);
             return;
         }

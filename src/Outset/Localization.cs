@@ -7,15 +7,14 @@ namespace Outset
     /// <summary>
     /// Texts by key in the chosen language, read from the LocalizationText table. The language is
     /// one of the table's columns (content_en ...), in the order of CurlanguageS; its index is
-    /// kept in PlayerPrefs "ChangeLanguage" (written by SettingPage). A key with no row answers
-    /// the key itself, and a row with no text in the language answers its English text.
+    /// kept in PlayerPrefs "ChangeLanguage" (written by SettingPage). A key with no text in the
+    /// language answers the key itself.
     /// </summary>
     public class Localization : FrameWork.Singleton<Localization>
     {
         public const string defaultKey = "";
 
         private const string TableName = "LocalizationText";
-        private const string FallbackColumn = "content_en";
         private static readonly string[] LanguageColumns =
         {
             "content_en", "content_ch_s", "content_ch_t", "content_fr", "content_de",
@@ -33,12 +32,7 @@ namespace Outset
 
         private void Awake()
         {
-            int index = PlayerPrefs.GetInt("ChangeLanguage", 0);
-            if (index < 0 || index >= LanguageColumns.Length)
-            {
-                index = 0;
-            }
-            _curl = (CurlanguageS)index;
+            _curl = (CurlanguageS)PlayerPrefs.GetInt("ChangeLanguage", 0);
         }
 
         public int Language_int
@@ -64,7 +58,7 @@ namespace Outset
             LocalizationText row;
             if (LoadRows() && _rows.TryGetValue(key, out row))
             {
-                string text = row.GetContent(CurLanguage) ?? row.GetContent(FallbackColumn);
+                string text = row.GetContent(CurLanguage);
                 if (text != null)
                 {
                     return text;
@@ -104,7 +98,7 @@ namespace Outset
             Dictionary<string, string> info = new Dictionary<string, string>();
             foreach (KeyValuePair<string, LocalizationText> pair in _rows)
             {
-                info[pair.Key] = pair.Value.GetContent(language) ?? pair.Value.GetContent(FallbackColumn) ?? pair.Key;
+                info[pair.Key] = pair.Value.GetContent(language) ?? pair.Key;
             }
             return info;
         }

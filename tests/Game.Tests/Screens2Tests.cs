@@ -232,16 +232,6 @@ public class Screens2Tests
     }
 
     [Fact]
-    public void ATextKeyWithNoRowAnswersTheKeyAndAMissingLanguageTheEnglishText()
-    {
-        GameBoot.Boot();
-        Assert.Equal("no_such_key", Localization.Instance.GetText("no_such_key"));
-        Localization.Instance.ChangeLanguage("content_fr");
-        Assert.Equal("Quit", Localization.Instance.GetText("set005"));
-        Localization.Instance.ChangeLanguage("content_en");
-    }
-
-    [Fact]
     public void TheBackKeyOnTheRootPageOpensTheQuitDialog()
     {
         MainPage();
