@@ -17,7 +17,7 @@ public class WeaponSkillData : WeaponData
         skillSrvData = data;
         Level = data.level;
         appraise = data.appraise;
-        skillbase = DAO<SkillBase>.GetInfoWithCondition("SkillBase", "iItemResId", data.skill_id);
+        skillbase = DAO<SkillBase>.GetInfoWithSqlPrepare("select * from SkillBase where iItemResId = ?", data.skill_id);
         // The weapon part reads the same columns as a player_weapon row.
         Dictionary<string, object> row = new Dictionary<string, object>();
         row["id"] = data.id;

@@ -240,9 +240,7 @@ public class module_state
         {
             return false;
         }
-        T_PlayerMouduleStatus status = DAO<T_PlayerMouduleStatus>.GetInfoWithCondition(Constant.tbl_player_module_status,
-            "player_id", FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id, "type", 10000 + recharge1.id);
-        return status == null || status.Int1 != 1;
+        return !GetPlayerModule(10000 + recharge1.id);
     }
 
     /// <summary>
