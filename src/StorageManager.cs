@@ -488,8 +488,6 @@ public class StorageManager : FrameWork.Singleton<StorageManager>
         props.lv = weaponStar.weapon_lv_max;
         props.star = weaponInfo.star_max;
         props.exp = 0;
-        // Only five slots here, so widgets[5], read by WeaponShowRedNum for index 5, is out of
-        // range for these preview entries.
         props.widgets = new int[6];
         for(int i=0;i<6;i++)
         {

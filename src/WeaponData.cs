@@ -1334,8 +1334,7 @@ using FrameWork;
         props.star = starId;
         props.rev_id = revId;
         props.appraise = appraise;
-        // This array has only five entries, so slot 5 read as widgets[5] is out of range. The part
-        // level is also set to the weapon's max level instead of a part level.
+        // The part level is set to the weapon's max level instead of a part level.
         props.widgets = new int[6] { 1, 1, 1, 1, 1, 1 };
         for (int i = 0; i < props.widgets.Length; i++)
         {
