@@ -35,7 +35,7 @@ namespace FrameWork.HotUpdate
         {
             // The server version and platform are part of the URL, so SERVIER_GAME_VERSION must
             // already hold the server value when this is built.
-            this.url = (Environment.GetEnvironmentVariable( "GAME_DOWNLOAD_URL" ) ?? "http://127.0.0.1:8080/") + HConstant.SERVIER_GAME_VERSION + "/" + HUtils.GetPlatform() + "/" + path;
+            this.url = HConstant.WEB_ASSETS_BUNDLE_URL + HConstant.SERVIER_GAME_VERSION + "/" + HUtils.GetPlatform() + "/" + path;
             Debug.Log( "下载路径：" + this.url );
             // The local folder is the directory part of the path. For example "ui/main.ab" gives
             // HUtils.DataPath + "ui", and a bare "main.ab" gives HUtils.DataPath.

@@ -8,13 +8,13 @@ namespace FrameWork.HotUpdate
 
 		public const string Game_Default_Version = "0.0.1";
 
-		public const string WEB_ASSETS_BUNDLE_URL = "https://assets.example/game/Sniper/";
+		public static string WEB_ASSETS_BUNDLE_URL { get { return System.Environment.GetEnvironmentVariable("GAME_DOWNLOAD_URL") ?? "http://127.0.0.1:8080/"; } }
 
 		public const string VERSION_TXT = "version.txt";
 
 		public static string SERVIER_GAME_VERSION = string.Empty;
 
-		public static string SERVICE_GAME_VERSION_URL = (System.Environment.GetEnvironmentVariable("GAME_DOWNLOAD_URL") ?? "http://127.0.0.1:8080/") + VERSION_TXT;
+		public static string SERVICE_GAME_VERSION_URL = WEB_ASSETS_BUNDLE_URL + VERSION_TXT;
 
 		public static string FIRST_PACKAGE_FILE_LIST = "files.txt";
 

@@ -127,7 +127,7 @@ namespace FrameWork.HotUpdate
 		private IEnumerator OnUpdateResource(AsyncLoadProcess process)
 		{
 			string dataPath = HUtils.DataPath;
-			string url = string.Format("{0}{1}/{2}/", Environment.GetEnvironmentVariable("GAME_DOWNLOAD_URL") ?? "http://127.0.0.1:8080/", HConstant.SERVIER_GAME_VERSION, HUtils.GetPlatform());
+			string url = string.Format("{0}{1}/{2}/", HConstant.WEB_ASSETS_BUNDLE_URL, HConstant.SERVIER_GAME_VERSION, HUtils.GetPlatform());
 			string listUrl = url + HConstant.UPDATE_RESOURCE_FILE_LIST;
 			UnityWebRequest request = UnityWebRequest.Get(listUrl);
 			request.timeout = 30;
