@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -21,31 +20,8 @@ public class BombActionController : ActionController
     {
         if (!_exploded && ConfigData != null && !IsAlived)
         {
-            Explode();
-        }
-    }
-
-    private void Explode()
-    {
-        _exploded = true;
-        Vector3 center = transform.position;
-        if (explodeEffect != null)
-        {
-            GameObject fx = PoolUtils.Spawn(explodeEffect, center, Quaternion.identity, EPoolType.Effect);
-            PoolUtils.Despawn(fx, 3f, EPoolType.Effect);
-        }
-        List<Pawn> hurt = new List<Pawn>();
-        Collider[] cols = Physics.OverlapSphere(center, _damageRadius);
-        for (int i = 0; i < cols.Length; i++)
-        {
-            HitTriggerAgent agent = cols[i].gameObject.GetComponent<HitTriggerAgent>();
-            Pawn pawn = agent != null ? agent.GetOwnerPawn() : cols[i].transform.root.GetComponent<Pawn>();
-            if (pawn == null || pawn == this || !pawn.IsAlived || hurt.Contains(pawn))
-            {
-                continue;
-            }
-            hurt.Add(pawn);
-            pawn.OnHit(this, _damage, pawn.transform.position, pawn.transform.position - center, BodyType.Chest, cols[i].gameObject, false);
+            _exploded = true;
+            BombPawnCtrl.Explode(this, explodeEffect, _damageRadius, _damage);
         }
     }
 }

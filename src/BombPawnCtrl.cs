@@ -24,14 +24,17 @@ public class BombPawnCtrl : Pawn
         HPChange(-damage);
         if (!IsAlived)
         {
-            Explode();
+            Explode(this, explodeEffect, radius, this.damage);
             OnDead();
         }
     }
 
-    private void Explode()
+    /// <summary>
+    /// Hurts every other living unit within radius of source once; the bomber blows up the same way.
+    /// </summary>
+    public static void Explode(Pawn source, GameObject explodeEffect, float radius, float damage)
     {
-        Vector3 center = transform.position;
+        Vector3 center = source.transform.position;
         if (explodeEffect != null)
         {
             GameObject fx = PoolUtils.Spawn(explodeEffect, center, Quaternion.identity, EPoolType.Effect);
@@ -43,12 +46,12 @@ public class BombPawnCtrl : Pawn
         {
             HitTriggerAgent agent = cols[i].gameObject.GetComponent<HitTriggerAgent>();
             Pawn pawn = agent != null ? agent.GetOwnerPawn() : cols[i].transform.root.GetComponent<Pawn>();
-            if (pawn == null || pawn == this || !pawn.IsAlived || hurt.Contains(pawn))
+            if (pawn == null || pawn == source || !pawn.IsAlived || hurt.Contains(pawn))
             {
                 continue;
             }
             hurt.Add(pawn);
-            pawn.OnHit(this, damage, pawn.transform.position, pawn.transform.position - center, BodyType.Chest, cols[i].gameObject, false);
+            pawn.OnHit(source, damage, pawn.transform.position, pawn.transform.position - center, BodyType.Chest, cols[i].gameObject, false);
         }
     }
 }
