@@ -134,13 +134,14 @@ public class ScreensTests
         GameBoot.Boot();
         SetMoney(5000, 100);
         AddAndSubEpService.Instance.AddAndSubEp(new Dictionary<string, string> { { "pid", "39" }, { "num", "-10" } }, d => { });
-        int ep = Player.ep;
+        PlayerPrefs.SetFloat("IsFirstBuyEP", 1f);
 
         PopTiliPage page = (PopTiliPage)Singleton<PageManager>.Instance.PopPage("PopTiliPage");
         page.BuyTiLi();
 
-        Assert.True(Player.ep > ep);
-        Assert.True(Player.diamond < 100);
+        // FullEp (static value 3) costs 30 diamonds and fills the ep to EnergyMax (static value 1), 30
+        Assert.Equal(30, Player.ep);
+        Assert.Equal(70, Player.diamond);
     }
 
     [Fact]

@@ -132,8 +132,10 @@ public class SdkTests : IDisposable
         SniperSDKMgr.GetInstance().MyGoogleBillingSDK.CheckPay();
         Assert.Equal("payCheck()", _java.Last());
         Java.PurchaseCallBack("true|order4|pack_2");
-        Assert.True(Money()[1] >= before[1] + pack.diamond);
-        Assert.True(Money()[0] >= before[0] + StaticVoidCtrl.MaxChapterAwardInt(pack.gold));
+        // its prop is LootItem package 1: 10 to 49 gold at random and 1 diamond
+        int gold = before[0] + StaticVoidCtrl.MaxChapterAwardInt(pack.gold);
+        Assert.InRange(Money()[0], gold + 10, gold + 49);
+        Assert.Equal(before[1] + pack.diamond + 1, Money()[1]);
         Assert.NotEmpty(FrameWork.Singleton<DBManager>.Instance.execute("select * from " + Constant.tbl_player_weapon + " where weapon_id = ?", pack.weapon));
     }
 
