@@ -25,12 +25,6 @@ namespace BehaviorDesigner.Runtime
             set { _group = value; }
         }
 
-        // Running while enabled (or paused), Inactive once disabled.
-        public TaskStatus ExecutionStatus
-        {
-            get { return _status; }
-        }
-
         public void EnableBehavior()
         {
             BehaviorManager.Create();
@@ -55,15 +49,6 @@ namespace BehaviorDesigner.Runtime
         {
             SharedVariable variable;
             return name != null && _variables.TryGetValue(name, out variable) ? variable : null;
-        }
-
-        public void SetVariable(string name, SharedVariable item)
-        {
-            if (item != null)
-            {
-                item.Name = name;
-            }
-            _variables[name] = item;
         }
 
         private void OnEnable()

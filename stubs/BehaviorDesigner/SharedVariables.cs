@@ -5,7 +5,6 @@ namespace BehaviorDesigner.Runtime
 {
     public abstract class SharedVariable
     {
-        public string Name { get; set; }
     }
 
     public abstract class SharedVariable<T> : SharedVariable
@@ -29,9 +28,5 @@ namespace BehaviorDesigner.Runtime
 
     public class SharedGameObject : SharedVariable<GameObject>
     {
-        public static implicit operator SharedGameObject(GameObject value)
-        {
-            return new SharedGameObject { mValue = value };
-        }
     }
 }

@@ -18,20 +18,6 @@ namespace BehaviorDesigner.Runtime.Tasks
         protected GameObject gameObject;
         protected Transform transform;
 
-        private Behavior _owner;
-
-        // The behavior the task runs in; its object is the task's gameObject and transform.
-        public Behavior Owner
-        {
-            get { return _owner; }
-            set
-            {
-                _owner = value;
-                gameObject = value != null ? value.gameObject : null;
-                transform = value != null ? value.transform : null;
-            }
-        }
-
         public virtual void OnAwake()
         {
         }
@@ -71,11 +57,6 @@ namespace BehaviorDesigner.Runtime.Tasks
     public abstract class ParentTask : Task
     {
         protected List<Task> children = new List<Task>();
-
-        public virtual int MaxChildren()
-        {
-            return int.MaxValue;
-        }
 
         public virtual int CurrentChildIndex()
         {

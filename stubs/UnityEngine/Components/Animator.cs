@@ -8,7 +8,6 @@ namespace UnityEngine
     public enum AnimatorUpdateMode
     {
         Normal = 0,
-        AnimatePhysics = 1,
         UnscaledTime = 2
     }
 
@@ -73,34 +72,14 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        private readonly string _name;
-
-        public int shortNameHash { get; }
-
-        public int fullPathHash { get; }
-
         public float normalizedTime { get; }
 
         public float length { get; }
 
-        public float speed { get; }
-
-        internal AnimatorStateInfo(string stateName, string layerName, float normalizedTime, float length, float speed)
+        internal AnimatorStateInfo(float normalizedTime, float length)
         {
-            _name = stateName ?? string.Empty;
-            int dot = _name.LastIndexOf('.');
-            shortNameHash = Animator.StringToHash(dot >= 0 ? _name.Substring(dot + 1) : _name);
-            fullPathHash = Animator.StringToHash(dot >= 0 ? _name : layerName + "." + _name);
             this.normalizedTime = normalizedTime;
             this.length = length;
-            this.speed = speed;
-        }
-
-        // True for the state's short name or its full "Layer.State" path.
-        public bool IsName(string name)
-        {
-            int hash = Animator.StringToHash(name);
-            return hash == shortNameHash || hash == fullPathHash || (_name != null && _name == name);
         }
     }
 
@@ -108,12 +87,9 @@ namespace UnityEngine
     {
         public AnimationClip clip { get; }
 
-        public float weight { get; }
-
-        internal AnimatorClipInfo(AnimationClip clip, float weight)
+        internal AnimatorClipInfo(AnimationClip clip)
         {
             this.clip = clip;
-            this.weight = weight;
         }
     }
 
@@ -200,11 +176,6 @@ namespace UnityEngine
             }
         }
 
-        public int layerCount
-        {
-            get { return Layers.Count; }
-        }
-
         private List<Layer> Layers
         {
             get
@@ -257,11 +228,6 @@ namespace UnityEngine
             LayerAt(layerIndex).Weight = weight;
         }
 
-        public float GetLayerWeight(int layerIndex)
-        {
-            return LayerAt(layerIndex).Weight;
-        }
-
         private Layer LayerAt(int layerIndex)
         {
             // -1 (any layer) and unknown indices fall to the base layer.
@@ -293,11 +259,6 @@ namespace UnityEngine
             Enter(stateName, layer, fixedTimeOffset, fixedTransitionDuration, true);
         }
 
-        public void CrossFadeInFixedTime(int stateHashName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f)
-        {
-            CrossFadeInFixedTime(NameOfHash(stateHashName), fixedTransitionDuration, layer, fixedTimeOffset);
-        }
-
         // Switches the layer to the state; offsets and durations are in clip lengths unless fixed (seconds).
         private void Enter(string stateName, int layer, float offset, float duration, bool fixedTime)
         {
@@ -317,13 +278,13 @@ namespace UnityEngine
         {
             Layer l = LayerAt(layerIndex);
             float length = ClipOf(l.State).length;
-            return new AnimatorStateInfo(l.State, l.Name, length > 0f ? l.Time / length : 0f, length, speed);
+            return new AnimatorStateInfo(length > 0f ? l.Time / length : 0f, length);
         }
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
             Layer l = LayerAt(layerIndex);
-            return new[] { new AnimatorClipInfo(ClipOf(l.State), 1f) };
+            return new[] { new AnimatorClipInfo(ClipOf(l.State)) };
         }
 
         // The controller's clip of that name, else a 1 s clip kept for the state.
@@ -346,12 +307,6 @@ namespace UnityEngine
             S.Bools[name] = value;
         }
 
-        public bool GetBool(string name)
-        {
-            bool value;
-            return S.Bools.TryGetValue(name, out value) && value;
-        }
-
         public void SetFloat(string name, float value)
         {
             S.Floats[name] = value;
@@ -363,26 +318,10 @@ namespace UnityEngine
             return S.Floats.TryGetValue(name, out value) ? value : 0f;
         }
 
-        public void SetInteger(string name, int value)
-        {
-            S.Ints[name] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            int value;
-            return S.Ints.TryGetValue(name, out value) ? value : 0;
-        }
-
         // Triggers are bools that stay set until a transition (none here) or ResetTrigger uses them.
         public void SetTrigger(string name)
         {
             S.Bools[name] = true;
-        }
-
-        public void ResetTrigger(string name)
-        {
-            S.Bools[name] = false;
         }
 
         // Playback mode replays a recording: the state time holds still until StopPlayback.

@@ -23,8 +23,6 @@ namespace UnityEngine
 
         public bool loop { get; set; }
 
-        public bool mute { get; set; }
-
         public bool playOnAwake { get; set; } = true;
 
         public float spatialBlend { get; set; }
@@ -52,10 +50,6 @@ namespace UnityEngine
 
         // A one-shot sounds over whatever plays; it does not change this source's state.
         public void PlayOneShot(AudioClip clip)
-        {
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
         {
         }
 

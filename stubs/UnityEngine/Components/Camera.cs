@@ -14,14 +14,6 @@ namespace UnityEngine
 
         public float nearClipPlane { get; set; } = 0.3f;
 
-        public float farClipPlane { get; set; } = 1000f;
-
-        public float depth { get; set; }
-
-        public int cullingMask { get; set; } = -1;
-
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-
         public RenderTexture targetTexture { get; set; }
 
         public int pixelWidth
@@ -71,11 +63,6 @@ namespace UnityEngine
                 }
                 return list.ToArray();
             }
-        }
-
-        public static int allCamerasCount
-        {
-            get { return allCameras.Length; }
         }
 
         // Half sizes of the view at one unit of depth (perspective) or of the whole view (orthographic).

@@ -3,9 +3,7 @@ namespace UnityEngine
 {
     public enum RenderMode
     {
-        ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
-        WorldSpace = 2
+        ScreenSpaceCamera = 1
     }
 
     public class Canvas : Behaviour
@@ -18,12 +16,6 @@ namespace UnityEngine
         public float scaleFactor { get; set; } = 1f;
 
         public float planeDistance { get; set; } = 100f;
-
-        public int sortingOrder { get; set; }
-
-        public bool overrideSorting { get; set; }
-
-        public string sortingLayerName { get; set; } = "Default";
     }
 
     public class CanvasGroup : Behaviour
@@ -38,8 +30,6 @@ namespace UnityEngine
         }
 
         public bool interactable { get; set; } = true;
-
-        public bool blocksRaycasts { get; set; } = true;
 
         public bool ignoreParentGroups { get; set; }
     }

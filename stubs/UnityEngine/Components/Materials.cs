@@ -6,9 +6,7 @@ namespace UnityEngine
     public enum FontStyle
     {
         Normal = 0,
-        Bold = 1,
-        Italic = 2,
-        BoldAndItalic = 3
+        Bold = 1
     }
 
     public class Shader : Object
@@ -36,22 +34,6 @@ namespace UnityEngine
                     _shaders[shader.name] = shader;
                 }
                 return shader;
-            }
-        }
-
-        // A number per property name, the same for the whole run.
-        public static int PropertyToID(string name)
-        {
-            lock (_propertyIds)
-            {
-                int id;
-                if (!_propertyIds.TryGetValue(name, out id))
-                {
-                    id = _propertyNames.Count;
-                    _propertyNames.Add(name);
-                    _propertyIds[name] = id;
-                }
-                return id;
             }
         }
 
@@ -127,37 +109,9 @@ namespace UnityEngine
             _valuesOwner = GetInstanceID();
         }
 
-        // The main colour, "_Color"; white until set.
-        public Color color
-        {
-            get { return V.Colors.ContainsKey("_Color") ? V.Colors["_Color"] : Color.white; }
-            set { SetColor("_Color", value); }
-        }
-
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
-
-        public string[] shaderKeywords
-        {
-            get { return new List<string>(V.Keywords).ToArray(); }
-        }
-
-        public bool HasProperty(string name)
-        {
-            return V.Colors.ContainsKey(name) || V.Floats.ContainsKey(name) || V.Textures.ContainsKey(name);
-        }
-
         public void SetColor(string name, Color value)
         {
             V.Colors[name] = value;
-        }
-
-        public void SetColor(int nameID, Color value)
-        {
-            SetColor(Shader.PropertyName(nameID), value);
         }
 
         // An unset colour reads as black (all zero), as on a shader without that property.
@@ -165,11 +119,6 @@ namespace UnityEngine
         {
             Color value;
             return V.Colors.TryGetValue(name, out value) ? value : new Color(0f, 0f, 0f, 0f);
-        }
-
-        public Color GetColor(int nameID)
-        {
-            return GetColor(Shader.PropertyName(nameID));
         }
 
         public void SetFloat(string name, float value)
@@ -203,40 +152,9 @@ namespace UnityEngine
             return (int)GetFloat(name);
         }
 
-        public void SetTexture(string name, Texture value)
-        {
-            V.Textures[name] = value;
-        }
-
-        public void SetTexture(int nameID, Texture value)
-        {
-            SetTexture(Shader.PropertyName(nameID), value);
-        }
-
-        public Texture GetTexture(string name)
-        {
-            Texture value;
-            return V.Textures.TryGetValue(name, out value) ? value : null;
-        }
-
-        public Texture GetTexture(int nameID)
-        {
-            return GetTexture(Shader.PropertyName(nameID));
-        }
-
         public void EnableKeyword(string keyword)
         {
             V.Keywords.Add(keyword);
-        }
-
-        public void DisableKeyword(string keyword)
-        {
-            V.Keywords.Remove(keyword);
-        }
-
-        public bool IsKeywordEnabled(string keyword)
-        {
-            return V.Keywords.Contains(keyword);
         }
     }
 
@@ -247,32 +165,10 @@ namespace UnityEngine
         public virtual int height { get; set; }
     }
 
-    public class Texture2D : Texture
-    {
-        private Texture2D()
-        {
-        }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
-    }
-
     public class RenderTexture : Texture
     {
-        public int depth { get; set; }
-
         private RenderTexture()
         {
-        }
-
-        public RenderTexture(int width, int height, int depth)
-        {
-            this.width = width;
-            this.height = height;
-            this.depth = depth;
         }
     }
 

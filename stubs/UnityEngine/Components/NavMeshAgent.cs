@@ -5,8 +5,6 @@ namespace UnityEngine.AI
 {
     public struct OffMeshLinkData
     {
-        public bool valid { get; internal set; }
-
         public Vector3 startPos { get; internal set; }
 
         public Vector3 endPos { get; internal set; }
@@ -20,8 +18,6 @@ namespace UnityEngine.AI
         public float speed { get; set; } = 3.5f;
 
         public float angularSpeed { get; set; } = 120f;
-
-        public float acceleration { get; set; } = 8f;
 
         public float stoppingDistance { get; set; }
 
@@ -39,11 +35,6 @@ namespace UnityEngine.AI
             get { return false; }
         }
 
-        public bool hasPath
-        {
-            get { return _hasPath; }
-        }
-
         // With no nav mesh to leave, an enabled agent on an active object counts as on it.
         public bool isOnNavMesh
         {
@@ -59,12 +50,6 @@ namespace UnityEngine.AI
         public OffMeshLinkData currentOffMeshLinkData
         {
             get { return default(OffMeshLinkData); }
-        }
-
-        public Vector3 destination
-        {
-            get { return _hasPath ? _destination : transform.position; }
-            set { SetDestination(value); }
         }
 
         // Straight-line distance left to the destination; 0 without a path.
@@ -103,14 +88,6 @@ namespace UnityEngine.AI
 
         public void CompleteOffMeshLink()
         {
-        }
-
-        // Moves the agent at once, dropping its path.
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            ResetPath();
-            return true;
         }
 
         private void Update()

@@ -18,7 +18,6 @@ namespace UnityEngine
         private float _startLifetime = 5f;
         private float _startDelay;
         private float _startSize = 1f;
-        private float _startSpeed = 5f;
         private float _gravityModifier;
         private float _playbackSpeed = 1f;
         private bool _playOnAwake = true;
@@ -48,12 +47,6 @@ namespace UnityEngine
                 set { _ps._loop = value; }
             }
 
-            public bool playOnAwake
-            {
-                get { return _ps._playOnAwake; }
-                set { _ps._playOnAwake = value; }
-            }
-
             public float startDelayMultiplier
             {
                 get { return _ps._startDelay; }
@@ -64,30 +57,6 @@ namespace UnityEngine
             {
                 get { return _ps._startLifetime; }
                 set { _ps._startLifetime = value; }
-            }
-
-            public float startSizeMultiplier
-            {
-                get { return _ps._startSize; }
-                set { _ps._startSize = value; }
-            }
-
-            public float startSpeedMultiplier
-            {
-                get { return _ps._startSpeed; }
-                set { _ps._startSpeed = value; }
-            }
-
-            public float gravityModifierMultiplier
-            {
-                get { return _ps._gravityModifier; }
-                set { _ps._gravityModifier = value; }
-            }
-
-            public float simulationSpeed
-            {
-                get { return _ps._playbackSpeed; }
-                set { _ps._playbackSpeed = value; }
             }
         }
 
@@ -105,12 +74,6 @@ namespace UnityEngine
             {
                 get { return _ps._emissionEnabled; }
                 set { _ps._emissionEnabled = value; }
-            }
-
-            public float rateOverTimeMultiplier
-            {
-                get { return _ps._rateOverTime; }
-                set { _ps._rateOverTime = value; }
             }
 
             public float rateOverDistanceMultiplier
@@ -144,12 +107,6 @@ namespace UnityEngine
             set { _loop = value; }
         }
 
-        public bool playOnAwake
-        {
-            get { return _playOnAwake; }
-            set { _playOnAwake = value; }
-        }
-
         public float startLifetime
         {
             get { return _startLifetime; }
@@ -168,22 +125,10 @@ namespace UnityEngine
             set { _startSize = value; }
         }
 
-        public float startSpeed
-        {
-            get { return _startSpeed; }
-            set { _startSpeed = value; }
-        }
-
         public float gravityModifier
         {
             get { return _gravityModifier; }
             set { _gravityModifier = value; }
-        }
-
-        public float playbackSpeed
-        {
-            get { return _playbackSpeed; }
-            set { _playbackSpeed = value; }
         }
 
         public float emissionRate
@@ -197,19 +142,9 @@ namespace UnityEngine
             get { return _playing && !_paused; }
         }
 
-        public bool isPaused
-        {
-            get { return _paused; }
-        }
-
         public bool isStopped
         {
             get { return !_playing && !_paused; }
-        }
-
-        public bool isEmitting
-        {
-            get { return _playing && !_paused && _emitting; }
         }
 
         public void Play()
@@ -245,11 +180,6 @@ namespace UnityEngine
             ForChildren(withChildren, ps => ps.Stop(false));
         }
 
-        public void Pause()
-        {
-            Pause(true);
-        }
-
         public void Pause(bool withChildren)
         {
             if (_playing)
@@ -257,12 +187,6 @@ namespace UnityEngine
                 _paused = true;
             }
             ForChildren(withChildren, ps => ps.Pause(false));
-        }
-
-        // Removes the live particles: once emission has ended, nothing is left to play.
-        public void Clear()
-        {
-            Clear(true);
         }
 
         public void Clear(bool withChildren)
@@ -273,11 +197,6 @@ namespace UnityEngine
                 time = 0f;
             }
             ForChildren(withChildren, ps => ps.Clear(false));
-        }
-
-        public bool IsAlive()
-        {
-            return _playing || _paused;
         }
 
         // Fast-forwards by t seconds (from the start when restart) and leaves the system paused there.

@@ -24,11 +24,6 @@ namespace UnityEngine
             get { return _collider != null ? _collider.transform : null; }
         }
 
-        public Rigidbody rigidbody
-        {
-            get { return _collider != null ? _collider.attachedRigidbody : null; }
-        }
-
         internal RaycastHit(Collider collider, Vector3 point, Vector3 normal, float distance)
         {
             _collider = collider;
@@ -52,21 +47,9 @@ namespace UnityEngine
             set { _gravity = value; }
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, maxDistance, layerMask);
-        }
-
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             return SphereCast(origin, 0f, direction, out hitInfo, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
@@ -77,11 +60,6 @@ namespace UnityEngine
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             return CastAll(origin, 0f, direction, maxDistance, layerMask).ToArray();
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return RaycastAll(ray.origin, ray.direction, maxDistance, layerMask);
         }
 
         // The nearest hit; a sphere cast with radius 0 is a raycast.
@@ -166,73 +144,30 @@ namespace UnityEngine
     {
         public Collider collider { get; }
 
-        public Vector3 relativeVelocity { get; }
-
         public GameObject gameObject
         {
             get { return collider != null ? collider.gameObject : null; }
-        }
-
-        public Transform transform
-        {
-            get { return collider != null ? collider.transform : null; }
-        }
-
-        public Rigidbody rigidbody
-        {
-            get { return collider != null ? collider.attachedRigidbody : null; }
-        }
-
-        public Collision(Collider collider, Vector3 relativeVelocity)
-        {
-            this.collider = collider;
-            this.relativeVelocity = relativeVelocity;
         }
     }
 
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
-        FreezePositionX = 2,
-        FreezePositionY = 4,
-        FreezePositionZ = 8,
-        FreezeRotationX = 16,
-        FreezeRotationY = 32,
-        FreezeRotationZ = 64,
-        FreezePosition = 14,
-        FreezeRotation = 112,
-        FreezeAll = 126
+        None = 0
     }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; } = new Vector3(0f, 0f, 0f);
 
-        public Vector3 angularVelocity { get; set; } = new Vector3(0f, 0f, 0f);
-
         public bool isKinematic { get; set; }
 
         public bool useGravity { get; set; } = true;
 
-        public float mass { get; set; } = 1f;
-
-        public float drag { get; set; }
-
         public RigidbodyConstraints constraints { get; set; }
-
-        // A continuous force over one fixed step changes the velocity by force / mass * step.
-        public void AddForce(Vector3 force)
-        {
-            if (!isKinematic)
-            {
-                velocity = ComponentMath.Add(velocity, ComponentMath.Mul(force, Time.fixedDeltaTime / mass));
-            }
-        }
     }
 
     public class CharacterJoint : Component
     {
-        public Rigidbody connectedBody { get; set; }
     }
 }

@@ -16,10 +16,6 @@ namespace UnityEngine
             set { _enabled = value; }
         }
 
-        public int sortingOrder { get; set; }
-
-        public string sortingLayerName { get; set; } = "Default";
-
         // A renderer with nothing assigned shows the engine's default material.
         private Material[] Slots
         {
@@ -93,12 +89,6 @@ namespace UnityEngine
             }
             return _shared[i];
         }
-
-        // No mesh here: the bounds are the object's position with no size.
-        public Bounds bounds
-        {
-            get { return new Bounds(transform.position, new Vector3(0f, 0f, 0f)); }
-        }
     }
 
     public class MeshRenderer : Renderer
@@ -117,16 +107,6 @@ namespace UnityEngine
     {
         private Vector3[] _positions = new Vector3[0];
 
-        public float startWidth { get; set; } = 1f;
-
-        public float endWidth { get; set; } = 1f;
-
-        public Color startColor { get; set; } = Color.white;
-
-        public Color endColor { get; set; } = Color.white;
-
-        public bool useWorldSpace { get; set; } = true;
-
         public int positionCount
         {
             get { return _positions.Length; }
@@ -143,11 +123,6 @@ namespace UnityEngine
             _positions[index] = position;
         }
 
-        public Vector3 GetPosition(int index)
-        {
-            return _positions[index];
-        }
-
         // Copies up to positionCount points, as the engine does.
         public void SetPositions(Vector3[] positions)
         {
@@ -157,12 +132,6 @@ namespace UnityEngine
 
     public class Projector : Behaviour
     {
-        public bool orthographic { get; set; }
-
         public float orthographicSize { get; set; } = 10f;
-
-        public float fieldOfView { get; set; } = 60f;
-
-        public Material material { get; set; }
     }
 }

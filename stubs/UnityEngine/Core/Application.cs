@@ -46,11 +46,6 @@ namespace UnityEngine
             get { return true; }
         }
 
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
         // GAME_DATA_PATH when set, else a "PersistentData" folder beside the program
         public static string persistentDataPath
         {
@@ -107,8 +102,6 @@ namespace UnityEngine
         }
 
         public static int targetFrameRate { get; set; } = -1;
-
-        public static bool runInBackground { get; set; }
 
         [Obsolete]
         public static string loadedLevelName

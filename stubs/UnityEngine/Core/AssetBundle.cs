@@ -64,11 +64,6 @@ namespace UnityEngine
             return LoadAsset(name, typeof(Object));
         }
 
-        public T LoadAsset<T>(string name) where T : Object
-        {
-            return LoadAsset(name, typeof(T)) as T;
-        }
-
         public Object LoadAsset(string name, Type type)
         {
             if (typeof(TextAsset).IsAssignableFrom(type))
@@ -76,15 +71,6 @@ namespace UnityEngine
                 return null;
             }
             return Placeholders.Load(Prefix, AssetPath(name), type ?? typeof(Object));
-        }
-
-        public AssetBundleRequest LoadAssetAsync(string name, Type type)
-        {
-            AssetBundleRequest r = new AssetBundleRequest();
-            r._asset = LoadAsset(name, type);
-            r._allAssets = r._asset == null ? new Object[0] : new[] { r._asset };
-            r.Complete();
-            return r;
         }
 
         // the placeholders loaded from this bundle so far
@@ -102,22 +88,6 @@ namespace UnityEngine
         public AssetBundle assetBundle
         {
             get { return _assetBundle; }
-        }
-    }
-
-    public class AssetBundleRequest : AsyncOperation
-    {
-        internal Object _asset;
-        internal Object[] _allAssets;
-
-        public Object asset
-        {
-            get { return _asset; }
-        }
-
-        public Object[] allAssets
-        {
-            get { return _allAssets; }
         }
     }
 }

@@ -61,17 +61,7 @@ namespace UnityEngine
             Write(LogType.Warning, Text(message), null);
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            Write(LogType.Warning, Text(message), null);
-        }
-
         public static void LogError(object message)
-        {
-            Write(LogType.Error, Text(message), null);
-        }
-
-        public static void LogError(object message, Object context)
         {
             Write(LogType.Error, Text(message), null);
         }
@@ -90,38 +80,6 @@ namespace UnityEngine
             // the console gets the whole exception, inner ones included; handlers get Unity's condition and trace
             Console.Out.WriteLine("Exception: " + exception);
             Raise(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration, bool depthTest)
-        {
         }
     }
 }

@@ -70,25 +70,15 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        private static int _level = 1;
-
         // the game's own quality levels
         public static string[] names
         {
             get { return new[] { "VeryLow", "Low", "High" }; }
         }
 
-        public static int GetQualityLevel()
-        {
-            return _level;
-        }
-
+        // Nothing is drawn, so the level changes nothing.
         public static void SetQualityLevel(int index)
         {
-            if (index >= 0 && index < names.Length)
-            {
-                _level = index;
-            }
         }
 
         public static int asyncUploadBufferSize { get; set; } = 4;
@@ -112,8 +102,6 @@ namespace UnityEngine.Rendering
     public enum GraphicsDeviceType
     {
         Null = 4,
-        OpenGLES2 = 8,
-        OpenGLES3 = 11,
-        Vulkan = 21
+        OpenGLES3 = 11
     }
 }

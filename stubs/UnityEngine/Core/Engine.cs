@@ -68,16 +68,6 @@ namespace UnityEngine
             get { return _sceneName; }
         }
 
-        internal static Scene ActiveScene
-        {
-            get { return new Scene(_sceneName, SceneIndex(_sceneName)); }
-        }
-
-        internal static int SceneIndex(string name)
-        {
-            return _sceneNames.IndexOf(name);
-        }
-
         internal static AsyncOperation RequestSceneLoad(string name, bool async, bool additive)
         {
             SceneLoad load = new SceneLoad { Name = name, Additive = additive };

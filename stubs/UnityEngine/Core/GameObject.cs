@@ -29,14 +29,6 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
-        }
-
         // asset: a loaded prefab or placeholder, outside the scene until instantiated
         internal GameObject(string name, bool asset)
         {
@@ -184,18 +176,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in _components)
-            {
-                if (!c._destroyed && (c.GetType().Name == type || c.GetType().FullName == type))
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -215,19 +195,6 @@ namespace UnityEngine
             }
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in _components)
-            {
-                if (type.IsInstanceOfType(c) && !c._destroyed)
-                {
-                    list.Add(c);
-                }
-            }
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return GetComponentInChildren<T>(false);
@@ -240,17 +207,6 @@ namespace UnityEngine
             return all.Length > 0 ? all[0] : _placeholder ? (T)(object)Placeholders.Supply(this, typeof(T)) : default(T);
         }
 
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            Component[] all = GetComponentsInChildren(type, includeInactive);
-            return all.Length > 0 ? all[0] : _placeholder ? Placeholders.Supply(this, type) : null;
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return GetComponentsInChildren<T>(false);
@@ -261,11 +217,6 @@ namespace UnityEngine
             List<T> list = new List<T>();
             GetComponentsInChildren(includeInactive, list);
             return list.ToArray();
-        }
-
-        public void GetComponentsInChildren<T>(List<T> results)
-        {
-            GetComponentsInChildren(false, results);
         }
 
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
@@ -296,18 +247,6 @@ namespace UnityEngine
             }
         }
 
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return GetComponentsInChildren(type, false);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            List<Component> list = new List<Component>();
-            GetComponentsInChildren(includeInactive, list);
-            return list.FindAll(type.IsInstanceOfType).ToArray();
-        }
-
         public T GetComponentInParent<T>()
         {
             // existing components only: a placeholder on the way up supplies none
@@ -320,53 +259,6 @@ namespace UnityEngine
                 }
             }
             return default(T);
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = _transform; t != null; t = t._parent)
-            {
-                Component c = t._gameObject.Existing(type);
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            return GetComponentsInParent<T>(false);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<T> list = new List<T>();
-            for (Transform t = _transform; t != null; t = t._parent)
-            {
-                if (includeInactive || t._gameObject.activeInHierarchy || t._gameObject.IsAssetTree)
-                {
-                    foreach (Component c in t._gameObject._components)
-                    {
-                        if (c is T && !c._destroyed)
-                        {
-                            list.Add((T)(object)c);
-                        }
-                    }
-                }
-            }
-            return list.ToArray();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, SendMessageOptions options)
@@ -387,30 +279,6 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             return Engine.FindActive(name);
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.AllActiveObjects())
-            {
-                if (go._tag == tag)
-                {
-                    list.Add(go);
-                }
-            }
-            return list.ToArray();
         }
     }
 }

@@ -50,19 +50,9 @@ namespace UnityEngine
             _pressed.Clear();
         }
 
-        public static bool GetKey(KeyCode key)
-        {
-            return _held.Contains(key);
-        }
-
         public static bool GetKeyDown(KeyCode key)
         {
             return _down.Contains(key);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return _up.Contains(key);
         }
 
         public static bool GetMouseButtonDown(int button)

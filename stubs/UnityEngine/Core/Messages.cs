@@ -40,11 +40,6 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool Has(Object target, string name)
-        {
-            return FindMethod(target.GetType(), name, 0) != null;
-        }
-
         // calls a parameterless message; an exception is logged and the caller goes on
         internal static object Call(Object target, string name)
         {

@@ -135,23 +135,6 @@ namespace UnityEngine
             }
         }
 
-        public bool IsInvoking()
-        {
-            return _invokes.Count > 0;
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            foreach (Engine.InvokeEntry e in _invokes)
-            {
-                if (e.MethodName == methodName)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         public static void print(object message)
         {
             Debug.Log(message);

@@ -103,11 +103,6 @@ namespace UnityEngine
             return Cloner.Clone(original, null, false, false, default(Vector3), default(Quaternion));
         }
 
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false, false, default(Vector3), default(Quaternion));
-        }
-
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
         {
             return Cloner.Clone(original, parent, instantiateInWorldSpace, false, default(Vector3), default(Quaternion));
@@ -118,19 +113,9 @@ namespace UnityEngine
             return Cloner.Clone(original, null, false, true, position, rotation);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Instantiate((Object)original);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
         }
 
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
@@ -143,11 +128,6 @@ namespace UnityEngine
             return (T)Instantiate((Object)original, position, rotation);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
-        }
-
         public static void Destroy(Object obj)
         {
             Destroy(obj, 0f);
@@ -156,11 +136,6 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t)
         {
             Engine.ScheduleDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            Engine.DestroyImmediate(obj, false);
         }
 
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
@@ -192,11 +167,6 @@ namespace UnityEngine
         {
             List<Object> found = Engine.FindObjects(type, false);
             return found.Count > 0 ? found[0] : null;
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return Engine.FindObjects(type, true).ToArray();
         }
     }
 }

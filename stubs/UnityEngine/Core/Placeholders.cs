@@ -228,24 +228,6 @@ namespace UnityEngine
             return folder.Length == 0 || key.StartsWith(folder + "/", StringComparison.Ordinal);
         }
 
-        internal static void Forget(Object asset)
-        {
-            foreach (KeyValuePair<string, GameObject> kv in new List<KeyValuePair<string, GameObject>>(_prefabs))
-            {
-                if ((object)kv.Value == (object)asset)
-                {
-                    _prefabs.Remove(kv.Key);
-                }
-            }
-            foreach (KeyValuePair<string, Object> kv in new List<KeyValuePair<string, Object>>(_assets))
-            {
-                if ((object)kv.Value == (object)asset)
-                {
-                    _assets.Remove(kv.Key);
-                }
-            }
-        }
-
         // the class with that simple name deriving from baseType, searched in the loaded assemblies
         internal static Type FindType(string name, Type baseType)
         {

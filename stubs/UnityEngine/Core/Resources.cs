@@ -16,11 +16,6 @@ namespace UnityEngine
         {
         }
 
-        public TextAsset(string text)
-        {
-            _text = text ?? "";
-        }
-
         internal TextAsset(string name, byte[] bytes)
         {
             _name = name;
@@ -37,11 +32,6 @@ namespace UnityEngine
                 }
                 return _text;
             }
-        }
-
-        public byte[] bytes
-        {
-            get { return _bytes ?? Encoding.UTF8.GetBytes(_text ?? ""); }
         }
 
         private static string DecodeText(byte[] b)
@@ -104,11 +94,6 @@ namespace UnityEngine
                 }
             }
             return Placeholders.Load("", path, type);
-        }
-
-        public static Object[] LoadAll(string path)
-        {
-            return LoadAll(path, typeof(Object));
         }
 
         public static T[] LoadAll<T>(string path) where T : Object
@@ -181,18 +166,6 @@ namespace UnityEngine
             AsyncOperation op = new AsyncOperation();
             op.Complete();
             return op;
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
-            Placeholders.Forget(assetToUnload);
-            foreach (KeyValuePair<string, TextAsset> kv in new List<KeyValuePair<string, TextAsset>>(_texts))
-            {
-                if ((object)kv.Value == (object)assetToUnload)
-                {
-                    _texts.Remove(kv.Key);
-                }
-            }
         }
     }
 }

@@ -11,11 +11,6 @@ namespace UnityEngine.EventSystems
         public EventSystem currentEventSystem { get; private set; }
 
         public bool used { get; private set; }
-
-        public void Use()
-        {
-            used = true;
-        }
     }
 
     public class PointerEventData : BaseEventData

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.EventSystems.EventSystem: the current selection and what the pointer is over.
+// Stand-in for UnityEngine.EventSystems.EventSystem: the current system and what the pointer is over.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -7,22 +7,14 @@ namespace UnityEngine.EventSystems
     {
         private static readonly List<EventSystem> _systems = new List<EventSystem>();
 
-        private GameObject _selected;
-
         // The first enabled EventSystem, as in Unity; null when the scene has none.
         public static EventSystem current
         {
             get { return _systems.Count > 0 ? _systems[0] : null; }
         }
 
-        public GameObject currentSelectedGameObject
-        {
-            get { return _selected; }
-        }
-
         public void SetSelectedGameObject(GameObject selected)
         {
-            _selected = selected;
         }
 
         // Nothing is laid out, so the only object known to be under the pointer is the one the event names.

@@ -39,11 +39,6 @@ namespace UnityEngine.Events
             return _calls == null ? Array.Empty<Delegate>() : _calls.ToArray();
         }
 
-        public int GetPersistentEventCount()
-        {
-            return 0;
-        }
-
         public void RemoveAllListeners()
         {
             if (_calls != null)
@@ -83,11 +78,6 @@ namespace UnityEngine.Events
             AddCall(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            RemoveCall(call);
-        }
-
         public void Invoke(T0 arg0)
         {
             foreach (Delegate call in Calls())
@@ -100,15 +90,6 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEvent<T0, T1> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1> call)
-        {
-            AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1> call)
-        {
-            RemoveCall(call);
-        }
 
         public void Invoke(T0 arg0, T1 arg1)
         {
@@ -122,15 +103,6 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEvent<T0, T1, T2> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1, T2> call)
-        {
-            AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1, T2> call)
-        {
-            RemoveCall(call);
-        }
 
         public void Invoke(T0 arg0, T1 arg1, T2 arg2)
         {
@@ -144,15 +116,6 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEvent<T0, T1, T2, T3> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1, T2, T3> call)
-        {
-            AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1, T2, T3> call)
-        {
-            RemoveCall(call);
-        }
 
         public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3)
         {

@@ -1,21 +1,14 @@
-// Stand-in for UnityEngine.Gizmos and Graphics: nothing is drawn; Gizmos keeps its colour and matrix.
+// Stand-in for UnityEngine.Gizmos and Graphics: nothing is drawn; Gizmos keeps its colour.
 namespace UnityEngine
 {
     public static class Gizmos
     {
         private static Color _color = Color.white;
-        private static Matrix4x4 _matrix = Matrix4x4.identity;
 
         public static Color color
         {
             get { return _color; }
             set { _color = value; }
-        }
-
-        public static Matrix4x4 matrix
-        {
-            get { return _matrix; }
-            set { _matrix = value; }
         }
 
         public static void DrawLine(Vector3 from, Vector3 to)

@@ -18,15 +18,6 @@ namespace UnityEngine
             _height = height;
         }
 
-        public Rect(Vector2 position, Vector2 size)
-        {
-            _x = position.x;
-            _y = position.y;
-            _width = size.x;
-            _height = size.y;
-        }
-
-        public float x { get { return _x; } set { _x = value; } }
         public float y { get { return _y; } set { _y = value; } }
         public float width { get { return _width; } set { _width = value; } }
         public float height { get { return _height; } set { _height = value; } }
@@ -34,8 +25,6 @@ namespace UnityEngine
         public float xMax { get { return _x + _width; } }
         public float yMin { get { return _y; } }
         public float yMax { get { return _y + _height; } }
-        public Vector2 position { get { return new Vector2(_x, _y); } set { _x = value.x; _y = value.y; } }
-        public Vector2 size { get { return new Vector2(_width, _height); } set { _width = value.x; _height = value.y; } }
 
         public Vector2 center
         {
@@ -57,9 +46,6 @@ namespace UnityEngine
             return Contains(new Vector2(point.x, point.y));
         }
 
-        public static bool operator ==(Rect lhs, Rect rhs) { return lhs.Equals(rhs); }
-        public static bool operator !=(Rect lhs, Rect rhs) { return !lhs.Equals(rhs); }
-
         public bool Equals(Rect other) { return _x == other._x && _y == other._y && _width == other._width && _height == other._height; }
         public override bool Equals(object other) { return other is Rect r && Equals(r); }
         public override int GetHashCode() { return _x.GetHashCode() ^ (_width.GetHashCode() << 2) ^ (_y.GetHashCode() >> 2) ^ (_height.GetHashCode() >> 1); }
@@ -69,23 +55,10 @@ namespace UnityEngine
     public class RectOffset
     {
         public int left;
-        public int right;
         public int top;
-        public int bottom;
 
         public RectOffset()
         {
         }
-
-        public RectOffset(int left, int right, int top, int bottom)
-        {
-            this.left = left;
-            this.right = right;
-            this.top = top;
-            this.bottom = bottom;
-        }
-
-        public int horizontal { get { return left + right; } }
-        public int vertical { get { return top + bottom; } }
     }
 }

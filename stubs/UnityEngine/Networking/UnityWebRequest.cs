@@ -22,11 +22,6 @@ namespace UnityEngine.Networking
             return new UnityWebRequest(uri);
         }
 
-        public string url
-        {
-            get { return _fetch.Url; }
-        }
-
         // Seconds; 0 waits for ever.
         public int timeout { get; set; }
 
@@ -44,16 +39,6 @@ namespace UnityEngine.Networking
         public bool isError
         {
             get { return _fetch.NetworkError; }
-        }
-
-        public bool isNetworkError
-        {
-            get { return _fetch.NetworkError; }
-        }
-
-        public bool isHttpError
-        {
-            get { return _fetch.HttpError; }
         }
 
         public string error
@@ -77,11 +62,6 @@ namespace UnityEngine.Networking
             _headers[name] = value;
         }
 
-        public string GetResponseHeader(string name)
-        {
-            return _fetch.GetResponseHeader(name);
-        }
-
         public UnityWebRequestAsyncOperation Send()
         {
             return SendWebRequest();
@@ -91,11 +71,6 @@ namespace UnityEngine.Networking
         {
             _fetch.Start(_headers, timeout);
             return new UnityWebRequestAsyncOperation(this);
-        }
-
-        public void Abort()
-        {
-            _fetch.Abort();
         }
 
         public void Dispose()
@@ -112,11 +87,6 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation(UnityWebRequest request)
         {
             _request = request;
-        }
-
-        public UnityWebRequest webRequest
-        {
-            get { return _request; }
         }
 
         public override bool isDone

@@ -21,11 +21,6 @@ namespace UnityEngine
             return new WWW(url);
         }
 
-        public string url
-        {
-            get { return _fetch.Url; }
-        }
-
         public bool isDone
         {
             get { return _fetch.Done; }
@@ -34,11 +29,6 @@ namespace UnityEngine
         public override bool keepWaiting
         {
             get { return !_fetch.Done; }
-        }
-
-        public float progress
-        {
-            get { return _fetch.Progress; }
         }
 
         // null when all went well; HTTP errors count too.

@@ -58,12 +58,6 @@ namespace UnityEngine.Networking
             get { lock (_lock) { return _networkError; } }
         }
 
-        // HTTP status 400 and up.
-        public bool HttpError
-        {
-            get { lock (_lock) { return !_networkError && _responseCode >= 400; } }
-        }
-
         // What has arrived so far; null before any response.
         public byte[] Data
         {
@@ -88,15 +82,6 @@ namespace UnityEngine.Networking
                 {
                     return _contentLength > 0 ? Mathf.Clamp01((float)_body.Length / _contentLength) : 0f;
                 }
-            }
-        }
-
-        public string GetResponseHeader(string name)
-        {
-            lock (_lock)
-            {
-                string value;
-                return _responseHeaders.TryGetValue(name, out value) ? value : null;
             }
         }
 

@@ -29,10 +29,6 @@ namespace UnityEngine.UI
         }
     }
 
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-    }
-
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
     {
     }

@@ -16,12 +16,6 @@ namespace UnityEngine.UI
             set { _interactable = value; }
         }
 
-        public Graphic targetGraphic
-        {
-            get { return _targetGraphic; }
-            set { _targetGraphic = value; }
-        }
-
         public Image image
         {
             get { return _targetGraphic as Image; }

@@ -45,20 +45,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool wholeNumbers
-        {
-            get { return _wholeNumbers; }
-            set
-            {
-                if (_wholeNumbers == value)
-                {
-                    return;
-                }
-                _wholeNumbers = value;
-                Set(_value);
-            }
-        }
-
         public virtual float value
         {
             get { return _wholeNumbers ? (float)System.Math.Round(_value) : _value; }

@@ -26,12 +26,6 @@ namespace UnityEngine.UI
             set { _fontStyle = value; }
         }
 
-        public int fontSize
-        {
-            get { return _fontSize; }
-            set { _fontSize = value; }
-        }
-
         // No glyph metrics here: a narrow character counts half the font size, a wide (CJK) one the full size.
         public virtual float preferredWidth
         {
