@@ -61,6 +61,11 @@ public static class ArmoryPrefabs
         // the equip pop-up's two slot buttons
         EquipPopPage equip = Resources.Load<EquipPopPage>(Constant.UIPopPagesPath + "EquipPopPage");
         equip.btn = UIPrefabs.Children<Button>(equip, 2);
+
+        // the 3D preview rig: the shown weapon models hang on a stand inside its turning root, whose Animator
+        // plays the weapon's show
+        GameObject rig = Resources.Load<GameObject>(Constant.UIWidgetsPath + "Player3D");
+        Scenes.Child(rig.transform.Find("WeaponModel/RotateRoot").gameObject, "WeaponStand").AddComponent<Animator>();
     }
 
     private static GameObject CellPrefab(string name)

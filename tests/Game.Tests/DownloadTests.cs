@@ -20,23 +20,19 @@ using Xunit;
 public class DownloadTests : IDisposable
 {
     private readonly FileServer _server;
-    private readonly Func<string, string, object[], object> _oldJavaHook;
+    private readonly string _oldUrl;
 
     public DownloadTests()
     {
         GameBoot.Boot();
         _server = new FileServer(Path.Combine(AppContext.BaseDirectory, "DownloadServer"));
+        _oldUrl = Environment.GetEnvironmentVariable("GAME_DOWNLOAD_URL");
         Environment.SetEnvironmentVariable("GAME_DOWNLOAD_URL", _server.Url);
-        // The Java side answers the free disk space with the real free bytes of the data folder.
-        _oldJavaHook = AndroidJavaObject.OnCall;
-        long free = new DriveInfo(Application.persistentDataPath).AvailableFreeSpace;
-        AndroidJavaObject.OnCall = (cls, member, args) => member == "GetFreeDiskSpace" ? (object)free : _oldJavaHook?.Invoke(cls, member, args);
     }
 
     public void Dispose()
     {
-        AndroidJavaObject.OnCall = _oldJavaHook;
-        Environment.SetEnvironmentVariable("GAME_DOWNLOAD_URL", null);
+        Environment.SetEnvironmentVariable("GAME_DOWNLOAD_URL", _oldUrl);
         _server.Dispose();
     }
 

@@ -30,6 +30,8 @@ public static class GameBoot
             Directory.Delete(dataPath, true);
         }
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+        // the chapter and weapon downloads that pages start come from the test files
+        Environment.SetEnvironmentVariable("GAME_DOWNLOAD_URL", new Uri(Path.Combine(AppContext.BaseDirectory, "DownloadServer") + "/").AbsoluteUri);
         Scenes.Register();
         Engine.LoadScene(Scenes.Boot);
         RunUntil(() => PageManager.Instance.GetCurPageName() == "GameMainPage", 900);

@@ -98,9 +98,8 @@ public class SdkTests : IDisposable
 
         // The pay switch is asked first; once the Java side answers it, the pack goes to Java pay.
         cell.OnClick();
-        Assert.Equal("isPaySwich(pay_estimate)", _java.Last());
-        Java.JudgePay("true|pay_estimate");
-        Assert.Contains("pay(diamond_1,60 diamonds,60 diamonds,6)", _java);
+        Assert.Contains("isPaySwich(pay_estimate)", _java);
+        Assert.Equal("pay(diamond_1,60 diamonds,60 diamonds,6)", _java.Last());
         Engine.RunFrames(30);
         Assert.Equal(before, Money());
         Java.PurchaseCallBack("false");
@@ -108,12 +107,10 @@ public class SdkTests : IDisposable
 
         // Paid: the first buy of the sku is doubled and recorded, the next one is not.
         cell.OnClick();
-        Java.JudgePay("true|pay_estimate");
         Java.PurchaseCallBack("true|order1|diamond_1");
         Assert.Equal(before[1] + 2 * pack.diamond, Money()[1]);
         Assert.False(module_state.Instance.GetFirstSku("diamond_1"));
         cell.OnClick();
-        Java.JudgePay("true|pay_estimate");
         Java.PurchaseCallBack("true|order2|diamond_1");
         Assert.Equal(before[1] + 3 * pack.diamond, Money()[1]);
         Assert.Equal(before[0], Money()[0]);
@@ -125,7 +122,6 @@ public class SdkTests : IDisposable
         promotion pack = DAO<promotion>.GetAllInfos("promotion").Find(p => p.product_id == "pack_2");
         StorePageLS store = OpenStore(0);
         store.COIN.GetComponentsInChildren<StoreItemCell>(true)[0].OnClick();
-        Java.JudgePay("true|pay_estimate");
         Java.PurchaseCallBack("false");
         int[] before = Money();
 
@@ -148,7 +144,6 @@ public class SdkTests : IDisposable
         try
         {
             controller.Subscribe(VipType.Month);
-            Java.JudgePay("true|pay_estimate");
             Assert.Contains("pay(25,Month card,Month card,30)", _java);
             Engine.RunFrames(30);
             Assert.Equal(oldCard, controller.currentCard.type);

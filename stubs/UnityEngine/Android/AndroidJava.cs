@@ -1,9 +1,12 @@
 // Stand-in for Unity's Android bridge (AndroidJavaObject, AndroidJavaClass): stands for the game's Java side.
 // Every call is logged as one "[java] Class.member(args)" line and answered with a stand-in Java object when
 // one is asked for, else the default of the asked type: billing, ads, analytics, cloud save and sign-in get
-// nothing back. A test may set AndroidJavaObject.OnCall to see every call and answer it.
+// nothing back. The free disk space is this machine's, and the pay switch is answered on (billing is there),
+// as the Java side sends it to UACommunication; a purchase itself never pays. A test may set
+// AndroidJavaObject.OnCall to see every call and answer it.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -72,6 +75,18 @@ namespace UnityEngine
                 {
                     return (T)Convert.ChangeType(answer, typeof(T));
                 }
+            }
+            if (member == "isPaySwich")
+            {
+                GameObject receiver = GameObject.Find("UACommunication");
+                if (receiver != null)
+                {
+                    receiver.SendMessage("JudgePay", "true|" + args[0]);
+                }
+            }
+            if (member == "GetFreeDiskSpace")
+            {
+                return (T)Convert.ChangeType(new DriveInfo(Application.persistentDataPath).AvailableFreeSpace, typeof(T));
             }
             if (typeof(T) == typeof(AndroidJavaObject))
             {
