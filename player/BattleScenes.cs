@@ -63,6 +63,8 @@ public static class BattleScenes
     private static void LayOutBattleUI(string path)
     {
         PVEUIManager ui = Resources.Load<PVEUIManager>(path);
+        // the HUD is its own canvas
+        ui.gameObject.AddComponent<Canvas>();
         foreach (string field in PageFields)
         {
             Transform blank = ChildNamed(ui.transform, field);

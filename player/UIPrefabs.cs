@@ -46,6 +46,9 @@ public static class UIPrefabs
             setting._yuyan.Add(entry.gameObject);
         }
 
+        // the level-up view, made at the root, shows on its own canvas
+        Resources.Load<UserLevelUpView>(Constant.UIWidgetsPath + "UserLevelUpView").gameObject.AddComponent<Canvas>();
+
         // the achievements list: its scroll content, an achievement row as cell, its sizes
         UITableView table = Resources.Load<GameObject>(Constant.UIPopPagesPath + "AchievementPopPage").GetComponentInChildren<UITableView>();
         table.scrollRect.content = Children<RectTransform>(table.scrollRect, 1)[0];

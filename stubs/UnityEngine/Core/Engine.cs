@@ -843,7 +843,8 @@ namespace UnityEngine
             }
         }
 
-        // click PATH [METHOD [ARG]]: METHOD names the prefab's persistent onClick call, which a placeholder lacks
+        // click PATH [METHOD [ARG]]: METHOD names the prefab's persistent onClick call, which a placeholder lacks;
+        // as a tap, it reaches only the UI (objects under a Canvas)
         private static void Click(string arg, TextWriter output)
         {
             string path = arg;
@@ -863,6 +864,11 @@ namespace UnityEngine
                 output.WriteLine("click: nothing active at '" + path + "'");
                 return;
             }
+            if (!UnderCanvas(go))
+            {
+                output.WriteLine("click: '" + path + "' is under no Canvas: a tap reaches only the UI");
+                return;
+            }
             bool taken = false;
             try
             {
@@ -877,6 +883,18 @@ namespace UnityEngine
                 Debug.LogException(e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e, go);
             }
             output.WriteLine(taken ? "click: " + path : "click: nothing at '" + path + "' took the click");
+        }
+
+        private static bool UnderCanvas(GameObject go)
+        {
+            for (Transform t = go._transform; t != null; t = t._parent)
+            {
+                if (t._gameObject._components.Exists(c => c is Canvas))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         // as Unity's persistent call: a public method with no parameter or one int, float, string, bool or object
