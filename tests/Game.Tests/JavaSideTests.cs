@@ -1,0 +1,75 @@
+namespace Game.Tests;
+
+using System;
+using System.Collections.Generic;
+using FrameWork;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The jobs behind the pay switch, which the Java side answers on: the gold pig's ATM page and the
+/// not-enough-money page.
+/// </summary>
+public class JavaSideTests : IDisposable
+{
+    private static UserRoleSrvData Player
+    {
+        get { return Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; }
+    }
+
+    public JavaSideTests()
+    {
+        GameBoot.ToMainPage();
+    }
+
+    public void Dispose()
+    {
+        foreach (PopPageBase pop in UnityEngine.Object.FindObjectsOfType<PopPageBase>())
+        {
+            UnityEngine.Object.Destroy(pop.gameObject);
+        }
+        Engine.Frame();
+    }
+
+    // Adds to the player's diamonds through the game's own sync, as a cloud restore does.
+    private static void AddDiamonds(int diamonds)
+    {
+        Dictionary<string, string> data = new Dictionary<string, string>();
+        data.Add("playerId", Player.id.ToString());
+        data.Add("Money", diamonds.ToString());
+        data.Add("MoneyType", "diamond");
+        CustomAddG.Instance.CustomAdd(data, d => { }, null, null);
+    }
+
+    [Fact]
+    public void TheTopMenusGoldPigOpensTheAtmPage()
+    {
+        UnityEngine.Object.FindObjectOfType<TopMenu>().goldPig.onClick.Invoke();
+        Engine.RunFrames(5);
+
+        Assert.NotNull(GameObject.Find("MainUIRoot/PopUI/AtmPage"));
+    }
+
+    [Fact]
+    public void BuyingEpWithoutTheDiamondsOpensTheNotEnoughMoneyPageAndSpendsNothing()
+    {
+        int diamond = Player.diamond;
+        AddDiamonds(-diamond);
+        AddAndSubEpService.Instance.AddAndSubEp(new Dictionary<string, string> { { "pid", Player.id.ToString() }, { "num", "-10" } }, d => { });
+        int ep = Player.ep;
+        try
+        {
+            PopTiliPage page = (PopTiliPage)Singleton<PageManager>.Instance.PopPage("PopTiliPage");
+            page.BuyTiLi();
+            Engine.RunFrames(5);
+
+            Assert.NotNull(GameObject.Find("MainUIRoot/PopUI/StorePopupLackMoney"));
+            Assert.Equal(0, Player.diamond);
+            Assert.Equal(ep, Player.ep);
+        }
+        finally
+        {
+            AddDiamonds(diamond);
+        }
+    }
+}
