@@ -10,7 +10,6 @@ using System.Security.Cryptography;
 using System.Threading;
 using FrameWork;
 using FrameWork.HotUpdate;
-using UnityEngine;
 using Xunit;
 
 /// <summary>
