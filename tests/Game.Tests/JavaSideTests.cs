@@ -2,13 +2,16 @@ namespace Game.Tests;
 
 using System;
 using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Threading;
 using FrameWork;
+using FrameWork.HotUpdate;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs behind the pay switch, which the Java side answers on: the gold pig's ATM page and the
-/// not-enough-money page.
+/// The jobs behind the Java side's answers: the pay switch (on) opens the gold pig's ATM page and the
+/// not-enough-money page, the free disk space lets a weapon's download run.
 /// </summary>
 public class JavaSideTests : IDisposable
 {
@@ -39,6 +42,24 @@ public class JavaSideTests : IDisposable
         data.Add("Money", diamonds.ToString());
         data.Add("MoneyType", "diamond");
         CustomAddG.Instance.CustomAdd(data, d => { }, null, null);
+    }
+
+    [Fact]
+    public void AWeaponsDownloadLandsWithItsListedMd5()
+    {
+        WeaponData weapon = Singleton<StorageManager>.Instance.GetLocalWeaponData(102322);
+
+        MultiDownloader downloader = weapon.StartWeaponDown();
+
+        // the file arrives off the frame loop (from the test files, GameBoot's GAME_DOWNLOAD_URL)
+        Assert.True(GameBoot.RunUntil(() =>
+        {
+            Thread.Sleep(2);
+            return downloader.isAllDownloadComplete;
+        }, 3000));
+        byte[] file = System.IO.File.ReadAllBytes(HUtils.DataPath + "weapon/weapon_102322");
+        Assert.Equal("8ea9cae38cb9aa8a17d8e9118552d896", Convert.ToHexStringLower(MD5.HashData(file)));
+        Assert.True(weapon.IsWeaponDownloaded());
     }
 
     [Fact]
