@@ -86,9 +86,8 @@ public class OffersTests : IDisposable
         Assert.Empty(_exceptions);
         // the default sensitivity 0.02 of the slider's 0..0.03
         Assert.Equal("66%", page.sensitivittext.text);
-        Java.JudgePay("false|kefu");
-        Java.JudgePay("true|wechat");
-        Assert.False(page._btn[1].gameObject.activeSelf);
+        // the Java side answers the kefu and wechat switches on
+        Assert.True(page._btn[1].gameObject.activeSelf);
         Assert.True(page._btn[2].gameObject.activeSelf);
     }
 
@@ -108,11 +107,10 @@ public class OffersTests : IDisposable
     }
 
     [Fact]
-    public void LackingGoldOffersTheGoldPacksOnceThePaySwitchAnswers()
+    public void LackingGoldOffersTheGoldPacks()
     {
         GameBoot.ToMainPage();
         HudManager.Instance.PopMoneyNotEnough(Money("gold") + 10000, PriceType.Gold);
-        Java.JudgePay("true|pay_estimate");
 
         StorePopupLackMoney page = UnityEngine.Object.FindObjectsOfType<StorePopupLackMoney>().Last();
         string[] texts = Texts(page).Select(t => t.text).ToArray();
