@@ -17,6 +17,7 @@ public class OnlineRewardManager : Singleton<OnlineRewardManager>
     public AsyncLoadProcess Init()
     {
         AsyncLoadProcess process = new AsyncLoadProcess();
+        GameRoot.Instance.onUpdate += Update;
         _rewards.Clear();
         List<OnlineReward> rows = DAO<OnlineReward>.GetAllInfos("OnlineReward");
         if (rows != null)

@@ -44,6 +44,7 @@ public class PushgitManager : Singleton<PushgitManager>
     public AsyncLoadProcess Init()
     {
         AsyncLoadProcess process = new AsyncLoadProcess();
+        GameRoot.Instance.onUpdate += Update;
         NetTimeService.Instance.GetNetTime(time =>
         {
             _dateTime = DateTime.Parse(time, CultureInfo.InvariantCulture);

@@ -39,6 +39,7 @@ public class TimeManager : Singleton<TimeManager>
 
     public void Init()
     {
+        GameRoot.Instance.onUpdate += Update;
     }
 
     /// <summary>

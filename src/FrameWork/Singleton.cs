@@ -5,6 +5,8 @@ namespace FrameWork
     /// <summary>
     /// Base of the game's managers: one component of type T. Instance finds the existing one, or
     /// makes a GameObject named after T carrying it and keeps that object across scene loads.
+    /// The component is disabled: a manager's Update and OnDestroy are driven by GameRoot events
+    /// (hooked in its Init), not by the engine's messages on this object.
     /// </summary>
     public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
     {
@@ -22,6 +24,7 @@ namespace FrameWork
                         GameObject go = new GameObject(typeof(T).Name);
                         Object.DontDestroyOnLoad(go);
                         _instance = go.AddComponent<T>();
+                        _instance.enabled = false;
                     }
                 }
                 return _instance;
