@@ -8,7 +8,7 @@ using UnityEngine;
 public static class BattleScenes
 {
     // scene_name of the stages in src/StreamingAssets/DB/player.sql
-    public static readonly string[] Names = { "scenes_city00_01" };
+    public static readonly string[] Names = { "scenes_city00_01", "Tutorial01" };
 
     // the enemy every stage's wave spawns (BotBase id)
     public const int WaveBotId = 1;

@@ -17,6 +17,7 @@ public static class Scenes
         BattleScenes.Register();
         UIPrefabs.LayOut();
         ArmoryPrefabs.LayOut();
+        TutorialPrefabs.LayOut();
     }
 
     private static void BuildUIScene()

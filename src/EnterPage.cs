@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using FrameWork;
 
 /// <summary>
@@ -22,8 +23,30 @@ public class EnterPage : PageBase
     {
         Singleton<UserDataManager>.Instance.InitAllUserData(null, () =>
         {
-            Singleton<PageManager>.Instance.GoPage("GameMainPage");
+            // Module 300 keeps the tutorial's phase; a player without it is new and starts with
+            // the shooting lesson, level 100001 in the tutorial's own scene.
+            PlayerModuleStatus tutorial = Singleton<UserRoleManager>.Instance.GetPlayerModuleStatus(300);
+            if (tutorial != null)
+            {
+                GlobalMiscData.TutorialPhase = (TutorialPhase)tutorial.int1;
+                Singleton<PageManager>.Instance.GoPage("GameMainPage");
+                return;
+            }
+            GlobalMiscData.TutorialPhase = TutorialPhase.TutorialShoot;
+            GlobalMiscData.Instance._gameMode = GlobalMiscData.GameMode.Tutorial;
+            Singleton<SectionManager>.Instance.SetSubLevelId(TutorialLevelId);
+            Dictionary<string, string> param = new Dictionary<string, string>
+            {
+                { "id", TutorialLevelId.ToString() },
+                { "pid", Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id.ToString() }
+            };
+            StageStartService.Instance.stageStart(param, data =>
+            {
+                Singleton<PageManager>.Instance.GoScene(GameRoot.TUTORIAL_01);
+            });
         });
         return null;
     }
+
+    private const int TutorialLevelId = 100001;
 }

@@ -1,7 +1,9 @@
 namespace Game.Tests;
 
 using System;
+using System.Collections.Generic;
 using System.IO;
+using FrameWork;
 using UnityEngine;
 
 /// <summary>
@@ -31,10 +33,26 @@ public static class GameBoot
         }
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
         Scenes.Register();
+        EventDispatcher.RegEvent(UIEventKeyDef.UI_EnterPage_EnterGame, TutorialDone);
         Engine.LoadScene(Scenes.Boot);
         RunUntil(() => PageManager.Instance.GetCurPageName() == "GameMainPage", 900);
         PageAfterBoot = PageManager.Instance.GetCurPageName();
         PageActiveAfterBoot = PageManager.Instance.CurActivePage != null && PageManager.Instance.CurActivePage.gameObject.activeInHierarchy;
+    }
+
+    // Before the player's data is loaded, marks the tutorial done through the game's own module 300 save, so that
+    // the tests start from the main page (TutorialTests plays the tutorial from a fresh start in its own run).
+    private static object[] TutorialDone(bool hasCallback, params object[] options)
+    {
+        EventDispatcher.UnRegEvent(UIEventKeyDef.UI_EnterPage_EnterGame, TutorialDone);
+        Dictionary<string, string> data = new Dictionary<string, string>
+        {
+            { "pid", Singleton<DBManager>.Instance.execute("select id from player")[0]["id"].ToString() },
+            { "type", "300" }, { "Int_1", ((int)TutorialPhase.End).ToString() }, { "Int_2", "0" }, { "Int_3", "0" },
+            { "Int_4", "0" }, { "Int_5", "0" }, { "Int_6", "0" }
+        };
+        module_state.Instance.UpdateModule_State(data, d => { });
+        return null;
     }
 
     /// <summary>
