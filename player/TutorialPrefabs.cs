@@ -2,7 +2,6 @@
 // step, each with its inner hint masks and its button (wired to TutorialExcute.NextStep in the game's prefab, so
 // clicked in the form `click PATH NextStep`; a sub-tutorial's button ends it).
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class TutorialPrefabs
@@ -20,10 +19,6 @@ public static class TutorialPrefabs
         {
             LayOutOverlay(name, Steps);
         }
-        // the shooting lesson's drag area, where moving the view tells the lesson to turn the soldier to the enemy
-        GameObject drag = Scenes.Child(Resources.Load<TutorialExcute>("Prefabs/Tutorial/TutorialShoot").TutorialStep[1], "Drag");
-        drag.AddComponent<EventTrigger>();
-        drag.AddComponent<AddListener>()._contend = "CameraMoveEvent";
         foreach (string name in SubOverlays)
         {
             LayOutOverlay(name, 1)[0].AddComponent<TutorialSubEvent>();
@@ -34,6 +29,9 @@ public static class TutorialPrefabs
         PVEUIManager ui = Resources.Load<PVEUIManager>("Prefabs/Pve/BattleUI_PVE");
         ui.indicator.timmer.transform.SetParent(Scenes.Child(ui.indicator.gameObject, "timmerFrame").transform, false);
         BattleControl control = ui.control;
+        // the crosshair on show is the scope's (a sniper's bolt cycle stops its animation), not a blank one
+        Object.DestroyImmediate(ui.crosshairMng.currCrosshair.gameObject, true);
+        ui.crosshairMng.currCrosshair = ui.crosshairMng.GetComponentInChildren<Crosshair_Snipe>();
         // the soldier's view hangs from his rig's root bone, which is turned a quarter about x; the shooting lesson sets
         // the view's own turn back to its rest against that bone
         Transform view = Resources.Load<AIPlayer>("Characters/Prefabs/Soldier_PVE").GetComponentInChildren<PVECameraController>().transform;
@@ -41,10 +39,24 @@ public static class TutorialPrefabs
         bone.localEulerAngles = new Vector3(-90f, 0f, 0f);
         view.SetParent(bone, false);
         view.localEulerAngles = new Vector3(90f, 0f, 0f);
+        // the scope slider and the fire button as the prefab holds them: a slider that is no button, a button that is no
+        // slider (the lessons hook whichever of these an object holds)
+        control.SniperSlider = Replace(control.SniperSlider.gameObject).AddComponent<Slider>();
+        control.Fire = Replace(control.Fire.gameObject).AddComponent<Button>();
         control.bottom = control.transform.Find("bottom").gameObject.AddComponent<BattleBottom>();
         control.bottom.btn_Fire = control.Fire;
         control.bottom.btn_Reload = control.reloadBt;
         control.bottom.node_Skill = Scenes.Child(control.bottom.gameObject, "node_Skill");
+    }
+
+    // a laid-out object in the blank one's place
+    private static GameObject Replace(GameObject blank)
+    {
+        GameObject go = new GameObject(blank.name);
+        go.transform.SetParent(blank.transform.parent, false);
+        go.transform.SetSiblingIndex(blank.transform.GetSiblingIndex());
+        Object.DestroyImmediate(blank, true);
+        return go;
     }
 
     // the overlay's steps; answers the button of each

@@ -195,6 +195,12 @@ public class AIPlayerBase : AIAgent
         return _target;
     }
 
+    // Each frame the pawn under the aim becomes the target, as the weapon and the lessons read it.
+    void LateUpdate()
+    {
+        GetCurrentAimed();
+    }
+
     public virtual void ReloadAmmo()
     {
         if (_weaponManager != null && _weaponManager.MasterWeapon != null)

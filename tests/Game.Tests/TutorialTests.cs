@@ -1,6 +1,9 @@
 namespace Game.Tests;
 
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using FrameWork;
 using UnityEngine;
 using Xunit;
@@ -28,5 +31,47 @@ public class TutorialTests
         Assert.Equal(ep, Player.ep);
         Engine.RunFrames(120);
         Assert.Equal(ep + 1, Player.ep);
+    }
+
+    private const string Lesson = "BattleUI/TutorialShoot(Clone)";
+
+    // The program itself on a fresh data folder, with the typed commands; answers what it printed. (The tests' own
+    // boot has the tutorial marked done, so a new player is played here.)
+    private static string Play(params string[] commands)
+    {
+        string data = Path.Combine(Path.GetTempPath(), "game-tests-fresh-" + Environment.ProcessId);
+        if (Directory.Exists(data))
+        {
+            Directory.Delete(data, true);
+        }
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Scenes).Assembly.Location + "\"");
+        start.WorkingDirectory = AppContext.BaseDirectory;
+        start.RedirectStandardInput = true;
+        start.RedirectStandardOutput = true;
+        start.Environment["GAME_DATA_PATH"] = data;
+        using (Process program = Process.Start(start))
+        {
+            program.StandardInput.Write(string.Join("\n", commands) + "\n");
+            program.StandardInput.Close();
+            string output = program.StandardOutput.ReadToEnd();
+            program.WaitForExit();
+            return output;
+        }
+    }
+
+    [Fact]
+    public void AFreshPlayerIsSentIntoTheShootingLessonWhoseStepsGoOnWithTheTaps()
+    {
+        string output = Play("frames 300", "click BattleUI/indicator/TaskShowUIObj CloseTaskShow", "frames 10", "show " + Lesson,
+            "click " + Lesson + "/Step0/Button NextStep", "frames 10", "show " + Lesson,
+            "click BattleUI/control/SniperSlider set_value 1", "frames 10", "show " + Lesson);
+
+        // level 100001 in the tutorial's scene; the lesson's step on show after each tap (the soldier takes aim at the
+        // enemy by himself between the first and the second)
+        Assert.Contains("LoadScene------------------------------------------2 ：" + GameRoot.TUTORIAL_01, output);
+        int step0 = output.IndexOf("\n  Step0\n");
+        int step2 = output.IndexOf("\n  Step2\n");
+        int step3 = output.IndexOf("\n  Step3\n");
+        Assert.True(step0 > 0 && step2 > step0 && step3 > step2, output);
     }
 }
