@@ -35,12 +35,12 @@ public class TutorialTests
 
     private const string Lesson = "BattleUI/TutorialShoot(Clone)";
 
-    // The program itself on a fresh data folder, with the typed commands; answers what it printed. (The tests' own
-    // boot has the tutorial marked done, so a new player is played here.)
-    private static string Play(params string[] commands)
+    // The program itself with the typed commands, on a fresh data folder or on the one the last run left; answers what
+    // it printed. (The tests' own boot has the tutorial marked done, so a new player is played here.)
+    private static string Play(bool fresh, params string[] commands)
     {
         string data = Path.Combine(Path.GetTempPath(), "game-tests-fresh-" + Environment.ProcessId);
-        if (Directory.Exists(data))
+        if (fresh && Directory.Exists(data))
         {
             Directory.Delete(data, true);
         }
@@ -60,11 +60,12 @@ public class TutorialTests
     }
 
     [Fact]
-    public void AFreshPlayerIsSentIntoTheShootingLessonWhoseStepsGoOnWithTheTaps()
+    public void AFreshPlayerGetsTheShootingLessonThenTheWeaponLesson()
     {
-        string output = Play("frames 300", "click BattleUI/indicator/TaskShowUIObj CloseTaskShow", "frames 10", "show " + Lesson,
+        string output = Play(true, "frames 300", "click BattleUI/indicator/TaskShowUIObj CloseTaskShow", "frames 10", "show " + Lesson,
             "click " + Lesson + "/Step0/Button NextStep", "frames 10", "show " + Lesson,
-            "click BattleUI/control/SniperSlider set_value 1", "frames 10", "show " + Lesson);
+            "click BattleUI/control/SniperSlider set_value 1", "frames 10", "show " + Lesson,
+            "click BattleUI GoSelectLevelPage", "frames 300", "show UIRoot/MainUIRoot/TutorialUI");
 
         // level 100001 in the tutorial's scene; the lesson's step on show after each tap (the soldier takes aim at the
         // enemy by himself between the first and the second)
@@ -73,5 +74,13 @@ public class TutorialTests
         int step2 = output.IndexOf("\n  Step2\n");
         int step3 = output.IndexOf("\n  Step3\n");
         Assert.True(step0 > 0 && step2 > step0 && step3 > step2, output);
+        // back on the weapon page (as the win page leads), the new player's next phase is saved in module 300 and its
+        // lesson shows
+        Assert.Contains("TutorialUI\n  TutorialEquipWeapon(Clone)\n", output);
+
+        // started again, the player is no longer new: the phase comes from module 300 and the game opens the main page
+        output = Play(false, "frames 300", "show UIRoot/MainUIRoot");
+        Assert.DoesNotContain(GameRoot.TUTORIAL_01, output);
+        Assert.Contains("GameMainPage(Clone)", output);
     }
 }
