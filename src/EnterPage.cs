@@ -3,7 +3,8 @@ using FrameWork;
 
 /// <summary>
 /// The first page of the UI scene: once GameRoot has started every manager it sends
-/// UI_EnterPage_EnterGame; the page then loads the player's data and goes to the main page.
+/// UI_EnterPage_EnterGame; the page then loads the player's data and goes to the main page, or
+/// sends a new player into the tutorial.
 /// </summary>
 public class EnterPage : PageBase
 {
