@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public static class BattleScenes
 {
     // scene_name of the stages in src/StreamingAssets/DB/player.sql
-    public static readonly string[] Names = { "scenes_city00_01" };
+    public static readonly string[] Names = { "scenes_city00_01", "Tutorial01" };
 
     // the enemy every stage's wave spawns (BotBase id)
     public const int WaveBotId = 1;
@@ -56,6 +56,13 @@ public static class BattleScenes
     {
         LayOutBattleUI("Prefabs/Pve/BattleUI_PVE");
         LayOutSoldier("Characters/Prefabs/Soldier_PVE", true);
+        // the soldier's view hangs from his rig's root bone, which is turned a quarter about x; the shooting lesson sets
+        // the view's own turn back to its rest against that bone
+        Transform view = Resources.Load<AIPlayer>("Characters/Prefabs/Soldier_PVE").GetComponentInChildren<PVECameraController>().transform;
+        Transform bone = Scenes.Child(view.parent.gameObject, "Bip001").transform;
+        bone.localEulerAngles = new Vector3(-90f, 0f, 0f);
+        view.SetParent(bone, false);
+        view.localEulerAngles = new Vector3(90f, 0f, 0f);
         // the blacklist mode's page: its prefab is named EnterBlackList, its script EnterBackList
         Resources.Load<EnterBackList>(Constant.UIPagesPath + "EnterBlackList");
     }
@@ -84,10 +91,15 @@ public static class BattleScenes
         Resources.Load<Animator>("Prefabs/Pve/Crosshair_Snipe");
         snipe.clip = new AnimationClip();
         snipe.transform.SetParent(ui.crosshairMng.transform, false);
-        // the bottom row's fire and reload buttons and skill node, which a bolt or reload hides
-        ui.control.bottom.btn_Fire = Scenes.Child(ui.control.bottom.gameObject, "btn_Fire").AddComponent<Button>();
-        ui.control.bottom.btn_Reload = Scenes.Child(ui.control.bottom.gameObject, "btn_Reload").AddComponent<Button>();
-        ui.control.bottom.node_Skill = Scenes.Child(ui.control.bottom.gameObject, "node_Skill");
+        // the scope slider and the fire button as the prefab holds them: a slider that is no button, a button that is no
+        // slider (the tutorial's lessons hook whichever of these an object holds)
+        BattleControl control = ui.control;
+        control.SniperSlider = Replace(control.SniperSlider.gameObject).AddComponent<Slider>();
+        control.Fire = Replace(control.Fire.gameObject).AddComponent<Button>();
+        // the bottom row, which a bolt or reload hides: its fire and reload buttons are the HUD's own; its skill node
+        control.bottom.btn_Fire = control.Fire;
+        control.bottom.btn_Reload = control.reloadBt;
+        control.bottom.node_Skill = Scenes.Child(control.bottom.gameObject, "node_Skill");
         // the timer text sits in its own holder, which the battle hides until a mode's timer runs
         ui.indicator.timmer.transform.SetParent(UIPrefabs.Children<RectTransform>(ui.indicator, 1)[0], false);
         // the mission rows of the indicator: the current one and the next
@@ -101,6 +113,16 @@ public static class BattleScenes
     }
 
     private static readonly string[] PageFields = { "pausePage", "winPage", "losePage" };
+
+    // a laid-out object in the blank one's place
+    private static GameObject Replace(GameObject blank)
+    {
+        GameObject go = new GameObject(blank.name);
+        go.transform.SetParent(blank.transform.parent, false);
+        go.transform.SetSiblingIndex(blank.transform.GetSiblingIndex());
+        Object.DestroyImmediate(blank, true);
+        return go;
+    }
 
     // a soldier prefab: the pawn, its AI and the agents they find on their own object; the blank children the stand-in
     // made for the fields that the prefab points at its own components are dropped, as Awake points them there

@@ -18,6 +18,7 @@ public static class Scenes
         UIPrefabs.LayOut();
         ArmoryPrefabs.LayOut();
         StagePrefabs.LayOut();
+        TutorialPrefabs.LayOut();
     }
 
     private static void BuildUIScene()
