@@ -61,6 +61,7 @@ public static class BattleScenes
         Transform view = Resources.Load<AIPlayer>("Characters/Prefabs/Soldier_PVE").GetComponentInChildren<PVECameraController>().transform;
         Transform bone = Scenes.Child(view.parent.gameObject, "Bip001").transform;
         bone.localEulerAngles = new Vector3(-90f, 0f, 0f);
+        bone.localPosition = new Vector3(0f, 1.6f, 0f);
         view.SetParent(bone, false);
         view.localEulerAngles = new Vector3(90f, 0f, 0f);
         // the blacklist mode's page: its prefab is named EnterBlackList, its script EnterBackList
@@ -82,8 +83,11 @@ public static class BattleScenes
             }
         }
         ui.pausePage = null;
-        ui.winPage = null;
         ui.losePage = null;
+        // the shooting lesson's win page, which the HUD holds hidden (a level's end makes its own from the prefab)
+        WinPage win = Resources.Load<WinPage>(Constant.UIPagesPath + "WinPage");
+        win.gameObject.SetActive(false);
+        ui.winPage = Object.Instantiate(win, ui.BattleUIRoot, false);
         // the sniper crosshair the player's aim reads (the crosshair manager finds its crosshairs among its children):
         // the scope's, with the animator that plays its bolt and recoil
         Crosshair_Snipe snipe = Resources.Load<Crosshair_Snipe>("Prefabs/Pve/Crosshair_Snipe");
@@ -148,6 +152,11 @@ public static class BattleScenes
                 GameObject body = Scenes.Child(pawn.gameObject, "Body");
                 body.AddComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
                 body.AddComponent<HitTriggerAgent>();
+                // the head at a man's height (the shooting lesson aims 1.6 below it from the player's feet, at it from
+                // his eyes)
+                pawn._head.localPosition = new Vector3(0f, 1.6f, 0f);
+                pawn._head.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
+                pawn._head.gameObject.AddComponent<HitTriggerAgent>().bodyType = BodyType.Head;
             }
         }
         Resources.Load<PVEWeaponManager>(path);

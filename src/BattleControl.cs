@@ -204,6 +204,9 @@ public class BattleControl : MonoBehaviour
     public void OnReloadOver(HWeapon weapon)
     {
         OnFireAmmo(weapon.CurrAmmo, weapon.CurrAmmoTotal);
+        // the bottom row that the reload or bolt hid
+        bottom.btn_Fire.gameObject.SetActive(true);
+        bottom.btn_Reload.gameObject.SetActive(true);
     }
 
     // Standing shows the aim layer; hiding or moving takes it away.

@@ -133,10 +133,11 @@ public class BattleTests : IDisposable
         int lv = Player.lv;
 
         ShootTheEnemy();
-        Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance == null || PVEUIManager.Instance.winPage != null, 300));
+        Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance == null || PVEUIManager.Instance.winPage.gameObject.activeSelf, 300));
 
         Assert.True(StageManager.Instance.IsStageLevelWin(stage.id));
-        Assert.Equal(gold + reward, Player.gold);
+        // and a gold a headshot
+        Assert.Equal(gold + reward + LevelScoreManager.HeadShootCount, Player.gold);
         Assert.True(Player.exp > exp || Player.lv > lv);
         Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.GetCurPageName() == "SurvivalModePage", 600));
     }
