@@ -19,6 +19,14 @@ public static class Scenes
         ArmoryPrefabs.LayOut();
         StagePrefabs.LayOut();
         TutorialPrefabs.LayOut();
+        // the calls that the prefabs' buttons make, as `click PATH METHOD` names them
+        Engine.ButtonCalls.UnionWith(new[]
+        {
+            "PopSign7PopPage", "OnClickOk", "OnClickClose", "PopLuckeyTurntablePopPage", "OnBtnPlayClicked", "OpenCDKExchange",
+            "ContactUs", "OpenWeChatPopPage", "OnClickMusic", "AttackBtnClicked", "GoSurvivalModePage", "CloseTaskShow",
+            "ClickReward", "ClickDaliyTask", "ClickBlackList", "EnterBlacklist", "EnterGame", "OnClickMoDoubleTask", "ClickThread",
+            "ShopJewelPage", "OnClick", "NextStep", "GoSelectLevelPage", "set_value"
+        });
     }
 
     private static void BuildUIScene()

@@ -833,6 +833,10 @@ namespace UnityEngine
             }
         }
 
+        // the methods that the prefabs' buttons call (Unity's persistent onClick calls, which a placeholder lacks): the
+        // player names them, and click's METHOD calls no other
+        public static readonly HashSet<string> ButtonCalls = new HashSet<string>();
+
         // click PATH [METHOD [ARG]]: METHOD names the prefab's persistent onClick call, which a placeholder lacks;
         // as a tap, it reaches only the UI (objects under a Canvas)
         private static void Click(string arg, TextWriter output)
@@ -857,6 +861,11 @@ namespace UnityEngine
             if (!UnderCanvas(go))
             {
                 output.WriteLine("click: '" + path + "' is under no Canvas: a tap reaches only the UI");
+                return;
+            }
+            if (method != null && !ButtonCalls.Contains(method))
+            {
+                output.WriteLine("click: no button of the game calls " + method);
                 return;
             }
             bool taken = false;
