@@ -11,11 +11,7 @@ public class BattleTests : IDisposable
     // Each test leaves the game in the UI scene.
     public void Dispose()
     {
-        if (PVEUIManager.Instance != null)
-        {
-            PVEUIManager.Instance.GoSelectLevelPage();
-        }
-        GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.IsInUIScene, 600);
+        GameBoot.LeaveBattle();
     }
 
     private static UserRoleSrvData Player
@@ -23,24 +19,11 @@ public class BattleTests : IDisposable
         get { return Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; }
     }
 
-    // Back on the stage map (the UI scene) from wherever an earlier test left the game.
-    private static void ToStageMap()
-    {
-        GameBoot.Boot();
-        if (PVEUIManager.Instance != null)
-        {
-            PVEUIManager.Instance.GoSelectLevelPage();
-        }
-        Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.IsInUIScene, 600));
-        PageManager.Instance.GoPage("SurvivalModePage");
-        Engine.RunFrames(5);
-    }
-
     // The stage widget's attack, as its start button calls it; frames until the wave's enemy is out and
     // the mission intro has been closed with its button.
     private static StageLevel StartStage()
     {
-        ToStageMap();
+        GameBoot.ToStageMap();
         LevelInfoWidget widget = UnityEngine.Object.FindObjectOfType<LevelInfoWidget>();
         StageLevel stage = widget.sl;
         widget.AttackBtnClicked();
@@ -73,7 +56,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void AttackOnTheStageWidgetSpendsEpAndLoadsTheStagesBattle()
     {
-        ToStageMap();
+        GameBoot.ToStageMap();
         LevelInfoWidget widget = UnityEngine.Object.FindObjectOfType<LevelInfoWidget>();
         int ep = Player.ep;
 

@@ -75,6 +75,26 @@ public static class GameBoot
         Engine.RunFrames(30);
     }
 
+    /// <summary>Out of a battle by the HUD's way back, until the UI scene is entered.</summary>
+    public static bool LeaveBattle()
+    {
+        if (PVEUIManager.Instance != null)
+        {
+            PVEUIManager.Instance.GoSelectLevelPage();
+        }
+        return RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.IsInUIScene, 900);
+    }
+
+    /// <summary>The stage map, entered afresh (its page lays out its chapter panel and mode buttons on entry).</summary>
+    public static SurvivalModePage ToStageMap()
+    {
+        Boot();
+        Xunit.Assert.True(LeaveBattle());
+        PageManager.Instance.GoPage("SurvivalModePage");
+        Engine.RunFrames(30);
+        return UnityEngine.Object.FindObjectOfType<SurvivalModePage>();
+    }
+
     /// <summary>Runs frames until done answers true; answers whether it did within maxFrames.</summary>
     public static bool RunUntil(Func<bool> done, int maxFrames)
     {

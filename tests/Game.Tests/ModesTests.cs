@@ -16,30 +16,12 @@ public class ModesTests : IDisposable
     // Each test leaves the game in the UI scene.
     public void Dispose()
     {
-        if (PVEUIManager.Instance != null)
-        {
-            PVEUIManager.Instance.GoSelectLevelPage();
-        }
-        GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.IsInUIScene, 900);
+        GameBoot.LeaveBattle();
     }
 
     private static int Gold
     {
         get { return Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.gold; }
-    }
-
-    // the stage map, entered afresh (its page lays out its chapter panel and mode buttons on entry)
-    private static SurvivalModePage ToStageMap()
-    {
-        GameBoot.Boot();
-        if (PVEUIManager.Instance != null)
-        {
-            PVEUIManager.Instance.GoSelectLevelPage();
-        }
-        Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.IsInUIScene, 900));
-        PageManager.Instance.GoPage("SurvivalModePage");
-        Engine.RunFrames(30);
-        return UnityEngine.Object.FindObjectOfType<SurvivalModePage>();
     }
 
     // a player who has won no stage yet
@@ -87,11 +69,11 @@ public class ModesTests : IDisposable
     public void AfterWinningTheFirstStageTheMapOffersTheNextAndItPlays()
     {
         NoStageWon();
-        SurvivalModePage map = ToStageMap();
+        SurvivalModePage map = GameBoot.ToStageMap();
         Assert.Equal(100101, map.infowidget.sl.id);
 
         PlayTheMainStage(map);
-        map = ToStageMap();
+        map = GameBoot.ToStageMap();
 
         Assert.Equal(100102, map.infowidget.sl.id);
         map.infowidget.AttackBtnClicked();
@@ -103,11 +85,11 @@ public class ModesTests : IDisposable
     public void TheRewardModeIsHiddenUntilItsStageIsWonThenItsButtonPlaysIt()
     {
         NoStageWon();
-        SurvivalModePage map = ToStageMap();
+        SurvivalModePage map = GameBoot.ToStageMap();
         Assert.False(ModeButton<RewardModeCtrl>(map).gameObject.activeInHierarchy);
 
         PlayTheMainStage(map);
-        map = ToStageMap();
+        map = GameBoot.ToStageMap();
         RewardModeCtrl reward = ModeButton<RewardModeCtrl>(map);
         Assert.True(reward.gameObject.activeInHierarchy);
         reward.ClickReward();
@@ -124,7 +106,7 @@ public class ModesTests : IDisposable
     [Fact]
     public void AStageWhoseMissionIsTheCaptainSpawnsHimBesideTheWave()
     {
-        SurvivalModePage map = ToStageMap();
+        SurvivalModePage map = GameBoot.ToStageMap();
         map.infowidget.sl = DAO<StageLevel>.GetById(100105);
 
         map.infowidget.AttackBtnClicked();
@@ -136,11 +118,11 @@ public class ModesTests : IDisposable
     [Fact]
     public void TheTargetRangeIsPlayedToItsEndWithTheTrialSniperAndOffersIt()
     {
-        SurvivalModePage map = ToStageMap();
+        SurvivalModePage map = GameBoot.ToStageMap();
         if (!StageManager.Instance.IsStageLevelWin(100101))
         {
             PlayTheMainStage(map);
-            map = ToStageMap();
+            map = GameBoot.ToStageMap();
         }
         DaliyTaskModelCtrl range = ModeButton<DaliyTaskModelCtrl>(map);
         Assert.True(range.gameObject.activeInHierarchy);
