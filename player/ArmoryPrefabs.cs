@@ -19,6 +19,9 @@ public static class ArmoryPrefabs
         armory._Bolt = UIPrefabs.Children<Image>(armory, 2);
         UIPrefabs.Children<Transform>(armory._MissBtn, 2);
         armory._rotate = UIPrefabs.Children<Transform>(armory, 2);
+        // the weapon on show, a button to the weapons page
+        armory._3Dshow = BattleScenes.Replace(armory._3Dshow.gameObject).AddComponent<RawImage>();
+        armory._3Dshow.gameObject.AddComponent<Button>();
 
         // the weapons page: its sniper/shotgun tab marks, the weapon's stat rows, its part red dots
         WeaponSystemPage weapons = Resources.Load<WeaponSystemPage>(Constant.UIPagesPath + "WeaponSystemPage");
@@ -26,6 +29,11 @@ public static class ArmoryPrefabs
         weapons.WeaponPro = StatRows(weapons, 10);
         weapons.partred = UIPrefabs.Children<Image>(weapons, Parts);
         weapons._Bolt = UIPrefabs.Children<Image>(weapons, 2);
+        // its buy and equip buttons
+        weapons.NoBuy = BattleScenes.Replace(weapons.NoBuy);
+        weapons.NoBuy.AddComponent<Button>();
+        weapons.Unfitted = BattleScenes.Replace(weapons.Unfitted);
+        weapons.Unfitted.AddComponent<Button>();
         // its weapon cell prefabs (assets, not parts of the page): the red count sits in its own circle, which
         // the cell hides
         weapons.weaponItemPrefabs = CellPrefab("WeaponCell");

@@ -119,7 +119,7 @@ public static class BattleScenes
     private static readonly string[] PageFields = { "pausePage", "winPage", "losePage" };
 
     // a laid-out object in the blank one's place
-    private static GameObject Replace(GameObject blank)
+    internal static GameObject Replace(GameObject blank)
     {
         GameObject go = new GameObject(blank.name);
         go.transform.SetParent(blank.transform.parent, false);

@@ -25,7 +25,8 @@ public static class Scenes
             "PopSign7PopPage", "OnClickOk", "OnClickClose", "PopLuckeyTurntablePopPage", "OnBtnPlayClicked", "OpenCDKExchange",
             "ContactUs", "OpenWeChatPopPage", "OnClickMusic", "AttackBtnClicked", "GoSurvivalModePage", "CloseTaskShow",
             "ClickReward", "ClickDaliyTask", "ClickBlackList", "EnterBlacklist", "EnterGame", "OnClickMoDoubleTask", "ClickThread",
-            "ShopJewelPage", "OnClick", "NextStep", "GoSelectLevelPage", "set_value"
+            "ShopJewelPage", "OnClick", "NextStep", "GoSelectLevelPage", "set_value", "OnClickOK", "GoWeaponSystemPage",
+            "OnBuyBtnClick", "ReplaceBtnClicked"
         });
     }
 

@@ -40,6 +40,9 @@ public static class GameBoot
         RunUntil(() => PageManager.Instance.GetCurPageName() == "GameMainPage", 900);
         PageAfterBoot = PageManager.Instance.GetCurPageName();
         PageActiveAfterBoot = PageManager.Instance.CurActivePage != null && PageManager.Instance.CurActivePage.gameObject.activeInHierarchy;
+        // the first weapon, which the tutorial has a new player buy and equip
+        Singleton<StoreManager>.Instance.ReqPurchaseGoodswithCount(101021, 1, false, 1, a => { }, null);
+        Singleton<StorageManager>.Instance.ReqEquipWeaponChange(0, WeaponEquipState.Primary, 101021, () => { }, null);
     }
 
     // Before the player's data is loaded, marks the tutorial done through the game's own module 300 save, so that

@@ -648,12 +648,11 @@ insert into "LocalizationText" ("id", "key", "content_en", "content_ch_s") value
 insert into "user" ("id", "icon", "tz") values (1, 'head_1', 0);
 insert into "player" ("id", "uid", "gid", "ot", "name", "skin", "hat", "mask", "level", "exp", "ep", "ep_update", "vip", "diamond_acc", "create_time", "status", "token", "blocked", "last_login") values (39, 1, 1, 0, 'Player', 1, 0, 0, 1, 0, 30, 30, 0, 0, 1797206400, 1, '', 0, 0);
 insert into "player_money" ("player_id", "gold", "diamond", "pvp_gold", "clg_gold") values (39, 5000, 100, 0, 0);
-insert into "player_force" ("player_id", "primary", "secondary", "tertiary", "primaryskill", "secondaryskill", "tertiaryskill") values (39, 101021, 0, 0, 301, 302, 0);
+insert into "player_force" ("player_id", "primary", "secondary", "tertiary", "primaryskill", "secondaryskill", "tertiaryskill") values (39, 0, 0, 0, 301, 302, 0);
 insert into "player_team" ("player_id", "slot1", "slot2", "slot3", "slot4", "slot5", "slot6", "lv_helmet", "lv_vest", "lv_uniform", "lv_boot", "lv_glove") values (39, 0, 0, 0, 0, 0, 0, 1, 1, 1, 1, 1);
 insert into "player_pvp_rank" ("player_id", "last20") values (39, '');
 insert into "player_daily_stats" ("player_id") values (39);
 insert into "player_signed" ("player_id", "day", "days", "month", "acc", "resig") values (39, 0, 0, 0, 0, 0);
-insert into "player_weapon" ("id", "player_id", "weapon_id", "level", "exp", "star", "star_exp", "appraise", "rev_id", "lv_crit", "lv_rof", "lv_ammo", "lv_precise", "lv_penetrate", "lv_recoil", "equiped") values (101021, 39, 101021, 1, 0, 1, 0, 1, 101021, 1, 1, 1, 1, 1, 1, 1);
 insert into "player_consumable" ("player_id", "prop_id", "count", "equiped", "equiped_count") values (39, 301, 3, 1, 3);
 insert into "player_consumable" ("player_id", "prop_id", "count", "equiped", "equiped_count") values (39, 302, 2, 1, 2);
 insert into "player_module_status" ("player_id", "type", "int1") values (39, 301, 0);
