@@ -33,8 +33,6 @@ public class TutorialTests
         Assert.Equal(ep + 1, Player.ep);
     }
 
-    private const string Lesson = "BattleUI/TutorialShoot(Clone)";
-
     // The program itself with the typed commands, on a fresh data folder or on the one the last run left; answers what
     // it printed. (The tests' own boot has the tutorial marked done, so a new player is played here.)
     private static string Play(bool fresh, params string[] commands)
@@ -60,27 +58,47 @@ public class TutorialTests
     }
 
     [Fact]
-    public void AFreshPlayerGetsTheShootingLessonThenTheWeaponLesson()
+    public void AFreshPlayerPlaysTheShootingAndWeaponLessonsAndTheHeartbeatBattleSavesTheNextPhase()
     {
-        string output = Play(true, "frames 300", "click BattleUI/indicator/TaskShowUIObj CloseTaskShow", "frames 10", "show " + Lesson,
-            "click " + Lesson + "/Step0/Button NextStep", "frames 10", "show " + Lesson,
-            "click BattleUI/control/SniperSlider set_value 1", "frames 10", "show " + Lesson,
-            "click BattleUI GoSelectLevelPage", "frames 300", "show UIRoot/MainUIRoot/TutorialUI");
+        const string lesson = "BattleUI/TutorialShoot(Clone)";
+        const string weapons = "UIRoot/MainUIRoot/TutorialUI/TutorialEquipWeapon(Clone)";
+        const string shop = "UIRoot/MainUIRoot/WeaponSystemPage(Clone)";
+        List<string> commands = new List<string> { "frames 300", "click BattleUI/indicator/TaskShowUIObj CloseTaskShow",
+            "click " + lesson + "/Step0/Button NextStep", "frames 10", "click BattleUI/control/SniperSlider set_value 1", "frames 10" };
+        // the shooting lesson: the soldier takes aim by himself; headshots until the enemy falls, then the lesson's win
+        // page leads to the armory
+        for (int i = 0; i < 5; i++)
+        {
+            commands.AddRange(new[] { "click BattleUI/control/Fire", "frames 60" });
+        }
+        commands.AddRange(new[] { "click " + lesson + " NextStep", "frames 30", "show BattleUI/BattleUIRoot",
+            "click BattleUI/BattleUIRoot/WinPage(Clone)/NextBtn OnClickOK", "frames 300", "show " + weapons,
+            // the weapon lesson: to the weapons page, buy the first rifle, equip it, back to the armory
+            "click " + weapons + "/Step0/Button NextStep", "click UIRoot/MainUIRoot/WeaponDisplayPage(Clone)/_3Dshow GoWeaponSystemPage",
+            "frames 60", "click " + shop + "/NoBuy OnBuyBtnClick", "frames 60", "click " + shop + "/Unfitted ReplaceBtnClicked",
+            "frames 60", "click " + weapons + "/Step4/Button NextStep", "click " + weapons + "/Step5/Button NextStep",
+            // the heartbeat lesson comes with the first stage's battle
+            "click UIRoot/MainUIRoot/WeaponDisplayPage(Clone)/button GoSurvivalModePage", "frames 60",
+            "click UIRoot/MainUIRoot/SurvivalModePage(Clone)/infowidget/StartButton AttackBtnClicked", "frames 150",
+            "show BattleUI", "click BattleUI/indicator/TaskShowUIObj CloseTaskShow" });
+        for (int i = 0; i < 5; i++)
+        {
+            commands.AddRange(new[] { "click BattleUI/control/Fire", "frames 60" });
+        }
+        commands.Add("frames 300");
+        string output = Play(true, commands.ToArray());
 
-        // level 100001 in the tutorial's scene; the lesson's step on show after each tap (the soldier takes aim at the
-        // enemy by himself between the first and the second)
         Assert.Contains("LoadScene------------------------------------------2 ：" + GameRoot.TUTORIAL_01, output);
-        int step0 = output.IndexOf("\n  Step0\n");
-        int step2 = output.IndexOf("\n  Step2\n");
-        int step3 = output.IndexOf("\n  Step3\n");
-        Assert.True(step0 > 0 && step2 > step0 && step3 > step2, output);
-        // back on the weapon page (as the win page leads), the new player's next phase is saved in module 300 and its
-        // lesson shows
-        Assert.Contains("TutorialUI\n  TutorialEquipWeapon(Clone)\n", output);
+        Assert.Contains("BattleUIRoot\n  WinPage(Clone)\n", output);
+        Assert.Contains("TutorialEquipWeapon(Clone)\n  IOSBang\n  Step0\n", output);
+        Assert.Contains("  TutorialHeartbeat(Clone)\n", output);
+        Assert.DoesNotContain("nothing active", output);
 
-        // started again, the player is no longer new: the phase comes from module 300 and the game opens the main page
-        output = Play(false, "frames 300", "show UIRoot/MainUIRoot");
+        // started again, the player is no longer new: the heartbeat battle's win saved the next phase in module 300,
+        // whose lesson the armory shows
+        output = Play(false, "frames 300", "click UIRoot/MainUIRoot/GameMainPage(Clone)/button AttackBtnClicked", "frames 100",
+            "show UIRoot/MainUIRoot/TutorialUI");
         Assert.DoesNotContain(GameRoot.TUTORIAL_01, output);
-        Assert.Contains("GameMainPage(Clone)", output);
+        Assert.Contains("TutorialUI\n  TutorialUpgradeWeaponPart(Clone)\n", output);
     }
 }
