@@ -28,6 +28,11 @@ public static class ArmoryPrefabs
         weapons.signs = Objects(weapons, 2);
         weapons.WeaponPro = StatRows(weapons, 10);
         weapons.partred = UIPrefabs.Children<Image>(weapons, Parts);
+        // each part's button, which holds its red dot
+        foreach (Image red in weapons.partred)
+        {
+            red.gameObject.AddComponent<Button>();
+        }
         weapons._Bolt = UIPrefabs.Children<Image>(weapons, 2);
         // its buy and equip buttons
         weapons.NoBuy = BattleScenes.Replace(weapons.NoBuy);

@@ -104,6 +104,8 @@ public static class BattleScenes
         control.bottom.btn_Fire = control.Fire;
         control.bottom.btn_Reload = control.reloadBt;
         control.bottom.node_Skill = Scenes.Child(control.bottom.gameObject, "node_Skill");
+        // the skill bar lays its slots out in a row
+        control.Skills.AddComponent<HorizontalLayoutGroup>();
         // the timer text sits in its own holder, which the battle hides until a mode's timer runs
         ui.indicator.timmer.transform.SetParent(UIPrefabs.Children<RectTransform>(ui.indicator, 1)[0], false);
         // the mission rows of the indicator: the current one and the next

@@ -26,7 +26,7 @@ public static class Scenes
             "ContactUs", "OpenWeChatPopPage", "OnClickMusic", "AttackBtnClicked", "GoSurvivalModePage", "CloseTaskShow",
             "ClickReward", "ClickDaliyTask", "ClickBlackList", "EnterBlacklist", "EnterGame", "OnClickMoDoubleTask", "ClickThread",
             "ShopJewelPage", "OnClick", "NextStep", "GoSelectLevelPage", "set_value", "OnClickOK", "GoWeaponSystemPage",
-            "OnBuyBtnClick", "ReplaceBtnClicked"
+            "OnBuyBtnClick", "ReplaceBtnClicked", "partbtn", "OnUpgradeBtn"
         });
     }
 

@@ -29,6 +29,10 @@ namespace UnityEngine.UI
         }
     }
 
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    {
+    }
+
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
     {
     }
