@@ -47,6 +47,8 @@ public class TutorialTests
         start.RedirectStandardInput = true;
         start.RedirectStandardOutput = true;
         start.Environment["GAME_DATA_PATH"] = data;
+        // the weapon files that the armory fetches come from the test files
+        start.Environment["GAME_DOWNLOAD_URL"] = new Uri(Path.Combine(AppContext.BaseDirectory, "DownloadServer") + "/").AbsoluteUri;
         using (Process program = Process.Start(start))
         {
             program.StandardInput.Write(string.Join("\n", commands) + "\n");
@@ -58,7 +60,7 @@ public class TutorialTests
     }
 
     [Fact]
-    public void AFreshPlayerPlaysTheShootingAndWeaponLessonsAndTheHeartbeatBattleSavesTheNextPhase()
+    public void AFreshPlayerPlaysTheLessonsFromTheShootingLessonToTheSkillLesson()
     {
         const string lesson = "BattleUI/TutorialShoot(Clone)";
         const string weapons = "UIRoot/MainUIRoot/TutorialUI/TutorialEquipWeapon(Clone)";
@@ -95,10 +97,18 @@ public class TutorialTests
         Assert.DoesNotContain("nothing active", output);
 
         // started again, the player is no longer new: the heartbeat battle's win saved the next phase in module 300,
-        // whose lesson the armory shows
+        // whose lesson the armory shows; a part upgrade on the weapons page ends it, and the skill lesson comes with the
+        // next battle
+        const string parts = "UIRoot/MainUIRoot/TutorialUI/TutorialUpgradeWeaponPart(Clone)";
         output = Play(false, "frames 300", "click UIRoot/MainUIRoot/GameMainPage(Clone)/button AttackBtnClicked", "frames 100",
-            "show UIRoot/MainUIRoot/TutorialUI");
+            "show UIRoot/MainUIRoot/TutorialUI", "click UIRoot/MainUIRoot/WeaponDisplayPage(Clone)/_3Dshow GoWeaponSystemPage",
+            "frames 60", "click " + shop + "/Image2 partbtn 3", "frames 60",
+            "click UIRoot/MainUIRoot/Weaponpartinfopage(Clone)/Button0 OnUpgradeBtn 0", "frames 60",
+            "click " + parts + "/Step3/Button NextStep", "frames 60", "click " + parts + "/Step4/Button NextStep",
+            "click UIRoot/MainUIRoot/SurvivalModePage(Clone)/infowidget/StartButton AttackBtnClicked", "frames 150", "show BattleUI");
         Assert.DoesNotContain(GameRoot.TUTORIAL_01, output);
         Assert.Contains("TutorialUI\n  TutorialUpgradeWeaponPart(Clone)\n", output);
+        Assert.Contains("  TutorialSkill(Clone)\n", output);
+        Assert.DoesNotContain("nothing active", output);
     }
 }
