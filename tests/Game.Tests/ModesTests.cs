@@ -86,10 +86,13 @@ public class ModesTests : IDisposable
     {
         NoStageWon();
         SurvivalModePage map = GameBoot.ToStageMap();
-        Assert.False(ModeButton<RewardModeCtrl>(map).gameObject.activeInHierarchy);
-
-        PlayTheMainStage(map);
-        map = GameBoot.ToStageMap();
+        // its stage is 1-3
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.False(ModeButton<RewardModeCtrl>(map).gameObject.activeInHierarchy);
+            PlayTheMainStage(map);
+            map = GameBoot.ToStageMap();
+        }
         RewardModeCtrl reward = ModeButton<RewardModeCtrl>(map);
         Assert.True(reward.gameObject.activeInHierarchy);
         reward.ClickReward();

@@ -60,7 +60,7 @@ public class TutorialTests
     }
 
     [Fact]
-    public void AFreshPlayerPlaysTheLessonsFromTheShootingLessonToTheSkillLesson()
+    public void AFreshPlayerPlaysTheLessonsFromTheShootingLessonToTheBlacklistLesson()
     {
         const string lesson = "BattleUI/TutorialShoot(Clone)";
         const string weapons = "UIRoot/MainUIRoot/TutorialUI/TutorialEquipWeapon(Clone)";
@@ -98,17 +98,36 @@ public class TutorialTests
 
         // started again, the player is no longer new: the heartbeat battle's win saved the next phase in module 300,
         // whose lesson the armory shows; a part upgrade on the weapons page ends it, and the skill lesson comes with the
-        // next battle
+        // next battle (1-2), the second skill lesson with 1-3 after the stage map's lesson, the reward lesson with its
+        // win, the blacklist lesson with 1-4's
         const string parts = "UIRoot/MainUIRoot/TutorialUI/TutorialUpgradeWeaponPart(Clone)";
-        output = Play(false, "frames 300", "click UIRoot/MainUIRoot/GameMainPage(Clone)/button AttackBtnClicked", "frames 100",
+        const string start = "click UIRoot/MainUIRoot/SurvivalModePage(Clone)/infowidget/StartButton AttackBtnClicked";
+        commands = new List<string> { "frames 300", "click UIRoot/MainUIRoot/GameMainPage(Clone)/button AttackBtnClicked", "frames 100",
             "show UIRoot/MainUIRoot/TutorialUI", "click UIRoot/MainUIRoot/WeaponDisplayPage(Clone)/_3Dshow GoWeaponSystemPage",
             "frames 60", "click " + shop + "/Image2 partbtn 3", "frames 60",
             "click UIRoot/MainUIRoot/Weaponpartinfopage(Clone)/Button0 OnUpgradeBtn 0", "frames 60",
-            "click " + parts + "/Step3/Button NextStep", "frames 60", "click " + parts + "/Step4/Button NextStep",
-            "click UIRoot/MainUIRoot/SurvivalModePage(Clone)/infowidget/StartButton AttackBtnClicked", "frames 150", "show BattleUI");
+            "click " + parts + "/Step3/Button NextStep", "frames 60", "click " + parts + "/Step4/Button NextStep" };
+        for (int stage = 2; stage <= 4; stage++)
+        {
+            commands.AddRange(new[] { start, "frames 150", "show BattleUI", "click BattleUI/indicator/TaskShowUIObj CloseTaskShow" });
+            for (int i = 0; i < 6; i++)
+            {
+                commands.AddRange(new[] { "click BattleUI/control/Fire", "frames 60" });
+            }
+            commands.AddRange(new[] { "frames 300", "show UIRoot/MainUIRoot/TutorialUI" });
+        }
+        // the blacklist sub-tutorial's button, above the reward lesson, ends both; 1-4's win page leads to the blacklist
+        // lesson, which saves the next phase and ends with a tap on the blacklist's button
+        commands.Insert(commands.LastIndexOf(start), "click UIRoot/MainUIRoot/TutorialUI/SubTutorialBlackListMode(Clone)/Step0/Button");
+        commands.AddRange(new[] { "click NextBtn OnClickOK", "frames 300", "show UIRoot/MainUIRoot/TutorialUI",
+            "click BlackListObj ClickBlackList" });
+        output = Play(false, commands.ToArray());
         Assert.DoesNotContain(GameRoot.TUTORIAL_01, output);
         Assert.Contains("TutorialUI\n  TutorialUpgradeWeaponPart(Clone)\n", output);
         Assert.Contains("  TutorialSkill(Clone)\n", output);
-        Assert.DoesNotContain("nothing active", output);
+        Assert.Contains("  TutorialSkillSecond(Clone)\n", output);
+        Assert.Contains("  TutorialReward(Clone)\n    IOSBang\n    Step0\n", output);
+        Assert.Contains("  TutorialBlackListMode(Clone)\n    IOSBang\n    Step0\n", output);
+        Assert.Contains("\"TutorialBodyArmor-", output);
     }
 }
