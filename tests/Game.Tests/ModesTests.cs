@@ -85,14 +85,18 @@ public class ModesTests : IDisposable
     public void TheRewardModeIsHiddenUntilItsStageIsWonThenItsButtonPlaysIt()
     {
         NoStageWon();
-        SurvivalModePage map = GameBoot.ToStageMap();
-        // its stage is 1-3
-        for (int i = 0; i < 3; i++)
+        // its stage is 1-3: 1-1 and 1-2 already won, as the tutorial's battles leave them
+        foreach (int won in new[] { 100101, 100102 })
         {
-            Assert.False(ModeButton<RewardModeCtrl>(map).gameObject.activeInHierarchy);
-            PlayTheMainStage(map);
-            map = GameBoot.ToStageMap();
+            Singleton<DBManager>.Instance.execute("insert into player_stage_level (player_id, stage_level_id, status, times) values (?, ?, 1, 1)",
+                Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id, won);
         }
+        StageManager.Instance.InitStageResultData();
+        SurvivalModePage map = GameBoot.ToStageMap();
+        Assert.False(ModeButton<RewardModeCtrl>(map).gameObject.activeInHierarchy);
+
+        PlayTheMainStage(map);
+        map = GameBoot.ToStageMap();
         RewardModeCtrl reward = ModeButton<RewardModeCtrl>(map);
         Assert.True(reward.gameObject.activeInHierarchy);
         reward.ClickReward();
