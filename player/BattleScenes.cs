@@ -225,7 +225,7 @@ public static class BattleScenes
         return boss == null ? 0 : boss.id;
     }
 
-    // one wave that spawns one enemy at the level's spawn point, and the level's boss beside him, and ends the
+    // one wave that spawns one enemy at the level's spawn point, and the level's boss behind him in the line of fire, and ends the
     // level's spawning
     private static void LayOutLevelConfig(string path, int bossId)
     {
@@ -244,7 +244,7 @@ public static class BattleScenes
         if (bossId != 0)
         {
             GameObject bossPoint = Scenes.Child(level.gameObject, "SpawnPoint02");
-            bossPoint.transform.localPosition = new Vector3(3f, 0f, 30f);
+            bossPoint.transform.localPosition = new Vector3(0f, 0f, 34f);
             bossPoint.AddComponent<SpawnPoint>();
             wave.spawnItems = new[] { wave.spawnItems[0], new SpawnItem { _spawnPoint = bossPoint, _dbId = bossId, WaveEventIDs = new TeammateReceiveEventID[0] } };
         }
