@@ -14,11 +14,6 @@ public class BattleTests : IDisposable
         GameBoot.LeaveBattle();
     }
 
-    private static UserRoleSrvData Player
-    {
-        get { return Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; }
-    }
-
     // The stage widget's attack, as its start button calls it; frames until the wave's enemy is out and
     // the mission intro has been closed with its button.
     private static StageLevel StartStage()
@@ -58,11 +53,11 @@ public class BattleTests : IDisposable
     {
         GameBoot.ToStageMap();
         LevelInfoWidget widget = UnityEngine.Object.FindObjectOfType<LevelInfoWidget>();
-        int ep = Player.ep;
+        int ep = GameBoot.Player.ep;
 
         widget.AttackBtnClicked();
 
-        Assert.Equal(ep - 1, Player.ep);
+        Assert.Equal(ep - 1, GameBoot.Player.ep);
         Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == widget.sl.scene_name && PVEUIManager.Instance != null, 600));
         Assert.Equal(widget.sl.id, SectionManager.Instance.CurLevelId);
         Assert.NotNull(GameObject.Find("BattleUI"));
@@ -111,17 +106,17 @@ public class BattleTests : IDisposable
         int reward = StageManager.Instance.IsStageLevelWin(stage.id)
             ? (int)(stage.gold_base * StaticValueManager.Instance.GetStaticValue(StaticType.RepeatPassLevelAwardRate))
             : stage.gold_base;
-        int gold = Player.gold;
-        int exp = Player.exp;
-        int lv = Player.lv;
+        int gold = GameBoot.Player.gold;
+        int exp = GameBoot.Player.exp;
+        int lv = GameBoot.Player.lv;
 
         ShootTheEnemy();
         Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance == null || PVEUIManager.Instance.winPage.gameObject.activeSelf, 300));
 
         Assert.True(StageManager.Instance.IsStageLevelWin(stage.id));
         // and a gold a headshot
-        Assert.Equal(gold + reward + LevelScoreManager.HeadShootCount, Player.gold);
-        Assert.True(Player.exp > exp || Player.lv > lv);
+        Assert.Equal(gold + reward + LevelScoreManager.HeadShootCount, GameBoot.Player.gold);
+        Assert.True(GameBoot.Player.exp > exp || GameBoot.Player.lv > lv);
         Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.GetCurPageName() == "SurvivalModePage", 600));
     }
 
@@ -132,12 +127,12 @@ public class BattleTests : IDisposable
         Soldier.OnHit(Enemy, Soldier.HP + 1, Soldier.transform.position, Vector3.back);
         Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance.losePage != null && PVEUIManager.Instance.losePage.gameObject.activeInHierarchy, 300));
         Assert.IsType<TaskPlayerDead>(TaskManager.Instance.CurFailtask);
-        int ep = Player.ep;
+        int ep = GameBoot.Player.ep;
 
         Engine.RunFrames(2);
         PVEUIManager.Instance.losePage.Retry.onClick.Invoke();
 
-        Assert.Equal(ep - 1, Player.ep);
+        Assert.Equal(ep - 1, GameBoot.Player.ep);
         Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "Loading", 120));
         Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == stage.scene_name && PVEUIManager.Instance != null, 600));
     }

@@ -78,6 +78,24 @@ public static class GameBoot
         Engine.RunFrames(30);
     }
 
+    /// <summary>The player's row as the game holds it.</summary>
+    public static UserRoleSrvData Player
+    {
+        get { return Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; }
+    }
+
+    /// <summary>The game's receiver of the Java side's replies.</summary>
+    public static SDK.UACommunication Java
+    {
+        get { return GameObject.Find("UACommunication").GetComponent<SDK.UACommunication>(); }
+    }
+
+    /// <summary>The player's money of a player_money column, as stored.</summary>
+    public static int Money(string column)
+    {
+        return Convert.ToInt32(Singleton<DBManager>.Instance.execute("select " + column + " from player_money where player_id = 39")[0][column]);
+    }
+
     /// <summary>Out of a battle by the HUD's way back, until the UI scene is entered.</summary>
     public static bool LeaveBattle()
     {

@@ -15,11 +15,6 @@ using Xunit;
 /// </summary>
 public class JavaSideTests : IDisposable
 {
-    private static UserRoleSrvData Player
-    {
-        get { return Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; }
-    }
-
     public JavaSideTests()
     {
         GameBoot.ToMainPage();
@@ -38,7 +33,7 @@ public class JavaSideTests : IDisposable
     private static void AddDiamonds(int diamonds)
     {
         Dictionary<string, string> data = new Dictionary<string, string>();
-        data.Add("playerId", Player.id.ToString());
+        data.Add("playerId", GameBoot.Player.id.ToString());
         data.Add("Money", diamonds.ToString());
         data.Add("MoneyType", "diamond");
         CustomAddG.Instance.CustomAdd(data, d => { }, null, null);
@@ -74,10 +69,10 @@ public class JavaSideTests : IDisposable
     [Fact]
     public void BuyingEpWithoutTheDiamondsOpensTheNotEnoughMoneyPageAndSpendsNothing()
     {
-        int diamond = Player.diamond;
+        int diamond = GameBoot.Player.diamond;
         AddDiamonds(-diamond);
-        AddAndSubEpService.Instance.AddAndSubEp(new Dictionary<string, string> { { "pid", Player.id.ToString() }, { "num", "-10" } }, d => { });
-        int ep = Player.ep;
+        AddAndSubEpService.Instance.AddAndSubEp(new Dictionary<string, string> { { "pid", GameBoot.Player.id.ToString() }, { "num", "-10" } }, d => { });
+        int ep = GameBoot.Player.ep;
         try
         {
             PopTiliPage page = (PopTiliPage)Singleton<PageManager>.Instance.PopPage("PopTiliPage");
@@ -85,8 +80,8 @@ public class JavaSideTests : IDisposable
             Engine.RunFrames(5);
 
             Assert.NotNull(GameObject.Find("MainUIRoot/PopUI/StorePopupLackMoney"));
-            Assert.Equal(0, Player.diamond);
-            Assert.Equal(ep, Player.ep);
+            Assert.Equal(0, GameBoot.Player.diamond);
+            Assert.Equal(ep, GameBoot.Player.ep);
         }
         finally
         {

@@ -19,11 +19,6 @@ public class ModesTests : IDisposable
         GameBoot.LeaveBattle();
     }
 
-    private static int Gold
-    {
-        get { return Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.gold; }
-    }
-
     // a player who has won no stage yet
     private static void NoStageWon()
     {
@@ -101,13 +96,13 @@ public class ModesTests : IDisposable
         Assert.True(reward.gameObject.activeInHierarchy);
         reward.ClickReward();
         Assert.True(map.Rm.gameObject.activeInHierarchy);
-        int gold = Gold;
+        int gold = GameBoot.Player.gold;
         map.Rm.StartButton.onClick.Invoke();
         InBattle();
 
         Assert.Equal(GlobalMiscData.GameMode.RewardMode, GlobalMiscData.Instance._gameMode);
         WinAndBackOnTheMap();
-        Assert.True(Gold > gold);
+        Assert.True(GameBoot.Player.gold > gold);
     }
 
     [Fact]

@@ -37,11 +37,7 @@ public class OffersTests : IDisposable
         {
             UnityEngine.Object.Destroy(pop.gameObject);
         }
-        if (PVEUIManager.Instance != null)
-        {
-            PVEUIManager.Instance.GoSelectLevelPage();
-        }
-        GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.IsInUIScene, 600);
+        GameBoot.LeaveBattle();
         GameBoot.ToMainPage();
     }
 
@@ -54,16 +50,6 @@ public class OffersTests : IDisposable
     }
 
     private static DBManager Db => Singleton<DBManager>.Instance;
-
-    private static UACommunication Java
-    {
-        get { return GameObject.Find("UACommunication").GetComponent<UACommunication>(); }
-    }
-
-    private static int Money(string column)
-    {
-        return Convert.ToInt32(Db.execute("select " + column + " from player_money where player_id = 39")[0][column]);
-    }
 
     private static T Pop<T>(string name, params object[] options) where T : Component
     {
@@ -99,7 +85,7 @@ public class OffersTests : IDisposable
         page.inputField.text = "NOSUCHCODE";
         page.OnExchangeClicked();
 
-        Java.CDKExchangeFail("err:Invalid code");
+        GameBoot.Java.CDKExchangeFail("err:Invalid code");
         Assert.Equal("Invalid code", page.faileds[0].text);
         Assert.True(page.faileds[0].gameObject.activeSelf);
         Engine.RunFrames(60);
@@ -110,7 +96,7 @@ public class OffersTests : IDisposable
     public void LackingGoldOffersTheGoldPacks()
     {
         GameBoot.ToMainPage();
-        HudManager.Instance.PopMoneyNotEnough(Money("gold") + 10000, PriceType.Gold);
+        HudManager.Instance.PopMoneyNotEnough(GameBoot.Money("gold") + 10000, PriceType.Gold);
 
         StorePopupLackMoney page = UnityEngine.Object.FindObjectsOfType<StorePopupLackMoney>().Last();
         string[] texts = Texts(page).Select(t => t.text).ToArray();
@@ -147,7 +133,7 @@ public class OffersTests : IDisposable
         GameBoot.ToMainPage();
         Db.execute("update player set level = 1, exp = 95 where id = 39");
         Db.execute("update player_achivement set status = 1, param1 = 1 where player_id = 39");
-        int diamond = Money("diamond");
+        int diamond = GameBoot.Money("diamond");
 
         // a won stage whose condition pays 10 exp
         var end = new Dictionary<string, string> { { "pid", "39" }, { "id", "100101" }, { "win", "1" }, { "result", "1001011=0|3|1" } };
@@ -161,7 +147,7 @@ public class OffersTests : IDisposable
         {
             row.OnClickItem();
         }
-        Assert.Equal(diamond + 20, Money("diamond"));
+        Assert.Equal(diamond + 20, GameBoot.Money("diamond"));
         Assert.Equal(3, Convert.ToInt32(Db.execute("select status from player_achivement where achive_id = 1")[0]["status"]));
     }
 
@@ -185,11 +171,11 @@ public class OffersTests : IDisposable
         Assert.Equal(2, Convert.ToInt32(Db.execute("select status from player_daily_task where task_id = 1")[0]["status"]));
 
         GameBoot.ToMainPage();
-        int gold = Money("gold");
+        int gold = GameBoot.Money("gold");
         UnityEngine.Object.FindObjectOfType<GameMainPage>().PageBtnClicked((int)GameMainPage.ButtonTag.Mission);
         UnityEngine.Object.FindObjectsOfType<TaskCell>().First(c => c.name == "1").OnClickFinish();
-        Java.GetNormalAdSwitch("false|task");
-        Assert.Equal(gold + 100, Money("gold"));
+        GameBoot.Java.GetNormalAdSwitch("false|task");
+        Assert.Equal(gold + 100, GameBoot.Money("gold"));
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<NewAchievementsPopPage>());
     }
 
@@ -199,14 +185,14 @@ public class OffersTests : IDisposable
         // the daily task 2, watch an ad, not done yet
         Db.execute("update player_daily_task set param2 = 0, status = 1 where task_id = 2");
         // an earlier claim's question about the ad switch is answered and its reward closed first
-        Java.GetNormalAdSwitch("false|task");
+        GameBoot.Java.GetNormalAdSwitch("false|task");
         CloseDialogs();
-        int gold = Money("gold");
+        int gold = GameBoot.Money("gold");
         UnityEngine.Object.FindObjectOfType<GameMainPage>().PageBtnClicked((int)GameMainPage.ButtonTag.Mission);
 
         UnityEngine.Object.FindObjectsOfType<TaskCell>().First(c => c.name == "2").OnClickFinish();
-        Java.GetNormalAdSwitch("false|task");
-        Assert.Equal(gold, Money("gold"));
+        GameBoot.Java.GetNormalAdSwitch("false|task");
+        Assert.Equal(gold, GameBoot.Money("gold"));
         Assert.Null(UnityEngine.Object.FindObjectOfType<NewAchievementsPopPage>());
     }
 }

@@ -19,11 +19,6 @@ public class Screens2Tests
 {
     private static DBManager Db => Singleton<DBManager>.Instance;
 
-    private static int Money(string column)
-    {
-        return Convert.ToInt32(Db.execute("select " + column + " from player_money where player_id = 39")[0][column]);
-    }
-
     private static int TaskStatus(int taskId)
     {
         return Convert.ToInt32(Db.execute("select status from player_daily_task where task_id = ?", taskId)[0]["status"]);
@@ -53,18 +48,18 @@ public class Screens2Tests
     {
         GameMainPage main = MainPage();
         Db.execute("update player_daily_task set status = 2, param3 = 0 where task_id = 1");
-        int gold = Money("gold");
+        int gold = GameBoot.Money("gold");
 
         main.PageBtnClicked((int)GameMainPage.ButtonTag.Mission);
         TaskCell cell = UnityEngine.Object.FindObjectsOfType<TaskCell>().First(c => c.name == "1");
         cell.OnClickFinish();
         Engine.RunFrames(2);
 
-        Assert.Equal(gold + 100, Money("gold"));
+        Assert.Equal(gold + 100, GameBoot.Money("gold"));
         Assert.Equal(3, TaskStatus(1));
         // the rebuilt list offers the claimed task again: the service refuses it
         UnityEngine.Object.FindObjectsOfType<TaskCell>().First(c => c.name == "1" && c != cell).OnClickFinish();
-        Assert.Equal(gold + 100, Money("gold"));
+        Assert.Equal(gold + 100, GameBoot.Money("gold"));
         PageManager.Instance.Back();
         Assert.Equal("GameMainPage", PageManager.Instance.GetCurPageName());
         CloseDialogs();
@@ -94,17 +89,17 @@ public class Screens2Tests
         GameMainPage main = MainPage();
         Db.execute("delete from player_module_status where type in (?, ?)", (int)eModuleStatusType.SignInfo, (int)eModuleStatusType.AcAwardInfo);
         UserRoleManager.Instance.InitPlayerModuleStatus();
-        int gold = Money("gold");
+        int gold = GameBoot.Money("gold");
 
         main.PopSign7PopPage();
         Sign7PopPage page = UnityEngine.Object.FindObjectsOfType<Sign7PopPage>().Last();
         page.OnClickOk();
         Engine.RunFrames(2);
-        Assert.Equal(gold + 500, Money("gold"));
+        Assert.Equal(gold + 500, GameBoot.Money("gold"));
 
         page.OnClickOk();
         Engine.RunFrames(2);
-        Assert.Equal(gold + 500, Money("gold"));
+        Assert.Equal(gold + 500, GameBoot.Money("gold"));
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<Text>(), t => t.text == Localization.Instance.GetText("sign2"));
         CloseDialogs();
     }
@@ -125,7 +120,7 @@ public class Screens2Tests
         page.OnBtnPlayClicked();
         Engine.RunFrames(150);
 
-        Assert.Equal(10, Money("diamond"));
+        Assert.Equal(10, GameBoot.Money("diamond"));
         Assert.Equal(5, UserRoleManager.Instance.GetPlayerModuleStatus(Constant.DialTimes).int1);
         CloseDialogs();
     }
@@ -145,7 +140,7 @@ public class Screens2Tests
     {
         GameMainPage main = MainPage();
         Db.execute("update player_achivement set status = 2, param1 = 5, param2 = 5 where achive_id = 1");
-        int diamond = Money("diamond");
+        int diamond = GameBoot.Money("diamond");
 
         main.TempAchieveBtnClick();
         Engine.Frame();
@@ -156,7 +151,7 @@ public class Screens2Tests
             row.OnClickItem();
         }
 
-        Assert.Equal(diamond + 20, Money("diamond"));
+        Assert.Equal(diamond + 20, GameBoot.Money("diamond"));
         Assert.Equal(3, Convert.ToInt32(Db.execute("select status from player_achivement where achive_id = 1")[0]["status"]));
         CloseDialogs();
     }
@@ -165,7 +160,7 @@ public class Screens2Tests
     public void TheAtmShowsItsLevelAndPaysNothingWithoutPayment()
     {
         GameMainPage main = MainPage();
-        int diamond = Money("diamond");
+        int diamond = GameBoot.Money("diamond");
 
         ATMManager.Instance.PopATM();
         AtmPage page = UnityEngine.Object.FindObjectsOfType<AtmPage>().Last();
@@ -173,7 +168,7 @@ public class Screens2Tests
         page.BuyAtm();
         Engine.RunFrames(5);
 
-        Assert.Equal(diamond, Money("diamond"));
+        Assert.Equal(diamond, GameBoot.Money("diamond"));
         Assert.Equal(300, ATMManager.Instance.ATM.gem);
         CloseDialogs();
     }

@@ -9,11 +9,6 @@ using Xunit;
 
 public class ScreensTests
 {
-    private static UserRoleSrvData Player
-    {
-        get { return Singleton<UserRoleManager>.Instance.userRoleInfo.srvData; }
-    }
-
     private static GameObject PopUp(string name)
     {
         return GameObject.Find("MainUIRoot/PopUI/" + name);
@@ -23,11 +18,11 @@ public class ScreensTests
     private static void SetMoney(int gold, int diamond)
     {
         Dictionary<string, string> data = new Dictionary<string, string>();
-        data.Add("playerId", Player.id.ToString());
-        data.Add("Money", (gold - Player.gold).ToString());
+        data.Add("playerId", GameBoot.Player.id.ToString());
+        data.Add("Money", (gold - GameBoot.Player.gold).ToString());
         data.Add("MoneyType", "gold");
         CustomAddG.Instance.CustomAdd(data, d => { }, null, null);
-        data["Money"] = (diamond - Player.diamond).ToString();
+        data["Money"] = (diamond - GameBoot.Player.diamond).ToString();
         data["MoneyType"] = "diamond";
         CustomAddG.Instance.CustomAdd(data, d => { }, null, null);
     }
@@ -48,7 +43,7 @@ public class ScreensTests
 
         WeaponItem(102022).BuyBtnClicked();
 
-        Assert.Equal(3000, Player.gold);
+        Assert.Equal(3000, GameBoot.Player.gold);
         Assert.NotNull(Singleton<StorageManager>.Instance.GetWeaponData(102022));
         Assert.NotNull(PopUp("StoreGetWeaponPopPage"));
     }
@@ -63,7 +58,7 @@ public class ScreensTests
         WeaponItem(102322).BuyBtnClicked();
 
         Assert.Equal(dialogs + 1, UnityEngine.Object.FindObjectsOfType<SimplePopView>().Length);
-        Assert.Equal(100, Player.diamond);
+        Assert.Equal(100, GameBoot.Player.diamond);
         Assert.Null(Singleton<StorageManager>.Instance.GetWeaponData(102322));
     }
 
@@ -79,11 +74,11 @@ public class ScreensTests
 
         Singleton<StorageManager>.Instance.ReqEquipWeaponChange(0, WeaponEquipState.Primary, 101022, () => { }, null);
 
-        Assert.Equal(101022, Player.primary);
+        Assert.Equal(101022, GameBoot.Player.primary);
         var rows = Singleton<DBManager>.Instance.execute("select \"primary\" from player_force where player_id=39");
         Assert.Equal(101022, Convert.ToInt32(rows[0]["primary"]));
         Singleton<StorageManager>.Instance.ReqEquipWeaponChange(0, WeaponEquipState.Primary, 101021, () => { }, null);
-        Assert.Equal(101021, Player.primary);
+        Assert.Equal(101021, GameBoot.Player.primary);
     }
 
     [Fact]
@@ -114,7 +109,7 @@ public class ScreensTests
         WeaponComponentUpgradeService.Instance.WeaponComponentUpgrade(request(2), d => { });
         PartUpgradeItem next = upgrades.GetInfo(1010212);
         int gems = next.CureentConsumGem();
-        int diamond = Player.diamond;
+        int diamond = GameBoot.Player.diamond;
         // on the part page, as WeaponDisplayPage.GoUpgrade opens it
         PageManager.Instance.GoPage("Weaponpartinfopage", 101021, null);
         Engine.RunFrames(30);
@@ -124,7 +119,7 @@ public class ScreensTests
         PageManager.Instance.Back();
         Engine.RunFrames(30);
         Assert.Equal(ammo + 1, level(2));
-        Assert.Equal(diamond - gems, Player.diamond);
+        Assert.Equal(diamond - gems, GameBoot.Player.diamond);
         Assert.Null(upgrades.PartUpgradeItemList.Find(p => p.CureentState() == UpgradeState.Processing));
     }
 
@@ -140,8 +135,8 @@ public class ScreensTests
         page.BuyTiLi();
 
         // FullEp (static value 3) costs 30 diamonds and fills the ep to EnergyMax (static value 1), 30
-        Assert.Equal(30, Player.ep);
-        Assert.Equal(70, Player.diamond);
+        Assert.Equal(30, GameBoot.Player.ep);
+        Assert.Equal(70, GameBoot.Player.diamond);
     }
 
     [Fact]
@@ -158,10 +153,10 @@ public class ScreensTests
         ReplacePage page = (ReplacePage)Singleton<PageManager>.Instance.PopPage("ReplacePage", 303, 1);
         page.RightBtnClick();
 
-        Assert.Equal(301, Player.primarySkill);
-        Assert.Equal(303, Player.secondarySkill);
-        Singleton<StorageManager>.Instance.ReqItemSkillChange(301, Player.id, 1, 1, () => { }, null);
-        Singleton<StorageManager>.Instance.ReqItemSkillChange(302, Player.id, 2, 1, () => { }, null);
+        Assert.Equal(301, GameBoot.Player.primarySkill);
+        Assert.Equal(303, GameBoot.Player.secondarySkill);
+        Singleton<StorageManager>.Instance.ReqItemSkillChange(301, GameBoot.Player.id, 1, 1, () => { }, null);
+        Singleton<StorageManager>.Instance.ReqItemSkillChange(302, GameBoot.Player.id, 2, 1, () => { }, null);
         page.Close();
     }
 }

@@ -46,11 +46,6 @@ public class SdkTests : IDisposable
         Engine.RunFrames(2);
     }
 
-    private static UACommunication Java
-    {
-        get { return GameObject.Find("UACommunication").GetComponent<UACommunication>(); }
-    }
-
     private static int[] Money()
     {
         var row = FrameWork.Singleton<DBManager>.Instance.execute("select gold, diamond from " + Constant.tbl_player_money)[0];
@@ -102,16 +97,16 @@ public class SdkTests : IDisposable
         Assert.Equal("pay(diamond_1,60 diamonds,60 diamonds,6)", _java.Last());
         Engine.RunFrames(30);
         Assert.Equal(before, Money());
-        Java.PurchaseCallBack("false");
+        GameBoot.Java.PurchaseCallBack("false");
         Assert.Equal(before, Money());
 
         // Paid: the first buy of the sku is doubled and recorded, the next one is not.
         cell.OnClick();
-        Java.PurchaseCallBack("true|order1|diamond_1");
+        GameBoot.Java.PurchaseCallBack("true|order1|diamond_1");
         Assert.Equal(before[1] + 2 * pack.diamond, Money()[1]);
         Assert.False(module_state.Instance.GetFirstSku("diamond_1"));
         cell.OnClick();
-        Java.PurchaseCallBack("true|order2|diamond_1");
+        GameBoot.Java.PurchaseCallBack("true|order2|diamond_1");
         Assert.Equal(before[1] + 3 * pack.diamond, Money()[1]);
         Assert.Equal(before[0], Money()[0]);
     }
@@ -122,12 +117,12 @@ public class SdkTests : IDisposable
         promotion pack = DAO<promotion>.GetAllInfos("promotion").Find(p => p.product_id == "pack_2");
         StorePageLS store = OpenStore(0);
         store.COIN.GetComponentsInChildren<StoreItemCell>(true)[0].OnClick();
-        Java.PurchaseCallBack("false");
+        GameBoot.Java.PurchaseCallBack("false");
         int[] before = Money();
 
         SniperSDKMgr.GetInstance().MyGoogleBillingSDK.CheckPay();
         Assert.Equal("payCheck()", _java.Last());
-        Java.PurchaseCallBack("true|order4|pack_2");
+        GameBoot.Java.PurchaseCallBack("true|order4|pack_2");
         // its prop is LootItem package 1: 10 to 49 gold at random and 1 diamond
         int gold = before[0] + StaticVoidCtrl.MaxChapterAwardInt(pack.gold);
         Assert.InRange(Money()[0], gold + 10, gold + 49);
@@ -151,7 +146,7 @@ public class SdkTests : IDisposable
             Assert.Equal(oldCard, controller.currentCard.type);
 
             // Product ids 24 to 27 are the subscriptions: the card's handler writes the card and its start.
-            Java.PurchaseCallBack("true|order3|25");
+            GameBoot.Java.PurchaseCallBack("true|order3|25");
             Assert.True(controller.CheckVipState());
             Assert.Equal(VipType.Month, controller.currentCard.type);
         }
@@ -178,7 +173,7 @@ public class SdkTests : IDisposable
         AdvertisingManager.Instance.adLimitCount = 0;
         StorePageLS store = OpenStore(1);
         store.Show(3);
-        Java.GetNormalAdSwitch("true|shop");
+        GameBoot.Java.GetNormalAdSwitch("true|shop");
         StoreItemCell video = store.VideoObj[1].GetComponent<StoreItemCell>();
         Assert.True(video.gameObject.activeSelf);
         Advertising ad = DAO<Advertising>.GetById(10);
@@ -187,15 +182,15 @@ public class SdkTests : IDisposable
         video.PlayDimVideo();
         Assert.Equal("showRewardAd(Diamond,shop)", _java.Last());
         Engine.RunFrames(30);
-        Java.OnAdvertise("false|Diamond");
+        GameBoot.Java.OnAdvertise("false|Diamond");
         Assert.Equal(before, Money());
         Assert.False(PlayerPrefs.HasKey("ShopDiamondAdvertiseCD"));
 
-        Java.OnAdvertise("true|Diamond");
+        GameBoot.Java.OnAdvertise("true|Diamond");
         Assert.Equal(new[] { before[0] + ad.gold, before[1] + ad.gem }, Money());
         Assert.True(PlayerPrefs.HasKey("ShopDiamondAdvertiseCD"));
         Assert.Equal(1, AdvertisingManager.Instance.adLimitCount);
-        Java.OnAdvertise("true|Diamond");
+        GameBoot.Java.OnAdvertise("true|Diamond");
         Assert.Equal(new[] { before[0] + ad.gold, before[1] + ad.gem }, Money());
     }
 
@@ -216,7 +211,7 @@ public class SdkTests : IDisposable
         Engine.RunFrames(30);
         Assert.Equal(before, Money());
 
-        Java.CDKExchangeSuccess("gold_1");
+        GameBoot.Java.CDKExchangeSuccess("gold_1");
         Assert.Equal(before[0] + StaticVoidCtrl.MaxChapterAwardInt(pack.gold), Money()[0]);
     }
 
@@ -231,7 +226,7 @@ public class SdkTests : IDisposable
 
         CloudSaveService.Instance.LoadDate();
         Assert.Equal("GetGameDataFromServer()", _java.Last());
-        Java.DownloadRecordFileSuccessCallBack(_cloud);
+        GameBoot.Java.DownloadRecordFileSuccessCallBack(_cloud);
         Assert.Equal(saved, Money());
         Assert.Equal(saved[0], UserRoleManager.Instance.userRoleInfo.srvData.gold);
     }

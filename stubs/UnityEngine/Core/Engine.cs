@@ -858,7 +858,7 @@ namespace UnityEngine
                 output.WriteLine("click: nothing active at '" + path + "'");
                 return;
             }
-            if (!UnderCanvas(go))
+            if (go.GetComponentInParent<Canvas>() == null)
             {
                 output.WriteLine("click: '" + path + "' is under no Canvas: a tap reaches only the UI");
                 return;
@@ -882,18 +882,6 @@ namespace UnityEngine
                 Debug.LogException(e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e, go);
             }
             output.WriteLine(taken ? "click: " + path : "click: nothing at '" + path + "' took the click");
-        }
-
-        private static bool UnderCanvas(GameObject go)
-        {
-            for (Transform t = go._transform; t != null; t = t._parent)
-            {
-                if (t._gameObject._components.Exists(c => c is Canvas))
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         // as Unity's persistent call: a public method with no parameter or one int, float, string, bool or object
