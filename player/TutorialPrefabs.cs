@@ -23,6 +23,9 @@ public static class TutorialPrefabs
         {
             LayOutOverlay(name, 1)[0].AddComponent<TutorialSubEvent>();
         }
+        // the body armor lesson shows no step of its own (TutorialBodyArmor hides its mask on the first tap): its
+        // prefab opens on its first
+        Resources.Load<TutorialExcute>("Prefabs/Tutorial/TutorialBodyArmor").TutorialStep[0].SetActive(true);
     }
 
     // the overlay's steps; answers the button of each

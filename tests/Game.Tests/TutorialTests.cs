@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using FrameWork;
 using UnityEngine;
 using Xunit;
@@ -55,7 +56,7 @@ public class TutorialTests
     }
 
     [Fact]
-    public void AFreshPlayerPlaysTheLessonsFromTheShootingLessonToTheBlacklistLesson()
+    public void AFreshPlayerPlaysTheTutorialThroughToItsEnd()
     {
         const string lesson = "BattleUI/TutorialShoot(Clone)";
         const string weapons = "UIRoot/MainUIRoot/TutorialUI/TutorialEquipWeapon(Clone)";
@@ -124,5 +125,67 @@ public class TutorialTests
         Assert.Contains("  TutorialReward(Clone)\n    IOSBang\n    Step0\n", output);
         Assert.Contains("  TutorialBlackListMode(Clone)\n    IOSBang\n    Step0\n", output);
         Assert.Contains("\"TutorialBodyArmor-", output);
+
+        // started again: 1-5 (its captain takes more shots), the blacklist's five stages (the body armor lesson with
+        // the fifth, whose win opens chapter 2), chapter 2's stages 1-5 (the bullet lessons with 2-1 to 2-3) and
+        // blacklist, the energy's recovery on the main page, chapter 3 and its blacklist, then 4-1 to 4-3 with the
+        // wind lessons, whose end ends the tutorial
+        const string map = "click UIRoot/MainUIRoot/WeaponDisplayPage(Clone)/button GoSurvivalModePage";
+        Func<int, int, string[], IEnumerable<string>> battle = (shots, frames, lesson) =>
+        {
+            List<string> c = new List<string> { "frames 150", "show BattleUI", "click BattleUI/indicator/TaskShowUIObj CloseTaskShow" };
+            c.AddRange(lesson);
+            for (int i = 0; i < shots; i++)
+            {
+                c.AddRange(new[] { "click BattleUI/control/Fire", "frames " + frames });
+            }
+            c.AddRange(new[] { "frames 300", "click NextBtn OnClickOK", "frames 300" });
+            return c;
+        };
+        Func<string[], IEnumerable<string>> blacklist = lesson => new[] { map, "frames 100", "click BlackListObj ClickBlackList",
+            "frames 30", "click UIRoot/MainUIRoot/SurvivalModePage(Clone)/blacklistmodel/StartButton EnterBlacklist", "frames 250",
+            "click EnterBtn EnterGame" }.Concat(battle(8, 60, lesson));
+        Func<IEnumerable<string>> mainStage = () => new[] { map, "frames 100", start }.Concat(battle(8, 60, new string[0]));
+        commands = new List<string> { "frames 300", "click UIRoot/MainUIRoot/GameMainPage(Clone)/button AttackBtnClicked", "frames 100",
+            map, "frames 100", start };
+        commands.AddRange(battle(45, 30, new string[0]));
+        commands.AddRange(new[] { "click Sign7PopPage OnClickClose", "frames 30" });
+        for (int i = 1; i <= 5; i++)
+        {
+            commands.AddRange(blacklist(i < 5 ? new string[0] : new[] { "click BattleUI/TutorialBodyArmor(Clone)/Step0/Button NextStep" }));
+        }
+        for (int chapter = 2; chapter <= 3; chapter++)
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                commands.AddRange(mainStage());
+            }
+            if (chapter == 2)
+            {
+                commands.AddRange(new[] { "click UIRoot/MainUIRoot/TopMenu/TopMenu(Clone)/back", "frames 140000",
+                    "click UIRoot/MainUIRoot/GameMainPage(Clone)/button AttackBtnClicked", "frames 100" });
+            }
+            for (int i = 0; i < 5; i++)
+            {
+                commands.AddRange(blacklist(new string[0]));
+            }
+        }
+        for (int i = 0; i < 3; i++)
+        {
+            commands.AddRange(mainStage());
+        }
+        output = Play(false, commands.ToArray());
+        Assert.Contains("  TutorialBodyArmor(Clone)\n", output);
+        Assert.Contains("  TutorialBulletFull(Clone)\n", output);
+        Assert.Contains("  TutorialBulletFullSc(Clone)\n", output);
+        Assert.Contains("  TutorialWind(Clone)\n", output);
+        Assert.Contains("  TutorialWindSc(Clone)\n", output);
+        Assert.Contains("TaskStageName \"stage04_03\"", output);
+        Assert.DoesNotContain("LosePage", output);
+
+        // the last lesson saved the tutorial's end: started again, no lesson is looked for
+        output = Play(false, "frames 300", "click UIRoot/MainUIRoot/GameMainPage(Clone)/button AttackBtnClicked", "frames 100", map,
+            "frames 100", "show TutorialManager");
+        Assert.Contains("show: nothing active at 'TutorialManager'", output);
     }
 }
