@@ -106,6 +106,22 @@ public class ModesTests : IDisposable
     }
 
     [Fact]
+    public void TheMasterMissionToggleLeadsBackFromASideModeToTheMainLine()
+    {
+        SurvivalModePage map = GameBoot.ToStageMap();
+        ModeButton<DaliyTaskModelCtrl>(map).ClickDaliyTask();
+        Assert.True(map.taskLevelInfo.gameObject.activeSelf);
+        MasterMissionModeCtrl master = ModeButton<MasterMissionModeCtrl>(map);
+        Assert.False(master.IsOn.activeSelf);
+
+        master.ClickThread();
+
+        Assert.True(master.IsOn.activeSelf);
+        Assert.False(map.taskLevelInfo.gameObject.activeSelf);
+        Assert.True(map.infowidget.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void AStageWhoseMissionIsTheCaptainSpawnsHimBesideTheWave()
     {
         SurvivalModePage map = GameBoot.ToStageMap();
