@@ -1,10 +1,11 @@
 // Stand-in for Unity's Android bridge (AndroidJavaObject, AndroidJavaClass): stands for the game's Java side.
 // Every call is logged as one "[java] Class.member(args)" line and answered with a stand-in Java object when
-// one is asked for, else the default of the asked type: billing, ads, analytics, cloud save and sign-in get
-// nothing back. The free disk space is this machine's, and the pay switch is answered on (billing is there),
-// as the Java side sends it to UACommunication; a purchase itself never pays. A test may set
+// one is asked for, else the default of the asked type: analytics, cloud save and sign-in get nothing back. The
+// free disk space is this machine's; the pay switch and the ad switch are answered on (billing and ads are there),
+// as the Java side sends them to UACommunication; a purchase is answered unpaid and an ad never completes. A test may set
 // AndroidJavaObject.OnCall to see every call and answer it.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
@@ -84,6 +85,20 @@ namespace UnityEngine
                     receiver.SendMessage("JudgePay", "true|" + args[0], SendMessageOptions.RequireReceiver);
                 }
             }
+            // the phone's other answers: the ad switch is on, and a purchase or subscription that was not made
+            // (none ever is) answers unpaid; ads never complete
+            if (member == "rewardAdEntry")
+            {
+                Reply("GetNormalAdSwitch", "true|" + args[1]);
+            }
+            if (member == "pay")
+            {
+                Reply("PurchaseCallBack", "false");
+            }
+            if (member == "Subscription")
+            {
+                Reply("SubscriptionCallBack", "false");
+            }
             if (member == "GetFreeDiskSpace")
             {
                 return (T)Convert.ChangeType(new DriveInfo(Application.persistentDataPath).AvailableFreeSpace, typeof(T));
@@ -93,6 +108,22 @@ namespace UnityEngine
                 return (T)(object)new AndroidJavaObject(_className + "." + member);
             }
             return default(T);
+        }
+
+        // as UnitySendMessage from the Java side: to UACommunication, on a later frame
+        private static void Reply(string method, string data)
+        {
+            GameObject receiver = GameObject.Find("UACommunication");
+            if (receiver != null)
+            {
+                receiver.GetComponent<MonoBehaviour>().StartCoroutine(Send(receiver, method, data));
+            }
+        }
+
+        private static IEnumerator Send(GameObject receiver, string method, string data)
+        {
+            yield return null;
+            receiver.SendMessage(method, data, SendMessageOptions.RequireReceiver);
         }
 
         private static string FormatArgs(object[] args)

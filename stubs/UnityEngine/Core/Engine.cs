@@ -257,22 +257,12 @@ namespace UnityEngine
             return found;
         }
 
-        // GameObject.Find: a path "A/B/C" from a root, or the name of any active object
-        internal static GameObject FindActive(string name)
+        // GameObject.Find: a path "A/B/C" from a root, or the name of any active object. The player's commands also
+        // take "name[N]" for a part: the Nth (from 1) active object of that name there, as list cells share a name
+        internal static GameObject FindActive(string name, bool indexed = false)
         {
             if (string.IsNullOrEmpty(name))
             {
-                return null;
-            }
-            if (name.IndexOf('/') < 0)
-            {
-                foreach (GameObject go in AllActiveObjects())
-                {
-                    if (go._name == name)
-                    {
-                        return go;
-                    }
-                }
                 return null;
             }
             bool rootOnly = name.StartsWith("/");
@@ -280,10 +270,11 @@ namespace UnityEngine
             int slash = path.IndexOf('/');
             string first = slash < 0 ? path : path.Substring(0, slash);
             string rest = slash < 0 ? "" : path.Substring(slash + 1);
+            int nth = indexed ? PartIndex(ref first) : 1;
             List<GameObject> starts = new List<GameObject>();
             foreach (GameObject root in _roots.ToArray())
             {
-                if (root._name == first && root._activeSelf && !root._destroyed)
+                if (root._name == first && root._activeSelf && !root._destroyed && slash >= 0)
                 {
                     starts.Add(root);
                 }
@@ -298,17 +289,48 @@ namespace UnityEngine
                     }
                 }
             }
+            if (nth > 1)
+            {
+                starts = starts.Count >= nth ? new List<GameObject> { starts[nth - 1] } : new List<GameObject>();
+            }
             foreach (GameObject start in starts)
             {
                 // existing children only: Transform.Find would make blank ones on a placeholder
                 Transform t = start._transform;
                 foreach (string part in rest.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
                 {
-                    t = t != null ? t.FindDirect(part) : null;
+                    string n = part;
+                    int i = indexed ? PartIndex(ref n) : 1;
+                    t = t == null ? null : i > 1 ? NthActiveChild(t, n, i) : t.FindDirect(n);
                 }
                 if (t != null && t._gameObject.activeInHierarchy)
                 {
                     return t._gameObject;
+                }
+            }
+            return null;
+        }
+
+        // "name[N]" -> name, N; a plain name -> 1
+        private static int PartIndex(ref string part)
+        {
+            int n;
+            int open = part.LastIndexOf('[');
+            if (open <= 0 || !part.EndsWith("]") || !int.TryParse(part.Substring(open + 1, part.Length - open - 2), out n) || n < 1)
+            {
+                return 1;
+            }
+            part = part.Substring(0, open);
+            return n;
+        }
+
+        private static Transform NthActiveChild(Transform t, string name, int nth)
+        {
+            foreach (Transform c in t._children)
+            {
+                if (c._gameObject._name == name && c._gameObject.activeInHierarchy && --nth == 0)
+                {
+                    return c;
                 }
             }
             return null;
@@ -833,8 +855,8 @@ namespace UnityEngine
             }
         }
 
-        // the methods that the prefabs' buttons call (Unity's persistent onClick calls, which a placeholder lacks): the
-        // player names them, and click's METHOD calls no other
+        // the methods that the prefabs' buttons call (Unity's persistent onClick calls, which a placeholder lacks), as
+        // "Class.Method" with the class that declares or inherits it: the player names them, and click's METHOD calls no other
         public static readonly HashSet<string> ButtonCalls = new HashSet<string>();
 
         // click PATH [METHOD [ARG]]: METHOD names the prefab's persistent onClick call, which a placeholder lacks;
@@ -844,14 +866,14 @@ namespace UnityEngine
             string path = arg;
             string method = null;
             string param = null;
-            GameObject go = FindActive(path);
+            GameObject go = FindActive(path, true);
             string[] parts = arg.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
             if (go == null && parts.Length >= 2)
             {
                 path = parts[0];
                 method = parts[1];
                 param = parts.Length > 2 ? parts[2] : null;
-                go = FindActive(path);
+                go = FindActive(path, true);
             }
             if (go == null)
             {
@@ -863,18 +885,26 @@ namespace UnityEngine
                 output.WriteLine("click: '" + path + "' is under no Canvas: a tap reaches only the UI");
                 return;
             }
-            if (method != null && !ButtonCalls.Contains(method))
+            Component target = null;
+            System.Reflection.MethodInfo call = method != null ? FindPersistent(go, method, param, out target) : null;
+            if (method != null && call == null)
             {
-                output.WriteLine("click: no button of the game calls " + method);
+                output.WriteLine("click: no component at or above '" + go._name + "' has " + method);
+                return;
+            }
+            if (call != null && !IsButtonCall(target.GetType(), method))
+            {
+                output.WriteLine("click: no button of the game calls " + target.GetType().Name + "." + method);
                 return;
             }
             bool taken = false;
             try
             {
                 taken = UnityEngine.EventSystems.PointerClick.Click(go);
-                if (method != null)
+                if (call != null)
                 {
-                    taken = CallPersistent(go, method, param, output) || taken;
+                    InvokePersistent(call, target, param);
+                    taken = true;
                 }
             }
             catch (Exception e)
@@ -886,7 +916,7 @@ namespace UnityEngine
 
         // as Unity's persistent call: a public method with no parameter or one int, float, string, bool or object
         // parameter, on the first component of the object or of its parents that has it
-        private static bool CallPersistent(GameObject go, string method, string param, TextWriter output)
+        private static System.Reflection.MethodInfo FindPersistent(GameObject go, string method, string param, out Component target)
         {
             for (Transform t = go._transform; t != null; t = t._parent)
             {
@@ -894,23 +924,38 @@ namespace UnityEngine
                 {
                     foreach (System.Reflection.MethodInfo m in c.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
                     {
-                        System.Reflection.ParameterInfo[] ps = m.GetParameters();
-                        if (m.Name != method || ps.Length != (param == null ? 0 : 1))
+                        if (m.Name == method && m.GetParameters().Length == (param == null ? 0 : 1))
                         {
-                            continue;
+                            target = c;
+                            return m;
                         }
-                        object[] args = new object[ps.Length];
-                        if (param != null)
-                        {
-                            Type pt = ps[0].ParameterType;
-                            args[0] = typeof(Object).IsAssignableFrom(pt) ? (object)FindActive(param) : Convert.ChangeType(param, pt, System.Globalization.CultureInfo.InvariantCulture);
-                        }
-                        m.Invoke(c, args);
-                        return true;
                     }
                 }
             }
-            output.WriteLine("click: no component at or above '" + go._name + "' has " + method);
+            target = null;
+            return null;
+        }
+
+        private static void InvokePersistent(System.Reflection.MethodInfo m, Component c, string param)
+        {
+            object[] args = new object[param == null ? 0 : 1];
+            if (param != null)
+            {
+                Type pt = m.GetParameters()[0].ParameterType;
+                args[0] = typeof(Object).IsAssignableFrom(pt) ? (object)FindActive(param, true) : Convert.ChangeType(param, pt, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            m.Invoke(c, args);
+        }
+
+        private static bool IsButtonCall(Type type, string method)
+        {
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                if (ButtonCalls.Contains(t.Name + "." + method))
+                {
+                    return true;
+                }
+            }
             return false;
         }
 
@@ -924,7 +969,7 @@ namespace UnityEngine
                 }
                 return;
             }
-            GameObject go = FindActive(path);
+            GameObject go = FindActive(path, true);
             if (go == null)
             {
                 output.WriteLine("show: nothing active at '" + path + "'");
