@@ -48,7 +48,7 @@ public static class Scenes
             "StartPage OnNextPage",
             "LoginWidget LoginBtnClicked RegistBtnClicked ReturnBtnClicked",
             "WeaponDisplayPage ChangeBulletcClick ClickDeleteVideoBtn CloseDeleteVideoBtn CloseVipTaskobj EnterMission GoPropPage GoStore GoSurvivalModePage GoUpgrade GoWeaponSystemPage OpenThreeVip OpenVipTaskobj PlayVideoRandom Poplibao",
-            "WeaponSystemPage backbtn ChangeBulletType ChangeSGBulletClick ClickWeaponModel EnterWeaponModel GoVip OnBuyBtnClick OnLeftBtnClick OnLeftPress OnRightBtnClick OnRightPress partbtn ReplaceBtnClicked ShopJewelPage ShopPage SnipeBtnClick",
+            "WeaponSystemPage backbtn ChangeBulletType ChangeSGBulletClick ClickWeaponModel EnterWeaponModel GoVip OnBuyBtnClick OnLeftBtnClick OnLeftPress OnRightBtnClick OnRightPress partbtn ReplaceBtnClicked ShopJewelPage ShopPage ShotGunBtnClick SnipeBtnClick",
             "WeaponCell OnthisBtnClick",
             "WeaponPartInfoPage backbtn ChangePartInfo InfoClose InfoOpen NowLevelUp OnUpgradeBtn partinfobtn PlayVideo ShopJewelPage ShopPage",
             "TimeLevelUp BuyLevelUp",

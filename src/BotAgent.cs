@@ -559,6 +559,8 @@ public class BotAgent : AIBehaviorAgent
 		}
 		base.OnDestroy();
         CancelInvoke("CheckPlayerAimPoint");
+        // a bot destroyed alive (a battle left by the pause page's abort) hears no later game end
+        PVEGameEvents.Instance.OnGameEnd -=  OnGameEnd;
     }
 
     //查找指定的AI

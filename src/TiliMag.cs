@@ -11,6 +11,12 @@ public class TiliMag : MonoBehaviour
     public Text tiliText;
     public GameObject addBtn;
 
+    private void Start()
+    {
+        // the add button opens the EP page, which sells EP for diamonds
+        addBtn.GetComponent<Button>().onClick.AddListener(() => Singleton<PageManager>.Instance.PopPage("PopTiliPage"));
+    }
+
     public void ChangeTili(int ep)
     {
         UserRoleInfo info = Singleton<UserRoleManager>.Instance.userRoleInfo;

@@ -1,6 +1,7 @@
 namespace Game.Tests;
 
 using System;
+using System.Collections.Generic;
 using FrameWork;
 using Outset;
 using UnityEngine;
@@ -151,5 +152,15 @@ public class BattleTests : IDisposable
         PVEUIManager.Instance.pausePage.OnClickAbort();
 
         Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.GetCurPageName() == "WeaponDisplayPage", 600));
+
+        // the next battle's abort: the enemy left standing in the first no longer hears a game end
+        List<string> errors = new List<string>();
+        Application.LogCallback log = (text, trace, type) => { if (type == LogType.Error || type == LogType.Exception) errors.Add(text); };
+        StartStage();
+        PVEUIManager.Instance.ShowPause();
+        Application.logMessageReceived += log;
+        PVEUIManager.Instance.pausePage.OnClickAbort();
+        Application.logMessageReceived -= log;
+        Assert.Empty(errors);
     }
 }

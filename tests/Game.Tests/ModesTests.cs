@@ -1,6 +1,7 @@
 namespace Game.Tests;
 
 using System;
+using System.Collections.Generic;
 using FrameWork;
 using Outset;
 using UnityEngine;
@@ -161,5 +162,30 @@ public class ModesTests : IDisposable
         Assert.Equal(!owned, GameBoot.RunUntil(() => UnityEngine.Object.FindObjectOfType<WeaponDescountPopPage>() != null, 300));
         Assert.True(GameBoot.RunUntil(() => Engine.CurrentScene == "UIScene" && PageManager.Instance.GetCurPageName() == "SurvivalModePage", 900));
         Assert.True(StageManager.Instance.IsStageLevelWin(stageId));
+    }
+
+    [Fact]
+    public void TheWeaponsPagesShotgunTabSellsItsShotgunForGoldAndItsAmmoButtonSwitchesItsBullets()
+    {
+        GameBoot.ToMainPage();
+        // the shotgun's price in gold, given as a cloud restore would
+        CustomAddG.Instance.CustomAdd(new Dictionary<string, string> { { "playerId", GameBoot.Player.id.ToString() }, { "Money", "2000" }, { "MoneyType", "gold" } }, d => { });
+        PageManager.Instance.GoPage("WeaponSystemPage");
+        Engine.RunFrames(60);
+        WeaponSystemPage page = UnityEngine.Object.FindObjectOfType<WeaponSystemPage>();
+
+        page.ShotGunBtnClick(0);
+        page.ShotgunContent.GetComponentInChildren<WeaponCell>().OnthisBtnClick();
+        Assert.Equal(101521, page.ShowWeaponId);
+        int gold = GameBoot.Player.gold;
+        page.OnBuyBtnClick();
+
+        Assert.Equal(gold - DAO<PurchaseItem>.GetById(101521).price, GameBoot.Player.gold);
+        WeaponData shotgun = StorageManager.Instance.GetWeaponData(101521);
+        Assert.NotNull(shotgun);
+        page.ChangeSGBulletClick();
+        BulletType bullets = shotgun._BulletType;
+        page.ChangeSGBulletClick();
+        Assert.NotEqual(bullets, shotgun._BulletType);
     }
 }
