@@ -2,8 +2,13 @@ namespace Game.Tests;
 
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Text.RegularExpressions;
 using FrameWork;
 using Outset;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class DataTests
@@ -71,5 +76,111 @@ public class DataTests
 
         Assert.Equal(before + 250, after);
         Assert.Equal(before + 250, announced);
+    }
+
+    // a shown text that is a text key (a word with digits or underscores, e.g. "Equip024", "lansq_exp"): Localization
+    // answers a key it lacks with the key itself
+    private static void AssertNoKeyShown()
+    {
+        Regex key = new Regex("^(?=.*[a-z])(?=.*[0-9_])[A-Za-z][a-z0-9_]*$");
+        Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<Text>(), t => key.IsMatch(t.text));
+    }
+
+    [Fact]
+    public void TheMainScreensShowTextsNotKeys()
+    {
+        GameBoot.ToMainPage();
+        GameMainPage main = UnityEngine.Object.FindObjectOfType<GameMainPage>();
+        // the holiday offer's discount: "{0} OFF" with the percentage
+        Assert.EndsWith("% OFF", main.ZheKou.text);
+        AssertNoKeyShown();
+        main.PopSign7PopPage();
+        Engine.RunFrames(2);
+        AssertNoKeyShown();
+        GameBoot.ToMainPage();
+        PageManager.Instance.GoPage("StorePageLS", 1);
+        Engine.RunFrames(2);
+        AssertNoKeyShown();
+        GameBoot.ToStageMap();
+        AssertNoKeyShown();
+        GameBoot.ToMainPage();
+    }
+
+    [Fact]
+    public void TheFirstTwoGiftPacksShowTheirDiscount()
+    {
+        GameBoot.ToMainPage();
+        // $0.99 for $2, $4.99 for $10: the "was" price (promotion.Initial) in dollars that the discount divides by (a
+        // pack whose weapon the player owns closes itself at once)
+        PackagePopPage one = (PackagePopPage)PageManager.Instance.PopPage("PackagePopPage", 1);
+        Assert.Equal("51% OFF", one.One.GetComponent<Packagelweight>().Discount.text);
+        PackagePopPage two = (PackagePopPage)PageManager.Instance.PopPage("PackagePopPage", 2);
+        Assert.Equal("51% OFF", two.two_4.GetComponent<Packagelweight>().Discount.text);
+        GameBoot.ToMainPage();
+    }
+
+    [Fact]
+    public void TheTargetRangesOfferPricesTheTrialWeaponByTheHeadshots()
+    {
+        GameBoot.ToMainPage();
+        // as the target range's end pops it: 2 to 5 headshots take its second discount, 5 tenths of the price
+        Singleton<SectionManager>.Instance.SetSubLevelId(400101);
+        TempWeaponData range = new TempWeaponData { TempWeapondata = WeaponData.GetTargetRangeWeaponData(), Headshot = 3 };
+        WeaponDescountPopPage page = (WeaponDescountPopPage)PageManager.Instance.PopPage("WeaponDescountPopPage", range);
+        Assert.Equal(DAO<PurchaseItem>.GetById(range.TempWeapondata.weaponInfo.id).price / 2, int.Parse(page.Xianjia.text));
+        Assert.Equal("50% OFF", page.Zhnekou.text);
+        GameBoot.ToMainPage();
+    }
+
+    [Fact]
+    public void BuyingAGrenadeOnThePropsPageLeavesTheMedkitInTheSecondSlot()
+    {
+        GameBoot.ToMainPage();
+        Singleton<ChangeMoneyService>.Instance.ChangeGold(200);
+        PageManager.Instance.GoPage("PropPage");
+        Engine.RunFrames(2);
+        PropPage page = UnityEngine.Object.FindObjectOfType<PropPage>();
+        page.RefreshUi(301);
+        page.PopBuyProp();
+
+        Assert.Equal(new[] { 301, 302 }, new[] { GameBoot.Player.primarySkill, GameBoot.Player.secondarySkill });
+        Assert.Equal(2, Singleton<StorageManager>.Instance.consumableDict[302].equiped);
+        GameBoot.ToMainPage();
+    }
+
+    [Fact]
+    public void WithChapterTwoOpenTheLuckyWheelOpensAndSpins()
+    {
+        GameBoot.ToMainPage();
+        // the tests' player copied with chapter 1's fifth blacklist stage won, which opens chapter 2
+        string from = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+        string data = from + "-chapter2";
+        Sql("insert into player_gve_stage (player_id, stage_id, count) values (39, 200105, 1)");
+        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(data, Path.GetRelativePath(from, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to, true);
+        }
+        Sql("delete from player_gve_stage where stage_id = 200105");
+
+        // the program with the typed commands
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Scenes).Assembly.Location + "\"");
+        start.WorkingDirectory = AppContext.BaseDirectory;
+        start.RedirectStandardInput = true;
+        start.RedirectStandardOutput = true;
+        start.Environment["GAME_DATA_PATH"] = data;
+        string output;
+        using (Process program = Process.Start(start))
+        {
+            program.StandardInput.Write("frames 300\nclick UIRoot/MainUIRoot/GameMainPage(Clone) PopLuckeyTurntablePopPage\n"
+                + "click LuckeyTurntablePopPage OnBtnPlayClicked\nframes 200\nshow MainUIRoot/PopUI\n");
+            program.StandardInput.Close();
+            output = program.StandardOutput.ReadToEnd();
+            program.WaitForExit();
+        }
+        // the next chapter's activity weapon (s_type 4, chapter 3) is the wheel's weapon prize
+        Assert.Contains("text \"" + Localization.Instance.GetText("weapon_103023") + "\"", output);
+        Assert.DoesNotContain("Exception", output);
     }
 }

@@ -180,7 +180,7 @@ public class TutorialTests
         Assert.Contains("  TutorialBulletFullSc(Clone)\n", output);
         Assert.Contains("  TutorialWind(Clone)\n", output);
         Assert.Contains("  TutorialWindSc(Clone)\n", output);
-        Assert.Contains("TaskStageName \"stage04_03\"", output);
+        Assert.Contains("TaskStageName \"Stage 4-3\"", output);
         Assert.DoesNotContain("LosePage", output);
 
         // the last lesson saved the tutorial's end: started again, no lesson is looked for
