@@ -35,6 +35,23 @@ public class ScreensTests
         return item;
     }
 
+    // Typed commands, as the player program reads them; answers what they printed. Exceptions are logged.
+    private static string Type(List<string> exceptions, params string[] commands)
+    {
+        Application.LogCallback log = (condition, stack, type) =>
+        {
+            if (type == LogType.Exception)
+            {
+                exceptions.Add(condition);
+            }
+        };
+        System.IO.StringWriter output = new System.IO.StringWriter();
+        Application.logMessageReceived += log;
+        Engine.RunCommands(new System.IO.StringReader(string.Join("\n", commands)), output);
+        Application.logMessageReceived -= log;
+        return output.ToString();
+    }
+
     [Fact]
     public void BuyingAWeaponWithGoldSpendsTheGoldAndAddsTheWeapon()
     {
@@ -158,5 +175,69 @@ public class ScreensTests
         Singleton<StorageManager>.Instance.ReqItemSkillChange(301, GameBoot.Player.id, 1, 1, () => { }, null);
         Singleton<StorageManager>.Instance.ReqItemSkillChange(302, GameBoot.Player.id, 2, 1, () => { }, null);
         page.Close();
+    }
+
+    [Fact]
+    public void TheThirdPropIsChosenOnThePropsPageBoughtEquippedAndTakenOff()
+    {
+        GameBoot.ToMainPage();
+        SetMoney(5000, 100);
+        List<string> exceptions = new List<string>();
+        const string props = "click UIRoot/MainUIRoot/PropPage(Clone)";
+        Func<int> flashbangs = () => Singleton<StorageManager>.Instance.consumableDict.TryGetValue(303, out PropInfo p) ? p.count : 0;
+        int count = flashbangs();
+
+        // from the armory to the props page; the flashbang is the third cell
+        Type(exceptions, "click UIRoot/MainUIRoot/GameMainPage(Clone)/button AttackBtnClicked", "frames 100",
+            "click UIRoot/MainUIRoot/WeaponDisplayPage(Clone)/_3Dshow GoPropPage", "frames 60",
+            props + "/_sbox/slidBoxContent/prefabs(Clone)[3] ThisClick", props + "/BuyBtn PopBuyProp", "frames 30",
+            props + "/Equipbtn PopEquipPage", "click UIRoot/MainUIRoot/PopUI/EquipPopPage ClickItem1", "frames 30");
+        Assert.Equal(4700, GameBoot.Player.gold);
+        Assert.Equal(count + 1, flashbangs());
+        Assert.Equal(303, GameBoot.Player.primarySkill);
+
+        Type(exceptions, "click UIRoot/MainUIRoot/PopUI/EquipPopPage Close", props + "/DeleteBtn DeleteBtnClicked");
+        Assert.Equal(0, GameBoot.Player.primarySkill);
+        Assert.Empty(exceptions);
+        // the grenade back in the first slot, as the other tests find it
+        Singleton<StorageManager>.Instance.ReqItemSkillChange(301, GameBoot.Player.id, 1, 1, () => { }, null);
+    }
+
+    [Fact]
+    public void TheFreeVipOfferIsLeftThroughItsSecondPage()
+    {
+        GameBoot.ToMainPage();
+        List<string> exceptions = new List<string>();
+        // as the armory pops it on the first visit after 1-4's win
+        Singleton<PageManager>.Instance.PopPage("FreeVipPopPage_One");
+
+        string output = Type(exceptions, "click UIRoot/MainUIRoot/PopUI/FreeVipPopPage_One GoFreeVipPopPage_Two", "frames 5",
+            "click UIRoot/MainUIRoot/PopUI/FreeVipPopPage_Two Close", "frames 5");
+
+        Assert.Contains("click: UIRoot/MainUIRoot/PopUI/FreeVipPopPage_Two\n", output);
+        Assert.Null(PopUp("FreeVipPopPage_One"));
+        Assert.Null(PopUp("FreeVipPopPage_Two"));
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void TheMainPagesOtherButtonsRunWithoutAnException()
+    {
+        GameBoot.ToMainPage();
+        List<string> exceptions = new List<string>();
+        const string main = "click UIRoot/MainUIRoot/GameMainPage(Clone) ";
+
+        string output = Type(exceptions, main + "OnEnterDisCountInfoPage", main + "poplibao 8", main + "BuyShengDan",
+            main + "PopNextDayGift", main + "PlayVideo", main + "PopEvaluatePopPage", main + "Share", main + "SyncData",
+            main + "PageBtnClicked 3", "frames 30");
+
+        Assert.Equal(9, output.Split("click: UIRoot/MainUIRoot/GameMainPage(Clone)\n").Length - 1);
+        Assert.Empty(exceptions);
+        Assert.Equal("MissionPage", Singleton<PageManager>.Instance.GetCurPageName());
+        foreach (PopPageBase pop in UnityEngine.Object.FindObjectsOfType<PopPageBase>())
+        {
+            UnityEngine.Object.Destroy(pop.gameObject);
+        }
+        GameBoot.ToMainPage();
     }
 }
