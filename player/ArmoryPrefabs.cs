@@ -19,6 +19,8 @@ public static class ArmoryPrefabs
         armory._Bolt = UIPrefabs.Children<Image>(armory, 2);
         UIPrefabs.Children<Transform>(armory._MissBtn, 2);
         armory._rotate = UIPrefabs.Children<Transform>(armory, 2);
+        // the network fault's notice, hidden until a download fails
+        armory.NetworkAnomaly.SetActive(false);
         // the weapon on show, a button to the weapons page
         armory._3Dshow = BattleScenes.Replace(armory._3Dshow.gameObject).AddComponent<RawImage>();
         armory._3Dshow.gameObject.AddComponent<Button>();
@@ -57,8 +59,9 @@ public static class ArmoryPrefabs
         parts.NextLeveTime = UIPrefabs.Children<Text>(parts, 1);
         parts.leveuptexts = UIPrefabs.Children<Text>(parts, 1);
         parts.LeveupTilp = Objects(parts, 1);
-        parts.objs = Objects(parts, 1);
+        // its buy buttons, which it hides (objs) while a part's timer runs
         parts.BuyBtn = UIPrefabs.Children<Button>(parts, 2);
+        parts.objs = System.Array.ConvertAll(parts.BuyBtn, b => b.gameObject);
         InBox(parts, parts.MoneyText);
         InBox(parts, parts.JewelText);
         // the part timer's rows that give way to its finish-now button

@@ -23,9 +23,10 @@ public static class TutorialPrefabs
         {
             LayOutOverlay(name, 1)[0].AddComponent<TutorialSubEvent>();
         }
-        // the body armor lesson shows no step of its own (TutorialBodyArmor hides its mask on the first tap): its
-        // prefab opens on its first
+        // the body armor lesson and the timed upgrade's sub-tutorial show no step of their own (their end hides the
+        // mask): their prefabs open on their first
         Resources.Load<TutorialExcute>("Prefabs/Tutorial/TutorialBodyArmor").TutorialStep[0].SetActive(true);
+        Resources.Load<TutorialExcute>("Prefabs/Tutorial/SubTutorialDelayUpgrade").TutorialStep[0].SetActive(true);
     }
 
     // the overlay's steps; answers the button of each

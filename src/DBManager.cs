@@ -21,7 +21,7 @@ public class DBManager : Singleton<DBManager>
 
     /// <summary>
     /// Copies the shipped database to persistentDataPath when it is not there yet, then opens and
-    /// keys it.
+    /// keys it. The first copy's player row is this player's: it is stamped as created now.
     /// </summary>
     public AsyncLoadProcess Init()
     {
@@ -29,13 +29,19 @@ public class DBManager : Singleton<DBManager>
         if (_db == IntPtr.Zero)
         {
             string dstPath = Application.persistentDataPath + DB_PATH;
-            if (!File.Exists(dstPath))
+            bool first = !File.Exists(dstPath);
+            if (first)
             {
                 string srcPath = Application.streamingAssetsPath + DB_PATH;
                 Directory.CreateDirectory(Path.GetDirectoryName(dstPath));
                 FileUtil.WriteFile(dstPath, FileUtil.ReadFile(srcPath));
             }
             Open(dstPath);
+            if (first)
+            {
+                // the shipped player becomes this one: created at his first start
+                execute("update player set create_time = ?", ToolUtil.getNowUtcSeconds());
+            }
         }
         process.SetComplete();
         return process;

@@ -11,8 +11,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Daily tasks, sign-in, lucky wheel, VIP, ATM, settings, clearing data and the quit dialog, each
-/// from the main page through the game's own handlers. The player lays out what the blank placeholder
+/// Daily tasks, sign-in, lucky wheel, VIP, ATM, settings, clearing data, the quit dialog, the level-up
+/// view, a timed part upgrade and the armory, each through the game's own handlers. The player lays out what the blank placeholder
 /// prefabs lack (player/UIPrefabs.cs).
 /// </summary>
 public class Screens2Tests
@@ -257,5 +257,78 @@ public class Screens2Tests
         {
             System.IO.File.WriteAllBytes(dbPath, saved);
         }
+    }
+
+    [Fact]
+    public void TheLevelUpViewOfAWinClosesOnItsButton()
+    {
+        GameBoot.ToStageMap();
+        // one exp short of the next level, which the stage's win brings
+        Db.execute("update player set exp = ? where id = 39", DAO<ActorUpgrade>.GetById(GameBoot.Player.lv).exp - 1);
+        UnityEngine.Object.FindObjectOfType<LevelInfoWidget>().AttackBtnClicked();
+        Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance != null && Pawn.AlivedPawns.Count > 0, 600));
+        PVEUIManager.Instance.indicator.CloseTaskShow();
+        for (int i = 0; i < 30 && UnityEngine.Object.FindObjectOfType<UserLevelUpView>() == null; i++)
+        {
+            PVEUIManager.Instance.control.Fire.onClick.Invoke();
+            Engine.RunFrames(10);
+        }
+        UserLevelUpView view = UnityEngine.Object.FindObjectOfType<UserLevelUpView>();
+        Assert.NotNull(view);
+
+        // its button takes the tap once the button's tween has played
+        Engine.RunCommands(new System.IO.StringReader("frames 40\nclick UserLevelUpView(Clone)/changBtn"), System.IO.TextWriter.Null);
+        Assert.True(view == null);
+        GameBoot.LeaveBattle();
+    }
+
+    [Fact]
+    public void ATimedPartUpgradeIsBoughtOnceAndItsLessonClosesOnItsButton()
+    {
+        MainPage();
+        Db.execute("update player_money set gold = 5000 where player_id = 39");
+        GameBoot.Player.gold = 5000;
+        // the third part, as the weapons page's part button opens it
+        PageManager.Instance.GoPage("Weaponpartinfopage", 3, 101021, 0);
+        Engine.RunFrames(30);
+        const string buy = "click UIRoot/MainUIRoot/Weaponpartinfopage(Clone)/Button0 OnUpgradeBtn 0\nframes 10\n";
+        const string lesson = "UIRoot/MainUIRoot/TutorialUI/SubTutorialDelayUpgrade(Clone)";
+        Engine.RunCommands(new System.IO.StringReader(buy), System.IO.TextWriter.Null);
+        int gold = GameBoot.Money("gold");
+        Assert.True(gold < 5000);
+
+        // while the timer runs the buy buttons are hidden
+        System.IO.StringWriter output = new System.IO.StringWriter();
+        Engine.RunCommands(new System.IO.StringReader(buy + buy + "click " + lesson + "/Step0/Button\nshow " + lesson), output);
+        Assert.Equal(gold, GameBoot.Money("gold"));
+        Assert.Contains("click: " + lesson + "/Step0/Button", output.ToString());
+        Assert.EndsWith("SubTutorialDelayUpgrade(Clone)\n  IOSBang\n", output.ToString());
+        Assert.True(SubTutorialManager.Instance.IsEndSubTutorial(SubTutorialPhase.SubTutorialDelayUpgrade));
+        // the upgrade is collected once its time is up, and the page left
+        Assert.True(GameBoot.RunUntil(() => WeaponPartUpgradeManager.Instance.GetInfo(1010213).CureentState() == UpgradeState.TimeEnd, 30 * 400));
+        UnityEngine.Object.FindObjectOfType<WeaponPartInfoPage>().NowLevelUp();
+        PageManager.Instance.Back();
+        Engine.RunFrames(30);
+    }
+
+    [Fact]
+    public void TheArmoryShowsNoNetworkFaultWhileTheDownloadsAreServed()
+    {
+        MainPage().AttackBtnClicked();
+        Engine.RunFrames(100);
+
+        Assert.False(UnityEngine.Object.FindObjectOfType<WeaponDisplayPage>().NetworkAnomaly.activeInHierarchy);
+    }
+
+    [Fact]
+    public void TheSignInShowsTheWeekFromTheDayOfTheFirstStart()
+    {
+        GameMainPage main = MainPage();
+
+        main.PopSign7PopPage();
+
+        Sign7PopPage page = UnityEngine.Object.FindObjectsOfType<Sign7PopPage>().Last();
+        Assert.Contains(" " + DateTime.UtcNow.Date.ToLocalTime().ToString("MM/dd/yyyy") + " - ", page._lbTime.Text);
+        CloseDialogs();
     }
 }
