@@ -1387,6 +1387,11 @@ public class WeaponPartInfoPage : PageBase
     public void IsHaveMsLevelupPart()
     {
         _TimeLevelUp.gameObject.SetActive(false);
+        // shown again for a part with no timer (hidden below while one runs or waits to be collected)
+        for (int i = 0; i < objs.Length; i++)
+        {
+            objs[i].SetActive(true);
+        }
 
 
 
