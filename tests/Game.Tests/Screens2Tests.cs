@@ -304,9 +304,10 @@ public class Screens2Tests
         Assert.Contains("click: " + lesson + "/Step0/Button", output.ToString());
         Assert.EndsWith("SubTutorialDelayUpgrade(Clone)\n  IOSBang\n", output.ToString());
         Assert.True(SubTutorialManager.Instance.IsEndSubTutorial(SubTutorialPhase.SubTutorialDelayUpgrade));
-        // the upgrade is collected once its time is up, and the page left
+        // the upgrade is collected once its time is up; the buy buttons come back, and the page is left
         Assert.True(GameBoot.RunUntil(() => WeaponPartUpgradeManager.Instance.GetInfo(1010213).CureentState() == UpgradeState.TimeEnd, 30 * 400));
         UnityEngine.Object.FindObjectOfType<WeaponPartInfoPage>().NowLevelUp();
+        Assert.NotNull(GameObject.Find("UIRoot/MainUIRoot/Weaponpartinfopage(Clone)/Button0"));
         PageManager.Instance.Back();
         Engine.RunFrames(30);
     }
