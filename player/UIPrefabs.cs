@@ -37,12 +37,14 @@ public static class UIPrefabs
         vip.VipEnter = Children<Transform>(vip, 4).Select(t => t.gameObject).ToArray();
         vip._tags = Children<Transform>(vip, 4).Select(t => t.gameObject).ToArray();
 
-        // the settings' language list: an entry per language, holding its name and its check mark
+        // the settings' language list, hidden until its button opens it: an entry per language, holding its name and
+        // its check mark (shown on the chosen one)
         SettingPage setting = Resources.Load<SettingPage>(Constant.UIPopPagesPath + "SettingPage");
-        foreach (Transform entry in Children<Transform>(setting, 9))
+        setting._LangugeObj.SetActive(false);
+        foreach (Transform entry in Children<Transform>(setting._LangugeObj.transform, 9))
         {
             Children<Text>(entry, 1);
-            Children<Transform>(entry, 1);
+            Children<Transform>(entry, 1)[0].gameObject.SetActive(false);
             setting._yuyan.Add(entry.gameObject);
         }
         // its sound and music switches, each with its on and off labels; its buttons (_btn 1 and 2: contact us and

@@ -2,6 +2,8 @@ namespace Game.Tests;
 
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using FrameWork;
 using Outset;
@@ -61,6 +63,42 @@ public class OffersTests : IDisposable
     private static Text[] Texts(Component page)
     {
         return page.GetComponentsInChildren<Text>(true);
+    }
+
+    // A copy of the tests' player data (the tutorial done), for the program to start on.
+    private static string CopyOfTheData()
+    {
+        string copy = Path.Combine(Path.GetTempPath(), "game-tests-restart-" + Environment.ProcessId);
+        if (Directory.Exists(copy))
+        {
+            Directory.Delete(copy, true);
+        }
+        foreach (string file in Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(copy, Path.GetRelativePath(Application.persistentDataPath, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to);
+        }
+        return copy;
+    }
+
+    // The program itself with the typed commands, started on the data folder; answers what it printed.
+    private static string Play(string data, params string[] commands)
+    {
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Scenes).Assembly.Location + "\"");
+        start.WorkingDirectory = AppContext.BaseDirectory;
+        start.RedirectStandardInput = true;
+        start.RedirectStandardOutput = true;
+        start.Environment["GAME_DATA_PATH"] = data;
+        start.Environment["GAME_DOWNLOAD_URL"] = new Uri(Path.Combine(AppContext.BaseDirectory, "DownloadServer") + "/").AbsoluteUri;
+        using (Process program = Process.Start(start))
+        {
+            program.StandardInput.Write(string.Join("\n", commands) + "\n");
+            program.StandardInput.Close();
+            string output = program.StandardOutput.ReadToEnd();
+            program.WaitForExit();
+            return output;
+        }
     }
 
     [Fact]
@@ -194,5 +232,64 @@ public class OffersTests : IDisposable
         GameBoot.Java.GetNormalAdSwitch("false|task");
         Assert.Equal(gold, GameBoot.Money("gold"));
         Assert.Null(UnityEngine.Object.FindObjectOfType<NewAchievementsPopPage>());
+    }
+
+    [Fact]
+    public void TheLuckyWheelsCoolDownSavedOnItsCloseHoldsAfterARestart()
+    {
+        GameBoot.ToMainPage();
+        // twenty spins and no cool-down yet
+        module_state.Instance.ResetDialTimes(Constant.DialTimes);
+        Db.execute("delete from player_module_status where type = ?", Constant.DialCd);
+        string data = CopyOfTheData();
+        const string wheel = "click UIRoot/MainUIRoot/GameMainPage(Clone) PopLuckeyTurntablePopPage";
+
+        Play(data, "frames 300", wheel, "frames 5", "click LuckeyTurntablePopPage OnBtnPlayClicked", "frames 200",
+            "click LuckeyTurntablePopPage Close");
+        string output = Play(data, "frames 300", wheel, "frames 5", "show UIRoot/MainUIRoot/PopUI/LuckeyTurntablePopPage");
+        Assert.Contains("timesLimited \"(19/20)\"", output);
+        // a day's cool-down, counted in real seconds
+        Assert.Matches("remainingCdTime \"(23: 59|24: 00):", output);
+    }
+
+    [Fact]
+    public void TheSoundMusicAndLanguageSetOnTheSettingsPageAreKeptAfterARestart()
+    {
+        GameBoot.ToMainPage();
+        string data = CopyOfTheData();
+
+        Play(data, "frames 300", "click UIRoot/MainUIRoot/TopMenu/TopMenu(Clone)/config", "frames 5",
+            "click SettingPage/UI_YinXiao ChangeYinXiao", "click SettingPage/UI_Music OnClickMusic", "click SettingPage OpenLangurege",
+            "click SettingPage/_LangugeObj/Transform1 ChangeLanguge 1", "click SettingPage OnClickClose");
+        // simplified Chinese: the ATM's price in yuan
+        string output = Play(data, "frames 300", "click UIRoot/MainUIRoot/TopMenu/TopMenu(Clone)/goldPig", "frames 5",
+            "show UIRoot/MainUIRoot/PopUI/AtmPage/_Money");
+        Assert.Contains("_Money \"¥", output);
+        string prefs = File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt"));
+        Assert.Contains("SettingSoundKey\t0", prefs);
+        Assert.Contains("SettingMusicKey\t0", prefs);
+    }
+
+    [Fact]
+    public void AClaimedTasksRewardAndALostStageOfferTheirAdsOnThePhonesAnswer()
+    {
+        Db.execute("update player_daily_task set status = 2, param3 = 0 where task_id = 1");
+        GameBoot.ToMainPage();
+        UnityEngine.Object.FindObjectOfType<GameMainPage>().PageBtnClicked((int)GameMainPage.ButtonTag.Mission);
+        // (a cell of an earlier visit takes no second tap)
+        foreach (TaskCell cell in UnityEngine.Object.FindObjectsOfType<TaskCell>().Where(c => c.name == "1"))
+        {
+            cell.OnClickFinish();
+        }
+        Engine.RunFrames(2);
+        Assert.True(UnityEngine.Object.FindObjectOfType<NewAchievementsPopPage>().doubleBtn.activeSelf);
+
+        // a stage lost on its time limit offers the free continue
+        GameBoot.ToStageMap().GetComponentInChildren<LevelInfoWidget>().AttackBtnClicked();
+        Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance != null && Pawn.AlivedPawns.Count > 0, 600));
+        PVEUIManager.Instance.indicator.CloseTaskShow();
+        Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance.losePage != null && PVEUIManager.Instance.losePage.gameObject.activeInHierarchy, 70 * 30));
+        Engine.RunFrames(2);
+        Assert.True(PVEUIManager.Instance.losePage.FreeContinue.activeSelf);
     }
 }

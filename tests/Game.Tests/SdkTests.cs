@@ -112,6 +112,35 @@ public class SdkTests : IDisposable
     }
 
     [Fact]
+    public void AnUnpaidAnswerTakesTheWaitViewAwayAndTheBackKeyThenLeavesTheStore()
+    {
+        GameBoot.ToMainPage();
+        StorePageLS store = OpenStore(1);
+        int[] before = Money();
+        // the key would go to a pop-up first: those left by earlier tests are taken away
+        while (PageManager.Instance.HasPopPage())
+        {
+            PopPageBase pop = PageManager.Instance.GetTopStackPopPage();
+            PageManager.Instance.PopPopPage(pop);
+            if (pop != null)
+            {
+                UnityEngine.Object.Destroy(pop.gameObject);
+            }
+        }
+
+        // the phone answers unpaid on the next frame, after the back key held in it is swallowed
+        store.Domin.GetComponentsInChildren<StoreItemCell>()[0].OnClick();
+        Assert.StartsWith("pay(", _java.Last());
+        Assert.True(HudManager.Instance.WaitViewIsShow());
+        Engine.RunCommands(new System.IO.StringReader("key Escape\nframes 30"), System.IO.TextWriter.Null);
+        Assert.False(HudManager.Instance.WaitViewIsShow());
+        Assert.Equal("StorePageLS", PageManager.Instance.GetCurPageName());
+        Engine.RunCommands(new System.IO.StringReader("key Escape\nframes 30"), System.IO.TextWriter.Null);
+        Assert.NotEqual("StorePageLS", PageManager.Instance.GetCurPageName());
+        Assert.Equal(before, Money());
+    }
+
+    [Fact]
     public void APackHandedBackAtThePayCheckIsCreditedWithItsOwnContentsNotAFailedBuysPack()
     {
         promotion pack = DAO<promotion>.GetAllInfos("promotion").Find(p => p.product_id == "pack_2");
@@ -173,7 +202,6 @@ public class SdkTests : IDisposable
         AdvertisingManager.Instance.adLimitCount = 0;
         StorePageLS store = OpenStore(1);
         store.Show(3);
-        GameBoot.Java.GetNormalAdSwitch("true|shop");
         StoreItemCell video = store.VideoObj[1].GetComponent<StoreItemCell>();
         Assert.True(video.gameObject.activeSelf);
         Advertising ad = DAO<Advertising>.GetById(10);
