@@ -31,6 +31,10 @@ public static class UIPrefabs
         LuckeyTurntablePopPage wheel = Resources.Load<LuckeyTurntablePopPage>(Constant.UIPopPagesPath + "LuckeyTurntablePopPage");
         wheel.items.AddRange(Widgets<LuckeyTurntableItem>(wheel, 8));
 
+        // the prefab "ActivityAwardShowPage" carries the class AwardGetInfo: the sign-in's reward view, a slot a reward
+        AwardGetInfo award = Resources.Load<AwardGetInfo>(Constant.UIPopPagesPath + "ActivityAwardShowPage");
+        award.alaiw = Widgets<AllGameAwardItemWidgets>(award, 6);
+
         // the prefab "VIPGameClubPage" carries the class VipGameClubPage, its tab texts, plans and tags
         VipGameClubPage vip = Resources.Load<VipGameClubPage>(Constant.UIPopPagesPath + "VIPGameClubPage");
         vip.VipText = Children<Text>(vip, 2);

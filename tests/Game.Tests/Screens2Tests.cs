@@ -96,6 +96,8 @@ public class Screens2Tests
         page.OnClickOk();
         Engine.RunFrames(2);
         Assert.Equal(gold + 500, GameBoot.Money("gold"));
+        // its reward view offers the doubled reward, on the phone's ad switch
+        Assert.True(UnityEngine.Object.FindObjectsOfType<AwardGetInfo>().Last().doubleBtn.activeSelf);
 
         page.OnClickOk();
         Engine.RunFrames(2);
