@@ -15,12 +15,24 @@ public class BattleTests : IDisposable
         GameBoot.LeaveBattle();
     }
 
+    // The stage map's panel on 1-1 (its left arrow back from the newest stage that earlier tests reached), whose wave
+    // is one enemy.
+    private static LevelInfoWidget FirstStage()
+    {
+        GameBoot.ToStageMap();
+        LevelInfoWidget widget = UnityEngine.Object.FindObjectOfType<LevelInfoWidget>();
+        while (widget.sl.stage_no > 1)
+        {
+            widget.LeftArrowBtn.onClick.Invoke();
+        }
+        return widget;
+    }
+
     // The stage widget's attack, as its start button calls it; frames until the wave's enemy is out and
     // the mission intro has been closed with its button.
     private static StageLevel StartStage()
     {
-        GameBoot.ToStageMap();
-        LevelInfoWidget widget = UnityEngine.Object.FindObjectOfType<LevelInfoWidget>();
+        LevelInfoWidget widget = FirstStage();
         StageLevel stage = widget.sl;
         widget.AttackBtnClicked();
         Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance != null && Pawn.AlivedPawns.Count > 0, 600));
@@ -52,8 +64,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void AttackOnTheStageWidgetSpendsEpAndLoadsTheStagesBattle()
     {
-        GameBoot.ToStageMap();
-        LevelInfoWidget widget = UnityEngine.Object.FindObjectOfType<LevelInfoWidget>();
+        LevelInfoWidget widget = FirstStage();
         int ep = GameBoot.Player.ep;
 
         widget.AttackBtnClicked();

@@ -2,8 +2,6 @@ namespace Game.Tests;
 
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Text.RegularExpressions;
 using FrameWork;
 using Outset;
@@ -153,32 +151,12 @@ public class DataTests
     {
         GameBoot.ToMainPage();
         // the tests' player copied with chapter 1's fifth blacklist stage won, which opens chapter 2
-        string from = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
-        string data = from + "-chapter2";
         Sql("insert into player_gve_stage (player_id, stage_id, count) values (39, 200105, 1)");
-        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-        {
-            string to = Path.Combine(data, Path.GetRelativePath(from, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(to));
-            File.Copy(file, to, true);
-        }
+        string data = GameBoot.CopyOfTheData("chapter2");
         Sql("delete from player_gve_stage where stage_id = 200105");
 
-        // the program with the typed commands
-        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Scenes).Assembly.Location + "\"");
-        start.WorkingDirectory = AppContext.BaseDirectory;
-        start.RedirectStandardInput = true;
-        start.RedirectStandardOutput = true;
-        start.Environment["GAME_DATA_PATH"] = data;
-        string output;
-        using (Process program = Process.Start(start))
-        {
-            program.StandardInput.Write("frames 300\nclick UIRoot/MainUIRoot/GameMainPage(Clone) PopLuckeyTurntablePopPage\n"
-                + "click LuckeyTurntablePopPage OnBtnPlayClicked\nframes 200\nshow MainUIRoot/PopUI\n");
-            program.StandardInput.Close();
-            output = program.StandardOutput.ReadToEnd();
-            program.WaitForExit();
-        }
+        string output = GameBoot.Play(data, "frames 300", "click UIRoot/MainUIRoot/GameMainPage(Clone) PopLuckeyTurntablePopPage",
+            "click LuckeyTurntablePopPage OnBtnPlayClicked", "frames 200", "show MainUIRoot/PopUI");
         // the next chapter's activity weapon (s_type 4, chapter 3) is the wheel's weapon prize
         Assert.Contains("text \"" + Localization.Instance.GetText("weapon_103023") + "\"", output);
         Assert.DoesNotContain("Exception", output);

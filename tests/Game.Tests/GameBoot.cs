@@ -116,6 +116,43 @@ public static class GameBoot
         return UnityEngine.Object.FindObjectOfType<SurvivalModePage>();
     }
 
+    /// <summary>A copy of the tests' player data (the tutorial done), under the name given, for the program to start on.</summary>
+    public static string CopyOfTheData(string name)
+    {
+        string copy = Path.Combine(Path.GetTempPath(), "game-tests-" + name + "-" + Environment.ProcessId);
+        if (Directory.Exists(copy))
+        {
+            Directory.Delete(copy, true);
+        }
+        foreach (string file in Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(copy, Path.GetRelativePath(Application.persistentDataPath, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to);
+        }
+        return copy;
+    }
+
+    /// <summary>The program itself with the typed commands, started on the data folder; answers what it printed.</summary>
+    public static string Play(string data, params string[] commands)
+    {
+        System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo("dotnet", "\"" + typeof(Scenes).Assembly.Location + "\"");
+        start.WorkingDirectory = AppContext.BaseDirectory;
+        start.RedirectStandardInput = true;
+        start.RedirectStandardOutput = true;
+        start.Environment["GAME_DATA_PATH"] = data;
+        // the weapon files that the armory fetches come from the test files
+        start.Environment["GAME_DOWNLOAD_URL"] = new Uri(Path.Combine(AppContext.BaseDirectory, "DownloadServer") + "/").AbsoluteUri;
+        using (System.Diagnostics.Process program = System.Diagnostics.Process.Start(start))
+        {
+            program.StandardInput.Write(string.Join("\n", commands) + "\n");
+            program.StandardInput.Close();
+            string output = program.StandardOutput.ReadToEnd();
+            program.WaitForExit();
+            return output;
+        }
+    }
+
     /// <summary>Runs frames until done answers true; answers whether it did within maxFrames.</summary>
     public static bool RunUntil(Func<bool> done, int maxFrames)
     {

@@ -2,7 +2,6 @@ namespace Game.Tests;
 
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using FrameWork;
@@ -63,42 +62,6 @@ public class OffersTests : IDisposable
     private static Text[] Texts(Component page)
     {
         return page.GetComponentsInChildren<Text>(true);
-    }
-
-    // A copy of the tests' player data (the tutorial done), for the program to start on.
-    private static string CopyOfTheData()
-    {
-        string copy = Path.Combine(Path.GetTempPath(), "game-tests-restart-" + Environment.ProcessId);
-        if (Directory.Exists(copy))
-        {
-            Directory.Delete(copy, true);
-        }
-        foreach (string file in Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories))
-        {
-            string to = Path.Combine(copy, Path.GetRelativePath(Application.persistentDataPath, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(to));
-            File.Copy(file, to);
-        }
-        return copy;
-    }
-
-    // The program itself with the typed commands, started on the data folder; answers what it printed.
-    private static string Play(string data, params string[] commands)
-    {
-        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Scenes).Assembly.Location + "\"");
-        start.WorkingDirectory = AppContext.BaseDirectory;
-        start.RedirectStandardInput = true;
-        start.RedirectStandardOutput = true;
-        start.Environment["GAME_DATA_PATH"] = data;
-        start.Environment["GAME_DOWNLOAD_URL"] = new Uri(Path.Combine(AppContext.BaseDirectory, "DownloadServer") + "/").AbsoluteUri;
-        using (Process program = Process.Start(start))
-        {
-            program.StandardInput.Write(string.Join("\n", commands) + "\n");
-            program.StandardInput.Close();
-            string output = program.StandardOutput.ReadToEnd();
-            program.WaitForExit();
-            return output;
-        }
     }
 
     [Fact]
@@ -241,12 +204,12 @@ public class OffersTests : IDisposable
         // twenty spins and no cool-down yet
         module_state.Instance.ResetDialTimes(Constant.DialTimes);
         Db.execute("delete from player_module_status where type = ?", Constant.DialCd);
-        string data = CopyOfTheData();
+        string data = GameBoot.CopyOfTheData("restart");
         const string wheel = "click UIRoot/MainUIRoot/GameMainPage(Clone) PopLuckeyTurntablePopPage";
 
-        Play(data, "frames 300", wheel, "frames 5", "click LuckeyTurntablePopPage OnBtnPlayClicked", "frames 200",
+        GameBoot.Play(data, "frames 300", wheel, "frames 5", "click LuckeyTurntablePopPage OnBtnPlayClicked", "frames 200",
             "click LuckeyTurntablePopPage Close");
-        string output = Play(data, "frames 300", wheel, "frames 5", "show UIRoot/MainUIRoot/PopUI/LuckeyTurntablePopPage");
+        string output = GameBoot.Play(data, "frames 300", wheel, "frames 5", "show UIRoot/MainUIRoot/PopUI/LuckeyTurntablePopPage");
         Assert.Contains("timesLimited \"(19/20)\"", output);
         // a day's cool-down, counted in real seconds
         Assert.Matches("remainingCdTime \"(23: 59|24: 00):", output);
@@ -256,13 +219,13 @@ public class OffersTests : IDisposable
     public void TheSoundMusicAndLanguageSetOnTheSettingsPageAreKeptAfterARestart()
     {
         GameBoot.ToMainPage();
-        string data = CopyOfTheData();
+        string data = GameBoot.CopyOfTheData("restart");
 
-        Play(data, "frames 300", "click UIRoot/MainUIRoot/TopMenu/TopMenu(Clone)/config", "frames 5",
+        GameBoot.Play(data, "frames 300", "click UIRoot/MainUIRoot/TopMenu/TopMenu(Clone)/config", "frames 5",
             "click SettingPage/UI_YinXiao ChangeYinXiao", "click SettingPage/UI_Music OnClickMusic", "click SettingPage OpenLangurege",
             "click SettingPage/_LangugeObj/Transform1 ChangeLanguge 1", "click SettingPage OnClickClose");
         // simplified Chinese: the ATM's price in yuan
-        string output = Play(data, "frames 300", "click UIRoot/MainUIRoot/TopMenu/TopMenu(Clone)/goldPig", "frames 5",
+        string output = GameBoot.Play(data, "frames 300", "click UIRoot/MainUIRoot/TopMenu/TopMenu(Clone)/goldPig", "frames 5",
             "show UIRoot/MainUIRoot/PopUI/AtmPage/_Money");
         Assert.Contains("_Money \"¥", output);
         string prefs = File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt"));

@@ -2,7 +2,6 @@ namespace Game.Tests;
 
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using FrameWork;
@@ -38,21 +37,7 @@ public class TutorialTests
         {
             Directory.Delete(data, true);
         }
-        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Scenes).Assembly.Location + "\"");
-        start.WorkingDirectory = AppContext.BaseDirectory;
-        start.RedirectStandardInput = true;
-        start.RedirectStandardOutput = true;
-        start.Environment["GAME_DATA_PATH"] = data;
-        // the weapon files that the armory fetches come from the test files
-        start.Environment["GAME_DOWNLOAD_URL"] = new Uri(Path.Combine(AppContext.BaseDirectory, "DownloadServer") + "/").AbsoluteUri;
-        using (Process program = Process.Start(start))
-        {
-            program.StandardInput.Write(string.Join("\n", commands) + "\n");
-            program.StandardInput.Close();
-            string output = program.StandardOutput.ReadToEnd();
-            program.WaitForExit();
-            return output;
-        }
+        return GameBoot.Play(data, commands);
     }
 
     [Fact]
