@@ -77,27 +77,23 @@ namespace UnityEngine
                     return (T)Convert.ChangeType(answer, typeof(T));
                 }
             }
+            // the phone's answers: the pay switch is on at once, the ad switch on a frame later, and a purchase or
+            // subscription that was not made (none ever is) answers unpaid; ads never complete
             if (member == "isPaySwich")
             {
-                GameObject receiver = GameObject.Find("UACommunication");
-                if (receiver != null)
-                {
-                    receiver.SendMessage("JudgePay", "true|" + args[0], SendMessageOptions.RequireReceiver);
-                }
+                Reply("JudgePay", "true|" + args[0], false);
             }
-            // the phone's other answers: the ad switch is on, and a purchase or subscription that was not made
-            // (none ever is) answers unpaid; ads never complete
             if (member == "rewardAdEntry")
             {
-                Reply("GetNormalAdSwitch", "true|" + args[1]);
+                Reply("GetNormalAdSwitch", "true|" + args[1], true);
             }
             if (member == "pay")
             {
-                Reply("PurchaseCallBack", "false");
+                Reply("PurchaseCallBack", "false", true);
             }
             if (member == "Subscription")
             {
-                Reply("SubscriptionCallBack", "false");
+                Reply("SubscriptionCallBack", "false", true);
             }
             if (member == "GetFreeDiskSpace")
             {
@@ -110,13 +106,17 @@ namespace UnityEngine
             return default(T);
         }
 
-        // as UnitySendMessage from the Java side: to UACommunication, on a later frame
-        private static void Reply(string method, string data)
+        // as UnitySendMessage from the Java side: to UACommunication, now or on a later frame
+        private static void Reply(string method, string data, bool later)
         {
             GameObject receiver = GameObject.Find("UACommunication");
-            if (receiver != null)
+            if (receiver != null && later)
             {
                 receiver.GetComponent<MonoBehaviour>().StartCoroutine(Send(receiver, method, data));
+            }
+            else if (receiver != null)
+            {
+                receiver.SendMessage(method, data, SendMessageOptions.RequireReceiver);
             }
         }
 

@@ -271,6 +271,7 @@ namespace UnityEngine
             string first = slash < 0 ? path : path.Substring(0, slash);
             string rest = slash < 0 ? "" : path.Substring(slash + 1);
             int nth = indexed ? PartIndex(ref first) : 1;
+            // a path looks among the roots first; a bare name takes the objects in hierarchy order
             List<GameObject> starts = new List<GameObject>();
             foreach (GameObject root in _roots.ToArray())
             {
