@@ -116,6 +116,14 @@ public static class GameBoot
         return UnityEngine.Object.FindObjectOfType<SurvivalModePage>();
     }
 
+    /// <summary>Typed commands in this process, as the player program reads them; answers what they printed.</summary>
+    public static string Type(params string[] commands)
+    {
+        StringWriter output = new StringWriter();
+        Engine.RunCommands(new StringReader(string.Join("\n", commands)), output);
+        return output.ToString();
+    }
+
     /// <summary>A copy of the tests' player data (the tutorial done), under the name given, for the program to start on.</summary>
     public static string CopyOfTheData(string name)
     {

@@ -234,7 +234,7 @@ public class Screens2Tests
         MainPage();
         // with a dialog open the key closes it instead
         CloseDialogs();
-        Engine.RunCommands(new System.IO.StringReader("key Escape\nframes 2"), System.IO.TextWriter.Null);
+        GameBoot.Type("key Escape\nframes 2");
         SimplePopPage dialog = UnityEngine.Object.FindObjectOfType<SimplePopPage>();
         Assert.NotNull(dialog);
         Assert.Contains(dialog.GetComponentsInChildren<Text>(), t => t.text == "Quit the game?");
@@ -279,7 +279,7 @@ public class Screens2Tests
         Assert.NotNull(view);
 
         // its button takes the tap once the button's tween has played
-        Engine.RunCommands(new System.IO.StringReader("frames 40\nclick UserLevelUpView(Clone)/changBtn"), System.IO.TextWriter.Null);
+        GameBoot.Type("frames 40\nclick UserLevelUpView(Clone)/changBtn");
         Assert.True(view == null);
         GameBoot.LeaveBattle();
     }
@@ -295,16 +295,15 @@ public class Screens2Tests
         Engine.RunFrames(30);
         const string buy = "click UIRoot/MainUIRoot/Weaponpartinfopage(Clone)/Button0 OnUpgradeBtn 0\nframes 10\n";
         const string lesson = "UIRoot/MainUIRoot/TutorialUI/SubTutorialDelayUpgrade(Clone)";
-        Engine.RunCommands(new System.IO.StringReader(buy), System.IO.TextWriter.Null);
+        GameBoot.Type(buy);
         int gold = GameBoot.Money("gold");
         Assert.True(gold < 5000);
 
         // while the timer runs the buy buttons are hidden
-        System.IO.StringWriter output = new System.IO.StringWriter();
-        Engine.RunCommands(new System.IO.StringReader(buy + buy + "click " + lesson + "/Step0/Button\nshow " + lesson), output);
+        string output = GameBoot.Type(buy + buy + "click " + lesson + "/Step0/Button\nshow " + lesson);
         Assert.Equal(gold, GameBoot.Money("gold"));
-        Assert.Contains("click: " + lesson + "/Step0/Button", output.ToString());
-        Assert.EndsWith("SubTutorialDelayUpgrade(Clone)\n  IOSBang\n", output.ToString());
+        Assert.Contains("click: " + lesson + "/Step0/Button", output);
+        Assert.EndsWith("SubTutorialDelayUpgrade(Clone)\n  IOSBang\n", output);
         Assert.True(SubTutorialManager.Instance.IsEndSubTutorial(SubTutorialPhase.SubTutorialDelayUpgrade));
         // the upgrade is collected once its time is up; the buy buttons come back, and the page is left
         Assert.True(GameBoot.RunUntil(() => WeaponPartUpgradeManager.Instance.GetInfo(1010213).CureentState() == UpgradeState.TimeEnd, 30 * 400));

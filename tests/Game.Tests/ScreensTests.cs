@@ -45,11 +45,10 @@ public class ScreensTests
                 exceptions.Add(condition);
             }
         };
-        System.IO.StringWriter output = new System.IO.StringWriter();
         Application.logMessageReceived += log;
-        Engine.RunCommands(new System.IO.StringReader(string.Join("\n", commands)), output);
+        string output = GameBoot.Type(commands);
         Application.logMessageReceived -= log;
-        return output.ToString();
+        return output;
     }
 
     [Fact]

@@ -132,10 +132,10 @@ public class SdkTests : IDisposable
         store.Domin.GetComponentsInChildren<StoreItemCell>()[0].OnClick();
         Assert.StartsWith("pay(", _java.Last());
         Assert.True(HudManager.Instance.WaitViewIsShow());
-        Engine.RunCommands(new System.IO.StringReader("key Escape\nframes 30"), System.IO.TextWriter.Null);
+        GameBoot.Type("key Escape\nframes 30");
         Assert.False(HudManager.Instance.WaitViewIsShow());
         Assert.Equal("StorePageLS", PageManager.Instance.GetCurPageName());
-        Engine.RunCommands(new System.IO.StringReader("key Escape\nframes 30"), System.IO.TextWriter.Null);
+        GameBoot.Type("key Escape\nframes 30");
         Assert.NotEqual("StorePageLS", PageManager.Instance.GetCurPageName());
         Assert.Equal(before, Money());
     }
