@@ -420,7 +420,10 @@ public class AIPlayer : AIPlayerBase
         }
 
         _weaponManager.MasterWeapon.gameObject.SetActive(visible);
-        _weaponManager.SecondWeapon.gameObject.SetActive(visible);
+        if (_weaponManager.SecondWeapon != null)
+        {
+            _weaponManager.SecondWeapon.gameObject.SetActive(visible);
+        }
     }
     public void PlayWin()
     {
@@ -548,7 +551,7 @@ public class AIPlayer : AIPlayerBase
                 break;
             case AI_STATE.Std:
                 StartCoroutine(WaitBunker());
-                StartCoroutine(WaitWeapon(_weaponManager.CurrentWeapon(), delegate()
+                StartCoroutine(WaitWeapon(_weaponManager.CurrentWeapon, delegate()
                 {
                     if (!_weaponManager.CurrentWeapon().IsSnipeGun())
                     {
@@ -616,13 +619,13 @@ public class AIPlayer : AIPlayerBase
         yield return null;
     }
 
-    IEnumerator WaitWeapon(HWeapon weapon, Action callBack)
+    IEnumerator WaitWeapon(Func<HWeapon> weapon, Action callBack)
     {
-        // The callback is delayed until the weapon passed in is not null. The check looks at the
-        // value captured when the coroutine started.
+        // The callback is delayed until the weapon is there. The check asks for it again each
+        // frame, because the weapon is created asynchronously.
         yield return new WaitUntil(delegate()
         {
-            return weapon != null;
+            return weapon() != null;
         }
         );
         if (callBack != null)
@@ -887,7 +890,7 @@ public class AIPlayer : AIPlayerBase
 
 
         StartCoroutine(
-             WaitWeapon((ActorManager.Instance.LocalPlayer._aiAgent as AIPlayerBase)._weaponManager.MasterWeapon, delegate() {
+             WaitWeapon(delegate() { return (ActorManager.Instance.LocalPlayer._aiAgent as AIPlayerBase)._weaponManager.MasterWeapon; }, delegate() {
 
                  (ActorManager.Instance.LocalPlayer._aiAgent as AIPlayerBase)._weaponManager.MasterWeapon.ChangeshowMoveState(false);//当这个人物移动完成后 将状态从继续移动变为静止
 
@@ -1346,6 +1349,7 @@ public class AIPlayer : AIPlayerBase
        PVECameraController.Instance.Init(0);
         // Reborn sends the player back to the current bunker and refills both weapons. It then
         // restores full health and unlocks the state, then gives 3 seconds of invincibility.
+        _stateMech.LockState = false;
         GotoBunker0(CurrentBunker);
         _playerEffect.PlayReborn();
         _playerEffect.PlayInvisible();
