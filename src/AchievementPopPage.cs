@@ -75,7 +75,7 @@ class AchievementPopPage:PopPageBase
                     item[l + 1] = pa2;
                 }
                 //完成百分比小的往后面跳
-                else if (((int)pa["param2"]) / ((int)pa["param1"]) <= ((int)pa2["param2"]) / ((int)pa2["param1"]))
+                else if (((float)(int)pa["param2"]) / ((int)pa["param1"]) <= ((float)(int)pa2["param2"]) / ((int)pa2["param1"]))
                 {
                     Dictionary<string, object> s = pa;
                     pa = pa2;
