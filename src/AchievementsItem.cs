@@ -73,6 +73,10 @@ public class AchievementsItem : UITableCell
     private int _state;
     private int _progressValue;
     private Achivement _data;
+    private bool _claimed;
+    private Color _bgColor;
+    private Sprite _finishSprite;
+    private string _awardText;
 
     public override void Init()
     {
@@ -116,6 +120,13 @@ public class AchievementsItem : UITableCell
         // second claim from this row.
         if (_spriteFinish != null && _getAwardBg != null)
         {
+            if (!_claimed)
+            {
+                _claimed = true;
+                _bgColor = _imgBg.color;
+                _finishSprite = _imgFinish.sprite;
+                _awardText = _receiveAward.Text;
+            }
             Image img = _imgBg.gameObject.GetComponent<Image>();
             img.raycastTarget = false;
             Button bt = _imgBg.gameObject.GetComponent<Button>();
@@ -133,6 +144,16 @@ public class AchievementsItem : UITableCell
     {
         if (_data != null)
         {
+            if (_claimed)
+            {
+                _claimed = false;
+                _imgBg.gameObject.GetComponent<Image>().raycastTarget = true;
+                _imgBg.gameObject.GetComponent<Button>().interactable = true;
+                _imgBg.color = _bgColor;
+                _imgFinish.sprite = _finishSprite;
+                _imgFinish.SetNativeSize();
+                _receiveAward.Text = _awardText;
+            }
             _lbName.Key = _data.title;
             // Types 11 and 12 show the description text as is. Other types fill {0} with param1.
             if (_data.type == 11 || _data.type == 12)
