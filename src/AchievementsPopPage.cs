@@ -91,11 +91,11 @@ public class AchievementsPopPage : PopPageBase
                 WeaponInfo weap = DAO<WeaponInfo>.GetById((int)options[3]);
                 if (money>0)
                 {
-                    Add(900002, 0, money);
+                    Add(900001, 0, money);
                 }
                 if (gem>0)
                 {
-                    Add(900001, 0, gem);
+                    Add(900002, 0, gem);
                 }
                 if (weap!=null)
                 {
