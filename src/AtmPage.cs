@@ -126,6 +126,7 @@ public class AtmPage : PopPageBase
 		}
 		else
 		{
+			FrameWork.Singleton<HudManager>.Instance.HideWaitViewFull();
 			this.Close();
 		}
 	}
