@@ -17,8 +17,8 @@ public class BattleBotManager : Singleton<BattleBotManager>
 
     public GameObject EnterBattle(int id, Vector3 position, Quaternion rotation)
     {
-        // Throws if id is missing; position and rotation are not applied.
-        var go = GameObject.Instantiate(BotGameObjectDic[id]);
+        // Throws if id is missing; position and rotation are applied.
+        var go = GameObject.Instantiate(BotGameObjectDic[id], position, rotation);
         return go;
     }
 
