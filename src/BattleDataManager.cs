@@ -117,6 +117,7 @@ public class BattleDataManager
     public void ClearAll() {
         // -1 is used for no friend here, while a new BattleData starts at 0.
         _data.friendId = -1;
+        _data.friendDamage = 0;
         _data.lansDamages.Clear();
     }
 
