@@ -268,6 +268,10 @@ public class BattleIndicator : MonoBehaviour
     private IEnumerator ShootHeadTextShow()
     {
         ShootImage.sprite = sp;
+        if (IsStartShowTime)
+            IconDeleteTime = savedTime;
+        IsStartShowTime = false;
+        IsStartDelete = false;
         float raio = 0;
         while (true)
         {
@@ -283,7 +287,7 @@ public class BattleIndicator : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
         IsStartShowTime = true;
-        float savedTime = IconDeleteTime;
+        savedTime = IconDeleteTime;
         // IconDeleteTime is reused as a countdown, so its value is saved and restored after the
         // wait.
         yield return new WaitUntil(() => IconDeleteTime <= 0);
@@ -297,7 +301,7 @@ public class BattleIndicator : MonoBehaviour
 
     bool IsStartIE = false;
     bool IsStartShowTime = false;
-    float a, b, t;
+    float a, b, t, savedTime;
     bool IsStartDelete = false;
 
     void Update()
