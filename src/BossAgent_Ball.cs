@@ -108,6 +108,8 @@ public class BossAgent_Ball : AIBehaviorAgent
     {
         // Unlike BossAgent, base.OnDie runs before this boss leaves AlivedPawns. The boss must
         // still leave before MakeAllBotsDie.
+        CancelInvoke("LeaveHurtState");
+        _isPlayingHurtAnim = false;
         base.OnDie(isSuicide);
 
         if (Pawn.AlivedPawns.Contains(_acOwner))
