@@ -23,12 +23,17 @@ public class BossBreakingTime : MonoBehaviour
     }
 
     /// <summary>
-    /// Named Destroy rather than OnDestroy, so Unity never calls it and the handler stays
-    /// subscribed.
+    /// Named Destroy rather than OnDestroy, so Unity never calls it directly; OnDestroy calls it
+    /// to remove the handler.
     /// </summary>
     private void Destroy()
     {
         GetBrekingTime -= CalculateBreakingTime;
+    }
+
+    private void OnDestroy()
+    {
+        Destroy();
     }
 
     private void Update()
