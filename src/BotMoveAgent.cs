@@ -61,6 +61,7 @@ public class BotMoveAgent : MonoBehaviour {
 
 
 	private float _dropSpeed = 6;
+	private float _baseDropSpeed = 6;
     //curve parameter
     private Vector3 linkStart;
     private Vector3 linkEnd;
@@ -177,8 +178,8 @@ public class BotMoveAgent : MonoBehaviour {
     {
         _onTakeOff = true;
         _projectPosition = desPosition.position;
-        // The slowdown compounds on each call, since the speed is never restored.
-        _dropSpeed *= 0.3f;
+        // The slowdown is taken from the base speed, which is restored when the drop finishes.
+        _dropSpeed = _baseDropSpeed * 0.3f;
         //计算方向
 		dirVector = (_projectPosition - _transform.position).normalized;
     }
@@ -212,6 +213,7 @@ public class BotMoveAgent : MonoBehaviour {
     void DropFinish()
     {
         _onTakeOff = false;
+        _dropSpeed = _baseDropSpeed;
         // Tells the AI that the drop landed so it can continue its behaviour.
         _acOwner._aiAgent.OnTakeOffFinish();
     }
