@@ -29,4 +29,20 @@ public class BotIdicator : MonoBehaviour
             _indicator.transform.position = mScreenPos;
         }
     }
+
+    private void OnDisable()
+    {
+        if (_indicator != null)
+        {
+            _indicator.SetActive(false);
+        }
+    }
+
+    private void OnDestroy()
+    {
+        if (_indicator != null)
+        {
+            Destroy(_indicator);
+        }
+    }
 }
