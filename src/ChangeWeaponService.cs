@@ -122,7 +122,7 @@ public class ChangeWeaponService
 		response ["ec"] = 0;
 		JsonData sync = new JsonData ();
 		
-		if (type == 1)
+		if (type == 1 && weapon != null)
 		{
 			JsonData jd1 = new JsonData ();
 			jd1 ["tbl"] = Constant.tbl_player_weapon;
