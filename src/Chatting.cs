@@ -26,6 +26,7 @@ public class Chatting : WidgetBase
     void Awake()
     {
         _rectTrans = this.gameObject.GetComponent<RectTransform>();
+        ChatPanel = _rectTrans;
         // UI_Chat_Move, sent by the Talk button, starts the slide-in.
         EventDispatcher.RegEvent(UIEventKeyDef.UI_Chat_Move, OnEnterAni);
     }
