@@ -27,6 +27,7 @@ public class CommandoAideView : WidgetBase
     {
         _slotIndex = slotIndex;
         RefreshData();
+        aideInfoWidget.Init(_id);
     }
 
     private void RefreshData()
