@@ -60,6 +60,7 @@ public class CoolDownController : MonoBehaviour {
     public void StopCoolDown()
     {
         _timer = 0;
+        isExcute = true;
         if (_image == null)
         {
             Debug.Log("StopCoolDown null");
