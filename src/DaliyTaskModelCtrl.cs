@@ -30,19 +30,27 @@ public class DaliyTaskModelCtrl : MonoBehaviour
     public Text curProgress;
     FrameWork.HotUpdate.MultiDownloader downloader;
     /// <summary>
-    /// Handlers are registered in OnEnable. If IsShwo hides this object, the tile stops listening,
-    /// including for the event that would show it again.
+    /// The show handler is registered in Awake so it keeps listening while IsShwo hides this object.
+    /// Other handlers are registered in OnEnable.
     /// </summary>
+    private void Awake()
+    {
+        EventDispatcher.RegEvent(UIEventKeyDef.UI_SurvivalModePage_DaliyTaskModelIsShow, IsShwo);
+    }
+
+    private void OnDestroy()
+    {
+        EventDispatcher.UnRegEvent(UIEventKeyDef.UI_SurvivalModePage_DaliyTaskModelIsShow, IsShwo);
+    }
+
     private void OnEnable()
     {
         EventDispatcher.RegEvent("DaliyTaskModelCtrl_CloseClick", CloseClick);
-        EventDispatcher.RegEvent(UIEventKeyDef.UI_SurvivalModePage_DaliyTaskModelIsShow, IsShwo);
     }
 
     private void OnDisable()
     {
         EventDispatcher.UnRegEvent("DaliyTaskModelCtrl_CloseClick", CloseClick);
-        EventDispatcher.UnRegEvent(UIEventKeyDef.UI_SurvivalModePage_DaliyTaskModelIsShow, IsShwo);
         // Disabling always resets the tile to its unselected look.
         CloseDaliyTask();
     }
