@@ -10,6 +10,7 @@ public class AmmoBox : HSkillRoutine
     private int SCurAmmo;
     private int MTotalAmmo;
     private int STotalAmmo;
+    private bool _ammoSaved;
     protected override void DoCast()
     {
         base.DoCast();
@@ -38,6 +39,7 @@ public class AmmoBox : HSkillRoutine
         MTotalAmmo = ac.AIAgent._weaponManager.MasterWeapon.CurrAmmoTotal;
         SCurAmmo = ac.AIAgent._weaponManager.SecondWeapon.CurrAmmo;
         STotalAmmo = ac.AIAgent._weaponManager.SecondWeapon.CurrAmmoTotal;
+        _ammoSaved = true;
         PVEUIManager.Instance.OnFireAmmo(999, 999);
         ac.AIAgent._weaponManager.MasterWeapon.CurrAmmo = 999;
         ac.AIAgent._weaponManager.MasterWeapon.CurrAmmoTotal = 999;
@@ -49,6 +51,11 @@ public class AmmoBox : HSkillRoutine
     protected override void OnFinish()
     {
         base.OnFinish();
+        if (!_ammoSaved)
+        {
+            return;
+        }
+        _ammoSaved = false;
         ActionController ac = _owner.AcOwner;
         ac.AIAgent._weaponManager.MasterWeapon._NotReduceAmmo = false;
         ac.AIAgent._weaponManager.SecondWeapon._NotReduceAmmo = false;

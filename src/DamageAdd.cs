@@ -8,6 +8,7 @@ public class DamageAdd : HSkillRoutine
 {
     private float Mdamage;
     private float Sdamage;
+    private bool _damageSaved;
     protected override void DoCast()
     {
         base.DoCast();
@@ -33,6 +34,7 @@ public class DamageAdd : HSkillRoutine
     {
         Mdamage = ac.AIAgent._weaponManager.MasterWeapon._damage;
         Sdamage = ac.AIAgent._weaponManager.SecondWeapon._damage;
+        _damageSaved = true;
         ac.AIAgent._weaponManager.MasterWeapon._damage = ac.AIAgent._weaponManager.MasterWeapon._damage * _damage;
         ac.AIAgent._weaponManager.SecondWeapon._damage = ac.AIAgent._weaponManager.SecondWeapon._damage * _damage;
     }
@@ -48,6 +50,11 @@ public class DamageAdd : HSkillRoutine
     protected override void OnFinish()
     {
         base.OnFinish();
+        if (!_damageSaved)
+        {
+            return;
+        }
+        _damageSaved = false;
         ActionController ac = _owner.AcOwner;
         ac.AIAgent._weaponManager.MasterWeapon._damage = Mdamage;
         ac.AIAgent._weaponManager.SecondWeapon._damage = Sdamage;
