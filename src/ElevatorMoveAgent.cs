@@ -20,8 +20,8 @@ public class ElevatorMoveAgent : VehicleMoveAgent
     {
         _pause = true;
         _startPauseTime = Time.time;
-        // Assumes a tween already exists; a null tweener will throw.
-        _moveTweener.Pause();
+        // Pauses the tween only if one exists.
+        _moveTweener?.Pause();
     }
 
     public override void Resume()
