@@ -14,11 +14,13 @@ public class FadeAniUtil:MonoBehaviour
 	/// </summary>
 	public void FadeIn()
 	{
+		StopAllCoroutines();
 		_canvasGroup.alpha=0;
 		StartCoroutine(FadeInAni());
 	}
 	public void FadeOut()
 	{
+		StopAllCoroutines();
 		StartCoroutine(FadeOutAni());
 	}
 	private IEnumerator FadeInAni()
