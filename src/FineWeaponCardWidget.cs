@@ -282,10 +282,10 @@ public class FineWeaponCardWidget : WidgetBase
 		}
 
 		//根据购买类型显示获得的弹窗
-		FrameWork.Singleton<PageManager>.Instance.PopPage("StoreGetAwardPopPage", this.cardType, this._buyType, awards);
+		FrameWork.Singleton<PageManager>.Instance.PopPage("StoreGetAwardPopPage", this.cardType, type, awards);
 
 		// refresh ui
-		if (this._buyType == BuyType.One)
+		if (type == BuyType.One)
 		{
 			// Only single draws reload here, because only a single draw uses up the free state and
 			// restarts the countdown.
