@@ -135,6 +135,7 @@ namespace FrameWork.HotUpdate
 			if (request.isError)
 			{
 				UnityEngine.Debug.Log(request.error);
+				process.SetComplete();
 			}
 			else
 			{
