@@ -91,6 +91,7 @@ namespace FrameWork.HotUpdate
                             faildString = request.responseCode + "|" + request.error;
                             break;
                         }
+                        bool isRequestDone = request.isDone;
                         var buff = request.downloadHandler.data;
                         if( buff != null )
                         {
@@ -112,6 +113,10 @@ namespace FrameWork.HotUpdate
                         if( OnSingleDownloading != null )
                         {
                             OnSingleDownloading( this );
+                        }
+                        if( isRequestDone )
+                        {
+                            break;
                         }
 
                     }
@@ -192,6 +197,10 @@ namespace FrameWork.HotUpdate
                 else
                 {
                     Debug.Log( "下载不完整，继续下载：" + m_tempSaveFilePath );
+                    if( File.Exists( m_tempSaveFilePath ) && new FileInfo( m_tempSaveFilePath ).Length > FileLength )
+                    {
+                        File.Delete( m_tempSaveFilePath );
+                    }
                     IsFailedReDownload = true;
                     StartDownload();
                     yield break;
