@@ -127,7 +127,7 @@ namespace FrameWork.HotUpdate
         private void InitDownloadList( string path )
         {
             TextAsset textAsset = Resources.Load<TextAsset>( path );
-            string listStr = textAsset.text;
+            string listStr = textAsset != null ? textAsset.text : string.Empty;
             hasDownloadLenth = 0;
 
             Debug.Log( "listStr--->>" + listStr );
@@ -149,6 +149,9 @@ namespace FrameWork.HotUpdate
                             break;
                         case RuntimePlatform.IPhonePlayer:
                             downloadList = listStr.Replace( "\n", "@" ).Split( '@' );
+                            break;
+                        default:
+                            downloadList = listStr.Replace( "\r\n", "\n" ).Replace( "\n", "@" ).Split( '@' );
                             break;
                     }
                     for( int i = 0; i < downloadList.Length; i++ )
@@ -214,6 +217,9 @@ namespace FrameWork.HotUpdate
                         case RuntimePlatform.IPhonePlayer:
                             downloadList = listStr.Replace( "\n", "@" ).Split( '@' );
                             break;
+                        default:
+                            downloadList = listStr.Replace( "\r\n", "\n" ).Replace( "\n", "@" ).Split( '@' );
+                            break;
                     }
                     for( int i = 0; i < downloadList.Length; i++ )
                     {
@@ -263,6 +269,9 @@ namespace FrameWork.HotUpdate
                 else
                 {
                     Debug.Log( "没有足够的下载空间：剩余空间：" + freeSpace + "    文件大小：" + totalSize );
+                    this.downloadList.Clear();
+                    this.TotalSize = 0;
+                    isDownloading = false;
                     SimplePopPage.Options pageData = new SimplePopPage.Options();
                     pageData.style = SimplePopPage.Style.OneBtn;
                     pageData.title = string.Empty;
@@ -279,6 +288,7 @@ namespace FrameWork.HotUpdate
             else
             {
                 Debug.LogError( "下载列表不存在：" + path );
+                isDownloading = false;
             }
         }
 
@@ -300,8 +310,8 @@ namespace FrameWork.HotUpdate
             if( multiDownloader == null && !isDownloading )
             {
                 Debug.Log( "StartDownLoadFile : path = " + path );
-                InitDownloadList( path );
                 isDownloading = true;
+                InitDownloadList( path );
             }
         }
 
