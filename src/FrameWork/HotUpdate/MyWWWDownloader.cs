@@ -28,6 +28,7 @@ namespace FrameWork.HotUpdate
 			else
 			{
 				UnityEngine.Debug.Log("下载异常：" + www.error.ToString());
+				process.SetComplete();
 			}
 			yield break;
 		}
