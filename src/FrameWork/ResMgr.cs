@@ -46,7 +46,7 @@ namespace FrameWork
 
 		public void ModifyCache(string name, CacheType type, UnityEngine.Object obj)
 		{
-			if (!this.GameCaches.ContainsKey(name))
+			if (this.GameCaches.ContainsKey(name))
 			{
 				CacheBase value = new CacheBase(name, type, obj);
 				this.GameCaches[name] = value;
@@ -218,7 +218,7 @@ namespace FrameWork
 				num = i;
 			}
 			Debug.Log("加载场景------------------------------------------3 " + sceneName);
-			string abPath = string.Format("file:///{0}{1}{2}", HUtils.DataPath, HConstant.PATH_SCENE, sceneName);
+			string abPath = string.Format("file:///{0}{1}{2}", HUtils.DataPath, HConstant.PATH_SCENE, sceneName.ToLower());
 			if (!PlayerPrefs.HasKey("SceneVersion"))
 			{
 				PlayerPrefs.SetInt("SceneVersion", 0);
