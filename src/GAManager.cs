@@ -56,6 +56,7 @@ public class GAManager
 
         SDK.GAEventKey.DirectSendEvent(SDK.GAEventKey.AverageEndTime + levelid, avgTime);
         PlayerPrefs.SetFloat("Stage" + levelid, avgTime);
+        PlayerPrefs.SetFloat("StageTime" + levelid, StageTimeC);
         // One tutorial event per level, sent at most once through the flag check below.
         TutorialStageCheck("Tutorial" + levelid);
     }
