@@ -23,6 +23,7 @@ public class GVEPausePage : MonoBehaviour {
         gameObject.SetActive(true);
 
         sensitivity = GlobalMiscData.Instance.Sensitivity;
+        slider.value = sensitivity;
 
         RefreshSliderText();
     }
