@@ -121,6 +121,10 @@ public class GameMainPage : PageBase, IPointerUpHandler
 
         RefreshData();
         RefreshUI();
+        DOTween.Kill(this);
+        DOTween.Kill(LeftIcon);
+        DOTween.Kill(RightIcon);
+        DOTween.Kill(_CityBg.transform);
         StartRotate();
         IconMove();
         JudgePaySwitch();
@@ -719,14 +723,14 @@ public class GameMainPage : PageBase, IPointerUpHandler
         DOTween.To(() => _rotate[rotateIndex].eulerAngles, (temp) =>
          {
              _rotate[rotateIndex].eulerAngles = temp;
-         }, new Vector3(0, angles, 0), time)
+         }, new Vector3(0, angles, 0), time).SetTarget(this)
             .OnComplete(() =>
             {
                 _rotate[rotateIndex].eulerAngles = new Vector3(0, 0, 0);
                 DOTween.To(() => _rotate[rotateIndex].eulerAngles, (temp) =>
                 {
                     _rotate[rotateIndex].eulerAngles = temp;
-                }, new Vector3(0, 0, 0), WaiteTime).OnComplete(() =>
+                }, new Vector3(0, 0, 0), WaiteTime).SetTarget(this).OnComplete(() =>
                 {
                     rotateIndex++;
                     if (rotateIndex == _rotate.Length)
