@@ -57,6 +57,7 @@ public class GameRoutine : MonoBehaviour
     /// </summary>
     void OnDestroy()
     {
+        UnRegisterGameEvent();
         SDK.SniperSDKMgr.GetInstance().EnterBattle(true);
         Debug.Log("exitBattle");
     }
