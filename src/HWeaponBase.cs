@@ -258,7 +258,6 @@ public class HWeaponBase : HWeapon
         Vector3 dir = (targetPos - _port.position);
         GameObject go = PoolUtils.Spawn(_weaponEffect._BulletEffctAniamtion, _port.position, Quaternion.FromToRotation(Vector3.forward, dir), EPoolType.Effect);
         var flyEffect = go.GetComponent<BulletFlyEffect>();
-        _owner.gameObject.SetActive(false);
         flyEffect.SetFlyTrace(_port.position, targetPos, endFuction, finalpawn);
     }
 
@@ -403,7 +402,7 @@ public class HWeaponBase : HWeapon
                     }
                     break;
                 case WeaponBulletType.ArmorBursting:
-                    RaycastHit[] hits = Physics.SphereCastAll(rst.point, armorburstingradius, direction);
+                    RaycastHit[] hits = Physics.SphereCastAll(rst.point, armorburstingradius, direction, armorburstingradius);
                     // Area-burst hits each pawn once, even when the sphere touches several of its
                     // colliders; the first collider found for a pawn is the one that is kept.
                     Dictionary<Pawn, RaycastHit> targets = new Dictionary<Pawn, RaycastHit>();
@@ -493,11 +492,8 @@ public class HWeaponBase : HWeapon
         }
         if(_direction == 1)
         {
-            // The lateral step is lateral_base multiplied by fieldOfView twice, once above and
-            // once here, while the clamp uses fieldOfView once. With lateral_base 0.1 and
-            // fieldOfView 60 the step is 360, so it reaches the 2.1 * 60 = 126 clamp on the first
-            // shot.
-            temp.y += lateralKickBase * PVECameraController.Instance.Core.fieldOfView;
+            // The lateral step is lateral_base multiplied by fieldOfView once, like the clamp.
+            temp.y += lateralKickBase;
             if (temp.y > _crossAndKickInfo.lateral_max * PVECameraController.Instance.Core.fieldOfView)
             {
                 temp.y = _crossAndKickInfo.lateral_max * PVECameraController.Instance.Core.fieldOfView;
@@ -505,7 +501,7 @@ public class HWeaponBase : HWeapon
         }
         else
         {
-            temp.y -= lateralKickBase * PVECameraController.Instance.Core.fieldOfView;
+            temp.y -= lateralKickBase;
             if (temp.y < -1.0f * _crossAndKickInfo.lateral_max * PVECameraController.Instance.Core.fieldOfView)
             {
                 temp.y = -1.0f * _crossAndKickInfo.lateral_max * PVECameraController.Instance.Core.fieldOfView;
