@@ -224,7 +224,7 @@ public class HeartBeatingManager : MonoBehaviour
 		{
 			player = ActorManager.Instance.LocalPlayer._aiAgent as AIPlayerBase;
 		}
-		if (player._weaponManager.MasterWeapon == null)
+		if (player == null || player._weaponManager.MasterWeapon == null)
 		{
 			return;
 		}
