@@ -29,10 +29,11 @@ public class HelicopterMoveAgent : VehicleMoveAgent
 
     private void OnWaypointChange(int value)
     {
-        if (_pause)
+        if (_pause || value < 1)
             return;
         // The waypoint callback index is offset by one to match the route's waypoint array; a
-        // value of 0 would index -1.
+        // value of 0 is the tween's start point and is skipped.
+        _currentMoveIndex = value - 1;
         WayPointTrigger[] wayPointTriggers = _route.wayPoints[value - 1].GetComponents<WayPointTrigger>();
         if (wayPointTriggers.Length > 0)
         {
@@ -58,12 +59,12 @@ public class HelicopterMoveAgent : VehicleMoveAgent
 
     public override void Resume()
     {
-        // Restart replays the path from the beginning, not from the pause point.
+        // Play continues the path from the pause point.
         if (_currentMoveIndex < _route.wayPoints.Length -1)
         {
             _helicopter.PlayMove();
             _pause = false;
-            _moveTween.Restart();
+            _moveTween.Play();
         }
         else
         {
