@@ -191,6 +191,7 @@ public class HudManager : Singleton<HudManager>
             {
             },
         };
+        FrameWork.Singleton<HudManager>.Instance.PopSimplePopView(option);
     }
 
     /// <summary>
