@@ -39,6 +39,12 @@ public class IconMove : MonoBehaviour {
 
     void OnDisable()
     {
+        transform.DOKill();
+        Image image = GetComponent<Image>();
+        if (image != null)
+        {
+            image.DOKill();
+        }
         transform.localPosition = pos;
     }
 
