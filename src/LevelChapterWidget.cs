@@ -59,6 +59,11 @@ public class LevelChapterWidget : WidgetBase
     void OnDisable()
     {
         DetachEvent();
+        if (_isChanging)
+        {
+            _rectTrans.anchoredPosition = midPosition;
+            _isChanging = false;
+        }
     }
 
     void OnDestroy()
