@@ -69,6 +69,7 @@ public class LevelScrollWidget : WidgetBase
             UnityEngine.Object.Destroy(kv.Value.gameObject);
         }
         _levelWidgetDict.Clear();
+        _curSelectedLevelWidget = null;
         // With an empty list the old widgets are already gone, but content size and scroll
         // position are left unchanged.
         if (_stageLevelList.Count == 0)
@@ -161,8 +162,8 @@ public class LevelScrollWidget : WidgetBase
         LevelType lType = (LevelType)s1.is_elite;
         if(_stageSelected.lIndex != lIndex || _stageSelected.lType != lType)
         {
-            // Throws if no widget matched the selection while the list was being built.
-            _curSelectedLevelWidget.CancleSelected();
+            // Nothing to cancel if no widget matched the selection while the list was being built.
+            if (_curSelectedLevelWidget != null) _curSelectedLevelWidget.CancleSelected();
             _stageSelected.lIndex = lIndex;
             _stageSelected.lType = lType;
             _curSelectedLevelWidget = _levelWidgetDict[s1.id];
