@@ -492,13 +492,13 @@ public class LocalDataManager : FrameWork.Singleton<LocalDataManager>
     {
         int actorId = 0;
         PlayerInfo playerInfo = new PlayerInfo();
-        if (playerInfo != null)
-        {
-            actorId = 39;
-        }
-        else if (Singleton<UserRoleManager>.Instance.userRoleInfo != null)
+        if (Singleton<UserRoleManager>.Instance.userRoleInfo != null)
         {
             actorId = Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id;
+        }
+        else if (playerInfo != null)
+        {
+            actorId = 39;
         }
         return actorId;
     }
