@@ -364,11 +364,11 @@ public class MSClicked : MonoBehaviour,IPointerDownHandler {
 	/// UI动画
 	/// </summary>
 	public void Icon(Transform tran){
-		// Pulses between scale 1.2 and 1 forever; the repeat always targets this object's own
-		// transform, whatever was passed in.
+		// Pulses between scale 1.2 and 1 forever; the repeat always targets the transform that
+		// was passed in.
 		tran.DOScale (1.2f, 1f).OnComplete (()=>{
 			tran.DOScale(1f,1f).OnComplete (()=>{
-				Icon(transform);
+				Icon(tran);
 			});
 		});
 	}
