@@ -148,6 +148,7 @@ public class MissionPage : PageBase
         {
             ClearDailyData();
             UpdateDailyData();
+            CreateDailyTaskList();
         }
 
         return null;
