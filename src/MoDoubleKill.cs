@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Double-kill mode toggle; unlike the other toggles it registers on enable, so it only reacts
-/// while active.
+/// Double-kill mode toggle; unlike the other toggles it registers its close listener on enable, so
+/// that listener only reacts while active.
 /// </summary>
 public class MoDoubleKill : MonoBehaviour {
 	public Image BG;                                //背景遮罩
@@ -12,13 +12,18 @@ public class MoDoubleKill : MonoBehaviour {
 	public Color IconWhite;                         //激活状态下的颜色
 	public Color IconBlack;                         //关闭状态下的颜色
 	public Image Icon;                              //Icon
+	void Awake() {
+		EventDispatcher.RegEvent (UIEventKeyDef.UI_SurvivalModePage_MoDoubleKillIsShow, IsShwo);
+	}
+	void OnDestroy() {
+		EventDispatcher.UnRegEvent (UIEventKeyDef.UI_SurvivalModePage_MoDoubleKillIsShow, IsShwo);
+	}
     /// <summary>
-    /// Registered here and dropped in OnDisable, so events sent while this object is hidden are not
-    /// received.
+    /// Close listener registered here and dropped in OnDisable, so close events sent while this object
+    /// is hidden are not received.
     /// </summary>
     void OnEnable() {
 		EventDispatcher.RegEvent (UIEventKeyDef.UI_SurvivalModePage_MoDoubleKill_CloseClick, CloseClick);
-		EventDispatcher.RegEvent (UIEventKeyDef.UI_SurvivalModePage_MoDoubleKillIsShow, IsShwo);
     }
     /// <summary>
     /// 特殊的关闭所有打开的活动界面等
@@ -28,7 +33,6 @@ public class MoDoubleKill : MonoBehaviour {
 		// in the off state on disable.
 		EventDispatcher.SendEvent (UIEventKeyDef.UI_SurvivalModePage_MoDoubleKill_CloseClick);
 		EventDispatcher.UnRegEvent (UIEventKeyDef.UI_SurvivalModePage_MoDoubleKill_CloseClick, CloseClick);
-		EventDispatcher.UnRegEvent (UIEventKeyDef.UI_SurvivalModePage_MoDoubleKillIsShow, IsShwo);
     }
 
 	private object[] CloseClick(bool hasCallBack, params object[] options)
