@@ -99,6 +99,7 @@ public class WeponPartSelect : MonoBehaviour
     }
 
     public void HideAll() {
+        this.ShowMaterials.Clear();
         ShowPart(Muzzle,"muzzle",false);
         ShowPart(Clip, "clip", false);
         ShowPart(Scoper, "scoper", false);
