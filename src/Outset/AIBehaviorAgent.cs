@@ -129,6 +129,7 @@ namespace Outset
         public float _appearSndTime = 3f;
         public bool addKillEnergy = false;
         private Pawn _Attack;
+        private bool _dieHandled = false;
         public GameObject _bornEffect;
         public GameObject _dieEffect;
         public GameObject _ExplodeEffect;
@@ -244,7 +245,8 @@ namespace Outset
         {
             float outAngleX = 0f;
             float outAngleY = 0f;
-            IsTargetInVision(_target.gameObject, ref outAngleX, ref outAngleY, true);
+            if (_target != null)
+                IsTargetInVision(_target.gameObject, ref outAngleX, ref outAngleY, true);
             AniAgent.AngleVertical = outAngleY;
             _curDetectVal += _deltaDetectVal;
 
@@ -431,6 +433,7 @@ namespace Outset
 
         protected override void OnBorn()
         {
+            _dieHandled = false;
             _uiManager = PVEUIManager.Instance;
             if (IsLansquenet)
                 _weaponManager.Init(_acOwner, _acOwner.HoldPoints(holdHand), _acOwner._back);
@@ -489,6 +492,7 @@ namespace Outset
 
         public override void OnDie(bool isSuicide = false)
         {
+            _dieHandled = true;
             PVEUIManager.Instance.indicator.ShowTaskLabel();
             if (_curAtkBunker != null)
             {
@@ -650,7 +654,8 @@ namespace Outset
             _Attack = attack;
             if (!_acOwner.IsAlived)
             {
-                OnDie();
+                if (!_dieHandled)
+                    OnDie();
                 return;
             }
             _acOwner.SelfUIAgent.ShowPanel();
@@ -676,7 +681,7 @@ namespace Outset
             real_damage = (int)damage;
             // The local player's hits on a Car pawn apply no damage. The hit still runs the UI,
             // scoring and hurt logic below with a value of zero.
-            if (_acOwner.Type == SPawnType.Car && attack.AIAgent.IsLocalPlayer)
+            if (_acOwner.Type == SPawnType.Car && attack.AIAgent != null && attack.AIAgent.IsLocalPlayer)
                 real_damage = 0;
             // TakeDamage receives a signed change, so damage is passed as a negative number.
             _acOwner.TakeDamage(attack, -real_damage);
@@ -780,12 +785,13 @@ namespace Outset
                     // Armor-bursting or armor-piercing rounds, bombs in SinglePVE or BlackList,
                     // and kills by another bot all override closing-up. In those cases the ragdoll
                     // still plays.
-                    if (attack.AIAgent._weaponManager.MasterWeapon != null)
+                    if (attack.AIAgent != null && attack.AIAgent._weaponManager.MasterWeapon != null)
                     {
                         if (attack.AIAgent._weaponManager.MasterWeapon._WeaponBulletType == WeaponBulletType.ArmorBursting
                             || attack.AIAgent._weaponManager.MasterWeapon._WeaponBulletType == WeaponBulletType.ArmorPiercing
                             || ((GlobalMiscData.Instance._gameMode == GlobalMiscData.GameMode.SinglePVE
                             || GlobalMiscData.Instance._gameMode == GlobalMiscData.GameMode.BlackList)
+                            && _Attack.AIAgent._weaponManager.MasterWeapon.Detail != null
                             && _Attack.AIAgent._weaponManager.MasterWeapon.Detail._BulletType == BulletType.Bomb))
                         {
                             closingUp = false;
@@ -2155,7 +2161,7 @@ namespace Outset
                     for (int j = 0; j < set.attackPositions.Length; j++)
                     {
                         AIAttackPosition pos = set.attackPositions[j].GetComponent<AIAttackPosition>();
-                        if (pos != null && pos.WillBeUsed)
+                        if (pos != null && !pos.WillBeUsed)
                         {
                             if (!pos.IsSpecialPos)
                             {
