@@ -131,13 +131,12 @@ namespace Outset
                 return handler;
             }
 
-            // Counted before a free channel is found; if all channels are busy the count still
-            // rises with nothing to decrease it.
-            IncreaseAudioPlayCount(handler.EffectId);
+            // Counted only once a free channel is found.
             for (int i = 0; i < _effectAudiosources.Count; i++)
             {
                 if (!CheckOnPlay(i))
                 {
+                    IncreaseAudioPlayCount(handler.EffectId);
                     handler.InstanceId = i;
                     _usedHandlers.Add(i, handler);
                     PlayEffectWithFullPath(handler.Path, _effectAudiosources[i], isLoop, volumn);
@@ -270,6 +269,7 @@ namespace Outset
                 {
                     handler.ResetInstance();
                     _usedHandlers.Remove(instanceId);
+                    DecAudioPlayCount(handler.EffectId);
                 }
             }
         }
