@@ -18,6 +18,10 @@ namespace Outset {
             dict = new Dictionary<int, T>();
             List<Dictionary<string, object>> list = new List<Dictionary<string, object>>();
             DBListManager.GameDataObjct.TryGetValue(typeof(T).Name, out list);
+            if (list == null)
+            {
+                return null;
+            }
             
             //填充所属表中的对象
             for(int i= 0;i<list.Count;i++)
