@@ -30,10 +30,11 @@ namespace Outset
 		{
 			float randomNum = UnityEngine.Random.Range(0, 1.0f);
 
-			// When the timer fired this node still fails; only the 20% random roll below can
+			// When the timer fired this node succeeds; otherwise only the 20% random roll below can
 			// succeed.
 			if (_checkResult)
 			{
+				return TaskStatus.Success;
 			}
 			else if(randomNum < 0.2)
 			{
