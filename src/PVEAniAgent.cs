@@ -116,7 +116,7 @@ public class PVEAniAgent : MonoBehaviour {
 
        if (AngleHorizontal != 0)
        {
-           _owner.AcOwner.Chest.localRotation = _owner.AcOwner.Chest.localRotation*Quaternion.AngleAxis(AngleVertical, Vector3.right);
+           _owner.AcOwner.Chest.localRotation = _owner.AcOwner.Chest.localRotation*Quaternion.AngleAxis(AngleHorizontal, Vector3.up);
        }
    }
    
