@@ -216,11 +216,9 @@ public class PVEGameManager : Singleton<PVEGameManager>
         }
         //设定数据
         LeveLScore ls;
-        // The level score row is cached per victim level; if the DAO returns null for a level, the
-        // cached entry stays null, so the next kill on that level fetches again and Add throws on
-        // the duplicate key.
-        cache.TryGetValue(victim.ConfigData.level, out ls);
-        if (ls == null)
+        // The level score row is cached per victim level; a level with no row is cached as null
+        // and scores nothing.
+        if (!cache.TryGetValue(victim.ConfigData.level, out ls))
         {
             ls = DAO<LeveLScore>.GetById(victim.ConfigData.level);
             cache.Add(victim.ConfigData.level, ls);
@@ -230,7 +228,11 @@ public class PVEGameManager : Singleton<PVEGameManager>
         // combo 1 and adds no multi-kill bonus: with fKilledScore 100 and fMultiKilledScore 20,
         // combo 4 gives 100 + 3 * 20 = 160.
         int realCombo = Math.Min(11, dataMan.CurrentCombo);
-        if (isHeadshot)
+        if (ls == null)
+        {
+            getScore = 0;
+        }
+        else if (isHeadshot)
         {
             // A headshot replaces the combo bonus instead of adding to it.
             getScore = ls.fKilledScore + ls.fShootHeadScore;
@@ -332,11 +334,9 @@ public class PVEGameManager : Singleton<PVEGameManager>
             ActorManager.Instance.LocalPlayer.LastKillTime = Time.time;
             //设定数据
             LeveLScore ls;
-            // The level score row is cached per victim level; a level with no row is fetched from
-            // the DAO on every kill, and the second Add for that key throws because the key
-            // already exists with a null value.
-            cache.TryGetValue(victim.ConfigData.level, out ls);
-            if (ls == null)
+            // The level score row is cached per victim level; a level with no row is cached as
+            // null and not fetched again.
+            if (!cache.TryGetValue(victim.ConfigData.level, out ls))
             {
                 ls = DAO<LeveLScore>.GetById(victim.ConfigData.level);
                 cache.Add(victim.ConfigData.level, ls);
