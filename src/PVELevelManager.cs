@@ -244,7 +244,10 @@ public class PVELevelManager : MonoBehaviour
 			_taskTempDic.Clear();
 			_taskTempDic = null;
 		}
-		_instance = null;
+		if (_instance == this)
+		{
+			_instance = null;
+		}
 	}
 
 	//战斗开始
@@ -468,10 +471,9 @@ public class PVELevelManager : MonoBehaviour
 		}
 		Singleton<PushgitManager>.Instance.IsLoseTreasure = false;
 		_isBattleProcessing = false;
-		// End time uses realtimeSinceStartup while GameStart records Time.time; the two clocks
-		// differ once time scale or pauses come into play, so GameTime is not a pure in-game
+		// End time uses Time.time, the same clock GameStart records, so GameTime is the in-game
 		// duration.
-		_gameEndTime = Time.realtimeSinceStartup;
+		_gameEndTime = Time.time;
 
 		AIPlayer localAI = ActorManager.Instance.LocalPlayer._aiAgent as AIPlayer;
 		// Makes the local player invulnerable so nothing can change the outcome after the result
