@@ -666,7 +666,8 @@ public class PVEUIManager : MonoBehaviour
     public void OnDestroy()
     {
         CancelInvoke("HeartBeatingTextChaning");
-        _instance = null;
+        if (_instance == this)
+            _instance = null;
     }
 
     public void EnableAwardMode(bool isAward)
