@@ -190,7 +190,7 @@ public class PackagePopPage : PopPageBase
                     WeaponData wd = StorageManager.Instance.GetWeaponData(id);
                     if (wd != null)
                     {
-                        base.Close();
+                        Close();
                     }
                     else
                     {
@@ -222,6 +222,7 @@ public class PackagePopPage : PopPageBase
             if(!gameObject.activeSelf)
             {
                 PushgitManager.Instance.CleverCD();
+                return;
             }
             wi = DAO<WeaponInfo>.GetById(id);
             
