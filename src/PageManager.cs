@@ -246,7 +246,7 @@ public class PageManager : Singleton<PageManager>
 
     public void Back()
     {
-        if (IsFirstPage())
+        if (IsFirstPage() || _pageStack.Count == 1)
         {
             return;
         }
@@ -601,11 +601,14 @@ public class PageManager : Singleton<PageManager>
         PageData curr = _pageStack[_pageStack.Count - 1];
         // The hide fade runs in the background; completed is called at once, so the new page fades
         // in while the old one fades out.
-        curr.page.Exit(delegate () { });
-        curr.page.DoHide(() =>
+        if (curr.page != null)
         {
-            curr.page.gameObject.SetActive(false);
-        });
+            curr.page.Exit(delegate () { });
+            curr.page.DoHide(() =>
+            {
+                curr.page.gameObject.SetActive(false);
+            });
+        }
 
         if (completed != null)
         {
