@@ -6,11 +6,11 @@ public class PanelExtention : UnityEngine.UI.Image
     private Rect _clickRect  ;
     public  void InitClickRect(Vector2 center,float width,float height)
     {
-        // The centre is set while the old size is still in place; from a zero-size rect, centre
-        // (100,50), width 40, height 20 gives x 80–120, y 50–70.
-        _clickRect.center = new Vector2(center.x - width / 2, center.y);
+        // The size is set before the centre; centre
+        // (100,50), width 40, height 20 gives x 80–120, y 40–60.
         _clickRect.width = width;
         _clickRect.height = height;
+        _clickRect.center = center;
     }
 
     /// <summary>
