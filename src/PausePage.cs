@@ -179,9 +179,8 @@ public class PausePage : MonoBehaviour
                 }), null);
             }
             
-            // Scene loading happens only in the success callback, and failure callbacks are
-            // ignored. If the request fails, the wait view stays up and the game has already been
-            // ended.
+            // Scene loading happens only in the success callback. If the request fails, the wait
+            // view is hidden and, since the game has already been ended, level selection opens.
             StageStartService.Instance.stageStart(_parms, new System.Action<LitJson.JsonData>((LitJson.JsonData data) =>
             {
                 FrameWork.Singleton<TaskManager>.Instance.GameOverChecked = true;
@@ -207,7 +206,15 @@ public class PausePage : MonoBehaviour
                         FrameWork.Singleton<PageManager>.Instance.GoScene(stageLevel.scene_name);
                     }
                 }
-            }), _ => { }, _ => { });
+            }), _ =>
+            {
+                FrameWork.Singleton<HudManager>.Instance.HideWaitViewFull();
+                PVEUIManager.Instance.GoSelectLevelPage();
+            }, _ =>
+            {
+                FrameWork.Singleton<HudManager>.Instance.HideWaitViewFull();
+                PVEUIManager.Instance.GoSelectLevelPage();
+            });
         }
         else
         {
