@@ -275,7 +275,7 @@ public class Player3DShow : MonoBehaviour,IDragHandler,IPointerUpHandler,IDropHa
                     WeaponData wData = FrameWork.Singleton<UserRoleManager>.Instance.GetUserRoleWeapon(WeaponPosType.Primary);
                     if (wData != null)
                     {
-                        path = string.Format(Constant.UIGunPreViewPartPath + "weapon_{0}", wData.weaponInfo.prefab_name);
+                        path = string.Format("weapon_{0}", wData.weaponInfo.prefab_name);
                     }
                 }
                 isTrue = false;
@@ -300,8 +300,7 @@ public class Player3DShow : MonoBehaviour,IDragHandler,IPointerUpHandler,IDropHa
                         }
                     }
                 string partStr = Constant.UIGunPreViewPartPath ;
-                // The part path prefix is added here even when the fallback path above already
-                // starts with it, giving the prefix twice.
+                // The part path prefix is added here; the fallback path above is built without it.
                 path = partStr + path;
                 if (ResManager.GetInstance().Load(path) != null)
                 {
@@ -566,7 +565,7 @@ public class Player3DShow : MonoBehaviour,IDragHandler,IPointerUpHandler,IDropHa
 
         Image bm = FrameWork.Singleton<PageManager>.Instance.blackMask.GetComponent<Image>();
         // A transparent black mask blocks input while loading; it is hidden and made opaque again
-        // only on success.
+        // once the load finishes.
         bm.color = new Color(0, 0, 0, 0);
         bm.gameObject.SetActive(true);
         Debug.Log("##############################++++++++++++++++++++++Eerror66666666");
@@ -574,11 +573,21 @@ public class Player3DShow : MonoBehaviour,IDragHandler,IPointerUpHandler,IDropHa
         FrameWork.Singleton<FrameWork.ResMgr>.Instance.LoadAsset(path, new object[] { weapon.prefab_name }, (obj, objects) =>
         {
             Debug.Log("##############################++++++++++++++++++++++Eerror7777777");
+            if (obj == null)
+            {
+                bm.gameObject.SetActive(false);
+                bm.color = new Color(0, 0, 0, 1);
+                if (callBack != null)
+                {
+                    callBack();
+                }
+                return;
+            }
 
 
             Debug.Log("obj name = " + obj.name);
 
-            // Runs before the null check, so a null obj throws here and the mask stays up.
+            // Runs only once obj is known to be non-null.
             string weaponPartName = obj.name.Replace("weapon_", string.Empty).Replace("_UI", string.Empty);
                 if (obj != null)
                 {
