@@ -42,10 +42,38 @@ public class ObjNameData
             // A bare name resolves only to an un-namespaced type in this assembly or mscorlib; for
             // anything else GetType returns null.
             Type type = Type.GetType(scriptName[i]);
+            if (type == null)
+            {
+                type = FindScriptType(scriptName[i]);
+            }
             obj.AddComponent(type);
         }
 
         return true;
+    }
+
+    private static Type FindScriptType(string name)
+    {
+        foreach (System.Reflection.Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+        {
+            Type[] types;
+            try
+            {
+                types = asm.GetTypes();
+            }
+            catch (System.Reflection.ReflectionTypeLoadException e)
+            {
+                types = e.Types;
+            }
+            foreach (Type t in types)
+            {
+                if (t != null && t.Name == name && typeof(MonoBehaviour).IsAssignableFrom(t))
+                {
+                    return t;
+                }
+            }
+        }
+        return null;
     }
 }
 
