@@ -65,11 +65,11 @@ public class PropInfo
         this.equipedCount = count;
     }
     /// <summary>
-    /// This changes equiped, not count.
+    /// This changes count, not equiped.
     /// </summary>
     public void Add(int added)
     {
-        this.equiped += added;
+        this.count += added;
     }
 
     /// <summary>
