@@ -41,10 +41,11 @@ public class PvpGameRoutine : MonoBehaviour
 
     public Bunker GetRandomBunker(int side,int sidePos)
     {
-        // Picks one of four bunker groups; the upper bound of Random.Range for ints is exclusive.
+        // Picks one of four bunkers in the group; the upper bound of Random.Range for ints is
+        // exclusive.
         int bunkerIdex = Random.Range(0, 4);
 
-		string path = "Scene_1/Bunkers" + side+sidePos;
+		string path = "Scene_1/Bunkers" + side+sidePos + "/Bunker";
         Bunker bunker= transform.Find (path + bunkerIdex).GetComponent<Bunker>();
 
         return bunker;
