@@ -134,7 +134,7 @@ public class Sign7PopPage : PopPageBase
     {
         // If the database has no row for this module, a seed row dated 1970-01-01 with count 0 is
         // written first.
-        var res = DAO<T_PlayerMouduleStatus>.GetInfoWithCondition(Constant.tbl_player_module_status, "player_id", 39, "type", (int)eModuleStatusType.SignInfo);
+        var res = DAO<T_PlayerMouduleStatus>.GetInfoWithCondition(Constant.tbl_player_module_status, "player_id", FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id, "type", (int)eModuleStatusType.SignInfo);
         if (res == null)
         {
             //第一次登陆游戏
@@ -147,7 +147,7 @@ public class Sign7PopPage : PopPageBase
         if (PlayerModuleStatus== null)
         {
             Write(new DateTime(1970, 1, 1), 0);
-            Read();
+            return "1970/1/1/0";
         }
 
         // Returns "year/month/day/count" from int1..int4, e.g. "2024/03/05/2"; callers split on
