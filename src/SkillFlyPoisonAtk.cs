@@ -63,24 +63,23 @@ public class SkillFlyPoisonAtk : HSkillRoutine
 
 	private void PlayPrepareEffect()
 	{
+		Vector3 position = GetSkillStartPoint().position;
+		// With no skill target, the local player's position is used.
+		if (_skillTarget != null)
+		{
+			_targetPosition = _skillTarget.transform.position;
+		}
+		else
+		{
+			_targetPosition = ActorManager.Instance.LocalPlayer.transform.position;
+		}
+		// The start point is moved 0.1 units toward the target. RealSkillCast reuses it, so
+		// the projectile starts where the effect was shown.
+		position += (_targetPosition - position).normalized * 0.1f;
+		// _startPoint is set whether or not a prepare effect is assigned.
+		_startPoint = position;
 		if (skillPrepareEffect != null)
 		{
-			Vector3 position = GetSkillStartPoint().position;
-			// With no skill target, the local player's position is used.
-			if (_skillTarget != null)
-			{
-				_targetPosition = _skillTarget.transform.position;
-			}
-			else
-			{
-				_targetPosition = ActorManager.Instance.LocalPlayer.transform.position;
-			}
-			// The start point is moved 0.1 units toward the target. RealSkillCast reuses it, so
-			// the projectile starts where the effect was shown.
-			position += (_targetPosition - position).normalized * 0.1f;
-			// _startPoint is only set when a prepare effect is assigned. Otherwise it keeps its
-			// earlier value, initially Vector3.zero.
-			_startPoint = position;
 			GameObject gameObject = PoolUtils.Spawn(skillPrepareEffect, _startPoint, Quaternion.identity, EPoolType.Effect);
 			// The effect goes back to the pool after the prepare duration.
 			PoolUtils.Despawn(gameObject, _prepareDuration, EPoolType.Effect);
