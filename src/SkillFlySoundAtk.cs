@@ -61,11 +61,14 @@ public class SkillFlySoundAtk : HSkillRoutine
 
 	private void PlayPrepareEffect()
 	{
+		// The position is captured at prepare, so the blast lands where the target stood then.
+		// It is refreshed whether or not a prepare effect is assigned.
+		if (_skillTarget != null)
+		{
+			_targetPosition = _skillTarget.transform.position;
+		}
 		if (skillPrepareEffect != null)
 		{
-			// The position is captured at prepare, so the blast lands where the target stood then.
-			// It is only refreshed when a prepare effect is assigned.
-			_targetPosition = _skillTarget.transform.position;
 			GameObject gameObject = PoolUtils.Spawn(skillPrepareEffect, GetSkillStartPoint().position, Quaternion.identity, EPoolType.Effect);
 			PoolUtils.Despawn(gameObject, _prepareDuration, EPoolType.Effect);
 		}
