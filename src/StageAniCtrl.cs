@@ -333,13 +333,13 @@ public class StageAniCtrl : MonoBehaviour, IPointerDownHandler,IPointerUpHandler
 			// marks; a newly unlocked chapter hides the download button again.
 			if (!FrameWork.HotUpdate.HUtils.IsDownloaded(tmpKey) && chaper != 1)
 			{
-				tmpCtrl = ChapterParent.GetChild(chaper-1).GetComponent<StageMSChangeCtrl>();
+				tmpCtrl = ChapterParent.GetChild(chaper).GetComponent<StageMSChangeCtrl>();
 				tmpCtrl.UnLock.SetActive(true);
 				tmpCtrl.DownLoad.gameObject.SetActive(true);
 			}
 			else
 			{
-				tmpCtrl = ChapterParent.GetChild(chaper-1).GetComponent<StageMSChangeCtrl>();
+				tmpCtrl = ChapterParent.GetChild(chaper).GetComponent<StageMSChangeCtrl>();
 				tmpCtrl.UnLock.SetActive(false);
 				tmpCtrl.DownLoad.gameObject.SetActive(false);
 			}
