@@ -297,9 +297,9 @@ public class StageMSChangeCtrl : MonoBehaviour
             LoadHeatRenewal();
         }
 
-        // This expects GetChapterDownLoad() to be non-null, unlike Update and Downloading, which
-        // check it first.
-        if (!StageManager.Instance.GetChapterDownLoad().isDownloading)
+        // With no chapter download object yet, the page counts as not downloading, as in Update
+        // and Downloading.
+        if (StageManager.Instance.GetChapterDownLoad() == null || !StageManager.Instance.GetChapterDownLoad().isDownloading)
         {
             DownText.SetActive(true);
             DownLoding.SetActive(false);
