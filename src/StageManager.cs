@@ -305,7 +305,7 @@ public class StageManager : Singleton<StageManager>
     /// </summary>
     public int GetChapterIndexWithStageLeveId(int stageLevelId)
     {
-        return stageLevelId / 10000;
+        return (stageLevelId % 100000) / 100;
     }
 
     /// <summary>
@@ -980,9 +980,9 @@ public class StageManager : Singleton<StageManager>
 
         StageLevel tar = new StageLevel();
         List<StageLevel> tar2 = stageLevels.FindAll(p => p.id / 100000 == 4);
-        // Integer Random.Range excludes its upper bound, so the result lies in 0 to Count - 2. A
+        // Integer Random.Range excludes its upper bound, so the result lies in 0 to Count - 1. A
         // single candidate always gives index 0.
-        int ran = Random.Range(0, tar2.Count - 1);
+        int ran = Random.Range(0, tar2.Count);
         tar = tar2[ran];
         return tar;
 
@@ -1032,7 +1032,7 @@ public class StageManager : Singleton<StageManager>
             List<StageLevel> stageLevels = Singleton<StageManager>.Instance.GetAllNoLockMultipKillStage(chapterID);
 
             // An empty candidate list makes this index throw.
-            stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count - 1)];
+            stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count)];
 
             // The code re-draws up to three times to avoid repeating the previous stage. After
             // that, a repeat is accepted so the loop ends.
@@ -1042,7 +1042,7 @@ public class StageManager : Singleton<StageManager>
                 j++;
                 if (stageLevelObj.id == lastStageLevelId)
                 {
-                    stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count - 1)];
+                    stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count)];
 
                     if (j == 3)
                         break;
@@ -1071,7 +1071,7 @@ public class StageManager : Singleton<StageManager>
 
         List<StageLevel> stageLevels = Singleton<StageManager>.Instance.GetAllNoLockMultipKillStage(chapterID);
 
-        stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count - 1)];
+        stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count)];
 
         int j = 0;
         while (true)
@@ -1079,7 +1079,7 @@ public class StageManager : Singleton<StageManager>
             j++;
             if (stageLevelObj.id == lastStageLevelId)
             {
-                stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count - 1)];
+                stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count)];
 
                 if (j == 3)
                     break;
@@ -1185,7 +1185,7 @@ public class StageManager : Singleton<StageManager>
         List<StageLevel> stageLevels = Singleton<StageManager>.Instance.GetAllNoLockStage();
 
         // The pool can be empty when no eligible stage exists, and then this index throws.
-        stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count - 1)];
+        stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count)];
 
         int j = 0;
         while (true)
@@ -1193,7 +1193,7 @@ public class StageManager : Singleton<StageManager>
             j++;
             if (stageLevelObj.id == lastStageLevelId)
             {
-                stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count - 1)];
+                stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count)];
 
                 if (j == 3)
                     break;
@@ -1443,7 +1443,7 @@ public class StageManager : Singleton<StageManager>
 
             List<StageLevel> stageLevels = Singleton<StageManager>.Instance.GetAllNoLockFinalStage(chapterID);
 
-            stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count - 1)];
+            stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count)];
 
             int j = 0;
             while (true)
@@ -1451,7 +1451,7 @@ public class StageManager : Singleton<StageManager>
                 j++;
                 if (stageLevelObj.id == lastStageLevelId)
                 {
-                    stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count - 1)];
+                    stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count)];
 
                     if (j == 3)
                         break;
@@ -1479,7 +1479,7 @@ public class StageManager : Singleton<StageManager>
 
         List<StageLevel> stageLevels = Singleton<StageManager>.Instance.GetAllNoLockFinalStage(chapterID);
 
-        stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count - 1)];
+        stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count)];
 
         int j = 0;
         while (true)
@@ -1489,7 +1489,7 @@ public class StageManager : Singleton<StageManager>
             // after that.
             if (stageLevelObj.id == lastStageLevelId)
             {
-                stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count - 1)];
+                stageLevelObj = stageLevels[Random.Range(0, stageLevels.Count)];
 
                 if (j == 3)
                     break;
