@@ -69,9 +69,8 @@ public class StoreItemsSubPage : WidgetBase
             return;
         }
         
-        // This hides the whole sub-page, not just the previous tab. The old tab's scroll is never
-        // deactivated here.
-        gameObject.SetActive(false);
+        // Hide the previous tab's scroll before switching.
+        itemsScrolls[(int)_curBtnTag].gameObject.SetActive(false);
 
         _preBtnTag = _curBtnTag;
         _curBtnTag = (WidgetBtnTag)tag;
