@@ -118,13 +118,14 @@ public class StoreSubWeapon : WidgetBase
         {
             maxStarTip.gameObject.SetActive(false);
             weaponMaxFire.gameObject.SetActive(false);
-            rentTimeObj.SetActive(true);
+            rentTimeObj.SetActive(_propsRev != null);
             // lease is divided by 1440 and truncated to whole days, e.g. a lease of 4320 shows 3.
-            rentTimeDesc.Text = Localization.Instance.GetText("shop038")
+            if (_propsRev != null)
+                rentTimeDesc.Text = Localization.Instance.GetText("shop038")
                 + string.Format(Localization.Instance.GetText("shop031"), (int)(_propsRev.lease / 1440f));
         }
         // A lease of 0 means a permanent purchase; any other value is a rental.
-        if (_propsRev.lease == 0)
+        if (_propsRev == null || _propsRev.lease == 0)
             weaponUseType.Key = "shop016";//购买
         else
             weaponUseType.Key = "shop037";//租赁
@@ -230,7 +231,7 @@ public class StoreSubWeapon : WidgetBase
             }
 
             // Only weapons above two stars open the reward pop-up.
-            if (_propsRev.star > 2)
+            if (_propsRev != null && _propsRev.star > 2)
                 PageManager.Instance.PopPage("StoreGetWeaponPopPage", _purchaseItem.item1_id, _purchaseItem.item1_rev_id);
 
         }, (ec, em) =>
