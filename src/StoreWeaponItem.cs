@@ -268,7 +268,7 @@ public class StoreWeaponItem : WidgetBase
             EventDispatcher.SendEvent(UIEventKeyDef.UI_MONEY_REFRESH, _goodsId);
             if (IsLimitBuyCount())
             {
-                _boughtCount++;
+                _boughtCount += _buyingCount;
                 if (_boughtCount >= _purchaseItem.limit)
                 {
                     EventDispatcher.SendEvent(UIEventKeyDef.UI_SP_StoreItemSoldOut, _goodsId);
@@ -342,9 +342,9 @@ public class StoreWeaponItem : WidgetBase
     private object[] OnBuyWeapon(bool hasCallback, params object[] options)
     {
         int goodsId = (int)options[0];
-        _buyingCount = (int)options[1];
         if (goodsId == _goodsId)
         {   //回调匹配
+            _buyingCount = (int)options[1];
             Buy();
         }
         return null;
