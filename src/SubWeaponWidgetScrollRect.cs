@@ -129,14 +129,15 @@ public class SubWeaponWidgetScrollRect : WidgetBase
     }
     /// <summary>
     /// Handles a new selection: options[0] is the newly selected cell; the previous one is
-    /// deselected first, which needs _swib to be set already.
+    /// deselected first, if one is set and still alive.
     /// </summary>
     object[] SubCancl(bool hasCallback, params object[] options)
     {
         
         SubWeaponInBag _swibNew = ((SubWeaponInBag)options[0]);
     
-        _swib.subCancleSelected();
+        if (_swib != null)
+            _swib.subCancleSelected();
         _swib = _swibNew;
         return null;
         
