@@ -91,8 +91,13 @@ public class SurvivalModePage : PageBase {
     public override void Init(params object[] options)
     {
         Invoke("Mask", 1f);
-        // PreInit runs while IsNeedRefashStageselect still holds the value from the previous
-        // entry; the assignments below only affect the next entry.
+        // The passed stage and IsNeedRefashStageselect are set before PreInit, so PreInit uses
+        // the stage of this entry.
+        this.IsNeedRefashStageselect = !(options != null && options.Length >= 1);
+        if (!this.IsNeedRefashStageselect)
+        {
+            this._stageSelected = (StageSelect)options[0];
+        }
         PreInit();
         base.Init();
 
