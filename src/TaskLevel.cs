@@ -120,8 +120,7 @@ public class TaskLevel : MonoBehaviour
 	
 	/// <summary>
 	/// Preloads one inactive instance per spawn item and records it under its bot id. If a bot row
-	/// or prefab path is missing, the whole coroutine stops, isStartProduceBot stays false, and
-	/// FixedUpdate never spawns.
+	/// or prefab path is missing, that item is skipped and the remaining items are still pooled.
 	/// </summary>
 	private IEnumerator InitBotAddDic()
 	{
@@ -133,12 +132,12 @@ public class TaskLevel : MonoBehaviour
 				if(bb == null)
 				{
 					Log.E("id {0} enemy's DB  is null " , _waves[i].spawnItems[j]._dbId);
-					yield break;
+					continue;
 				}
 				if(bb.szPrefabPath.Trim().Equals(string.Empty))
 				{
 					Log.E("id {0} enemy's prefab path is null " , bb.id);
-					yield break;
+					continue;
 				}
 				
 				string path = Constant.Path_AI + bb.szPrefabPath;
@@ -174,6 +173,7 @@ public class TaskLevel : MonoBehaviour
 		}
 		// Spawning is only allowed once every wave item has been pooled.
 		isStartProduceBot = true;
+		yield break;
 	}
 	
 	/// <summary>
@@ -257,7 +257,8 @@ public class TaskLevel : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		_instance = null;
+		if(_instance == this)
+			_instance = null;
 		
 		_eventListeners.Clear();
 		_eventListeners = null;
@@ -288,18 +289,22 @@ public class TaskLevel : MonoBehaviour
 				PowrToRandom.Add(_botweapon[i].power);
 			}
 		}
-		for(int i = 0 ; i < PowrToRandom.Count ; i++)
+		for(int i = PowrToRandom.Count - 1 ; i >= 0 ; i--)
 		{
 			if(PowrToRandom[i] == 0)
 			{
-				// Removing entries while i also indexes PowrToRandom shifts the later items. Two
-				// zero-power entries in a row therefore do not map one to one.
-				WaitToRandom.Remove(WaitToRandom[i]);
+				// Entries are removed from both lists, walking backwards so the indices stay aligned.
+				WaitToRandom.RemoveAt(i);
+				PowrToRandom.RemoveAt(i);
 			}
 		}
-		// Random.Range(int,int) excludes the upper bound. With 3 candidates it returns index 0 or
-		// 1.
-		int index = Random.Range(0, WaitToRandom.Count - 1);
+		if(WaitToRandom.Count == 0)
+		{
+			return 0;
+		}
+		// Random.Range(int,int) excludes the upper bound. With 3 candidates it returns index 0, 1
+		// or 2.
+		int index = Random.Range(0, WaitToRandom.Count);
 		return WaitToRandom[index];
 	}
 	#endregion
@@ -550,11 +555,14 @@ public class TaskLevel : MonoBehaviour
 		
 		//开场光效设置
 		ActionController ac_con = go.GetComponent<ActionController>();
-		ac_con.SelfXray(1);
-		ac_con.SelfBlurEffect(data.Color);
+		if(ac_con != null)
+		{
+			ac_con.SelfXray(1);
+			ac_con.SelfBlurEffect(data.Color);
+		}
 		// Color 2, bomb actors and target actors keep the spawn effect. Everything else receives
 		// WaitScendLater after a delay.
-		if(data.Color != 2 && !(ac_con is BombActionController) && !(ac_con is TargetActionController))
+		if(ac_con != null && data.Color != 2 && !(ac_con is BombActionController) && !(ac_con is TargetActionController))
 		{
 			StartCoroutine(Wait4Second(ac_con, data.Color));
 		}
