@@ -821,9 +821,8 @@ public class TaskManager : Singleton<TaskManager>, PVEGameEvents.GameEventSender
         yield return new WaitForSeconds(delayTime);
         for (int i = 0; i < bots.Count; i++)
         {
-            // The group id is read before the null check, so a destroyed bot would fail at the
-            // first test.
-            if (bots[i]._aiAgent._groupId == GROUP_ID.Enemy && bots[i] != null)
+            // The null check comes before the group id is read, so a destroyed bot is skipped.
+            if (bots[i] != null && bots[i]._aiAgent._groupId == GROUP_ID.Enemy)
             {
                 bots[i].gameObject.SetActive(false);
                 if (Pawn.AlivedPawns.Contains(bots[i]))
