@@ -48,6 +48,8 @@ public class TimeCountDown : MonoBehaviour
         // Update finds the countdown done straight away.
         if (remainSec <= 0 && dg != null)
         {
+            _ts = TimeSpan.Zero;
+            IsCountdown = false;
             dg();
             return;
         }
