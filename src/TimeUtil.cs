@@ -45,7 +45,7 @@ public class TimeUtil : UnityEngine.MonoBehaviour
         // 2:05 and 3600 gives 60:00.
         double n = time / 60.0;
         int min = (int)n;
-        int sec = (int)((n - min) * 60);
+        int sec = (int)(time - min * 60.0);
         if (sec < 10)
         {
             string _sec = sec.ToString();
@@ -54,7 +54,7 @@ public class TimeUtil : UnityEngine.MonoBehaviour
         }
         else
         {
-            sec = (int)((n - min) * 60);
+            sec = (int)(time - min * 60.0);
             s = string.Format("{0}:{1}", min, sec);
         }
         return s;
