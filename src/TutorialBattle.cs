@@ -108,6 +108,7 @@ public class TutorialBattle : TutorialPhaseBase
 
 		GlobalMiscData.TutorialPhase = TutorialPhase.TutorialSkillSecond;
 			Close ();
+			UnRegEvent ();
 		}
 	}
 
