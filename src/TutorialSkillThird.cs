@@ -107,6 +107,7 @@ public class TutorialSkillThird : TutorialPhaseBase
                 break;
             case 3:
                 FTime = false;
+                Time.timeScale = 1;
                 tutorialExcute.HideMask();
                 player.AcOwner.ConfigData.skills.Clear();
                 break;
