@@ -39,12 +39,12 @@ public class GAManager
                 UseCount -= PVEGameManager.Instance.skills[i].RealUsedCount;
             }  
         }
-        // At zero or below nothing is sent, and the Bt count is not cleared.
+        // At zero or below nothing is sent.
         if (UseCount > 0)
         {
             SDK.GAEventKey.DirectSendEvent(SDK.GAEventKey.InvincibleUse + levelid, UseCount);
-            BtManager.Instance.ClearBtCount();
         }
+        BtManager.Instance.ClearBtCount();
         // Send first, then reset, so the next level counts hold-breath uses from zero.
         SDK.GAEventKey.DirectSendEvent(SDK.GAEventKey.HoldBreathUse + levelid, SniperSDKMgr.GetInstance().MyGASDK.HoldBreathCount);
         SniperSDKMgr.GetInstance().MyGASDK.HoldBreathCount = 0;

@@ -42,8 +42,8 @@ public class UmengManager
         if (btUseCount > 0)
         {
             UmengEventKey.DirectSendEvent(UmengEventKey.InvincibleUse, UmengEventKey.InvincibleUse + key, btUseCount);
-            BtManager.Instance.ClearBtCount();
         }
+        BtManager.Instance.ClearBtCount();
 
         UmengEventKey.DirectSendEvent(UmengEventKey.HoldBreathUse, UmengEventKey.HoldBreathUse + key, SDK.SniperSDKMgr.GetInstance().MyUmengSDK.HoldBreathCount);
         SDK.SniperSDKMgr.GetInstance().MyUmengSDK.HoldBreathCount = 0;
@@ -60,6 +60,7 @@ public class UmengManager
         UmengEventKey.DirectSendEvent(UmengEventKey.AverageEndTime, UmengEventKey.AverageEndTime + key, average);
 
         UnityEngine.PlayerPrefs.SetFloat("Stage" + key, average);
+        UnityEngine.PlayerPrefs.SetFloat("StageTime" + key, timeh);
 
         // Goes through the once-per-key PlayerPrefs flag, so this fires at most once per stage.
         TutorialStageCheck("Tutorial" + key);
