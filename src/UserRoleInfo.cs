@@ -74,8 +74,8 @@ public class UserRoleInfo : RoleBase
     }
 
     /// <summary>
-    /// Each level row whose exp requirement is no more than the gained amount adds a level. The
-    /// comparison uses this gain, not the accumulated srvData.exp.
+    /// Each level row whose exp requirement is no more than the accumulated srvData.exp adds a
+    /// level, and that requirement is taken from srvData.exp.
     /// </summary>
     public void AddExp(int exp)
     {
@@ -88,9 +88,10 @@ public class UserRoleInfo : RoleBase
             ActorUpgrade info = DAO<ActorUpgrade>.GetInfoWithCondition("ActorUpgrade", new object[] { "id", this.srvData.lv + lv });
             if (info == null)
                 break;
-            if (exp < info.exp){
+            if (this.srvData.exp < info.exp){
                 break;
             }
+            this.srvData.exp -= info.exp;
             lv++;
         }
         this.srvData.lv += lv;
