@@ -119,7 +119,7 @@ public class UserRoleManager : FrameWork.Singleton<UserRoleManager>
             }
             else
             {
-                int num = userRoleInfo.GetMaxEp() - FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.ep;
+                int num = Math.Max(0, userRoleInfo.GetMaxEp() - FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.ep);
                 dataEp.Add("num", num.ToString());
             }
             AddAndSubEpService.Instance.AddAndSubEp(dataEp, succ =>
@@ -290,7 +290,7 @@ public class UserRoleManager : FrameWork.Singleton<UserRoleManager>
             // Both remaining branches stop the countdown. InitEp must run again to restart it.
             IsStartEpTime = false;
         }
-        else
+        else if (GetNetTime)
         {
             IsStartEpTime = false;
         }
