@@ -263,6 +263,7 @@ public class VehicleController : Pawn
 
 	private void OnDestroy()
 	{
+		EventDispatcher.UnRegEvent(EventKeys.OnAttackStart.ToString(), OnAttackStartEvent);
 	}
 
 	protected virtual float ChangeHP(float offset)
