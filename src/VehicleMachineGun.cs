@@ -7,6 +7,7 @@ public class VehicleMachineGun : VehicleWeapon
     {
         base.Start();
         NeedAim = false;
+        _onAim = false;
     }
     /// <summary>
     /// Fires only once the turret has stopped turning and at least 0.5 seconds have passed since it
