@@ -121,8 +121,8 @@ public class VehicleMoveAgent : MonoBehaviour {
         }
         if (_currentMoveIndex >= _wayPoints.Length)
         {
-            // This branch runs every frame until destruction, so OnRetreatSuccess is called
-            // repeatedly during that second.
+            // This branch runs once; the component is disabled afterwards so OnRetreatSuccess is
+            // not called again before destruction.
             GetComponent<Vehicle>().OnRetreatSuccess();
 
             //禁用所有Animator防止掉帧
@@ -137,6 +137,7 @@ public class VehicleMoveAgent : MonoBehaviour {
 
             // Destroyed after a one second delay rather than at once.
             Destroy(this.gameObject, 1);
+            this.enabled = false;
         } else
         {
 
