@@ -13,8 +13,9 @@ public class WayPointTrigger_Vehicle_SwitchRoute : WayPointTrigger_Vehicle_Stop
             return false;
         }
 
-        // RestartVehicle uses _vehicleObject, which the base sets only when isEventTrigger is
-        // false. The base may also schedule its own resume at the same delay.
+        // RestartVehicle uses _vehicleObject, so it is set here from the sender in every case.
+        // The base may also schedule its own resume at the same delay.
+        _vehicleObject = sender;
         Invoke("RestartVehicle", stopDuration);
         return true;
     }
