@@ -111,6 +111,13 @@ public class WeaponComponentUpgradeService
                 throw;
             }
 
+            if (weaponPartInfo == null)
+            {
+                jsonData["ec"] = (JsonData)401;//不合法的请求参数，用户角色不存在
+                DataManager.Instance.handleData(jsonData, true, false, succ, null);
+                FrameWork.Singleton<HudManager>.Instance.HideWaitView();
+                return;
+            }
             Debug.Log("------------------------------------:" +weaponPartInfo.ToString());
             // The looked-up row is the next level, so a row at level 6 or higher counts as already
             // maxed (ec 405).
@@ -123,7 +130,7 @@ public class WeaponComponentUpgradeService
             }
 
             T_PlayerMoney tpm = DAO<T_PlayerMoney>.GetInfoWithCondition("player_money", new object[] { "player_id", pid });
-            if (tpm == null && tpw == null)
+            if (tpm == null || tpw == null)
             {
                 jsonData["ec"] = (JsonData)401;//不合法的请求参数，用户角色不存在
                 DataManager.Instance.handleData(jsonData, true, false, succ, null);
@@ -177,6 +184,13 @@ public class WeaponComponentUpgradeService
             else if (ct == 1)//大额的花费
             {
                 tpm.Diamond -= weaponPartInfo.cost_gem;
+                if (tpm.Diamond < 0)
+                {
+                    jsonData["ec"] = (JsonData)104;//玩家金额不足
+                    DataManager.Instance.handleData(jsonData, true, false, succ, null);
+                    FrameWork.Singleton<HudManager>.Instance.HideWaitView();
+                    return;
+                }
                 if (wd != null)
                 {
                     if (weaponPartInfo.time <= 0)
@@ -201,6 +215,7 @@ public class WeaponComponentUpgradeService
                 {
                     jsonData["ec"] = (JsonData)401;//不合法的请求参数，用户角色不存在
                     DataManager.Instance.handleData(jsonData, true, false, succ, null);
+                    FrameWork.Singleton<HudManager>.Instance.HideWaitView();
                     return;
                 }
             }
@@ -213,6 +228,13 @@ public class WeaponComponentUpgradeService
                 requestParam.TryGetValue("NeedJewel", out needJewel);
                 int needJewelInt = Convert.ToInt32(needJewel);
                 tpm.Diamond -= needJewelInt;
+                if (tpm.Diamond < 0)
+                {
+                    jsonData["ec"] = (JsonData)104;//玩家金额不足
+                    DataManager.Instance.handleData(jsonData, true, false, succ, null);
+                    FrameWork.Singleton<HudManager>.Instance.HideWaitView();
+                    return;
+                }
                 Dictionary<string, string> dict1 = new Dictionary<string, string>();
                 dict1.Add("pid", FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.id.ToString());
                 dict1.Add("id", weaponId);
