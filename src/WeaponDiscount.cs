@@ -79,6 +79,8 @@ public class WeaponDiscount : MonoBehaviour {
                 if (_diamond >= _price*0.2f && _diamond <= _price *0.6f)
                 {
                     _visable = true;
+                    ShowWeapon = _wInfoList[i];
+                    break;
                 }
             }
             
