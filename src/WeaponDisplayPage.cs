@@ -228,6 +228,10 @@ public class WeaponDisplayPage :  PageBase
 		EventDispatcher.RegEvent("OnRefreshTimeLibao", OnRefreshTimeLibao);
 		EventDispatcher.RegEvent(UIEventKeyDef.UI_Time_Show, LibaoTimeRefresh);
 		EventDispatcher.RegEvent(UIEventKeyDef.UI_PAY_Judge, OnRefreshPayBtn);
+		if (weapondata != null && weapondata.IsWeaponDownloaded())
+		{
+			StartRotate();
+		}
 	}
 
 	object[] UI_DisplayWeapon_Refresh(bool b, params object[] obj)
@@ -249,6 +253,7 @@ public class WeaponDisplayPage :  PageBase
 		EventDispatcher.UnRegEvent(UIEventKeyDef.UI_PAY_Judge, OnRefreshPayBtn);
 
 		_MissBtn.DOKill();
+		DOTween.Kill(this);
 	}
 	object[] RefashHavelevelUp(bool b, params object[] obj)
 	{
@@ -444,12 +449,13 @@ public class WeaponDisplayPage :  PageBase
 	{
 		// Each transform in _rotate turns to 'angles' on Y over 'time', snaps back to zero, waits
 		// 'WaiteTime' through a zero-length move, then the next index runs; the index wraps to 0
-		// after the last, so the chain never ends by itself. OnDisable only kills tweens on
-		// _MissBtn.
-		DOTween.To(() => _rotate[rotateIndex].eulerAngles, (Vector3 temp) => _rotate[rotateIndex].eulerAngles = temp, new Vector3(0, angles, 0), time).OnComplete(() =>
+		// after the last, so the chain never ends by itself. A new start replaces any running
+		// chain, OnDisable stops it and OnEnable resumes it.
+		DOTween.Kill(this);
+		DOTween.To(() => _rotate[rotateIndex].eulerAngles, (Vector3 temp) => _rotate[rotateIndex].eulerAngles = temp, new Vector3(0, angles, 0), time).SetId(this).OnComplete(() =>
 		{
 			_rotate[rotateIndex].eulerAngles = new Vector3(0, 0, 0);
-			DOTween.To(() => _rotate[rotateIndex].eulerAngles, (Vector3 temp) => _rotate[rotateIndex].eulerAngles = temp, new Vector3(0, 0, 0), WaiteTime).OnComplete(() =>
+			DOTween.To(() => _rotate[rotateIndex].eulerAngles, (Vector3 temp) => _rotate[rotateIndex].eulerAngles = temp, new Vector3(0, 0, 0), WaiteTime).SetId(this).OnComplete(() =>
 			{
 				rotateIndex++;
 				if (rotateIndex == _rotate.Length)
