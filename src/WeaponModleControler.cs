@@ -134,12 +134,11 @@ public class WeaponModleControler
                 }
                 //加载武器部位
                 LoadWeapon(info1, assetbundle);
-                //将上一等级武武器组件扔在pool里
-                if (WeaponPartModleDic.ContainsKey(Levels[i] - 1))
-                {
-                    ReturnObj(WeaponPartModleDic[Levels[i] - 1].gameObject);
-                }
-
+            }
+            //将上一等级武武器组件扔在pool里
+            if (WeaponPartModleDic.ContainsKey(Levels[i] - 1))
+            {
+                ReturnObj(WeaponPartModleDic[Levels[i] - 1].gameObject);
             }
             //如果该武器组件不存在；
             if (!(WeaponPartModleDic.ContainsKey(Levels[i])))
@@ -258,7 +257,7 @@ public class WeaponModleControler
                 return info1.id == keyold;
             });
 
-            if (assetbundle == null)
+            if (info != null && assetbundle == null)
             {
                 WeaponInfo winfo = DAO<WeaponInfo>.GetById(info.weapon_id);
                 string prefab_name = winfo.prefab_name;
@@ -276,7 +275,8 @@ public class WeaponModleControler
                 }
             }
             //加载这个武器obj
-            LoadWeapon(info, assetbundle);
+            if (info != null)
+                LoadWeapon(info, assetbundle);
         }
         //将该obj扔进pool中
         if (WeaponPartModleDic.ContainsKey(keyold))
