@@ -205,7 +205,7 @@ public class WeaponPartInfoPage : PageBase
 
         playershow.RefeshWeaponModel(new Vector3(0, 0, -0.23f), Vector3.zero);
 
-        playershow.RefreshWeapon(id,
+        playershow.RefreshWeapon(_weaponData.weaponInfo.id,
                 () =>
                 {
                     GameObject rotObj = GameObject.Find("Player3D").transform.Find("WeaponModel/RotateRoot").gameObject;
@@ -1026,6 +1026,8 @@ public class WeaponPartInfoPage : PageBase
 
             }
 
+            if (listinfo.Count == 0)
+                return CalcPartid(WD.weaponInfo.id);
             List<WeaponPartInfo> listresult = listinfo.FindAll(p => p.fire_growth == maxpower);
             if (listresult.Count > 1)
             {
