@@ -85,15 +85,26 @@ public class WeaponStarUpgradeService {
             return;
         }
 
-        // This check uses the raw star_max. The cap applied later subtracts the appraise's
+        // This check uses the same cap applied later: star_max less the appraise's
         // decrease_Maxstar.
-        if (wi != null && starcur >= wi.star_max)
+        WeaponAppraise targetAppraise = DAO<WeaponAppraise>.GetInfoWithCondition("WeaponAppraise", new object[] { "id", type == 0 ? pwe.appraise : pse.appraise });
+        int starCap = wi.star_max - (targetAppraise != null ? targetAppraise.decrease_Maxstar : 0);
+        if (wi != null && starcur >= starCap)
         {
             jsonData["ec"] = (JsonData)407;//武器已达到最大星级
             DataManager.Instance.handleData(jsonData, true, false, succ, null);
             return;
         }
 
+        foreach (string key in paraMap.Keys)
+        {
+            if (int.Parse(key) == wid)
+            {
+                jsonData["ec"] = (JsonData)410;//当前武器不能用来作为培养的经验武器
+                DataManager.Instance.handleData(jsonData, true, false, succ, null);
+                return;
+            }
+        }
         List<T_PlayerWeapon> weaponlist = new List<T_PlayerWeapon>();
         List<T_PlayerSkill> skilllist = new List<T_PlayerSkill>();
         getWeaponList(paraMap, weaponlist, skilllist, type);
