@@ -44,9 +44,9 @@ public class WeaponSystemPro : MonoBehaviour {
         WeaponData data = Singleton<StorageManager>.Instance.GetWeaponData(Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.primary);
 
         WeaponData wdata = new WeaponData();
-        bool flag = false;
-        // flag ends true only if the loop ran to the end without a match; an empty weaponDict
-        // leaves it false and wdata stays a bare WeaponData.
+        bool flag = true;
+        // flag ends true unless the loop finds a match; an empty weaponDict
+        // leaves it true so the fallback weapon is built.
         foreach (var item in Singleton<StorageManager>.Instance.weaponDict)
         {
             if (item.Value.weaponInfo.id == id)
