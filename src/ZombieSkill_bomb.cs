@@ -36,7 +36,7 @@ public class ZombieSkill_bomb : HSkillRoutine
 
 	public override void Cast(Vector3 destPos)
 	{
-		if (!CanUse())
+		if (CanUse())
 		{
 			Cast((GameObject)null);
 		}
