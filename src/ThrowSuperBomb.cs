@@ -50,6 +50,7 @@ public class ThrowSuperBomb : HSkillRoutine
 	protected override void OnCancel()
 	{
 		base.OnCancel();
+		CancelInvoke("ThrowJet");
 		(_owner as AIBehaviorAgent).BSndEffect.StopPlayCharge();
 		// A cancel starts the cooldown like a finished cast, so the next PrepareCast returns to
 		// NONE while _inCD is set.

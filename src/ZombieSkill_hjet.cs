@@ -29,6 +29,7 @@ public class ZombieSkill_hjet : HSkillRoutine
 	protected override void OnCancel()
 	{
 		base.OnCancel();
+		CancelInvoke("ThrowJet");
 		_lastCastTime = Time.time;
 		// A cancel starts the cooldown like a finished cast, so the next PrepareCast returns to
 		// NONE.
