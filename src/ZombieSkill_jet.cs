@@ -44,6 +44,8 @@ public class ZombieSkill_jet : HSkillRoutine {
     protected override void OnCancel()
     {
         base.OnCancel();
+        // A throw still waiting on its delay is dropped along with the skill.
+        CancelInvoke("ThrowJet");
         // Cancelling still starts the cooldown, so PrepareCast will refuse the next cast until the
         // base clears _inCD.
         _lastCastTime = Time.time;
@@ -131,8 +133,6 @@ public class ZombieSkill_jet : HSkillRoutine {
 
     private void ThrowJet()
     {
-        // Covers a cancel during the delay, which destroyed _jet; rebuild it so the throw still
-        // happens.
         if (null == _jet)
         {
             PrepareCast();
