@@ -99,6 +99,19 @@ public class BattleTests : IDisposable
     }
 
     [Fact]
+    public void TheLastKillsBulletFlightLeavesTheSoldierStanding()
+    {
+        StartStage();
+        ActionController soldier = Soldier;
+
+        ShootTheEnemy();
+        Engine.RunFrames(2);
+
+        Assert.True(TaskManager.Instance.GameOverChecked);
+        Assert.True(soldier.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void TheTimeLimitLosesTheStageWhileTheEnemyStillStands()
     {
         StartStage();
