@@ -84,6 +84,22 @@ public class DownloadTests : IDisposable
         Assert.Equal("b4e3c7af2a7de26a58c228d28c71f25b", Md5(HUtils.DataPath + "chapter4/stage_4_1"));
     }
 
+    [Fact]
+    public void AServerThatIgnoresTheRangeStillGivesAnInterruptedFileWhole()
+    {
+        byte[] whole = File.ReadAllBytes(_server.FilePath("chapter3/stage_3_1"));
+        _server.Replace("update/stage_3_1", whole);
+        _server.IgnoresRange = true;
+        Directory.CreateDirectory(HUtils.DataPath + "update");
+        File.WriteAllBytes(HUtils.DataPath + "update/stage_3_1.temp", whole[..400]);
+
+        // as the resource update fetches the files of its list
+        MultiDownloader downloader = new MultiDownloader(new List<string> { "update/stage_3_1|" + whole.Length + "|9e07b1aabe643d21291a9d78beaef644" }, whole.Length);
+
+        Assert.True(RunUntil(() => downloader.isAllDownloadComplete));
+        Assert.Equal("9e07b1aabe643d21291a9d78beaef644", Md5(HUtils.DataPath + "update/stage_3_1"));
+    }
+
     // What StageMSChangeCtrl does for the chapter page it shows and its download button.
     private static MultiDownloader StartChapter(int chapter)
     {
@@ -119,6 +135,8 @@ public class DownloadTests : IDisposable
 
         public readonly ConcurrentQueue<string> Requests = new ConcurrentQueue<string>();
         public readonly string Url;
+        // Set, the server answers every request with the whole file, as one that ignores "Range" does.
+        public volatile bool IgnoresRange;
 
         public FileServer(string root)
         {
@@ -188,7 +206,7 @@ public class DownloadTests : IDisposable
                 }
                 long from = 0;
                 long to = body.Length - 1;
-                if (range != null && range.StartsWith("bytes="))
+                if (range != null && range.StartsWith("bytes=") && !IgnoresRange)
                 {
                     string[] parts = range.Substring(6).Split('-');
                     from = long.Parse(parts[0]);
