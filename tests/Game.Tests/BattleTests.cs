@@ -187,4 +187,22 @@ public class BattleTests : IDisposable
         Application.logMessageReceived -= log;
         Assert.Empty(errors);
     }
+
+    [Fact]
+    public void AFallenEnemyHitAgainDiesOnlyOnce()
+    {
+        StartStage();
+        ActionController enemy = Enemy;
+        int deaths = 0;
+        EventDispatcher.OnEvent counter = (hasCallback, options) => { if (options[0] == (object)enemy) deaths++; return null; };
+        EventDispatcher.RegEvent(EventKeys.OnUnitDead.ToString(), counter);
+        ShootTheEnemy();
+        Assert.False(enemy.IsAlived);
+
+        // a further bullet into the body
+        enemy.OnHit(Soldier, 10, enemy.transform.position, Vector3.forward);
+        EventDispatcher.UnRegEvent(EventKeys.OnUnitDead.ToString(), counter);
+
+        Assert.Equal(1, deaths);
+    }
 }
