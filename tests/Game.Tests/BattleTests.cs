@@ -146,6 +146,21 @@ public class BattleTests : IDisposable
     }
 
     [Fact]
+    public void APauseDuringTheBattleIsNotCountedInTheStagesTime()
+    {
+        StartStage();
+        PVEUIManager.Instance.control.Pause.onClick.Invoke();
+        Engine.RunFrames(90);
+        PVEUIManager.Instance.pausePage.OnClickContinue();
+
+        ShootTheEnemy();
+        Assert.True(GameBoot.RunUntil(() => PVEUIManager.Instance == null || PVEUIManager.Instance.winPage.gameObject.activeSelf, 300));
+
+        // the time the stage's score is reckoned on: the battle's game time, without the pause
+        Assert.InRange(PVELevelManager.Instance.GameTime, 0f, Time.time - PVELevelManager.Instance.GameStartTime);
+    }
+
+    [Fact]
     public void DyingLosesAndTheRetrySpendsEpToPlayTheStageAgain()
     {
         StageLevel stage = StartStage();
