@@ -314,6 +314,39 @@ public class Screens2Tests
     }
 
     [Fact]
+    public void TheStagesPartPageOpensForAWeaponWithEveryPartAtTheTop()
+    {
+        MainPage();
+        if (Singleton<StorageManager>.Instance.GetWeaponData(101022) == null)
+        {
+            Db.execute("update player_money set gold = 5000 where player_id = 39");
+            GameBoot.Player.gold = 5000;
+            Singleton<StoreManager>.Instance.ReqPurchaseGoodswithCount(101022, 1, false, 1, a => { }, null);
+        }
+        // every part raised to level 5, as WeaponPartInfoPage.NowLevelUp raises one
+        string[] columns = { "lv_rof", "lv_ammo", "lv_precise", "lv_penetrate", "lv_recoil" };
+        for (int part = 1; part <= 5; part++)
+        {
+            while (Convert.ToInt32(Db.execute("select " + columns[part - 1] + " from player_weapon where id = 101022")[0][columns[part - 1]]) < 5)
+            {
+                WeaponComponentUpgradeService.Instance.WeaponComponentUpgradeCompletet(new Dictionary<string, string>
+                {
+                    { "pid", "39" }, { "id", "101022" }, { "part", part.ToString() }
+                }, d => { });
+            }
+        }
+
+        // as the stage map's part button opens it, with the stage
+        PageManager.Instance.GoPage("Weaponpartinfopage", 101022, DAO<StageLevel>.GetById(100101));
+        Engine.RunFrames(30);
+
+        Assert.Equal("Weaponpartinfopage", PageManager.Instance.GetCurPageName());
+        Assert.NotNull(GameObject.Find("UIRoot/MainUIRoot/Weaponpartinfopage(Clone)"));
+        PageManager.Instance.Back();
+        Engine.RunFrames(30);
+    }
+
+    [Fact]
     public void TheArmoryShowsNoNetworkFaultWhileTheDownloadsAreServed()
     {
         MainPage().AttackBtnClicked();
