@@ -15,11 +15,11 @@ namespace Outset {
         public const int SQLITE_NULL = 5;
 
     #if UNITY_ANDROID
-        const string SQLCIPHERDLL = "dbcipher";
+        const string SQLCIPHERDLL = "sqlcipher";
     #elif UNITY_IOS
-        const string SQLCIPHERDLL = "dbcipher";
+        const string SQLCIPHERDLL = "sqlcipher";
     #else
-        const string SQLCIPHERDLL = "dbcipher";
+        const string SQLCIPHERDLL = "sqlcipher";
     #endif
 
         // 打开
