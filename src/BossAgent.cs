@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Config = System.Collections.Generic;
 using Outset;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Config = System.Collections.Generic;
 using System.Collections.Generic;
 using Outset;
 
