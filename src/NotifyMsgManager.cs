@@ -147,3 +147,14 @@ public class GvEInviteFriendNotifyData
         return data;
     }
 }
+
+/// <summary>
+/// Values are explicit and not contiguous, so a new member needs its own explicit value.
+/// </summary>
+public enum NotifyMsgType : int
+{
+	 PvpInviteFriend = 1,
+	 GvEInviteFriend = 2,
+	 SyncData = 4,
+	 Chat = 10
+}

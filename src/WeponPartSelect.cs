@@ -3,17 +3,6 @@ using UnityEngine;
 using FrameWork;
 
 /// <summary>
-/// Values are explicit and not contiguous, so a new member needs its own explicit value.
-/// </summary>
-public enum NotifyMsgType : int
-{
-	 PvpInviteFriend = 1,
-	 GvEInviteFriend = 2,
-	 SyncData = 4,
-	 Chat = 10
-}
-
-/// <summary>
 /// Highlights one selected weapon part at a time with a pulsing emission glow. The glow shows only
 /// while the part-info page is the current page.
 /// </summary>
