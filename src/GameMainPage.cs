@@ -756,7 +756,7 @@ public class GameMainPage : PageBase, IPointerUpHandler
 
         int m = ts.Minutes;
         int s = ts.Seconds;
-        if (time > 86400)
+        if (time > TimeUtil.SecsInADay)
         {
             h += 24;
         }
@@ -1132,8 +1132,8 @@ public class GameMainPage : PageBase, IPointerUpHandler
         int minute = 0;
         if (time > 0)
         {         
-            hour = (int)(time / 3600);
-            int _last = (int)(time % 3600);
+            hour = (int)(time / TimeUtil.SecsInHour);
+            int _last = (int)(time % TimeUtil.SecsInHour);
             quarter = _last / 60;
             minute = _last % 60;
         }

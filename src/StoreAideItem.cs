@@ -220,12 +220,12 @@ public class StoreAideItem : WidgetBase
     {
         int remainSec = (int)(since1970SecUtc - TimeUtil.GetLocalTS());
 
-        int days = remainSec / 86400;
+        int days = remainSec / TimeUtil.SecsInADay;
         if (days > 0)
         {
             return string.Format(Localization.Instance.GetText("shop031"), days);
         }
-        int hours = remainSec / 3600;
+        int hours = remainSec / TimeUtil.SecsInHour;
         if (hours > 0)
         {
             return string.Format(Localization.Instance.GetText("shop032"), hours);

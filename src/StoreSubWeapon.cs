@@ -176,13 +176,13 @@ public class StoreSubWeapon : WidgetBase
     private string GetRemainTimeDesc(int since1970SecUtc)
     {
         int remainSec = (int)(since1970SecUtc - TimeUtil.GetLocalTS());
-        int remainDay = remainSec / 86400;
+        int remainDay = remainSec / TimeUtil.SecsInADay;
         if (remainDay > 0)
         {
             return string.Format(Localization.Instance.GetText("shop031"), remainDay);
         }
 
-        int hour = remainSec / 3600;
+        int hour = remainSec / TimeUtil.SecsInHour;
         if (hour > 0)
             return string.Format(Localization.Instance.GetText("shop032"), hour);
 

@@ -228,12 +228,12 @@ public class StoreWeaponItem : WidgetBase
     private string GetRemainTimeDesc(int since1970SecUtc)
     {
         int sec = (int)(since1970SecUtc - TimeUtil.GetLocalTS());
-        int day = sec / 86400;
+        int day = sec / TimeUtil.SecsInADay;
         if (day > 0)
         {
             return string.Format(Localization.Instance.GetText("shop031"), day);
         }
-        int hour = sec / 3600;
+        int hour = sec / TimeUtil.SecsInHour;
         if (hour > 0)
         {
             return string.Format(Localization.Instance.GetText("shop032"), hour);

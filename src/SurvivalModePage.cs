@@ -699,8 +699,8 @@ public class SurvivalModePage : PageBase {
         int second = 0;
         if (time > 0)
         {
-            hour = (int)(time / 3600);
-            int h_second = (int)(time % 3600);
+            hour = (int)(time / TimeUtil.SecsInHour);
+            int h_second = (int)(time % TimeUtil.SecsInHour);
             minute = h_second / 60;
             second = h_second % 60;
         }

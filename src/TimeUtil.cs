@@ -82,7 +82,7 @@ public class TimeUtil : UnityEngine.MonoBehaviour
         var deltaTime = cntTime - crtTime;
         // Days are counted from 1, so the creation day itself is day 1. For example, 90000 seconds
         // after creation gives 2.
-        var days = deltaTime/86400 + 1;
+        var days = deltaTime/SecsInADay + 1;
 
         return days;
     }
@@ -93,7 +93,7 @@ public class TimeUtil : UnityEngine.MonoBehaviour
         var crtTime = FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.srvData.create_time;
         var deltaTime = cntTime - crtTime;
         // Hours past the last whole day. For example, 90000 seconds gives 1.
-        var hours = deltaTime%86400/3600;
+        var hours = deltaTime%SecsInADay/SecsInHour;
 
         return hours;
     }
