@@ -82,9 +82,9 @@ public class RocketController : Explosive {
         bool isBoom = false;
         // Layer 9 hits are ignored during the first sleepTime seconds after Fire, so the rocket
         // cannot blow up at launch; layer 10 hits count at once.
-        if ( others.gameObject.layer == 10 ||
-                others.gameObject.layer == 9 ) {
-            if ( others.gameObject.layer == 9 && 
+        if ( others.gameObject.layer == (int)Layer.Effect ||
+                others.gameObject.layer == GameLayer.Player ) {
+            if ( others.gameObject.layer == GameLayer.Player && 
                                             _timer < sleepTime ) {
                 return;
             }
@@ -125,9 +125,9 @@ public class RocketController : Explosive {
         }
         
         bool isBoom = false;
-        if ( others.gameObject.layer == 10 ||
-                others.gameObject.layer == 9 ) {
-            if ( others.gameObject.layer == 9 && 
+        if ( others.gameObject.layer == (int)Layer.Effect ||
+                others.gameObject.layer == GameLayer.Player ) {
+            if ( others.gameObject.layer == GameLayer.Player && 
                                             _timer < sleepTime ) {
                 return;
             }

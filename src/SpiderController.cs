@@ -96,7 +96,7 @@ public class SpiderController : Explosive {
         bool isBoom = false;
         // As a trigger, layer 9 explodes the bomb at once with no sleepTime delay, and layer 10 is
         // ignored; the collision handler below uses the rocket's rules.
-        if ( others.gameObject.layer == 9 )
+        if ( others.gameObject.layer == GameLayer.Player )
         {
             isBoom = true;
         }
@@ -130,9 +130,9 @@ public class SpiderController : Explosive {
         }
 
         bool isBoom = false;
-        if ( others.gameObject.layer == 10 ||
-                others.gameObject.layer == 9 ) {
-            if ( others.gameObject.layer == 9 &&
+        if ( others.gameObject.layer == (int)Layer.Effect ||
+                others.gameObject.layer == GameLayer.Player ) {
+            if ( others.gameObject.layer == GameLayer.Player &&
                                             _timer < sleepTime ) {
                 return;
             }
