@@ -305,8 +305,8 @@ public class WinPage : MonoBehaviour
 
 	void Update()
 	{
-		// Stops anything from slowing the game below normal speed while the page is active. It
-		// does not undo the full pause to 0, which stays in place.
+		// Keeps the game at normal speed while the page is active, so the pause that Show schedules
+		// lasts one frame and the page's own tweens, such as the level-up view's, still play.
 		if (Time.timeScale < 1.0f)
 		{
 			Time.timeScale = 1.0f;
