@@ -734,7 +734,7 @@ public class AIPlayer : AIPlayerBase
         // Reload and bolt hide the firing UI even during the win sequence. Only the animation and
         // sound are skipped once _onPlayWin is set.
         HeartChanged.Instance.Heart.SetActive(false);
-        if (HeartCD.Instance.Isbx == true)
+        if (HeartCD.Instance.IsHoldingBreath == true)
         {
             BattleControl.Instance.EndBreathIcon();
         }
@@ -766,7 +766,7 @@ public class AIPlayer : AIPlayerBase
     public override void OnBoltStart(HWeapon weapon)
     {
         HeartChanged.Instance.Heart.SetActive(false);
-        if (HeartCD.Instance.Isbx == true)
+        if (HeartCD.Instance.IsHoldingBreath == true)
         {
             BattleControl.Instance.EndBreathIcon();
         }

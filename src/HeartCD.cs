@@ -1,11 +1,12 @@
 using FrameWork;
 
 /// <summary>
-/// Hold-breath state of the sniper scope: Isbx while the player holds breath, isInHeartCd while
-/// the heartbeat recovers afterwards; while either runs, the game's slow-down is left alone.
+/// Hold-breath state of the sniper scope: IsHoldingBreath while the player holds breath,
+/// isInHeartCd while the heartbeat recovers afterwards; while either runs, the game's slow-down is
+/// left alone.
 /// </summary>
 public class HeartCD : Singleton<HeartCD>
 {
-    public bool Isbx;
+    public bool IsHoldingBreath;
     public bool isInHeartCd;
 }

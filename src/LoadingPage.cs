@@ -140,15 +140,15 @@ public class LoadingPage : PageBase {
                 //坦克
                 for (int k = 0; k < waves[i].vehicleSpawns.Length; k++)
                 {
-                    int dbidv = waves[i].vehicleSpawns[k].dbid;
-                    if (!dbids.Contains(dbidv))
+                    int vehicleDbId = waves[i].vehicleSpawns[k].dbid;
+                    if (!dbids.Contains(vehicleDbId))
                     {
-                        VehicleInfo tankItem = DAO<VehicleInfo>.GetById(dbidv);
+                        VehicleInfo tankItem = DAO<VehicleInfo>.GetById(vehicleDbId);
                         if (!botsPrefabs.Contains(tankItem.szPrefabPath))
                         {
                             botsPrefabs.Add(tankItem.szPrefabPath);
                         }
-                        dbids.Add(dbidv);
+                        dbids.Add(vehicleDbId);
                     }
                 }
             }

@@ -173,12 +173,12 @@ public class PVEGameManager : Singleton<PVEGameManager>
 
         TaskManager.Instance.OnKill(tpd);
         TaskManager.Instance.OnComboKill(tpd);
-        TaskEventCombeHeadShoot tpdowm = new TaskEventCombeHeadShoot();
-        tpdowm.victim = victim;
-        tpdowm.killer = killer.AcOwner;
-        tpdowm.headshootcomboLevel = _dataManager.CurHeadshootCombo;
+        TaskEventCombeHeadShoot comboEvent = new TaskEventCombeHeadShoot();
+        comboEvent.victim = victim;
+        comboEvent.killer = killer.AcOwner;
+        comboEvent.headshootcomboLevel = _dataManager.CurHeadshootCombo;
 
-        TaskManager.Instance.OnComboHeadShoot(tpdowm);
+        TaskManager.Instance.OnComboHeadShoot(comboEvent);
 
         EventDispatcher.SendEvent("refreshTask", new SystemTaskEvent(TaskMode.Daily, KPITrigger.COMBO, _dataManager.MaxCombo));
         EventDispatcher.SendEvent("refreshTask", new SystemTaskEvent(TaskMode.Daily, KPITrigger.HEAD_KILL, null));

@@ -161,7 +161,7 @@ public class TutorialSkillSecond : TutorialPhaseBase
         // step 3 shows P2 and pauses time.
         if (Time.time - time > 2f && time != 0 && !player._weaponManager.MasterWeapon.IsReloading && player.IsStand())
         {
-            if (HeartCD.Instance.Isbx)
+            if (HeartCD.Instance.IsHoldingBreath)
             {
                 PVEUIManager.Instance.control.EndBreathIcon();
             }

@@ -288,10 +288,10 @@ public class VehicleController : Pawn
     public void VehicleGetMat(int num)
     {
         // Throws if there is no child named "jiaoche".
-        SkinnedMeshRenderer  objsmr =transform.Find("jiaoche").GetComponent<SkinnedMeshRenderer>();
-        if (objsmr)
+        SkinnedMeshRenderer  carRenderer =transform.Find("jiaoche").GetComponent<SkinnedMeshRenderer>();
+        if (carRenderer)
         {
-            objsmr.material = ResUtil.GetCarMatByIndex(num);
+            carRenderer.material = ResUtil.GetCarMatByIndex(num);
         }
     }
 }

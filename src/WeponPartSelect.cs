@@ -178,9 +178,9 @@ public class WeponPartSelect : MonoBehaviour
         if (isShow) {
             this.ShowMaterials.Clear();
         }
-        List<Material> icsm = GetEmissionMaterial(part, name);
-        for (int i = 0; i < icsm.Count; i++) {
-            SetMaterialIsEmission(icsm[i], isShow);
+        List<Material> partMaterials = GetEmissionMaterial(part, name);
+        for (int i = 0; i < partMaterials.Count; i++) {
+            SetMaterialIsEmission(partMaterials[i], isShow);
         }
     }
 
@@ -213,16 +213,16 @@ public class WeponPartSelect : MonoBehaviour
     /// _EmissionColor property that the glow writes. Parts that are still null are skipped.
     /// </summary>
     void RepairShader() {
-        List<Material> icsm = GetEmissionMaterial(Muzzle, E_PartName.muzzle.ToString());
-        SetMaterialStandard(icsm);
-        icsm = GetEmissionMaterial(Clip, E_PartName.clip.ToString());
-        SetMaterialStandard(icsm);
-        icsm = GetEmissionMaterial(Scoper, E_PartName.scoper.ToString());
-        SetMaterialStandard(icsm);
-        icsm = GetEmissionMaterial(Stock, E_PartName.stock.ToString());
-        SetMaterialStandard(icsm);
-        icsm = GetEmissionMaterial(Barrel, E_PartName.barrel.ToString());
-        SetMaterialStandard(icsm);
+        List<Material> partMaterials = GetEmissionMaterial(Muzzle, E_PartName.muzzle.ToString());
+        SetMaterialStandard(partMaterials);
+        partMaterials = GetEmissionMaterial(Clip, E_PartName.clip.ToString());
+        SetMaterialStandard(partMaterials);
+        partMaterials = GetEmissionMaterial(Scoper, E_PartName.scoper.ToString());
+        SetMaterialStandard(partMaterials);
+        partMaterials = GetEmissionMaterial(Stock, E_PartName.stock.ToString());
+        SetMaterialStandard(partMaterials);
+        partMaterials = GetEmissionMaterial(Barrel, E_PartName.barrel.ToString());
+        SetMaterialStandard(partMaterials);
     }
 
     private void SetMaterialStandard(List<Material> materials) {
@@ -259,18 +259,18 @@ public class WeponPartSelect : MonoBehaviour
                 }
             }
         } else if (name == E_PartName.stock.ToString()) {
-            MeshRenderer[] mcs = part.GetComponentsInChildren<MeshRenderer>();
-            for (int i = 0; i < mcs.Length; i++) {
-                mcs[i].material.EnableKeyword("_EMISSION");
-                materials.Add(mcs[i].material);
+            MeshRenderer[] meshRenderers = part.GetComponentsInChildren<MeshRenderer>();
+            for (int i = 0; i < meshRenderers.Length; i++) {
+                meshRenderers[i].material.EnableKeyword("_EMISSION");
+                materials.Add(meshRenderers[i].material);
             }
             // The skinned renderers are checked only when there are no mesh renderers in the
             // hierarchy.
-            if (mcs == null || mcs.Length == 0) {
-                SkinnedMeshRenderer[] mcss = part.GetComponentsInChildren<SkinnedMeshRenderer>();
-                for (int i = 0; i < mcss.Length; i++) {
-                    mcss[i].material.EnableKeyword("_EMISSION");
-                    materials.Add(mcss[i].material);
+            if (meshRenderers == null || meshRenderers.Length == 0) {
+                SkinnedMeshRenderer[] skinnedRenderers = part.GetComponentsInChildren<SkinnedMeshRenderer>();
+                for (int i = 0; i < skinnedRenderers.Length; i++) {
+                    skinnedRenderers[i].material.EnableKeyword("_EMISSION");
+                    materials.Add(skinnedRenderers[i].material);
                 }
             }
         } else {
