@@ -15,12 +15,10 @@ public class SubWeaponInBag : WidgetBase
     public Image s_weapon_selected;//武器是否被装备
     WeaponSkillData weaponskill;
     bool IsSelected;
-    SubWeaponInBag subweib;
     public override void Init(params object[] options)
     {
         weaponskill = (WeaponSkillData)options[0];
         IsSelected = (bool)options[1];
-        subweib = this;
         RefreshUI();
     }
     private void RefreshUI()
@@ -51,7 +49,7 @@ public class SubWeaponInBag : WidgetBase
         if (!IsSelected)
         {
             IsSelected = true;
-            EventDispatcher.SendEvent(UIEventKeyDef.UI_CWE_SubWeaponSelected,subweib);   
+            EventDispatcher.SendEvent(UIEventKeyDef.UI_CWE_SubWeaponSelected,this);   
             RefreshUI();
         }
     }

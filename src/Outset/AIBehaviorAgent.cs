@@ -1034,8 +1034,7 @@ namespace Outset
                 fModify = _acOwner.ConfigData.strick.sDamageFactor;
             }
 
-            int real_damage = (int)((float)damage * fModify);
-            return real_damage;
+            return (int)(damage * fModify);
         }
 
         public virtual void OnStartAim()
