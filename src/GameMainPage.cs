@@ -723,14 +723,14 @@ public class GameMainPage : PageBase, IPointerUpHandler
         DOTween.To(() => _rotate[rotateIndex].eulerAngles, (temp) =>
          {
              _rotate[rotateIndex].eulerAngles = temp;
-         }, new Vector3(0, angles, 0), time).SetTarget(this)
+         }, new Vector3(0, angles, 0), time).SetId(this)
             .OnComplete(() =>
             {
                 _rotate[rotateIndex].eulerAngles = new Vector3(0, 0, 0);
                 DOTween.To(() => _rotate[rotateIndex].eulerAngles, (temp) =>
                 {
                     _rotate[rotateIndex].eulerAngles = temp;
-                }, new Vector3(0, 0, 0), WaiteTime).SetTarget(this).OnComplete(() =>
+                }, new Vector3(0, 0, 0), WaiteTime).SetId(this).OnComplete(() =>
                 {
                     rotateIndex++;
                     if (rotateIndex == _rotate.Length)

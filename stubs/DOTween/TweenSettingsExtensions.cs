@@ -23,15 +23,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetTarget<T>(this T t, object target) where T : Tween
-        {
-            if (t != null && !t._killed)
-            {
-                t._target = target;
-            }
-            return t;
-        }
-
         // -1 loops forever; 0 counts as 1.
         public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
