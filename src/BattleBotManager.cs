@@ -12,7 +12,8 @@ public class BattleBotManager : Singleton<BattleBotManager>
 
     public void Init()
     {
-
+        pool = new GameObject("BattleBotPool");
+        GameObject.DontDestroyOnLoad(pool);
     }
 
     public GameObject EnterBattle(int id, Vector3 position, Quaternion rotation)
@@ -25,7 +26,6 @@ public class BattleBotManager : Singleton<BattleBotManager>
     public void SetBattleHide()
     {
         BattleUI.SetActive(false);
-        // Requires pool to be set; nothing shown assigns it.
         BattleUI.transform.parent = pool.transform;
     }
 
