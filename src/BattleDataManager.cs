@@ -185,9 +185,6 @@ public class BattleDataManager
     {
         ++_currentCombo;
         _data.UserKillCount++;
-        // The maximum is updated before the headshot counter increments, so UserMaxHeadshotCombo
-        // lags one headshot behind until the next refresh.
-        RefreshCombo();
         if (isHeadshot)
         {
             _currentHeadshotCombo++;
@@ -200,6 +197,7 @@ public class BattleDataManager
             _data.UserHeadshot = 0;
             _data.UserOnHeadShot = 0;
         }
+        RefreshCombo();
     }
 
     /// <summary>

@@ -220,4 +220,17 @@ public class BattleTests : IDisposable
 
         Assert.Equal(1, deaths);
     }
+
+    [Fact]
+    public void TwoHeadshotKillsInAComboCountAsAHeadshotStreakOfTwo()
+    {
+        // as PVEGameManager keeps the local player's battle data: a kill that starts the combo, then one inside it
+        BattleDataManager data = new BattleDataManager();
+        data.ClientData = new BattleData();
+        data.ResetCombo(true);
+        data.OnPlayerCombo(true);
+
+        Assert.Equal(2, data.ClientData.UserMaxHeadshotCombo);
+        Assert.Equal(2, data.MaxCombo);
+    }
 }
