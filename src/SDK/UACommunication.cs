@@ -34,7 +34,6 @@ namespace SDK
         /// </summary>
         public void SaveFileSuccessCallBack(string result)
         {
-            CloudSaveService.Instance._IsAutoSave = true;
             Debug.Log("Save File SucceedCallBack" + result);
             HudManager.Instance.HideWaitViewFull();
             if (CloudSaveService.Instance._IsAutoSave == false)

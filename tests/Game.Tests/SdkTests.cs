@@ -258,4 +258,17 @@ public class SdkTests : IDisposable
         Assert.Equal(saved, Money());
         Assert.Equal(saved[0], UserRoleManager.Instance.userRoleInfo.srvData.gold);
     }
+
+    [Fact]
+    public void AManualCloudSaveThatSucceedsSaysSoAndTurnsAutoSaveOn()
+    {
+        // the main page offers the manual save only while auto-save is off
+        CloudSaveService.Instance._IsAutoSave = false;
+        CloudSaveService.Instance.ManualSaveDate();
+        Assert.StartsWith("SaveGameDataToServer(", _java.Last());
+
+        GameBoot.Java.SaveFileSuccessCallBack("ok");
+        Assert.True(PageManager.Instance.HasPopPage());
+        Assert.True(CloudSaveService.Instance._IsAutoSave);
+    }
 }
