@@ -52,16 +52,16 @@ public class T_Player : SqlDataBase
 		// remains if level 2 needs 120, so the result is 2 level-ups if level 3 needs more than
 		// 30.
 		while (exp >= needExp) {
-			exp = exp - needExp;
-			upNum++;
-			pca = DAO<ActorUpgrade>.GetInfoWithCondition ("ActorUpgrade", "id", level + upNum);
-			needExp = pca.exp;
-			// Once level + upNum reaches the ActorUpgrade row count, leftover exp is set to 0 and
-			// leveling stops.
+			// At the ActorUpgrade row count there is no next row: exp enough for another level is
+			// set to 0 and leveling stops.
 			if (level + upNum >= maxExpLevel) {
 				exp = 0;
 				break;
 			}
+			exp = exp - needExp;
+			upNum++;
+			pca = DAO<ActorUpgrade>.GetInfoWithCondition ("ActorUpgrade", "id", level + upNum);
+			needExp = pca.exp;
 		}
 		Exp = exp;
 		Level = level + upNum;

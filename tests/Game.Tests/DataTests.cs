@@ -161,4 +161,18 @@ public class DataTests
         Assert.Contains("text \"" + Localization.Instance.GetText("weapon_103023") + "\"", output);
         Assert.DoesNotContain("Exception", output);
     }
+
+    [Fact]
+    public void ExpWonAtTheTopLevelLeavesThePlayerThereWithNoExp()
+    {
+        GameBoot.Boot();
+        T_Player player = DAO<T_Player>.GetInfoWithCondition(Constant.tbl_player, "id", 39);
+        int top = DAO<ActorUpgrade>.GetAllInfos("ActorUpgrade").Count;
+        player.Level = top;
+        player.Exp = 0;
+
+        Assert.Equal(0, player.addExp(DAO<ActorUpgrade>.GetById(top).exp, new List<T_PlayerAchivement>()));
+        Assert.Equal(top, player.Level);
+        Assert.Equal(0, player.Exp);
+    }
 }
