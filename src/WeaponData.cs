@@ -321,7 +321,7 @@ using FrameWork;
     public float CalcWeaponUpGradePor(WeaponInfo info, int proid, int part)
     {
         float advpro = 0f; //配件附加值
-        float bsepro = 0f; //基础值
+        float bsepro = BaseProperty(info, proid); //基础值
         int i, j;
 
         // Slots 1 to 5 are read from widgets[1..5]. Index 0 is never counted here, so widgets must
@@ -339,9 +339,8 @@ using FrameWork;
                 {
                     return p.id == itemid;
                 });
-                // The part bonuses add up across every owned level, while the base value is
-                // overwritten with the same weapon figure on each pass. If no slot has a part, the
-                // base stays 0 and only the preview part below can add anything.
+                // The part bonuses add up across every owned level; the base value is the weapon's
+                // own figure, also when no slot has a part.
                 switch (proid)
                 {
                     case 1: {
@@ -522,6 +521,20 @@ using FrameWork;
         WeaponPartInfo tempwp;
         int i, j;
 
+        // The weapon's own figure, also when no slot has a part yet.
+        switch (partid)
+        {
+            case WeaponAttribute.hurt_growth: bsepro = info.hurt; break;
+            case WeaponAttribute.muzzle_velocity: bsepro = info.muzzle_velocity; break;
+            case WeaponAttribute.accurate_growth: bsepro = info.accurate; break;
+            case WeaponAttribute.recoil_growth: bsepro = info.recoil; break;
+            case WeaponAttribute.clip_growth: bsepro = info.clip; break;
+            case WeaponAttribute.reload_growth: bsepro = info.reload_time; break;
+            case WeaponAttribute.effective_range: bsepro = info.effective_range; break;
+            case WeaponAttribute.sights: bsepro = info.sights; break;
+            case WeaponAttribute.fire_speed_growth: bsepro = info.fire_speed; break;
+        }
+
         for (i = 0; i < 5; i++)
         {
             //配件
@@ -596,7 +609,7 @@ using FrameWork;
     public float CalcWeaponProperty(WeaponInfo info, int partid)
     {
         float advpro = 0f; //配件附加值
-        float bsepro = 0f; //基础值
+        float bsepro = BaseProperty(info, partid); //基础值
         WeaponPartInfo tempwp;
         int i, j;
 
@@ -666,6 +679,26 @@ using FrameWork;
         return advpro;
 
     }
+    /// <summary>
+    /// The weapon's own figure for the numeric codes 1 to 9, before any part is added.
+    /// </summary>
+    private float BaseProperty(WeaponInfo info, int partid)
+    {
+        switch (partid)
+        {
+            case 1: return info.hurt;
+            case 2: return info.muzzle_velocity;
+            case 3: return info.accurate;
+            case 4: return info.recoil;
+            case 5: return info.clip;
+            case 6: return info.reload_time;
+            case 7: return info.effective_range;
+            case 8: return info.sights;
+            case 9: return info.fire_speed;
+            default: return 0f;
+        }
+    }
+
     /// <summary>
     /// 获得武器满配件威力
     /// </summary>

@@ -175,4 +175,17 @@ public class DataTests
         Assert.Equal(top, player.Level);
         Assert.Equal(0, player.Exp);
     }
+
+    [Fact]
+    public void AWeaponWithNoPartsYetHasItsOwnClipReloadAndFireRate()
+    {
+        GameBoot.Boot();
+        // a player_weapon row with the table's default part levels, 0
+        WeaponData weapon = new WeaponData();
+        weapon.Init(new WeaponSrvData { weapon_id = 102022, lv = 1, star = 1, rev_id = 1011, widgets = new int[6] });
+
+        Assert.Equal(weapon.weaponInfo.clip, weapon.ammo.Value);
+        Assert.Equal(weapon.weaponInfo.reload_time, weapon.reload.Value);
+        Assert.Equal(weapon.weaponInfo.fire_speed, weapon.shotsPerSec.Value);
+    }
 }
