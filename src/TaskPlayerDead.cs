@@ -20,6 +20,7 @@ public class TaskPlayerDead : Task
 	{
 		TaskManager instance = FrameWork.Singleton<TaskManager>.Instance;
 		instance.onKill += new Task.EventHandler(OnKill);
+		instance.onTaskStart += new Task.EventHandler(OnStart);
 	}
 
 	public void OnRevival()
