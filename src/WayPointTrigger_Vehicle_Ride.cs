@@ -20,7 +20,7 @@ public class WayPointTrigger_Vehicle_Ride : WayPointTrigger
 
     void OnDestroy()
     {
-        EventDispatcher.RegEvent("ResumeVehicle", ResumeMove);
+        EventDispatcher.UnRegEvent("ResumeVehicle", ResumeMove);
     }
 
     public override bool OnTrigger(WayPoint wayPoint, GameObject sender)
