@@ -40,14 +40,7 @@ namespace FrameWork.HotUpdate
 				switch (Application.platform)
 				{
 				case RuntimePlatform.Android:
-					text = "jar:file://" + Application.streamingAssetsPath + "!/assets/";
-
-					string[] filePathList = System.IO.Directory.GetFiles(text, ".*", SearchOption.AllDirectories);
-
-					for (int i1 = 0; i1 < filePathList.Length; ++i1)
-					{
-						Debug.Log("----------" + filePathList[i1]);
-					}
+					text = "jar:file://" + Application.dataPath + "!/assets/";
 					break;
 				case RuntimePlatform.IPhonePlayer:
 					text = Application.dataPath + "/Raw/";
