@@ -1132,7 +1132,7 @@ public class StageManager : Singleton<StageManager>
                 {
                     // If that fallback id is not in the table either, a fixed stage is used so the
                     // list is never empty.
-                    tarMulresult = DAO<StageLevel>.GetById(300101);
+                    tarMulresult = DAO<StageLevel>.GetById(500101);
                     newMul.Add(tarMulresult);
                 }
             }

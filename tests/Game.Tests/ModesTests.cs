@@ -188,4 +188,29 @@ public class ModesTests : IDisposable
         page.ChangeSGBulletClick();
         Assert.NotEqual(bullets, shotgun._BulletType);
     }
+
+    [Fact]
+    public void TheDoubleKillModeOpensWithTheRewardStageWonAndOffersAMultipleModeStage()
+    {
+        // the tests' player copied with the reward stage won, which opens the mode
+        GameBoot.ToMainPage();
+        int rewardStage = (int)StaticValueManager.Instance.GetStaticValue(StaticType.RewardMode);
+        bool won = StageManager.Instance.IsStageLevelWin(rewardStage);
+        if (!won)
+        {
+            Singleton<DBManager>.Instance.execute("insert into player_stage_level (player_id, stage_level_id, status, times) values (39, ?, 1, 1)", rewardStage);
+        }
+        string data = GameBoot.CopyOfTheData("doublekill");
+        if (!won)
+        {
+            Singleton<DBManager>.Instance.execute("delete from player_stage_level where stage_level_id = ?", rewardStage);
+        }
+
+        string output = GameBoot.Play(data, "frames 300", "click UIRoot/MainUIRoot/GameMainPage(Clone)/button AttackBtnClicked", "frames 100",
+            "click UIRoot/MainUIRoot/WeaponDisplayPage(Clone)/button GoSurvivalModePage", "frames 60", "click MoDoubleKill OnClickMoDoubleTask", "frames 30", "show");
+        Assert.Contains("DoubleKillInfo", output);
+        Assert.DoesNotContain("Exception", output);
+        // the panel's stage, kept as the chapter's pick: multiple-mode stages carry the id prefix 5
+        Assert.Matches(@"\tMultipStagelevel1\t5\d{5}\r?\n", System.IO.File.ReadAllText(System.IO.Path.Combine(data, "PlayerPrefs.txt")));
+    }
 }

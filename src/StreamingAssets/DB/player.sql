@@ -156,6 +156,7 @@ insert into "Stage" ("id", "no", "chapter_id", "name", "desc", "icon") values (2
 insert into "Stage" ("id", "no", "chapter_id", "name", "desc", "icon") values (200405, 5, 4, 'stage04_05', 'stage_desc04_05', 'stage_icon');
 insert into "Stage" ("id", "no", "chapter_id", "name", "desc", "icon") values (300101, 1, 1, 'stage01_01', 'stage_desc01_01', 'stage_icon');
 insert into "Stage" ("id", "no", "chapter_id", "name", "desc", "icon") values (600101, 1, 1, 'stage01_01', 'stage_desc01_01', 'stage_icon');
+insert into "Stage" ("id", "no", "chapter_id", "name", "desc", "icon") values (500101, 1, 1, 'stage01_01', 'stage_desc01_01', 'stage_icon');
 -- stages: ids 1xxxxx the main line, 2xxxxx the blacklist; a chapter opens with the previous chapter's fifth blacklist stage
 -- (StageManager.IsChapterUnLocked), so 2-1, 3-1 and 4-1 require 200105, 200205 and 200305
 insert into "StageLevel" ("id", "chapter_id", "stage_no", "level", "level_id", "req_lv", "req_stage_level_id", "is_elite", "ep", "fire", "scene_name", "music", "wind_direction", "time_min", "time_max", "score_time", "gold_base", "score_base", "hitheadnum1", "hitheadnum2", "hitheadnum3") values (100001, 0, 1, 1, 1, 1, 0, 0, 5, 110, 'Tutorial01', 1, 0, 60, 180, 10, 100, 1000, '1_3', '2_5', '3');
@@ -221,6 +222,7 @@ insert into "StageLevel" ("id", "chapter_id", "stage_no", "level", "level_id", "
 insert into "StageLevel" ("id", "chapter_id", "stage_no", "level", "level_id", "req_lv", "req_stage_level_id", "is_elite", "ep", "fire", "scene_name", "music", "wind_direction", "time_min", "time_max", "score_time", "gold_base", "score_base", "hitheadnum1", "hitheadnum2", "hitheadnum3") values (200405, 4, 5, 1, 1, 4, 100405, 0, 5, 120, 'scenes_city00_01', 1, 0, 60, 180, 10, 500, 1000, '1_3', '2_5', '3');
 insert into "StageLevel" ("id", "chapter_id", "stage_no", "level", "level_id", "req_lv", "req_stage_level_id", "is_elite", "ep", "fire", "scene_name", "music", "wind_direction", "time_min", "time_max", "score_time", "gold_base", "score_base", "hitheadnum1", "hitheadnum2", "hitheadnum3") values (300101, 1, 1, 1, 1, 1, 0, 0, 5, 110, 'scenes_city00_01', 1, 0, 60, 180, 10, 100, 1000, '1_3', '2_5', '3');
 insert into "StageLevel" ("id", "chapter_id", "stage_no", "level", "level_id", "req_lv", "req_stage_level_id", "is_elite", "ep", "fire", "scene_name", "music", "wind_direction", "time_min", "time_max", "score_time", "gold_base", "score_base", "hitheadnum1", "hitheadnum2", "hitheadnum3") values (600101, 1, 1, 1, 1, 1, 0, 0, 5, 110, 'scenes_city00_01', 1, 0, 60, 180, 10, 100, 1000, '1_3', '2_5', '3');
+insert into "StageLevel" ("id", "chapter_id", "stage_no", "level", "level_id", "req_lv", "req_stage_level_id", "is_elite", "ep", "fire", "scene_name", "music", "wind_direction", "time_min", "time_max", "score_time", "gold_base", "score_base", "hitheadnum1", "hitheadnum2", "hitheadnum3") values (500101, 1, 1, 1, 1, 1, 0, 0, 5, 110, 'scenes_city00_01', 1, 0, 60, 180, 10, 100, 1000, '1_3', '2_5', '3');
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (1000011, 100001, 1, 1, 1, 0, 3, 'kill_enemies', '', 10, 100);
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (1001011, 100101, 1, 1, 1, 0, 3, 'kill_enemies', '', 10, 100);
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (1001021, 100102, 1, 1, 1, 0, 3, 'kill_enemies', '', 20, 100);
@@ -284,6 +286,7 @@ insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "par
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (2004051, 200405, 1, 1, 1, 0, 3, 'kill_enemies', '', 50, 100);
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (3001011, 300101, 1, 1, 1, 0, 3, 'kill_enemies', '', 10, 100);
 insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (6001011, 600101, 1, 1, 1, 0, 3, 'kill_enemies', '', 10, 100);
+insert into "LevelResult" ("id", "level_id", "type", "ctype", "task_phase", "param1", "param2", "desc", "desc_prompt", "exp", "score") values (5001011, 500101, 1, 1, 1, 0, 3, 'kill_enemies', '', 10, 100);
 insert into "ActorUpgrade" ("id", "exp", "reward") values (1, 100, 10);
 insert into "ActorUpgrade" ("id", "exp", "reward") values (2, 200, 20);
 insert into "ActorUpgrade" ("id", "exp", "reward") values (3, 300, 30);
