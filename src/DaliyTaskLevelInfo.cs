@@ -185,11 +185,11 @@ public class DaliyTaskLevelInfo : WidgetBase
         },
         (code) =>
         {
-
+            DownloadMgr.Instance.ResumeAllDownload();
         },
         (code) =>
         {
-
+            DownloadMgr.Instance.ResumeAllDownload();
         });
     }
 }

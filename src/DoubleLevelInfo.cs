@@ -221,7 +221,7 @@ public class DoubleLevelInfo : WidgetBase
     /// </summary>
     public void EnterBattle()
     {
-        // Downloads are paused before the scene change; nothing here starts them again.
+        // Downloads are paused before the scene change; a refused start resumes them.
         FrameWork.Singleton<FrameWork.HotUpdate.DownloadMgr>.Instance.PauseAllDownload();
         GlobalMiscData.Instance._gameMode = GlobalMiscData.GameMode.MultipleHit;
         int stageId = FrameWork.Singleton<SectionManager>.Instance.CurLevelId;
@@ -253,8 +253,10 @@ public class DoubleLevelInfo : WidgetBase
                 });
             }, (int code) =>
             {
+                FrameWork.Singleton<FrameWork.HotUpdate.DownloadMgr>.Instance.ResumeAllDownload();
             }, (int code) =>
             {
+                FrameWork.Singleton<FrameWork.HotUpdate.DownloadMgr>.Instance.ResumeAllDownload();
             });
 
         }

@@ -339,8 +339,8 @@ public class LevelInfoWidget : WidgetBase
         if (GlobalMiscData.Instance._gameMode == GlobalMiscData.GameMode.SinglePVE)
         {
             param.Add("mode","0");
-            // The scene changes only after the server confirms the start; failure callbacks do
-            // nothing, leaving the player on this page.
+            // The scene changes only after the server confirms the start; failure callbacks resume
+            // the downloads, leaving the player on this page.
             StageStartService.Instance.stageStart(param, data =>
             {
                 //刷新本次开始关卡的次数
@@ -365,8 +365,10 @@ public class LevelInfoWidget : WidgetBase
                 }); 
             }, (code) =>
             {
+                DownloadMgr.Instance.ResumeAllDownload();
             }, (code) =>
             {
+                DownloadMgr.Instance.ResumeAllDownload();
             });
         }
 

@@ -180,8 +180,8 @@ public class RewardModel : WidgetBase
 		if(GlobalMiscData.Instance._gameMode == GlobalMiscData.GameMode.RewardMode)
 		{
 			param.Add("mode", "0");
-			// The scene loads only on server success; the failure callbacks do nothing, so the
-			// panel stays as it was.
+			// The scene loads only on server success; the failure callbacks resume the downloads,
+			// and the panel stays as it was.
 			RewardStartService.Instance.stageStart(param, data => {
 
 				FrameWork.Singleton<PushgitManager>.Instance.winTime = 0;
@@ -202,7 +202,11 @@ public class RewardModel : WidgetBase
                         FrameWork.Singleton<PageManager>.Instance.GoScene(stageLevel.scene_name);
                     }
                 });
-			},code => {},code => {});
+			},code => {
+				FrameWork.Singleton<FrameWork.HotUpdate.DownloadMgr>.Instance.ResumeAllDownload();
+			},code => {
+				FrameWork.Singleton<FrameWork.HotUpdate.DownloadMgr>.Instance.ResumeAllDownload();
+			});
 		}
 	}
 	 	
