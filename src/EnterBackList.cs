@@ -243,10 +243,14 @@ public class EnterBackList : PageBase
             }
         }, delegate(int code)
          {
-             
+             DownloadMgr.Instance.ResumeAllDownload();
+             Singleton<HudManager>.Instance.HideWaitViewFull();
+             EnterBtn.gameObject.SetActive(true);
          }, delegate(int code)
               {
-             
+             DownloadMgr.Instance.ResumeAllDownload();
+             Singleton<HudManager>.Instance.HideWaitViewFull();
+             EnterBtn.gameObject.SetActive(true);
          });
 
 
