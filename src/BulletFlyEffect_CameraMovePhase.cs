@@ -364,14 +364,12 @@ public class BulletFlyEffect_CameraMovePhase : BulletFlyEffect
                                    
                                         (_TargetyPawn._aiAgent as BotAgent).StateMech.SetNextState(AI_STATE.HeadDead);
                                     }
-                                    if ((_TargetyPawn.AIAgent as BotAgent).IsLimbashot)
+                                    else if ((_TargetyPawn.AIAgent as BotAgent).IsLimbashot)
                                     {
                                   
                                         (_TargetyPawn._aiAgent as BotAgent).StateMech.SetNextState(AI_STATE.LLegDead);
                                     }
-                                    // Because this if/else is separate, a head or limb state set
-                                    // above is replaced by Dead unless it is also a chest shot.
-                                    if ((_TargetyPawn.AIAgent as BotAgent).IsChestshot)
+                                    else if ((_TargetyPawn.AIAgent as BotAgent).IsChestshot)
                                     {
                                    
                                         (_TargetyPawn._aiAgent as BotAgent).StateMech.SetNextState(AI_STATE.ChestDead);

@@ -233,4 +233,23 @@ public class BattleTests : IDisposable
         Assert.Equal(2, data.ClientData.UserMaxHeadshotCombo);
         Assert.Equal(2, data.MaxCombo);
     }
+
+    [Fact]
+    public void TheKillShotsPhasedFlightLeavesAnEnemyShotInTheHeadInItsHeadshotDeath()
+    {
+        // the ep this battle takes, given back first, as the suite's battles use up the ep
+        GameBoot.Boot();
+        AddAndSubEpService.Instance.AddAndSubEp(new Dictionary<string, string> { { "pid", "39" }, { "num", "1" } }, d => { });
+        StartStage();
+        // a gun whose kill shot flies in phases and turns the camera to the target
+        Soldier.AIAgent._weaponManager.MasterWeapon._weaponEffect._BulletEffctAniamtion = Resources.Load<BulletFlyEffect_CameraMovePhase>("Prefabs/Effect/BulletFlyPhase").gameObject;
+        BotAgent bot = (BotAgent)Enemy.AIAgent;
+
+        ShootTheEnemy();
+        // the death state comes when the flight reaches him
+        Assert.True(GameBoot.RunUntil(() => bot.StateMech.CurrentState != AI_STATE.Idle, 300));
+
+        Assert.True(bot.IsHeadshot);
+        Assert.Equal(AI_STATE.HeadDead, bot.StateMech.CurrentState);
+    }
 }
