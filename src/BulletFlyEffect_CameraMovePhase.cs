@@ -389,12 +389,12 @@ public class BulletFlyEffect_CameraMovePhase : BulletFlyEffect
                                
                                         (_TargetyPawn._aiAgent as MeleeAgent).StateMech.SetNextState(AI_STATE.HeadDead);
                                     }
-                                    if ((_TargetyPawn.AIAgent as MeleeAgent).IsLimbashot)
+                                    else if ((_TargetyPawn.AIAgent as MeleeAgent).IsLimbashot)
                                     {
                                  
                                         (_TargetyPawn._aiAgent as MeleeAgent).StateMech.SetNextState(AI_STATE.LLegDead);
                                     }
-                                    if ((_TargetyPawn.AIAgent as MeleeAgent).IsChestshot)
+                                    else if ((_TargetyPawn.AIAgent as MeleeAgent).IsChestshot)
                                     {
                                  
                                         (_TargetyPawn._aiAgent as MeleeAgent).StateMech.SetNextState(AI_STATE.ChestDead);
