@@ -588,13 +588,13 @@ public class BulletFlyEffect_CameraMovePhase : BulletFlyEffect
         {
             Out = false;
             curtime = Time.realtimeSinceStartup;
-            _Animator.StartPlayback();
+            _Animator.StopPlayback();
         }
         else
         {
             Out = true;
          
-            _Animator.StopPlayback();
+            _Animator.StartPlayback();
         }
 
     }
