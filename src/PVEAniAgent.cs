@@ -49,7 +49,7 @@ public class PVEAniAgent : MonoBehaviour {
 
     public void Stop()
     {
-        _animator.StopPlayback();
+        _animator.StartPlayback();
     }
 
     public void SetSpeed(float speed)
