@@ -320,6 +320,7 @@ public class HeartBeatingManager : MonoBehaviour
     public void PlayerHoldBreath()
     {
         this.SetHeartSta(HeartSta.HoldBreath);
+        isHb = true;
     }
 
     /// <summary>
@@ -328,7 +329,6 @@ public class HeartBeatingManager : MonoBehaviour
     public void PlayerHoldBreathEnd()
     {
         this.SetHeartSta(this.WhichHeartSta());
-        isHb = true;
         IsRanHB = false;
 
 		Invoke("HoldUpEnd", hbendUptime);
