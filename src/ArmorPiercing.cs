@@ -18,10 +18,18 @@ public class ArmorPiercing : HSkillRoutine
     }
 
     /// <summary>
-    /// Can only be cast while the scan is closed; casting opens it and turns the crosshair red.
+    /// Can only be cast while the scan is closed; casting opens it and turns the crosshair red
+    /// until the skill finishes.
     /// </summary>
     public override bool CanUse()
     {
         return base.CanUse() && scan == Scan.Close;
+    }
+
+    protected override void OnFinish()
+    {
+        base.OnFinish();
+        scan = Scan.Close;
+        PVEUIManager.Instance.crosshairMng.CS.OpenOrCloseRedImage(false);
     }
 }
