@@ -42,6 +42,7 @@ public class PopTiliPage : PopPageBase
 
     public override void Init(params object[] options)
     {
+        base.Init(options);
 
         // These listeners are removed only in Close; opening the page again without closing it
         // registers them a second time.

@@ -366,4 +366,17 @@ public class Screens2Tests
         Assert.Contains(" " + DateTime.UtcNow.Date.ToLocalTime().ToString("MM/dd/yyyy") + " - ", page._lbTime.Text);
         CloseDialogs();
     }
+
+    [Fact]
+    public void TheBackKeyClosesTheEnergyPopUpAndOpensNoQuitDialog()
+    {
+        MainPage();
+        CloseDialogs();
+        PageManager.Instance.PopPage("PopTiliPage");
+        GameBoot.Type("key Escape\nframes 2");
+
+        Assert.Null(UnityEngine.Object.FindObjectOfType<PopTiliPage>());
+        Assert.Null(UnityEngine.Object.FindObjectOfType<SimplePopPage>());
+        CloseDialogs();
+    }
 }
