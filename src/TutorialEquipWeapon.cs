@@ -22,8 +22,6 @@ public class TutorialEquipWeapon : TutorialPhaseBase
     public override void Start(GameObject prefab, TutorialManager manager)
     {
         base.Start(prefab, manager);
-        FrameWork.Singleton<PageManager>.Instance.tutorial = this;
-        this.RegEvent();
         GameObject gameObject = UnityEngine.Object.Instantiate(ResManager.GetInstance().Load("Prefabs/Tutorial/TutorialEquipWeapon", false)) as GameObject;
         // The overlay sits under the tutorial root rather than the page root so it stays on top
         // across page changes.
@@ -34,6 +32,8 @@ public class TutorialEquipWeapon : TutorialPhaseBase
         {
             return;
         }
+        FrameWork.Singleton<PageManager>.Instance.tutorial = this;
+        this.RegEvent();
         this.pb = FrameWork.Singleton<PageManager>.Instance.CurActivePage;
         Button[] componentsInChildren = this.pb.GetComponentsInChildren<Button>();
         for (int i = 0; i < componentsInChildren.Length; i++)

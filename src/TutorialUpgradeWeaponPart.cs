@@ -11,8 +11,6 @@ public class TutorialUpgradeWeaponPart : TutorialPhaseBase
     public override void Start(UnityEngine.GameObject prefab, TutorialManager manager)
     {
         base.Start(prefab, manager);
-        FrameWork.Singleton<PageManager>.Instance.tutorial = this;
-        RegEvent();
         GameObject go = GameObject.Instantiate(ResManager.GetInstance().Load("Prefabs/Tutorial/TutorialUpgradeWeaponPart")) as GameObject;
         _uiRoot = FrameWork.Singleton<PageManager>.Instance.mainUIRoot;
         go.transform.SetParent(FrameWork.Singleton<PageManager>.Instance.TuorialUIRoot, false);
@@ -21,6 +19,8 @@ public class TutorialUpgradeWeaponPart : TutorialPhaseBase
         {
             return;
         }
+        FrameWork.Singleton<PageManager>.Instance.tutorial = this;
+        RegEvent();
         PageBase currentPage = FrameWork.Singleton<PageManager>.Instance.CurActivePage;
         Button[] btns = currentPage.GetComponentsInChildren<Button>();
         for (int i = 0; i < btns.Length; i++)

@@ -173,4 +173,33 @@ public class TutorialTests
             "frames 100", "show TutorialManager");
         Assert.Contains("show: nothing active at 'TutorialManager'", output);
     }
+
+    [Fact]
+    public void AMenuLessonInPlaceWhenABattleStartsLeavesThePagesAfterTheBattleWorking()
+    {
+        GameBoot.Boot();
+        List<string> stacks = new List<string>();
+        Application.LogCallback log = (condition, stack, type) => stacks.Add(type == LogType.Exception ? stack : "");
+        Application.logMessageReceived += log;
+        // the two battles' ep, given back at the end
+        int ep = GameBoot.Player.ep;
+        Dictionary<string, string> pid = new Dictionary<string, string> { { "pid", "39" }, { "num", "2" } };
+        AddAndSubEpService.Instance.AddAndSubEp(pid, d => { });
+        // a menu lesson's phase, as a start after the battle that saved it has it before the armory shows the lesson
+        foreach (TutorialPhase phase in new[] { TutorialPhase.TutorialEquipWeapon, TutorialPhase.TutorialUpgradeWeaponPart })
+        {
+            GameBoot.ToStageMap();
+            GlobalMiscData.TutorialPhase = phase;
+            UnityEngine.Object.FindObjectOfType<LevelInfoWidget>().AttackBtnClicked();
+            // the battle starts the phase's lesson
+            Assert.True(GameBoot.RunUntil(() => TutorialManager.UIInstance != null && TutorialManager.UIInstance.Phases != null, 900));
+            GlobalMiscData.TutorialPhase = TutorialPhase.End;
+            Assert.True(GameBoot.LeaveBattle());
+        }
+        Application.logMessageReceived -= log;
+        pid["num"] = (ep - GameBoot.Player.ep).ToString();
+        AddAndSubEpService.Instance.AddAndSubEp(pid, d => { });
+
+        Assert.DoesNotContain(stacks, s => s.Contains("OnChangePage"));
+    }
 }
