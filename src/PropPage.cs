@@ -91,7 +91,7 @@ public class PropPage : PageBase
         }
         // The selection is saved on destroy so that the next Init restores the same item.
         PlayerPrefs.SetInt("PropID", PropId);
-        PlayerPrefs.SetInt("propageSelect", PropId);
+        PlayerPrefs.SetInt("propageSelect", PropPageID);
         DetachEvent();
         base.OnDestroy();
     }
@@ -135,8 +135,7 @@ public class PropPage : PageBase
         {
             RefreshUi(200001);
         }
-        // SelectWhichOne scrolls by item * 0.25, so a stored goods id (not a small position) gives
-        // a normalized position far above 1.
+        // The last selected item's place in the row, which SelectWhichOne scrolls to.
         if (LastSelect != 0)
         {
             PropPageID = LastSelect;
@@ -189,7 +188,7 @@ public class PropPage : PageBase
 
     /// <summary>
     /// options[0] is the goods id and options[1] is its page. Selecting an item resets the buy
-    /// quantity to 1 and stores the id under both PlayerPrefs keys.
+    /// quantity to 1 and stores the id and the page in PlayerPrefs.
     /// </summary>
     public object[] OnItemClick(bool hasCallback, object[] options)
     {
@@ -201,7 +200,7 @@ public class PropPage : PageBase
         int page = (int)options[1];
         PropId = (int) options[0];
         PropPageID = page;
-        PlayerPrefs.SetInt("propageSelect", PropId);
+        PlayerPrefs.SetInt("propageSelect", page);
         EventDispatcher.SendEvent(UIEventKeyDef.UI_RefreshProp, PropId);
         PlayerPrefs.SetInt("PropID", PropId);
         // itemShow doubles as a check that the page's UI is still wired before refreshing.
@@ -215,7 +214,7 @@ public class PropPage : PageBase
 
     void SelectWhichOne(int item)
     {
-        EventDispatcher.SendEvent(UIEventKeyDef.UI_RefreshProp, item);
+        EventDispatcher.SendEvent(UIEventKeyDef.UI_RefreshProp, PropId);
         // Each step of 1 moves the scroll by a quarter of its range. For example, item 2 gives
         // 0.5.
         sc.horizontalNormalizedPosition = item * 0.25f;

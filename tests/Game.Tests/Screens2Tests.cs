@@ -379,4 +379,24 @@ public class Screens2Tests
         Assert.Null(UnityEngine.Object.FindObjectOfType<SimplePopPage>());
         CloseDialogs();
     }
+
+    [Fact]
+    public void ThePropsPageOpensAgainScrolledToTheItemChosenLastAndShowsItChosen()
+    {
+        MainPage();
+        PageManager.Instance.GoPage("PropPage");
+        Engine.RunFrames(30);
+        // the third cell of the row
+        UnityEngine.Object.FindObjectOfType<PropPage>()._sbox.slidBoxContent.transform.GetChild(2).GetComponent<ItemWeight>().ThisClick();
+        PageManager.Instance.Back();
+        Engine.RunFrames(30);
+
+        PageManager.Instance.GoPage("PropPage");
+        Engine.RunFrames(30);
+        PropPage page = UnityEngine.Object.FindObjectOfType<PropPage>();
+        Assert.Equal(0.5f, page.sc.horizontalNormalizedPosition);
+        Assert.True(page._sbox.slidBoxContent.transform.GetChild(2).GetComponent<ItemWeight>().Select.gameObject.activeSelf);
+        PageManager.Instance.Back();
+        Engine.RunFrames(30);
+    }
 }
