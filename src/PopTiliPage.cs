@@ -299,10 +299,11 @@ public class PopTiliPage : PopPageBase
 
     object[] OnRefreshPayBtn(bool hasCallBack, object[] options)
     {
-        // The billing switch result decides whether the VIP offer is shown.
+        // The billing switch result is kept; as in refushui, the VIP offer stays hidden for VIP
+        // users.
         canPay = Convert.ToBoolean(options[0]);
 
-        _NoVip.SetActive(canPay);
+        _NoVip.SetActive(canPay && !VipController.Instance.isVip);
 
         return null;
     }

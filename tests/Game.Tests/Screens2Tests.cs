@@ -399,4 +399,20 @@ public class Screens2Tests
         PageManager.Instance.Back();
         Engine.RunFrames(30);
     }
+
+    [Fact]
+    public void TheEnergyPopUpOffersNoVipCardToAVipOnceThePaySwitchAnswers()
+    {
+        MainPage();
+        VipType card = VipController.Instance.currentCard.type;
+        // as a held week card makes the player a VIP
+        VipController.Instance.SendMessageToController(VipType.Week);
+        PopTiliPage page = (PopTiliPage)PageManager.Instance.PopPage("PopTiliPage");
+        Engine.RunFrames(5);
+        bool offered = page._NoVip.activeSelf;
+        page.Close();
+        VipController.Instance.SendMessageToController(card);
+
+        Assert.False(offered);
+    }
 }
