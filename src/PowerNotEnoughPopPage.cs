@@ -27,14 +27,13 @@ public class PowerNotEnoughPopPage : PopPageBase {
 	{
 		base.Init (options);
 		_options = options;
-		// GameMode and the blacklist layout are only set when options[4] is false; otherwise
-		// GameMode keeps its default value.
+		GameMode = (GlobalMiscData.GameMode)options [0];
+		// The blacklist layout is only set when options[4] is false.
 		if (!(bool)options [4]) {
 			IsBlackList = true;
 			middle_btn.SetActive (true);
 			left_btn.SetActive (false);
 			right_btn.SetActive (false);
-			GameMode = (GlobalMiscData.GameMode)options [0];
 		}
 		PowerNum.text = FrameWork.Singleton<UserRoleManager>.Instance.userRoleInfo.GetRolePrimaryFire ().ToString();
 		RefreshUI ();
