@@ -57,4 +57,14 @@ public class SysShowInGameTask : SysDailyTask
         return string.Format("{0} / {1}", current, taskData.param2);
     }
 
+    public override float GetProgress()
+    {
+        // The same in-game count as the text, so the bar agrees with it.
+        if (taskData.param2 > 0)
+        {
+            return (float)Mathf.Clamp(_currentProcess, 0, taskData.param2) / taskData.param2;
+        }
+        return base.GetProgress();
+    }
+
 }
