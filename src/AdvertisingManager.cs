@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using FrameWork;
 using LitJson;
 using Outset;
@@ -148,9 +149,9 @@ public class AdvertisingManager : Singleton<AdvertisingManager>
             }
             else
             {
-                // Seconds since the last stamped view; parsed with the current culture, the same
-                // one DateTime.ToString wrote it in.
-                return (DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("HomeAdvertiseCD"))).TotalSeconds;
+                // Seconds since the last stamped view; parsed with the invariant culture, the same
+                // one DateTime.ToString wrote it in, whatever the phone's language is now.
+                return (DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("HomeAdvertiseCD"), CultureInfo.InvariantCulture)).TotalSeconds;
             }
         }
     }
@@ -169,7 +170,7 @@ public class AdvertisingManager : Singleton<AdvertisingManager>
     {
         if (tag == "home")
         {
-            PlayerPrefs.SetString("HomeAdvertiseCD", DateTime.Now.ToString());
+            PlayerPrefs.SetString("HomeAdvertiseCD", DateTime.Now.ToString(CultureInfo.InvariantCulture));
             cdControllCallBack = null;
         }
     }
@@ -184,7 +185,7 @@ public class AdvertisingManager : Singleton<AdvertisingManager>
             }
             else
             {
-                return (DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("ShopDiamondAdvertiseCD"))).TotalSeconds;
+                return (DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("ShopDiamondAdvertiseCD"), CultureInfo.InvariantCulture)).TotalSeconds;
             }
         }
     }
@@ -199,7 +200,7 @@ public class AdvertisingManager : Singleton<AdvertisingManager>
             }
             else
             {
-                return (DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("shopGoldAdvertiseCD"))).TotalSeconds;
+                return (DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("shopGoldAdvertiseCD"), CultureInfo.InvariantCulture)).TotalSeconds;
             }
         }
     }
@@ -252,7 +253,7 @@ public class AdvertisingManager : Singleton<AdvertisingManager>
     {
         if (tag == "Diamond")
         {
-            PlayerPrefs.SetString("ShopDiamondAdvertiseCD", DateTime.Now.ToString());
+            PlayerPrefs.SetString("ShopDiamondAdvertiseCD", DateTime.Now.ToString(CultureInfo.InvariantCulture));
             cdControllCallBack = null;
         }
     }
@@ -261,7 +262,7 @@ public class AdvertisingManager : Singleton<AdvertisingManager>
     {
         if (tag == "Gold")
         {
-            PlayerPrefs.SetString("shopGoldAdvertiseCD", DateTime.Now.ToString());
+            PlayerPrefs.SetString("shopGoldAdvertiseCD", DateTime.Now.ToString(CultureInfo.InvariantCulture));
             cdControllCallBack = null;
         }
     }
@@ -359,7 +360,7 @@ public class AdvertisingManager : Singleton<AdvertisingManager>
     {
         if (tag == "live")
         {
-            PlayerPrefs.SetString("LiveAdvertiseCD", DateTime.Now.ToString());
+            PlayerPrefs.SetString("LiveAdvertiseCD", DateTime.Now.ToString(CultureInfo.InvariantCulture));
             cdControllCallBack = null;
         }
     }
@@ -374,7 +375,7 @@ public class AdvertisingManager : Singleton<AdvertisingManager>
             }
             else
             {
-                return (DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("LiveAdvertiseCD"))).TotalSeconds;
+                return (DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("LiveAdvertiseCD"), CultureInfo.InvariantCulture)).TotalSeconds;
             }
         }
     }
@@ -412,7 +413,7 @@ public class AdvertisingManager : Singleton<AdvertisingManager>
             }
             else
             {
-                return (DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("FreeAdvertise"))).TotalSeconds;
+                return (DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("FreeAdvertise"), CultureInfo.InvariantCulture)).TotalSeconds;
             }
         }
     }
@@ -429,7 +430,7 @@ public class AdvertisingManager : Singleton<AdvertisingManager>
     {
         if (tag == "free")
         {
-            PlayerPrefs.SetString("FreeAdvertise", DateTime.Now.ToString());
+            PlayerPrefs.SetString("FreeAdvertise", DateTime.Now.ToString(CultureInfo.InvariantCulture));
             cdControllCallBack = null;
         }
     }

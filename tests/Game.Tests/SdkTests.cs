@@ -214,7 +214,19 @@ public class SdkTests : IDisposable
         Assert.Equal(before, Money());
         Assert.False(PlayerPrefs.HasKey("ShopDiamondAdvertiseCD"));
 
-        GameBoot.Java.OnAdvertise("true|Diamond");
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        try
+        {
+            // the stamp is written under one phone language and read under another
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            GameBoot.Java.OnAdvertise("true|Diamond");
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            Assert.InRange(AdvertisingManager.Instance.ShopDiamondAdvertiseCD, 0, 60);
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
         Assert.Equal(new[] { before[0] + ad.gold, before[1] + ad.gem }, Money());
         Assert.True(PlayerPrefs.HasKey("ShopDiamondAdvertiseCD"));
         Assert.Equal(1, AdvertisingManager.Instance.adLimitCount);
