@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class JObject {}
 
@@ -95,11 +96,11 @@ public class ColliderData
         // this.
         BoxCollider collider = obj.GetComponent<BoxCollider>();
         Vector3 size = collider.size;
-        // Two decimals in the current culture, e.g. 1.236 becomes "1.24"; Decode parses with the
-        // current culture too.
-        sx = string.Format("{0:0.00}", size.x);
-        sy = string.Format("{0:0.00}", size.y);
-        sz = string.Format("{0:0.00}", size.z);
+        // Two decimals in the invariant culture, e.g. 1.236 becomes "1.24"; Decode parses with the
+        // invariant culture too.
+        sx = string.Format(CultureInfo.InvariantCulture, "{0:0.00}", size.x);
+        sy = string.Format(CultureInfo.InvariantCulture, "{0:0.00}", size.y);
+        sz = string.Format(CultureInfo.InvariantCulture, "{0:0.00}", size.z);
 
         isTrigger = collider.isTrigger;
 
@@ -116,9 +117,9 @@ public class ColliderData
         if (collider != null)
         {
             collider.size = new Vector3(
-                (float)Convert.ToDouble(this.sx),
-                (float)Convert.ToDouble(this.sy),
-                (float)Convert.ToDouble(this.sz));
+                (float)Convert.ToDouble(this.sx, CultureInfo.InvariantCulture),
+                (float)Convert.ToDouble(this.sy, CultureInfo.InvariantCulture),
+                (float)Convert.ToDouble(this.sz, CultureInfo.InvariantCulture));
         }
 
         //是否为触发
@@ -172,13 +173,13 @@ public class PointData
 
         Vector3 pos = obj.transform.localPosition;
 
-        px = string.Format("{0:0.00}", pos.x);
-        py = string.Format("{0:0.00}", pos.y);
-        pz = string.Format("{0:0.00}", pos.z);
+        px = string.Format(CultureInfo.InvariantCulture, "{0:0.00}", pos.x);
+        py = string.Format(CultureInfo.InvariantCulture, "{0:0.00}", pos.y);
+        pz = string.Format(CultureInfo.InvariantCulture, "{0:0.00}", pos.z);
 
         // Only the Y angle is kept, and X and Z come back as 0; Unity reports it in the 0–360
         // range, so -90 is stored as "270.00".
-        ry = string.Format("{0:0.00}", obj.transform.localEulerAngles.y);
+        ry = string.Format(CultureInfo.InvariantCulture, "{0:0.00}", obj.transform.localEulerAngles.y);
 
         layer = obj.layer;
 
@@ -201,14 +202,14 @@ public class PointData
 
         //坐标设置
         obj.transform.localPosition = new Vector3(
-            (float)Convert.ToDouble(px),
-            (float)Convert.ToDouble(py),
-            (float)Convert.ToDouble(pz));
+            (float)Convert.ToDouble(px, CultureInfo.InvariantCulture),
+            (float)Convert.ToDouble(py, CultureInfo.InvariantCulture),
+            (float)Convert.ToDouble(pz, CultureInfo.InvariantCulture));
 
         //角度设置
         obj.transform.localRotation = Quaternion.Euler(
             0,
-            (float)Convert.ToDouble(ry),
+            (float)Convert.ToDouble(ry, CultureInfo.InvariantCulture),
             0);
 
         // Scale is always reset to 1, whatever the source object's scale was.
