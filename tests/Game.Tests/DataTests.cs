@@ -187,5 +187,8 @@ public class DataTests
         Assert.Equal(weapon.weaponInfo.clip, weapon.ammo.Value);
         Assert.Equal(weapon.weaponInfo.reload_time, weapon.reload.Value);
         Assert.Equal(weapon.weaponInfo.fire_speed, weapon.shotsPerSec.Value);
+        // the parts page's preview of slot 1's first part: the weapon's clip and that part's growth
+        WeaponPartInfo part = DAO<WeaponPartInfo>.GetById(weapon.weaponInfo.id * 100 + 11);
+        Assert.Equal(weapon.weaponInfo.clip + part.clip_growth, weapon.CalcWeaponUpGradePor(weapon.weaponInfo, 5, 1));
     }
 }
