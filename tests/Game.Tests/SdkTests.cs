@@ -2,6 +2,7 @@ namespace Game.Tests;
 
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Outset;
 using SDK;
@@ -214,18 +215,18 @@ public class SdkTests : IDisposable
         Assert.Equal(before, Money());
         Assert.False(PlayerPrefs.HasKey("ShopDiamondAdvertiseCD"));
 
-        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        CultureInfo culture = CultureInfo.CurrentCulture;
         try
         {
             // the stamp is written under one phone language and read under another
-            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             GameBoot.Java.OnAdvertise("true|Diamond");
-            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
             Assert.InRange(AdvertisingManager.Instance.ShopDiamondAdvertiseCD, 0, 60);
         }
         finally
         {
-            System.Globalization.CultureInfo.CurrentCulture = culture;
+            CultureInfo.CurrentCulture = culture;
         }
         Assert.Equal(new[] { before[0] + ad.gold, before[1] + ad.gem }, Money());
         Assert.True(PlayerPrefs.HasKey("ShopDiamondAdvertiseCD"));
